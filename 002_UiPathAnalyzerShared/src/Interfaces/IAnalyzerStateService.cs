@@ -1,0 +1,6 @@
+namespace UiPath.Analyzer.Shared.Interfaces;
+
+public interface IAnalyzerStateService
+{
+    ValueTask<bool> WaitForInitialization(CancellationToken ct);
+}

@@ -1,0 +1,6 @@
+namespace UiPath.Analyzer.Shared.Service;
+
+public interface IAnalyzerFactory : IAsyncDisposable, IDisposable
+{
+    Task<IWorkflowAnalyzer> CreateWorkflowAnalyzer();
+}

@@ -1,0 +1,5 @@
+namespace System.Activities.Presentation.Common.Diff;
+
+public sealed class ActivityDiffInfo : DiffInfo
+{
+}

@@ -1,0 +1,7 @@
+namespace System.Activities.Presentation.Common.Wrappers
+{
+    public interface IFlowMerge : IHasDisplayName
+    {
+        IFlowNode Next { get; set; }
+    }
+}

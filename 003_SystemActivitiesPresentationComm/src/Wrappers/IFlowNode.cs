@@ -1,0 +1,9 @@
+using System.Collections.Generic;
+
+namespace System.Activities.Presentation.Common.Wrappers
+{
+    public interface IFlowNode : IDesignWrapper
+    {
+        IEnumerable<IFlowNode> GetSuccesors();
+    }
+}

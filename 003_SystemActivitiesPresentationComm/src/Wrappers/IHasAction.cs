@@ -1,0 +1,9 @@
+using System;
+
+namespace System.Activities.Presentation.Common.Wrappers
+{
+    public interface IHasAction
+    {
+        Activity Action { get; set; }
+    }
+}

@@ -1,0 +1,9 @@
+using System.Activities;
+
+namespace System.Activities.Presentation.Common.Wrappers
+{
+    public interface IHasCondition
+    {
+        Activity<bool> Condition { get; set; }
+    }
+}

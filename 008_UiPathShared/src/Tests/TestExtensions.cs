@@ -1,0 +1,24 @@
+using System;
+using System.Threading.Tasks;
+
+namespace UiPath.Shared.Tests
+{
+    public static class TestExtensions
+    {
+        public static async Task ShouldThrowOperationCanceledException(this Task task)
+        {
+            try
+            {
+                await task;
+                throw new Exception($"{task}\r\n\tshould throw\r\n{nameof(OperationCanceledException)}\r\n\tbut did not throw anything.");
+            }
+            catch (OperationCanceledException)
+            {
+            }
+            catch (Exception e)
+            {
+                throw new Exception($"{task}\r\n\tshould throw\r\n{nameof(OperationCanceledException)}\r\n\tbut threw\r\n{e.GetType().FullName}.");
+            }
+        }
+    }
+}

@@ -1,0 +1,4 @@
+namespace UiPath.TriggersProcessor.LocalTriggers.Models
+{
+    public enum ExpressionLanguage { VisualBasic, CSharp }
+}

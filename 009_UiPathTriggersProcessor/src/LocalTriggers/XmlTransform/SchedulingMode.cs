@@ -1,0 +1,4 @@
+namespace UiPath.TriggersProcessor.LocalTriggers.XmlTransform
+{
+    enum SchedulingMode { Concurrent }
+}

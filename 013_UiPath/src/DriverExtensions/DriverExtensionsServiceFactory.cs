@@ -1,0 +1,27 @@
+namespace UiPath.DriverExtensions
+{
+    public class DriverExtensionsServiceFactory
+    {
+        public IDriverExtensionsService Build(DriverExtensionsServiceConfig config)
+        {
+            // An invalid config gives null, not an exception, so callers must check the result.
+            if (!config.IsValid())
+            {
+                WrappedLogger logger = new WrappedLogger(config.Logger, "UiPath.DriverExtensions: ");
+                logger.Log("Cannot build an instance of " + typeof(IDriverExtensionsService).Name + ": the configuration is invalid");
+                return null;
+            } 
+            // The process, system-info and file services are passed as null here.
+            return new DriverExtensionsService(
+                config.DriverExtensionsConstants, 
+                config.UserInterface, 
+                config.Logger, 
+                config.IsSilent, 
+                config.TelemetryClient,
+                null, 
+                null, 
+                null,
+                config.Language);
+        }
+    }
+}

@@ -1,0 +1,7 @@
+namespace UiPath.Executor.Debugger.Api.Models.FlowControl;
+
+public interface IFlowControlAction
+{
+    string ActivityId { get; }
+    string ActivityIdRef { get; }
+}

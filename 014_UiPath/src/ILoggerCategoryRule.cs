@@ -1,0 +1,4 @@
+public interface ILoggerCategoryRule
+{
+    string Translate(string categoryInitialName);
+}

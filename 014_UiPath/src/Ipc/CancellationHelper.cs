@@ -1,0 +1,28 @@
+using System;
+using System.Collections.Generic;
+using System.Threading;
+using System.Threading.Tasks;
+using UiPath.Shared;
+
+namespace UiPath.Ipc;
+public sealed class CancellationHelper<TId>
+{
+    private readonly Dictionary<TId, CancellationTokenSource> _ctsMap = new();
+
+    private CancellationTokenSource Get(TId requestId) =>
+        _ctsMap.GetOrCreate(requestId);
+    public void Cancel(TId requestId) => Get(requestId).Cancel();
+    public async Task<TResult> Invoke<TResult>(TId requestId, Func<CancellationToken, Task<TResult>> func)
+    {
+        var cts = Get(requestId);
+        try
+        {
+            return await func(cts.Token);
+        }
+        finally
+        {
+            cts.Dispose();
+            _ctsMap.Remove(requestId);
+        }
+    }
+}

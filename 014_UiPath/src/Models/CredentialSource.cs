@@ -1,0 +1,9 @@
+namespace UiPath.Models;
+
+public enum CredentialSource
+{
+    Orchestrator,
+    Implicit,
+    Headless,
+    LANCredentialsProxy
+}

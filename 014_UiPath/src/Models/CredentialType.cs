@@ -1,0 +1,10 @@
+namespace UiPath.Models;
+
+public enum CredentialType
+{
+    UserAndPassword,
+    SmartCard,
+    NCipher,
+    SafeNet,
+    NoCredential
+}

@@ -1,0 +1,14 @@
+namespace UiPath.Models;
+
+public enum JobSource
+{
+    RobotAPI,
+    CommandLine,
+    Assistant,
+    Studio,
+    StudioX,
+    StudioPro,
+    Orchestrator,
+    Apps,
+    RobotNetAPI
+}

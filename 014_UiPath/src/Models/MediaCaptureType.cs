@@ -1,0 +1,8 @@
+namespace UiPath.Models;
+
+public enum MediaCaptureType
+{
+    Screenshots,
+    Video,
+    None
+}

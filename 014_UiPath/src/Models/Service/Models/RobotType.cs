@@ -1,0 +1,14 @@
+namespace UiPath.Models.Service.Models
+{
+    public enum RobotType
+    {
+        NonProduction,
+        Attended,
+        Unattended,
+        Development,
+        StudioX,
+        Headless,
+        StudioPro,
+        TestAutomation
+    }
+}

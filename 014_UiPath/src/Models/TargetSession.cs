@@ -1,0 +1,8 @@
+namespace UiPath.Models;
+
+public enum TargetSession
+{
+    Main,
+    ChildSession,
+    SecondaryDesktop,
+}

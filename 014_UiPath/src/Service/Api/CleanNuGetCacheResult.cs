@@ -1,0 +1,4 @@
+namespace UiPath.Service.Api
+{
+    public record CleanNuGetCacheResult(string Message, bool IsSuccess);   
+}

@@ -1,0 +1,5 @@
+namespace UiPath.Service.Api.Configuration;
+public interface IEnvironment
+{
+    string GetEnvironmentVariable(string name);
+}

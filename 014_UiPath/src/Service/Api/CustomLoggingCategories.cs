@@ -1,0 +1,8 @@
+namespace UiPath.Service.Api;
+
+public static class CustomLoggingCategories
+{
+    public class NuGet
+    {
+    }
+}

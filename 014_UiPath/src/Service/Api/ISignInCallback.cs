@@ -1,0 +1,6 @@
+namespace UiPath.Service.Api;
+
+public interface ISignInCallback
+{
+    Task BringClientToFront();
+}

@@ -1,0 +1,6 @@
+namespace UiPath.Service.Api;
+
+public interface IStudioEvents
+{
+    Task OnRobotInfoChanged(RobotInfoChangedArgs args);
+}

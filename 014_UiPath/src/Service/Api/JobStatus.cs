@@ -1,0 +1,8 @@
+namespace UiPath.Service.Api;
+
+public enum JobStatus
+{
+    Running,
+    Stopping,
+    Paused
+}

@@ -1,0 +1,11 @@
+namespace UiPath.Service.Api
+{
+#nullable enable
+    public enum OrchestratorStatus
+    {
+        Offline,
+        Connecting,
+        Connected,
+        ConnectionFailed
+    }
+}

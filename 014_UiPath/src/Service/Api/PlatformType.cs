@@ -1,0 +1,10 @@
+namespace UiPath.Service.Api
+{
+    public enum PlatformType
+    {
+        Unknown,
+        Windows,
+        Linux,
+        OSX
+    }
+}

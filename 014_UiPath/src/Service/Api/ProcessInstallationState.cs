@@ -1,0 +1,9 @@
+namespace UiPath.Service.Api
+{
+    public enum ProcessInstallationState
+    {
+        NotInstalled,
+        Installing,
+        Installed
+    }
+}

@@ -1,0 +1,7 @@
+namespace UiPath.Service.Api
+{
+    public sealed class RefreshStatusParameters : ClientProcessMessage
+    {
+        public bool ForceProcessListUpdate { get; set; }
+    }
+}

@@ -1,0 +1,6 @@
+namespace UiPath.Service.Api;
+
+public enum RemoteControlCommand
+{
+    Start = 1
+}

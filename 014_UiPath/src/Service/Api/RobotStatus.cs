@@ -1,0 +1,12 @@
+namespace UiPath.Service.Api
+{
+    public enum RobotStatus
+    {
+        ServiceUnavailable,
+        Offline,
+        Connecting,
+        ConnectionFailed,
+        LogInFailed,
+        Connected
+    }
+}

@@ -1,0 +1,9 @@
+using System;
+
+namespace UiPath.Service.Api
+{
+    public class ServiceNotFoundException : Exception
+    {
+        public ServiceNotFoundException() : base(Properties.Resources.ServiceNotFound) { }
+    }
+}

@@ -1,0 +1,8 @@
+namespace UiPath.Service.Api
+{
+    public record SignalRConnectionSettings
+    {
+        public int Transports { get; set; }
+        public bool SkipNegotiation { get; set; }
+    }
+}

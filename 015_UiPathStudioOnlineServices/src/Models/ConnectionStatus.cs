@@ -1,0 +1,10 @@
+namespace UiPath.Studio.OnlineServices.Models;
+
+public enum ConnectionStatus
+{
+    Undefined,
+    Orchestrator,
+    NoOrchestrator,
+    RobotServiceUnavailable,
+    RobotError
+}

@@ -1,0 +1,14 @@
+using System.Runtime.Serialization;
+using UiPath.Studio.Contracts.Resources;
+
+namespace UiPath.Studio.OnlineServices.Models;
+
+[Serializable]
+[DataContract]
+public sealed class OrchestratorConfig
+{
+    [IgnoreDataMember]
+    public IOrchestratorFolder? CurrentFolder { get; set; }
+    [DataMember]
+    public Dictionary<string, long?>? FoldersIdsMap { get; set; }
+}

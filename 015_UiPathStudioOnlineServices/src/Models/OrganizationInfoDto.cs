@@ -1,0 +1,6 @@
+namespace UiPath.Studio.OnlineServices.Models;
+
+public record OrganizationInfoDto
+{
+    public AccountUserDto AccountUserDto { get; set; }
+};

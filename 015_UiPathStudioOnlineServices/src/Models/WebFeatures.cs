@@ -1,0 +1,8 @@
+namespace UiPath.Studio.OnlineServices.Models;
+
+public sealed class WebFeatures
+{
+    public List<string> Keys { get; set; }
+
+    public List<string> Values { get; set; }
+}

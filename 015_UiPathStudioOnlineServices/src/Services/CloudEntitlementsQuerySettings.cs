@@ -1,0 +1,3 @@
+namespace UiPath.Studio.OnlineServices.Services;
+
+public sealed record CloudEntitlementsQuerySettings(bool CanUseCachedValues = false);

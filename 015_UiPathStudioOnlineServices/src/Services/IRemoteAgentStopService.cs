@@ -1,0 +1,6 @@
+namespace UiPath.Studio.OnlineServices.Services;
+
+public interface IRemoteAgentStopService
+{
+    Task StopAsync();
+}

@@ -1,0 +1,7 @@
+namespace UiPath.Studio.OnlineServices.TypeCache;
+
+public enum TargetPlatformVersionDto
+{
+    net6,
+    net8
+}

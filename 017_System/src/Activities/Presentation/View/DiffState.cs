@@ -1,0 +1,9 @@
+namespace System.Activities.Presentation.View;
+
+internal enum DiffState
+{
+    None,
+    Added,
+    Modified,
+    Deleted,
+}

@@ -1,0 +1,6 @@
+namespace UiPath.Studio.ProjectCompiler;
+
+internal static class AnalyticsFriendlyNames
+{
+    public const string CompileOperation = "CompileOperation";
+}

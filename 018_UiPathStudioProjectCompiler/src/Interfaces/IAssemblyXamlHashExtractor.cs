@@ -1,0 +1,6 @@
+namespace UiPath.Studio.ProjectCompiler.Interfaces;
+
+public interface IAssemblyXamlHashExtractor
+{
+    string GetXamlHashFromAssembly(string assemblyFullPath);
+}

@@ -1,0 +1,9 @@
+namespace UiPath.Studio.ProjectCompiler.Interfaces;
+
+public interface IProjectCompilerCleanUpService
+{
+    void CleanUp(
+        string projectName,
+        string compilationOutputDirectory,
+        int olderThanDays = 0);
+}

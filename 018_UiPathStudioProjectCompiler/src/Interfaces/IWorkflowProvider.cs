@@ -1,0 +1,8 @@
+namespace UiPath.Studio.ProjectCompiler.Interfaces;
+
+public interface IWorkflowProvider
+{
+    IEnumerable<string> GetWorkflows();
+
+    IEnumerable<string> GetCSharpSourceFiles();
+}

@@ -1,0 +1,4 @@
+namespace Microsoft.CodeAnalysis
+{
+    internal sealed class EmbeddedAttribute : System.Attribute {}
+}

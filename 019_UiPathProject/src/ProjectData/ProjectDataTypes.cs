@@ -1,0 +1,59 @@
+using UiPath.Project.ProjectData.Metadata;
+
+namespace UiPath.Project.ProjectData
+{
+    public enum WorkflowSerialization
+    {
+        DataContract,
+        NewtonsoftJson
+    }
+
+    public enum OutputType
+    {
+        Process,
+        Library,
+        Tests
+    }
+
+    public enum ProjectProfile
+    {
+        Developement,
+        Business
+    }
+
+    public enum PipType
+    {
+        ChildSession,
+        SecondaryDesktop,
+    }
+
+    public enum ExecutionEngine
+    {
+        Workflow,
+        CommandLine
+    }
+
+    public interface IEntitiesStore
+    {
+        string ServiceDocument { get; }
+
+        string Namespace { get; }
+
+        string AssemblyName { get; set; }
+
+        string UniqueReference { get; set; }
+
+        string DataPath { get; set; }
+    }
+
+    /// <summary>
+    /// Defines what type of workflow project this is based on metadata
+    /// </summary>
+    internal enum WorkflowProjectType
+    {
+        Workflow,
+        Library,
+        Business,
+        CommandLine
+    }
+}

@@ -1,0 +1,9 @@
+namespace UiPath.Studio.Contracts.Packaging
+{
+    public enum RuntimeBehavior
+    {
+        None,
+        LowestApplicable,
+        Strict,
+    }
+}

@@ -1,0 +1,4 @@
+namespace UiPath.StudioWeb.StudioCommon.SapIntegration.JsonSchemaNet;
+
+internal sealed class DecimalSchemaGenerator()
+    : IntegerSchemaGenerator<decimal>(decimal.MinValue, decimal.MaxValue);

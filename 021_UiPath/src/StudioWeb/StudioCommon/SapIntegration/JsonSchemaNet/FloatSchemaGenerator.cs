@@ -1,0 +1,4 @@
+namespace UiPath.StudioWeb.StudioCommon.SapIntegration.JsonSchemaNet;
+
+internal sealed class FloatSchemaGenerator()
+    : DoubleSchemaGenerator<float>(float.MinValue, float.MaxValue);

@@ -1,0 +1,4 @@
+namespace UiPath.StudioWeb.StudioCommon.SapIntegration.JsonSchemaNet;
+
+internal sealed class Int64SchemaGenerator()
+    : IntegerSchemaGenerator<long>(long.MinValue, long.MaxValue);

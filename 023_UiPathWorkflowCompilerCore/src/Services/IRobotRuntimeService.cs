@@ -1,0 +1,6 @@
+namespace UiPath.WorkflowCompiler.Core.Services;
+
+public interface IRobotRuntimeService
+{
+	Version GetCompatibleRobotRuntime();
+}

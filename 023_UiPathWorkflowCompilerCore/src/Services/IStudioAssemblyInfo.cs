@@ -1,0 +1,6 @@
+namespace UiPath.WorkflowCompiler.Core.Services;
+
+public interface IStudioAssemblyInfo
+{
+    Version Version { get; }
+}

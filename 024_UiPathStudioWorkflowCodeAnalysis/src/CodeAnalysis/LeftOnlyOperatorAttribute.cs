@@ -1,0 +1,8 @@
+using System;
+
+namespace UiPath.Studio.Workflow.CodeAnalysis.CodeAnalysis
+{
+    internal class LeftOnlyOperatorAttribute : Attribute
+    {
+    }
+}

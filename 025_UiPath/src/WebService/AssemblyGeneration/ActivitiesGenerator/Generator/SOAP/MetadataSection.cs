@@ -1,0 +1,6 @@
+namespace UiPath.WebService.AssemblyGeneration.ActivitiesGenerator.Generator.SOAP
+{
+    public sealed class MetadataSection
+    {
+    }
+}

@@ -1,0 +1,25 @@
+using UiPath.Activities.Contracts;
+
+namespace UiPath.Studio.Workflow.Shared.DataVariation
+{
+    public static class DataVariationSharedConstants
+    {
+        public const string TestingActivitiesPackageName = "UiPath.Testing.Activities";
+
+        /// <summary>
+        /// Test version for temporary feed
+        /// </summary>
+        private static readonly NuGet.Versioning.SemanticVersion MinVersionForTestDataQueuesAlpha = new NuGet.Versioning.SemanticVersion(22, 6, 0, "alpha");
+
+        private static readonly NuGet.Versioning.SemanticVersion MinVersionForTestDataQueues = new NuGet.Versioning.SemanticVersion(22, 7, 0);
+
+        private static readonly NuGet.Versioning.SemanticVersion MinVersionForEntities = new NuGet.Versioning.SemanticVersion(22, 4, 0);
+
+        private static readonly NuGet.Versioning.SemanticVersion MinVersionForAutoGenerate = new NuGet.Versioning.SemanticVersion(22, 8, 2, "preview");
+
+        public static Package MinimumRequirementPackageTestDataQueue => new Package(TestingActivitiesPackageName, MinVersionForTestDataQueues.ToString());
+        public static Package MinimumRequirementPackageTestDataQueueAlpha => new Package(TestingActivitiesPackageName, MinVersionForTestDataQueuesAlpha.ToString());
+        public static Package MinimumRequirementPackageEntities => new Package(TestingActivitiesPackageName, MinVersionForEntities.ToString());
+        public static Package MinimumRequirementPackageAutoGenerate => new Package(TestingActivitiesPackageName, MinVersionForAutoGenerate.ToString());
+    }
+}

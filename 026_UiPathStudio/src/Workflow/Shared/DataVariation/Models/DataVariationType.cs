@@ -1,0 +1,11 @@
+namespace UiPath.Studio.Workflow.Shared.DataVariation.Models;
+
+public enum DataVariationType
+{
+    None,
+    File,
+    TestDataQueue,
+    Entity,
+    AutoGenerate,
+    Autopilot
+}

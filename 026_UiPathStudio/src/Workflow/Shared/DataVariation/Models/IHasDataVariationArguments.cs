@@ -1,0 +1,6 @@
+namespace UiPath.Studio.Workflow.Shared.DataVariation.Models;
+
+public interface IHasDataVariationArguments
+{
+    IEnumerable<DataVariationArgumentModel> Arguments { get; }
+}

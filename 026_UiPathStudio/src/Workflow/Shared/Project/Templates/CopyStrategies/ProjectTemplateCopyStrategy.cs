@@ -1,0 +1,29 @@
+using System.IO;
+using System.IO.Abstractions;
+using UiPath.Studio.App.FileSystem;
+using UiPath.Studio.Contracts;
+using UiPath.Studio.Contracts.FileSystem;
+using UiPath.Studio.Shared;
+
+namespace UiPath.Studio.Workflow.Shared.Project.Templates.CopyStrategies
+{
+    public class ProjectTemplateCopyStrategy : IProjectTemplateCopyStrategy
+    {
+        public void Copy(IExtendedFileSystem fileSystem, IProjectTemplate temptate, string projectTemplatePath)
+        {
+            fileSystem.DirectoryCopy(projectTemplatePath, temptate.Destination, IsDirectoryFiltered, IsFileFiltered, false);
+
+            fileSystem.DirectoryInfo.FromDirectoryName(temptate.Destination).ClearFlagRecursively(FileAttributes.ReadOnly);
+        }
+        
+        public virtual bool IsFileFiltered(FileInfoBase fileInfo)
+        {
+            return fileInfo.Name == "project.json";
+        }
+        
+        public virtual bool IsDirectoryFiltered(DirectoryInfoBase directoryInfo)
+        {
+            return directoryInfo.Name == ".local";
+        }
+    }
+}

@@ -1,0 +1,11 @@
+using System;
+
+namespace UiPath.Studio.Contracts.CodedWorkflow
+{
+    public interface ICodeSettingsProjectEndpoint
+    {
+        System.Threading.Tasks.Task UpdateSettings(CodeEditorSettings codeEditorSettings);
+        CodeEditorSettings CodeEditorSettings { get; }
+        event UiPath.Shared.AsyncEventHandler<EventArgs> CodeEditorSettingsChanged;
+    }
+}

@@ -1,0 +1,9 @@
+namespace UiPath.Studio.Contracts.Connectors
+{
+    public class ConnectorPackageInfo
+    {
+        public string PackageName { get; set; }
+
+        public string PackageVersion { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace UiPath.Studio.Contracts.Documentation
+{
+    public interface IDocumentable
+    {
+        void OpenDocumentation();
+    }
+}

@@ -1,0 +1,7 @@
+namespace UiPath.Studio.Contracts.EnvironmentSync
+{
+    public interface ICurrentDirectoryService : ICurrentDirectoryHandler
+    {
+        void RegisterCurrentDirectoryHandler(ICurrentDirectoryHandler handler);
+    }
+}

@@ -1,0 +1,14 @@
+namespace UiPath.Studio.Contracts
+{
+    public enum ExecutionState
+    {
+        NotAvailable,
+        Available,
+        Started,
+        Running,
+        Paused,
+        Suspended,
+        Ended,
+        Stopping
+    }
+}

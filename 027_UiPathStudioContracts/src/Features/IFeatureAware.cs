@@ -1,0 +1,7 @@
+namespace UiPath.Studio.Contracts.Features
+{
+    public interface IFeatureAware
+    {
+        FeatureId Feature { get; }
+    }
+}

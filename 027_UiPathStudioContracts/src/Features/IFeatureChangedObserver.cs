@@ -1,0 +1,7 @@
+namespace UiPath.Studio.Contracts.Features
+{
+    public interface IFeatureChangedObserver
+    {
+        void HandleHasFeature(bool hasFeature);
+    }
+}

@@ -1,0 +1,7 @@
+namespace UiPath.Studio.Contracts.Features;
+
+public sealed record SourceId(string Value)
+{
+    public override string ToString()
+        => Value;
+}

@@ -1,0 +1,11 @@
+using System.IO.Abstractions;
+using System;
+
+namespace UiPath.Studio.Contracts.FileSystem
+{
+    public interface IFileSystemAccessNotification : IFileSystemOperationsBase
+    {
+        event EventHandler<BeginAccessEventArgs> OnBeginAccess;
+        event EventHandler<FileSystemInfoBase> OnEndAccess;
+    }
+}

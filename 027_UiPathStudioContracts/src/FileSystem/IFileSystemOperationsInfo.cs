@@ -1,0 +1,7 @@
+namespace UiPath.Studio.Contracts.FileSystem
+{
+  public interface IFileSystemOperationsInfo
+  {
+    bool HasDefaultFileSystemOperations { get; }
+  }
+}

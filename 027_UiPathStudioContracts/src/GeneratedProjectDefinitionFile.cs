@@ -1,0 +1,3 @@
+namespace UiPath.Studio.Contracts;
+
+public sealed record GeneratedProjectDefinitionFile(string RelativePath, EditProjectScopes EditScope = EditProjectScopes.ProjectFile) : GeneratedProjectFile(RelativePath);

@@ -1,0 +1,3 @@
+namespace UiPath.Studio.Contracts;
+
+public abstract record GeneratedProjectFile(string RelativePath);

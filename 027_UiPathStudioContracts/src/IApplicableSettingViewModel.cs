@@ -1,0 +1,7 @@
+namespace UiPath.Studio.Contracts
+{
+    public interface IApplicableSettingViewModel : ISettingViewModel
+    {
+        void ApplyChanges();
+    }
+}

@@ -1,0 +1,9 @@
+namespace UiPath.Studio.Contracts
+{
+    public interface ICodeErrorsDetails : IGenericErrorDetails
+    {
+        int Line { get; set; }
+
+        int Column { get; set; }
+    }
+}

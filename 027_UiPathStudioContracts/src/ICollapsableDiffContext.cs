@@ -1,0 +1,9 @@
+namespace UiPath.Studio.Contracts
+{
+    public interface ICollapsableDiffContext
+    {
+        void CollapseContent();
+
+        void ExpandContent();
+    }
+}

@@ -1,0 +1,7 @@
+namespace UiPath.Studio.Contracts
+{
+    public interface ICopyFrom<T>
+    {
+        void CopyFrom(T other);
+    }
+}

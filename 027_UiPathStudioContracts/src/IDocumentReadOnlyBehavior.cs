@@ -1,0 +1,7 @@
+namespace UiPath.Studio.Contracts
+{
+	public interface IDocumentReadOnlyBehavior
+    {
+        bool RequiresReadOnlyState(IDocument document);
+    }
+}

@@ -1,0 +1,7 @@
+namespace UiPath.Studio.Contracts
+{
+	public interface IEditStandaloneDocument : IQueryStandaloneDocument
+	{
+		void SetIsStandalone(bool isStandalone);
+	}
+}

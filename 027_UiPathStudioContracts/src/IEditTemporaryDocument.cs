@@ -1,0 +1,7 @@
+namespace UiPath.Studio.Contracts
+{
+	public interface IEditTemporaryDocument : IQueryTemporaryDocument
+	{
+		void SetIsTemporary(bool isTemporary);
+	}
+}

@@ -1,0 +1,11 @@
+namespace UiPath.Studio.Contracts
+{
+    public interface IEndAccessArgs
+    {
+        AccessMode? AccessMode { get; }
+
+        string Description { get; }
+
+        bool RefreshStatus { get; }
+    }
+}

@@ -1,0 +1,9 @@
+namespace UiPath.Studio.Contracts
+{
+    public interface IFactoryCompatibility
+    {
+        string[] GetCompatibleTags();
+
+        string[] GetCompatibleIds();
+    }
+}

@@ -1,0 +1,7 @@
+namespace UiPath.Studio.Contracts
+{
+    public interface IIconOpacityService<in T>
+    {
+        double? GetIconOpacity(T item);
+    }
+}

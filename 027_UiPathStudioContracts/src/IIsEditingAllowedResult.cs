@@ -1,0 +1,11 @@
+namespace UiPath.Studio.Contracts
+{
+    public interface IIsEditingAllowedResult
+    {
+        bool IsEditingAllowed { get; }
+
+        string Reason { get; }
+
+        ActionControlDescription BeginEditControlDescription { get; }
+    }
+}

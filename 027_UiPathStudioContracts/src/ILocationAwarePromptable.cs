@@ -1,0 +1,7 @@
+namespace UiPath.Studio.Contracts
+{
+	public interface ILocationAwarePromptable : IPromptable
+	{
+		string Location { get; set; }
+	}
+}

@@ -1,0 +1,7 @@
+namespace UiPath.Studio.Contracts
+{
+    public interface IMainWindowViewModel : IApplicationCommands
+    {
+        bool ShowStartScreen { get; set; }
+    }
+}

@@ -1,0 +1,9 @@
+using UiPath.Shared;
+
+namespace UiPath.Studio.Contracts
+{
+    public interface IOpenOptions
+    {
+        bool ReadOnly { get; }
+    }
+}

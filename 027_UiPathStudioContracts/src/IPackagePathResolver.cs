@@ -1,0 +1,7 @@
+namespace UiPath.Studio.Contracts
+{
+    public interface IPackagePathResolver
+    {
+        string GetPackagePath(string packageId);
+    }
+}

@@ -1,0 +1,9 @@
+namespace UiPath.Studio.Contracts
+{
+    public interface IQueryCanImport
+    {
+        bool CanImportFiles();
+
+        bool CanImportTestCase();
+    }
+}

@@ -1,0 +1,7 @@
+namespace UiPath.Studio.Contracts
+{
+    public interface IQueryExceptionHandler
+    {
+        bool IsExceptionHandler { get; }
+    }
+}

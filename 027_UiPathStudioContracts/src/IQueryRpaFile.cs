@@ -1,0 +1,7 @@
+namespace UiPath.Studio.Contracts
+{
+    public interface IQueryRpaFile
+    {
+        bool IsRpa { get; }
+    }
+}

@@ -1,0 +1,9 @@
+namespace UiPath.Studio.Contracts
+{
+    public interface IRegistry
+    {
+        IRegistryKey CurrentUser { get; }
+
+        IRegistryKey ClassesRoot { get; }
+    }
+}

@@ -1,0 +1,9 @@
+namespace UiPath.Studio.Contracts
+{
+    public interface IRowDiffContext : ISaveCancelDiffContext
+    {
+        bool CanSelectRow(string arg);
+
+        void SelectRowExecute(string arg);
+    }
+}

@@ -1,0 +1,9 @@
+using UiPath.Studio.Contracts;
+
+namespace UiPath.Studio.Contracts
+{
+    public interface IServiceLocatorExposer
+    {
+        IServiceLocator ServiceLocator { get; }
+    }
+}

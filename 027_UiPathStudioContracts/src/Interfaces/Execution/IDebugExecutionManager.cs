@@ -1,0 +1,11 @@
+using System.Threading.Tasks;
+
+namespace UiPath.Studio.Contracts.Interfaces.Execution
+{
+    public interface IDebugExecutionManager : IExecutionManagerService
+    {
+        bool CanGoToExecutionPoint();
+
+        Task GoToExecutionPointAsync();
+    }
+}

@@ -1,0 +1,7 @@
+namespace UiPath.Studio.Contracts.Interfaces.FindReferences
+{
+  public interface IFindReferenceVMProvider
+  {
+    IFindReferencesViewModel GetVm(FindReferenceWindowType winType);
+  }
+}

@@ -1,0 +1,9 @@
+namespace UiPath.Studio.Contracts.Interfaces.FindReferences
+{
+  public interface IFindReferencesViewModel
+  {
+    void DisplayResults(IDisplayReferenceResultsArgs args);
+
+    void Clear();
+  }
+}

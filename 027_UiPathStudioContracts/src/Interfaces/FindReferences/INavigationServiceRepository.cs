@@ -1,0 +1,9 @@
+namespace UiPath.Studio.Contracts.Interfaces.FindReferences
+{
+  public interface INavigationServiceRepository
+  {
+    void RegisterNavigator(IReferenceResultNavigator navigationService);
+
+    T Get<T>();
+  }
+}

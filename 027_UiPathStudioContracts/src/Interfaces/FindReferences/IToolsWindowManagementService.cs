@@ -1,0 +1,7 @@
+namespace UiPath.Studio.Contracts.Interfaces.FindReferences
+{
+  public interface IToolsWindowManagementService
+  {
+    void OpenFindReferencesResultsWindow(string searchItem, FindReferenceWindowType windowType = FindReferenceWindowType.FindReferences);
+  }
+}

@@ -1,0 +1,7 @@
+namespace UiPath.Studio.Contracts.Interfaces
+{
+    public interface IDialogResult
+    {
+        bool? DialogResult { get; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace UiPath.Studio.Contracts
+{
+    public static class KnownBusyTags
+    {
+        public const string Project = "Project";
+    }
+}

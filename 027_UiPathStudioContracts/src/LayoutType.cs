@@ -1,0 +1,8 @@
+namespace UiPath.Studio.Contracts
+{
+    public enum LayoutType
+    {
+        Default = 0,
+        Debug = 1
+    }
+}

@@ -1,0 +1,14 @@
+using Newtonsoft.Json;
+
+namespace UiPath.Studio.Contracts.Logs
+{
+  public enum LogEventSource
+  {
+    General, Debug, Compile, Tests
+  }
+
+  public interface ILogger
+  {
+    void Log(ILogEntry entry);
+  }
+}

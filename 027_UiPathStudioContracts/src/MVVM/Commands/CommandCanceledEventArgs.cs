@@ -1,0 +1,11 @@
+namespace UiPath.Studio.Contracts.MVVM.Commands;
+
+public sealed class CommandCanceledEventArgs : CommandEventArgs
+{
+    public CommandCanceledEventArgs(object? commandParameter = null) : base(null!)
+    {
+        CommandParameter = commandParameter;
+    }
+
+    public bool Cancel { get; set; }
+}

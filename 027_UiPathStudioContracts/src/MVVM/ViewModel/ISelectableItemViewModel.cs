@@ -1,0 +1,7 @@
+namespace UiPath.Studio.Contracts.MVVM.ViewModel
+{
+  public interface ISelectableItemViewModel<out T>
+  {
+    T SelectedItem { get; }
+  }
+}

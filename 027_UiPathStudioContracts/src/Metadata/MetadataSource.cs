@@ -1,0 +1,9 @@
+namespace UiPath.Studio.Contracts.Metadata
+{
+    [System.Serializable]
+    public sealed class MetadataSource
+    {
+        public AnalyzerMetadataType MetadataType { get; set; }
+        public IMetadataEntry Metadata { get; set; }
+    }
+}

@@ -1,0 +1,11 @@
+using System.Threading.Tasks;
+
+namespace UiPath.Studio.Contracts.Migration
+{
+  public interface IMigrateWizard
+  {
+    bool IsAvailable();
+
+    Task<bool> MigrateAsync();
+  }
+}

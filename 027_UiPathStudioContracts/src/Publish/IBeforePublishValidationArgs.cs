@@ -1,0 +1,11 @@
+using System.Collections.Generic;
+
+namespace UiPath.Studio.Contracts.Publish
+{
+  public interface IBeforePublishValidationArgs
+  {
+    System.Lazy<IReadOnlyCollection<string>> Files { get; }
+
+    string Header { get; }
+  }
+}

@@ -1,0 +1,7 @@
+namespace UiPath.Studio.Contracts.Publish
+{
+  public interface IPackageTags
+  {
+    void AddTag(string forms);
+  }
+}

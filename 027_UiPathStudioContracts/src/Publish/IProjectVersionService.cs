@@ -1,0 +1,9 @@
+using UiPath.Project;
+
+namespace UiPath.Studio.Contracts.Publish
+{
+  public interface IProjectVersionService
+  {
+    ProjectVersionMode GetVersionMode(PublishSettings settings);
+  }
+}

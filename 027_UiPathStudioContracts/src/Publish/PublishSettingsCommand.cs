@@ -1,0 +1,7 @@
+namespace UiPath.Studio.Contracts.Publish
+{
+    public sealed class PublishSettingsCommand
+    {
+        public PublishSettings Settings { get; set; }
+    }
+}

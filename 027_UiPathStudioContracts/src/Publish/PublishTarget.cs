@@ -1,0 +1,12 @@
+namespace UiPath.Studio.Contracts.Publish
+{
+    public enum PublishTarget
+    {
+        Custom = 0,
+        Local,
+        Robot,
+        OrchestratorTenant,
+        OrchestratorPersonalFolder,
+        OrchestratorFolderHierarchy
+    }
+}

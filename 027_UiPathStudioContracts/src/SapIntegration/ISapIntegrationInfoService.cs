@@ -1,0 +1,11 @@
+using System;
+
+namespace UiPath.Studio.Contracts.SapIntegration
+{
+    public interface ISapIntegrationInfoService
+    {
+        event EventHandler<bool> StatusChanged;
+
+        bool IsActive { get; }
+    }
+}

@@ -1,0 +1,8 @@
+namespace UiPath.Studio.Contracts.Serialization
+{
+    public interface IApiControlChangeDetection
+    {
+        void SaveReferenceValue();
+        bool HasChanged();
+    }
+}

@@ -1,0 +1,7 @@
+namespace UiPath.Studio.Contracts.Serialization
+{
+    public interface IResetToDefaultValue
+    {
+        void ResetToDefault();
+    }
+}

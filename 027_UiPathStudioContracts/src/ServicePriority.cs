@@ -1,0 +1,9 @@
+namespace UiPath.Studio.Contracts
+{
+    public enum ServicePriority
+    {
+        Default,
+        Normal,
+        High
+    }
+}

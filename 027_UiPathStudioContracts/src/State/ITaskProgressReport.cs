@@ -1,0 +1,7 @@
+namespace UiPath.Studio.Contracts.State
+{
+    public interface ITaskProgressReport
+    {
+        string Status { get; }
+    }
+}

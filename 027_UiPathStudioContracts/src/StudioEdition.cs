@@ -1,0 +1,11 @@
+namespace UiPath.Studio.Contracts
+{
+    /// <summary>
+    /// Enum that represents the possible Studio Editions
+    /// </summary>
+    public enum StudioEdition
+    {
+        Enterprise,
+        Connected
+    }
+}

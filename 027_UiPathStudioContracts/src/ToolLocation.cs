@@ -1,0 +1,10 @@
+namespace UiPath.Studio.Contracts
+{
+    public enum ToolLocation
+    {
+        Bottom,
+        Right,
+        Left,
+        None
+    }
+}

@@ -1,0 +1,11 @@
+using System.Collections.Generic;
+
+namespace UiPath.Studio.Analytics.Contracts
+{
+    public interface IAnalyticsContextBuilder
+    {
+        IAnalyticsContextBuilder WithOrchestratorProperties();
+
+        IReadOnlyCollection<(string, object)> Build();
+    }
+}

@@ -1,0 +1,39 @@
+using System.Collections.Generic;
+using System.Linq;
+
+using UiPath.Studio.Contracts;
+using UiPath.Studio.Contracts.Interfaces;
+
+namespace UiPath.Studio.App.Desktop.Browser.Models;
+
+public sealed class FolderItem : BrowserItem, ITreeModel<FolderItem>
+{
+    public List<BrowserItem> Children { get; } = new();
+
+    public FolderItem(string name, string path, FolderItem parent)
+        : base(name, path, parent)
+    {
+    }
+
+    public IReadOnlyCollection<FolderItem> GetChildren(bool refresh = false) => Children.OfType<FolderItem>().ToList();
+
+    public void AddChild(FolderItem child)
+    {
+        Children.Add(child);
+    }
+
+    public void ClearChildren()
+    {
+        Children.Clear();
+    }
+
+    public void RemoveChild(FolderItem child)
+    {
+        Children.Remove(child);
+    }
+
+    public void SyncItem(FolderItem otherItem)
+    {
+        CopyFrom(otherItem);
+    }
+}

@@ -1,0 +1,7 @@
+namespace UiPath.Studio.Plugin.Workflow.Contracts.ObjectBrowser.Models
+{
+    public interface IObjectBase
+    {
+        string Name { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace UiPath.Studio.Contracts.UserInput
+{
+    public interface IConfirmationResult
+    {
+        bool? Value { get; }
+    }
+}

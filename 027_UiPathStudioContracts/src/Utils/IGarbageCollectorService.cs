@@ -1,0 +1,7 @@
+namespace UiPath.Studio.Contracts.Utils
+{
+    public interface IGarbageCollectorService
+    {
+        void Collect();
+    }
+}

@@ -1,0 +1,7 @@
+namespace UiPath.Studio.Contracts.Wrappers
+{
+    public interface IResourceManager
+    {
+        string GetString(string name);
+    }
+}

@@ -1,0 +1,18 @@
+/*
+ * Contract for generating a project's custom assemblies asynchronously from its publish settings,
+ * with a separate synchronous Cleanup step.
+ */
+using UiPath.Project;
+using UiPath.Studio.Contracts;
+using UiPath.Studio.Contracts.Project;
+using UiPath.Studio.Plugin.Workflow.Contracts.Publish;
+
+namespace UiPath.Studio.ProjectPackager
+{
+    public interface IProjectPackagerRepairService
+    {
+        Task GenerateCustomAssembliesAsync(IWorkflowProject projectModel, ProjectPublishSettings settings);
+
+        void Cleanup();
+    }
+}

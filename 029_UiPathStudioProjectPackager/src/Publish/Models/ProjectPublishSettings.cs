@@ -1,0 +1,62 @@
+using System.Collections.Generic;
+using System.Linq;
+using UiPath.Project;
+using UiPath.Studio.Contracts;
+using UiPath.Studio.Contracts.Packaging;
+using UiPath.Studio.Contracts.Publish;
+
+namespace UiPath.Studio.ProjectPackager.Publish.Models
+{
+    /// <summary>
+    /// Publish settings specific to a project package, on top of the base settings.
+    /// </summary>
+    public class ProjectPublishSettings : PublishSettings
+    {
+        public List<string> Tags { get; set; } = new List<string>();
+
+        /// <summary>
+        /// Defaults to true, so the source project factory tag is used unless turned off.
+        /// </summary>
+        public bool UseSourceProjectFactoryTag { get; set; } = true;
+
+        public ProjectPublishSettings() : base()
+        {
+        }
+        public ProjectPublishSettings(int timeout) : base(timeout)
+        {
+        }
+
+        public IReadOnlyCollection<ProjectPackage> AllPackages { get; set; }
+
+        public IReadOnlyCollection<IProjectItem> AllProjectItems { get; set; }
+
+        public bool HasResourceFiles { get; set; }
+
+        public bool IncludeOriginalXaml { get; set; }
+
+        public bool CompileExpressions { get; set; }
+        /// <summary>
+        /// Adds a tag at most once; null, empty and duplicate tags are ignored, and the match is
+        /// case-sensitive.
+        /// </summary>
+        internal void AddTag(string tag)
+        {
+            if (string.IsNullOrEmpty(tag))
+            {
+                return;
+            }
+
+            if (Tags.Contains(tag))
+            {
+                return;
+            }
+            Tags.Add(tag);
+        }
+
+        public string ActivitiesRootCategory { get; set; }
+
+        public List<NugetFileGroup> NugetFileGroups { get; set; }
+
+        public object ObjectPublisher { get; set; }
+    }
+}

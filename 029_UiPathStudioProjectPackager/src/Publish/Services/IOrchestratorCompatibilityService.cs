@@ -1,0 +1,16 @@
+using System.Net.Http;
+using System.Threading.Tasks;
+using UiPath.Studio.Plugin.Workflow.Contracts.Publish;
+using UiPath.Studio.Plugin.Workflow.Contracts.Project;
+
+namespace UiPath.Studio.ProjectPackager.Publish.Services
+{
+	public interface IOrchestratorCompatibilityService
+	{
+		/// <summary>
+		/// Throws RecoverableException when the user cancels or the server is too old for dynamic
+		/// test data.
+		/// </summary>
+		Task ValidateOrchestratorOnPublish(IWorkflowProjectModel projectModel, ProjectPublishSettings publishSettings, HttpClient httpClient = null);
+	}
+}

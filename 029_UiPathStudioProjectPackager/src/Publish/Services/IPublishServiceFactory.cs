@@ -1,0 +1,16 @@
+/*
+ * Builds either a publish service bound to a publisher or a pack-only helper service, both from
+ * publish settings.
+ */
+using UiPath.Studio.Contracts.Publish;
+using UiPath.Studio.Plugin.Workflow.Contracts.Publish;
+using UiPath.Studio.ProjectPackager.Publish.Services.Interfaces;
+
+namespace UiPath.Studio.ProjectPackager.Publish.Services;
+
+public interface IPublishServiceFactory
+{
+    IPublishService BuildForPublish(IPublishSettings publishSettings, IPublisher publisher);
+
+    IPackagerHelperService BuildForPack(IPublishSettings publishSettings);
+}

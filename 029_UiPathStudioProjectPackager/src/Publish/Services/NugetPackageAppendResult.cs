@@ -1,0 +1,12 @@
+using System.Collections.Generic;
+using System.IO.Abstractions;
+using UiPath.Project;
+
+namespace UiPath.Studio.ProjectPackager.Publish.Services;
+
+public sealed class NugetPackageAppendResult
+{
+    public NugetFileGroup? Group { get; set; }
+    public IReadOnlyCollection<string> Tags { get; set; }
+    public DirectoryInfoBase TempUnpackDir { get; set; }
+}

@@ -1,0 +1,15 @@
+using System.Threading.Tasks;
+using UiPath.Studio.Contracts;
+using UiPath.Studio.Contracts.Project;
+using UiPath.Studio.Plugin.Workflow.Contracts.Publish;
+
+namespace UiPath.Studio.ProjectPackager.Publish.Services;
+
+/// <summary>
+/// Validation service for object repositories.
+/// </summary>
+public sealed class ObjectsPublishValidationService : IPublishValidationService
+{
+    /// <inheritdoc />
+    public Task<bool> ValidateAsync(IWorkflowProjectModel projectModel, ValidationReason reason) => Task.FromResult(true);
+}

@@ -1,0 +1,11 @@
+using System.Windows.Media;
+
+namespace UiPath.Studio.Shared.Converters
+{
+    public class ResourceToGeometryConverter : ResourceConverterBase<Geometry>
+    {
+        public ResourceToGeometryConverter() : base()
+        {
+        }
+    }
+}

@@ -1,0 +1,10 @@
+/*
+ * Exposes a StudioLicense.
+ */
+namespace UiPath.Studio.Shared
+{
+    public interface ILicenseInfoService
+    {
+        StudioLicense License { get; }
+    }
+}

@@ -1,0 +1,6 @@
+namespace UiPath.Studio.Shared.ViewModels
+{
+    public class ContextMenuSeparatorViewModel : IContextMenuItemViewModel
+    {
+    }
+}

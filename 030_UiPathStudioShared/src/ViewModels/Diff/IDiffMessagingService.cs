@@ -1,0 +1,11 @@
+using System;
+
+namespace UiPath.Studio.Shared.ViewModels.Diff
+{
+    public interface IDiffMessagingService
+    {
+        void ShowDiffError(Exception ex);
+
+        bool ConfirmLoseChanges();
+    }
+}

@@ -1,0 +1,7 @@
+namespace UiPath.Studio.Shared.ViewModels
+{
+    public interface IResettable
+    {
+        void Reset();
+    }
+}

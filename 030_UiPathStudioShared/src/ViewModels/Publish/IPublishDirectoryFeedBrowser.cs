@@ -1,0 +1,7 @@
+namespace UiPath.Studio.Shared.ViewModels.Publish
+{
+    public interface IPublishDirectoryFeedBrowser
+    {
+        string GetFeed(string feedUrl);
+    }
+}

@@ -1,0 +1,8 @@
+namespace UiPath.Studio.Shared.ViewModels.Publish
+{
+    public interface IPublishSection
+    {
+        string GetDescription();
+        bool IsDefaultPublishSection { get; }
+    }
+}

@@ -1,0 +1,11 @@
+namespace UiPath.Studio.Shared.Wizards
+{
+    public enum WizardPageState
+    {
+        Unmodified,
+
+        Incomplete,
+
+        Complete
+    }
+}

@@ -1,0 +1,9 @@
+using System.Reflection;
+
+namespace UiPath.Studio.Shared.Wrappers
+{
+    public interface IAppDomain
+    {
+        Assembly[] GetAssemblies();
+    }
+}

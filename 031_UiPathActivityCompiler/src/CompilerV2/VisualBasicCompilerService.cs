@@ -1,0 +1,47 @@
+using System.Collections.Generic;
+using System.IO;
+using Microsoft.CodeAnalysis;
+using Microsoft.CodeAnalysis.Text;
+using Microsoft.CodeAnalysis.VisualBasic;
+using Microsoft.CodeAnalysis.VisualBasic.Syntax;
+using UiPath.ActivityCompiler.Exceptions;
+using UiPath.ActivityCompiler.Logging;
+
+namespace UiPath.ActivityCompiler.CompilerV2
+{
+    /// <summary>
+    /// Builds Visual Basic libraries with Release optimization and Option Infer on.
+    /// </summary>
+    public class VisualBasicCompilerService : ICompilerService
+    {
+        public SyntaxTree ParseSyntaxTree(SourceText text)
+        {
+            return SyntaxFactory.ParseSyntaxTree(text);
+        }
+        
+        public Compilation GetCompilation(string assemblyName, IEnumerable<SyntaxTree> syntaxTrees, IEnumerable<PortableExecutableReference> references)
+        {
+            var vbCompilationOptions = new VisualBasicCompilationOptions(
+                OutputKind.DynamicallyLinkedLibrary,
+                scriptClassName: "Script",
+                optionInfer:true,
+                optimizationLevel: OptimizationLevel.Release);
+
+            return VisualBasicCompilation.Create(assemblyName, syntaxTrees, references, vbCompilationOptions);
+        }
+
+        /// <summary>
+        /// Writes the library to the caller's stream. If compilation fails, it throws with the
+        /// formatted diagnostics instead of returning a result.
+        /// </summary>
+        public void Emit(Stream stream, Compilation compilation, IEnumerable<ResourceDescription> manifestResources, LoggingScope scope)
+        {
+            var emitResult = compilation.Emit(stream, manifestResources: manifestResources);
+            
+            if (emitResult.Success) return;
+            
+            var errorMessage = emitResult.GetErrorMessage(scope);
+            throw new VisualBasicCompilationException(errorMessage);
+        }
+    }
+}

@@ -1,0 +1,14 @@
+using UiPath.ActivityCompiler.Logging;
+
+namespace UiPath.ActivityCompiler.Exceptions
+{
+    class WorkflowArgumentsException : UiPathLocalizedException
+    {
+        /// <summary>
+        /// Argument errors are always reported under the Preprocessing category.
+        /// </summary>
+        public WorkflowArgumentsException(string message) : base(message, Categories.Preprocessing)
+        {
+        }
+    }
+}

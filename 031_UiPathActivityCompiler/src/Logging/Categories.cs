@@ -1,0 +1,15 @@
+namespace UiPath.ActivityCompiler.Logging
+{
+    using Properties;
+
+    /// <summary>
+    /// Category labels come from localized resources and are read once, when the class is first
+    /// used.
+    /// </summary>
+    public class Categories
+    {
+        public static readonly string Initialization = Resources.Categories_Initialization_INITIALIZATION;
+        public static readonly string Compiler = Resources.Categories_Compiler_COMPILER;
+        public static readonly string Preprocessing = Resources.Categories_Preprocessing_PREPROCESSING;
+    }
+}

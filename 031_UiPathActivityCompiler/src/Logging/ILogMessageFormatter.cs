@@ -1,0 +1,10 @@
+namespace UiPath.ActivityCompiler.Logging
+{
+    /// <summary>
+    /// Turns a compiler trace message into display text.
+    /// </summary>
+    public interface ILogMessageFormatter
+    {
+        string GetMessage(CompilerTraceMessage message);
+    }
+}

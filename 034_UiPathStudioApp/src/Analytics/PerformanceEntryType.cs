@@ -1,0 +1,9 @@
+namespace UiPath.Studio.App.Analytics;
+
+public enum PerformanceEntryType
+{
+    Other,
+    Begin,
+    End,
+    Finish
+}

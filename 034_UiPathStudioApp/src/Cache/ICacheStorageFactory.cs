@@ -1,0 +1,6 @@
+namespace UiPath.Studio.App.Cache;
+
+public interface ICacheStorageFactory
+{
+    ICacheStorage Create(CacheStorageSettings settings);
+}

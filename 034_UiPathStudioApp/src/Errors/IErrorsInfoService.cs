@@ -1,0 +1,6 @@
+namespace UiPath.Studio.App.Errors;
+
+public interface IErrorsInfoService
+{
+    int ErrorsCount { get; }
+}

@@ -1,0 +1,53 @@
+using UiPath.Studio.Contracts.Licensing;
+
+
+namespace UiPath.Studio.App.License
+{
+    public static class LicenseSubscriptionCodes
+	{
+		public const string Enterprise = "ENT";
+		public const string Pro = "PRO";
+		public const string NotForResale = "NFR";
+		public const string Community = "COM";
+		public const string Trial = "TRIAL";
+		public const string ProTrial = "PRO-TRIAL";
+		public const string Academic = "AAE";
+		public const string UiPathers = "UIP";
+        public const string EntUiPathers = "ENT-UIPATH";
+        public const string UiCloud = "UiCLOUD";
+        public const string FreeSku = "FREESKU";
+        public const string Kit = "KIT";
+
+		public static Edition GetEditionFromSubscriptionCode(string subscriptionCode)
+		{
+			switch (subscriptionCode)
+			{
+				case null:
+					return Edition.Undefined;
+				case Trial:
+				case ProTrial:
+					return Edition.Enterprise;
+				case Academic:
+					return Edition.Community;
+				case UiPathers:
+				case EntUiPathers:
+				case UiCloud:
+					return Edition.Cloud;
+				case FreeSku:
+				case Kit:
+					return Edition.Free;
+				case Pro:
+				case NotForResale:
+					return Edition.Business;
+			}
+
+			if (subscriptionCode.StartsWith(Enterprise))
+				return Edition.Business;
+			
+			if (subscriptionCode.StartsWith(Community))
+				return Edition.Registered;
+			
+			return Edition.Undefined;
+		}	
+	}
+}

@@ -1,0 +1,4 @@
+namespace UiPath.Studio.App.License
+{
+    public sealed record LicensingProduct(string Code, LicensingFeatures Features = null);
+}

@@ -1,0 +1,9 @@
+using System;
+
+namespace UiPath.Studio.App.Plugins
+{
+    [AttributeUsage(AttributeTargets.Assembly)]
+    public sealed class DisablePluginManagementAttribute : Attribute
+    {
+    }
+}

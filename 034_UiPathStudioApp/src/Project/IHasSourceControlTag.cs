@@ -1,0 +1,6 @@
+namespace UiPath.Studio.App.Project;
+
+public interface IHasSourceControlTag
+{
+    string SourceControl { get; set; }
+}

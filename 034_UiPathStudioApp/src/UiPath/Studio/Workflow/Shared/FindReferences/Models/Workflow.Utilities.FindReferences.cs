@@ -1,0 +1,8 @@
+namespace UiPath.Studio.Workflow.Shared.FindReferences.Models;
+
+public interface ICodeReferenceResult
+{
+    int Line { get; }
+
+    int Column { get; }
+}

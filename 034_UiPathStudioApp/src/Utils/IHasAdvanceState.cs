@@ -1,0 +1,6 @@
+namespace UiPath.Studio.App.Utils;
+
+internal interface IHasAdvanceState
+{
+    void Advance();
+}

@@ -1,0 +1,8 @@
+using System;
+
+namespace UiPath.Studio.App.Wrappers;
+
+public interface IDateTimeWrapper
+{
+    public DateTime Now { get; }
+}

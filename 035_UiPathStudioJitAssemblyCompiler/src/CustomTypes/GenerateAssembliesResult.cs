@@ -1,0 +1,6 @@
+using UiPath.StudioCommon.CustomEntities;
+
+namespace UiPath.Studio.JitAssemblyCompiler.CustomTypes
+{
+    internal record GenerateAssembliesResult(IEnumerable<CustomTypesAssembly> resolvedAssemblies, IEnumerable<UnresolvedCustomTypesAssembly> unresolvedArgs);
+}

@@ -1,0 +1,5 @@
+namespace UiPath.Studio.JitAssemblyCompiler.CustomTypes;
+
+public class TryGetCustomTypeArgs : CustomTypeArgsBase
+{
+}

@@ -1,0 +1,5 @@
+namespace UiPath.Studio.JitAssemblyCompiler.CustomTypes;
+
+public sealed class UseCustomTypeActivityArgs : CustomTypeGenerateArgs
+{
+}

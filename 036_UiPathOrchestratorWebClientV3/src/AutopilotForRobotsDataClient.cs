@@ -1,0 +1,680 @@
+using Microsoft.Rest;
+using Newtonsoft.Json;
+using Polly;
+using System;
+using System.Collections.Generic;
+using System.Net.Http;
+using System.Net.WebSockets;
+using System.Runtime.Serialization;
+using System.Text;
+using System.Threading;
+using System.Threading.Tasks;
+
+namespace UiPath.Orchestrator.Web.ClientV3
+{
+	[System.CodeDom.Compiler.GeneratedCode("NSwag", "14.0.2.0 (NJsonSchema v11.0.0.0 (Newtonsoft.Json v13.0.0.0))")]
+	public class AutopilotForRobotsDataClient : NSwagClientBase, IAutopilotForRobotsDataClient
+	{
+		HttpClient _httpClient;
+		System.Lazy<Newtonsoft.Json.JsonSerializerSettings> _settings;
+
+		/// <param name="configuration">Configuration from which to initialize</param>
+		/// <param name="httpClient">The HttpClient instance used to send requests (it should not be disposed by the caller)</param>
+		public AutopilotForRobotsDataClient(NSwagClientConfig configuration, System.Net.Http.HttpClient httpClient) : base (configuration)
+		{
+			_httpClient = httpClient;
+			_settings = new System.Lazy<Newtonsoft.Json.JsonSerializerSettings>(CreateSerializerSettings);
+		}
+
+        private Newtonsoft.Json.JsonSerializerSettings CreateSerializerSettings()
+        {
+            var settings = new Newtonsoft.Json.JsonSerializerSettings();
+            settings.PreserveReferencesHandling = PreserveReferencesHandling.All;
+            UpdateJsonSerializerSettings(settings);
+            return settings;
+        }
+
+		protected Newtonsoft.Json.JsonSerializerSettings JsonSerializerSettings { get { return _settings.Value; } }
+
+
+        /// <returns>Success</returns>
+        /// <exception cref="Microsoft.Rest.HttpOperationException">A server side error occurred.</exception>
+        public virtual async System.Threading.Tasks.Task<Microsoft.Rest.HttpOperationResponse<System.Collections.Generic.IReadOnlyList<BlobFileDto>>> ListFilesAsync(System.Guid jobKey, string directoryPrefix = null, string fileNameGlob = null, string api_version = null, System.Threading.CancellationToken cancellationToken = default)
+        {
+            var p = new System.Text.StringBuilder();
+            p.Append("api/AutopilotForRobotsData/{jobKey}?");
+            p.Replace("{jobKey}", System.Uri.EscapeDataString(ConvertToString(jobKey, System.Globalization.CultureInfo.InvariantCulture)));            if (directoryPrefix != null)
+            {
+                p.Append(System.Uri.EscapeDataString("directoryPrefix")).Append('=').Append(System.Uri.EscapeDataString(ConvertToString(directoryPrefix, System.Globalization.CultureInfo.InvariantCulture))).Append('&');
+            }
+            if (fileNameGlob != null)
+            {
+                p.Append(System.Uri.EscapeDataString("fileNameGlob")).Append('=').Append(System.Uri.EscapeDataString(ConvertToString(fileNameGlob, System.Globalization.CultureInfo.InvariantCulture))).Append('&');
+            }
+            p.Length--;
+
+            var httpClient = _httpClient;
+            var disposeHttpClient = false;
+            try
+            {
+                using (var request = new System.Net.Http.HttpRequestMessage())
+                {
+                    if (api_version != null)
+                        request.Headers.TryAddWithoutValidation("api-version", ConvertToString(api_version, System.Globalization.CultureInfo.InvariantCulture));
+
+                    request.Method = new System.Net.Http.HttpMethod("GET");
+                    request.Headers.Accept.Add(System.Net.Http.Headers.MediaTypeWithQualityHeaderValue.Parse("application/json"));
+
+                    PrepareRequest(httpClient, request, p);
+
+                    var url_ = p.ToString();
+                    request.RequestUri = new System.Uri(url_, System.UriKind.RelativeOrAbsolute);
+
+                    PrepareRequest(httpClient, request, url_);
+
+                    var response = await httpClient.SendAsync(request, System.Net.Http.HttpCompletionOption.ResponseHeadersRead, cancellationToken).ConfigureAwait(false);
+                    var disposeResponse = false;
+                    try
+                    {
+                        var headers = System.Linq.Enumerable.ToDictionary(response.Headers, h_ => h_.Key, h_ => h_.Value);
+                        if (response.Content != null && response.Content.Headers != null)
+                        {
+                            foreach (var item_ in response.Content.Headers)
+                                headers[item_.Key] = item_.Value;
+                        }
+
+                        ProcessResponse(httpClient, response);
+
+                        var status_ = (int)response.StatusCode;
+
+                        if (status_ == 200)
+                        {
+                            var objectResponse_ = await ReadObjectResponseAsync<System.Collections.Generic.IReadOnlyList<BlobFileDto>>(response, headers, cancellationToken).ConfigureAwait(false);
+                            if (objectResponse_.Object == null)
+                            {
+                                var nullException = new Microsoft.Rest.HttpOperationException(string.Format("Response was null, but status code was '{0}' which was not expected.", status_));
+                                nullException.Request = new Microsoft.Rest.HttpRequestMessageWrapper(request, null);
+                                nullException.Response = new Microsoft.Rest.HttpResponseMessageWrapper(response, null);
+                                request.Dispose();
+                                throw nullException;
+                            }
+
+                            return new Microsoft.Rest.HttpOperationResponse<System.Collections.Generic.IReadOnlyList<BlobFileDto>>()
+                            {
+                                Request = request,
+                                Response = response,
+                                Body = objectResponse_.Object
+                            };
+                        }
+                        else
+                        {
+                            var responseData_ = response.Content == null ? null : await response.Content.ReadAsStringAsync().ConfigureAwait(false);
+                            var exception = new Microsoft.Rest.HttpOperationException(string.Format("Operation returned invalid status code '{0}'.", status_));
+                            exception.Request = new Microsoft.Rest.HttpRequestMessageWrapper(request, null);
+                            exception.Response = new Microsoft.Rest.HttpResponseMessageWrapper(response, responseData_);
+                            request.Dispose();
+                            if (response != null)
+                                response.Dispose();
+                            throw exception;
+                        }
+                    }
+                    finally
+                    {
+                        if (disposeResponse)
+                            response.Dispose();
+                    }
+                }
+            }
+            finally
+            {
+                if (disposeHttpClient)
+                    httpClient.Dispose();
+            }
+        }
+
+        /// <returns>Success</returns>
+        /// <exception cref="Microsoft.Rest.HttpOperationException">A server side error occurred.</exception>
+        public virtual async System.Threading.Tasks.Task<Microsoft.Rest.HttpOperationResponse<BlobFileAccessDto>> GetReadDirUriAsync(System.Guid jobKey, string directoryPrefix = null, int? expiryInMinutes = null, string contentType = null, string api_version = null, System.Threading.CancellationToken cancellationToken = default)
+        {
+            var p = new System.Text.StringBuilder();
+            p.Append("api/AutopilotForRobotsData/{jobKey}/readdir?");
+            p.Replace("{jobKey}", System.Uri.EscapeDataString(ConvertToString(jobKey, System.Globalization.CultureInfo.InvariantCulture)));            if (directoryPrefix != null)
+            {
+                p.Append(System.Uri.EscapeDataString("directoryPrefix")).Append('=').Append(System.Uri.EscapeDataString(ConvertToString(directoryPrefix, System.Globalization.CultureInfo.InvariantCulture))).Append('&');
+            }
+            if (expiryInMinutes != null)
+            {
+                p.Append(System.Uri.EscapeDataString("expiryInMinutes")).Append('=').Append(System.Uri.EscapeDataString(ConvertToString(expiryInMinutes, System.Globalization.CultureInfo.InvariantCulture))).Append('&');
+            }
+            if (contentType != null)
+            {
+                p.Append(System.Uri.EscapeDataString("contentType")).Append('=').Append(System.Uri.EscapeDataString(ConvertToString(contentType, System.Globalization.CultureInfo.InvariantCulture))).Append('&');
+            }
+            p.Length--;
+
+            var httpClient = _httpClient;
+            var disposeHttpClient = false;
+            try
+            {
+                using (var request = new System.Net.Http.HttpRequestMessage())
+                {
+                    if (api_version != null)
+                        request.Headers.TryAddWithoutValidation("api-version", ConvertToString(api_version, System.Globalization.CultureInfo.InvariantCulture));
+
+                    request.Method = new System.Net.Http.HttpMethod("GET");
+                    request.Headers.Accept.Add(System.Net.Http.Headers.MediaTypeWithQualityHeaderValue.Parse("application/json"));
+
+                    PrepareRequest(httpClient, request, p);
+
+                    var url_ = p.ToString();
+                    request.RequestUri = new System.Uri(url_, System.UriKind.RelativeOrAbsolute);
+
+                    PrepareRequest(httpClient, request, url_);
+
+                    var response = await httpClient.SendAsync(request, System.Net.Http.HttpCompletionOption.ResponseHeadersRead, cancellationToken).ConfigureAwait(false);
+                    var disposeResponse = false;
+                    try
+                    {
+                        var headers = System.Linq.Enumerable.ToDictionary(response.Headers, h_ => h_.Key, h_ => h_.Value);
+                        if (response.Content != null && response.Content.Headers != null)
+                        {
+                            foreach (var item_ in response.Content.Headers)
+                                headers[item_.Key] = item_.Value;
+                        }
+
+                        ProcessResponse(httpClient, response);
+
+                        var status_ = (int)response.StatusCode;
+
+                        if (status_ == 200)
+                        {
+                            var objectResponse_ = await ReadObjectResponseAsync<BlobFileAccessDto>(response, headers, cancellationToken).ConfigureAwait(false);
+                            if (objectResponse_.Object == null)
+                            {
+                                var nullException = new Microsoft.Rest.HttpOperationException(string.Format("Response was null, but status code was '{0}' which was not expected.", status_));
+                                nullException.Request = new Microsoft.Rest.HttpRequestMessageWrapper(request, null);
+                                nullException.Response = new Microsoft.Rest.HttpResponseMessageWrapper(response, null);
+                                request.Dispose();
+                                throw nullException;
+                            }
+
+                            return new Microsoft.Rest.HttpOperationResponse<BlobFileAccessDto>()
+                            {
+                                Request = request,
+                                Response = response,
+                                Body = objectResponse_.Object
+                            };
+                        }
+                        else
+                        {
+                            var responseData_ = response.Content == null ? null : await response.Content.ReadAsStringAsync().ConfigureAwait(false);
+                            var exception = new Microsoft.Rest.HttpOperationException(string.Format("Operation returned invalid status code '{0}'.", status_));
+                            exception.Request = new Microsoft.Rest.HttpRequestMessageWrapper(request, null);
+                            exception.Response = new Microsoft.Rest.HttpResponseMessageWrapper(response, responseData_);
+                            request.Dispose();
+                            if (response != null)
+                                response.Dispose();
+                            throw exception;
+                        }
+                    }
+                    finally
+                    {
+                        if (disposeResponse)
+                            response.Dispose();
+                    }
+                }
+            }
+            finally
+            {
+                if (disposeHttpClient)
+                    httpClient.Dispose();
+            }
+        }
+
+        /// <returns>Success</returns>
+        /// <exception cref="Microsoft.Rest.HttpOperationException">A server side error occurred.</exception>
+        public virtual async System.Threading.Tasks.Task<Microsoft.Rest.HttpOperationResponse<BlobFileAccessDto>> GetWriteDirUriAsync(System.Guid jobKey, string directoryPrefix = null, int? expiryInMinutes = null, string contentType = null, string api_version = null, System.Threading.CancellationToken cancellationToken = default)
+        {
+            var p = new System.Text.StringBuilder();
+            p.Append("api/AutopilotForRobotsData/{jobKey}/writedir?");
+            p.Replace("{jobKey}", System.Uri.EscapeDataString(ConvertToString(jobKey, System.Globalization.CultureInfo.InvariantCulture)));            if (directoryPrefix != null)
+            {
+                p.Append(System.Uri.EscapeDataString("directoryPrefix")).Append('=').Append(System.Uri.EscapeDataString(ConvertToString(directoryPrefix, System.Globalization.CultureInfo.InvariantCulture))).Append('&');
+            }
+            if (expiryInMinutes != null)
+            {
+                p.Append(System.Uri.EscapeDataString("expiryInMinutes")).Append('=').Append(System.Uri.EscapeDataString(ConvertToString(expiryInMinutes, System.Globalization.CultureInfo.InvariantCulture))).Append('&');
+            }
+            if (contentType != null)
+            {
+                p.Append(System.Uri.EscapeDataString("contentType")).Append('=').Append(System.Uri.EscapeDataString(ConvertToString(contentType, System.Globalization.CultureInfo.InvariantCulture))).Append('&');
+            }
+            p.Length--;
+
+            var httpClient = _httpClient;
+            var disposeHttpClient = false;
+            try
+            {
+                using (var request = new System.Net.Http.HttpRequestMessage())
+                {
+                    if (api_version != null)
+                        request.Headers.TryAddWithoutValidation("api-version", ConvertToString(api_version, System.Globalization.CultureInfo.InvariantCulture));
+
+                    request.Method = new System.Net.Http.HttpMethod("GET");
+                    request.Headers.Accept.Add(System.Net.Http.Headers.MediaTypeWithQualityHeaderValue.Parse("application/json"));
+
+                    PrepareRequest(httpClient, request, p);
+
+                    var url_ = p.ToString();
+                    request.RequestUri = new System.Uri(url_, System.UriKind.RelativeOrAbsolute);
+
+                    PrepareRequest(httpClient, request, url_);
+
+                    var response = await httpClient.SendAsync(request, System.Net.Http.HttpCompletionOption.ResponseHeadersRead, cancellationToken).ConfigureAwait(false);
+                    var disposeResponse = false;
+                    try
+                    {
+                        var headers = System.Linq.Enumerable.ToDictionary(response.Headers, h_ => h_.Key, h_ => h_.Value);
+                        if (response.Content != null && response.Content.Headers != null)
+                        {
+                            foreach (var item_ in response.Content.Headers)
+                                headers[item_.Key] = item_.Value;
+                        }
+
+                        ProcessResponse(httpClient, response);
+
+                        var status_ = (int)response.StatusCode;
+
+                        if (status_ == 200)
+                        {
+                            var objectResponse_ = await ReadObjectResponseAsync<BlobFileAccessDto>(response, headers, cancellationToken).ConfigureAwait(false);
+                            if (objectResponse_.Object == null)
+                            {
+                                var nullException = new Microsoft.Rest.HttpOperationException(string.Format("Response was null, but status code was '{0}' which was not expected.", status_));
+                                nullException.Request = new Microsoft.Rest.HttpRequestMessageWrapper(request, null);
+                                nullException.Response = new Microsoft.Rest.HttpResponseMessageWrapper(response, null);
+                                request.Dispose();
+                                throw nullException;
+                            }
+
+                            return new Microsoft.Rest.HttpOperationResponse<BlobFileAccessDto>()
+                            {
+                                Request = request,
+                                Response = response,
+                                Body = objectResponse_.Object
+                            };
+                        }
+                        else
+                        {
+                            var responseData_ = response.Content == null ? null : await response.Content.ReadAsStringAsync().ConfigureAwait(false);
+                            var exception = new Microsoft.Rest.HttpOperationException(string.Format("Operation returned invalid status code '{0}'.", status_));
+                            exception.Request = new Microsoft.Rest.HttpRequestMessageWrapper(request, null);
+                            exception.Response = new Microsoft.Rest.HttpResponseMessageWrapper(response, responseData_);
+                            request.Dispose();
+                            if (response != null)
+                                response.Dispose();
+                            throw exception;
+                        }
+                    }
+                    finally
+                    {
+                        if (disposeResponse)
+                            response.Dispose();
+                    }
+                }
+            }
+            finally
+            {
+                if (disposeHttpClient)
+                    httpClient.Dispose();
+            }
+        }
+
+        /// <returns>Success</returns>
+        /// <exception cref="Microsoft.Rest.HttpOperationException">A server side error occurred.</exception>
+        public virtual async System.Threading.Tasks.Task<Microsoft.Rest.HttpOperationResponse<BlobFileAccessDto>> GetWriteUriAsync(System.Guid jobKey, string fileName = null, string contentType = null, string api_version = null, System.Threading.CancellationToken cancellationToken = default)
+        {
+            var p = new System.Text.StringBuilder();
+            p.Append("api/AutopilotForRobotsData/{jobKey}/write?");
+            p.Replace("{jobKey}", System.Uri.EscapeDataString(ConvertToString(jobKey, System.Globalization.CultureInfo.InvariantCulture)));            if (fileName != null)
+            {
+                p.Append(System.Uri.EscapeDataString("fileName")).Append('=').Append(System.Uri.EscapeDataString(ConvertToString(fileName, System.Globalization.CultureInfo.InvariantCulture))).Append('&');
+            }
+            if (contentType != null)
+            {
+                p.Append(System.Uri.EscapeDataString("contentType")).Append('=').Append(System.Uri.EscapeDataString(ConvertToString(contentType, System.Globalization.CultureInfo.InvariantCulture))).Append('&');
+            }
+            p.Length--;
+
+            var httpClient = _httpClient;
+            var disposeHttpClient = false;
+            try
+            {
+                using (var request = new System.Net.Http.HttpRequestMessage())
+                {
+                    if (api_version != null)
+                        request.Headers.TryAddWithoutValidation("api-version", ConvertToString(api_version, System.Globalization.CultureInfo.InvariantCulture));
+
+                    request.Method = new System.Net.Http.HttpMethod("GET");
+                    request.Headers.Accept.Add(System.Net.Http.Headers.MediaTypeWithQualityHeaderValue.Parse("application/json"));
+
+                    PrepareRequest(httpClient, request, p);
+
+                    var url_ = p.ToString();
+                    request.RequestUri = new System.Uri(url_, System.UriKind.RelativeOrAbsolute);
+
+                    PrepareRequest(httpClient, request, url_);
+
+                    var response = await httpClient.SendAsync(request, System.Net.Http.HttpCompletionOption.ResponseHeadersRead, cancellationToken).ConfigureAwait(false);
+                    var disposeResponse = false;
+                    try
+                    {
+                        var headers = System.Linq.Enumerable.ToDictionary(response.Headers, h_ => h_.Key, h_ => h_.Value);
+                        if (response.Content != null && response.Content.Headers != null)
+                        {
+                            foreach (var item_ in response.Content.Headers)
+                                headers[item_.Key] = item_.Value;
+                        }
+
+                        ProcessResponse(httpClient, response);
+
+                        var status_ = (int)response.StatusCode;
+
+                        if (status_ == 200)
+                        {
+                            var objectResponse_ = await ReadObjectResponseAsync<BlobFileAccessDto>(response, headers, cancellationToken).ConfigureAwait(false);
+                            if (objectResponse_.Object == null)
+                            {
+                                var nullException = new Microsoft.Rest.HttpOperationException(string.Format("Response was null, but status code was '{0}' which was not expected.", status_));
+                                nullException.Request = new Microsoft.Rest.HttpRequestMessageWrapper(request, null);
+                                nullException.Response = new Microsoft.Rest.HttpResponseMessageWrapper(response, null);
+                                request.Dispose();
+                                throw nullException;
+                            }
+
+                            return new Microsoft.Rest.HttpOperationResponse<BlobFileAccessDto>()
+                            {
+                                Request = request,
+                                Response = response,
+                                Body = objectResponse_.Object
+                            };
+                        }
+                        else
+                        {
+                            var responseData_ = response.Content == null ? null : await response.Content.ReadAsStringAsync().ConfigureAwait(false);
+                            var exception = new Microsoft.Rest.HttpOperationException(string.Format("Operation returned invalid status code '{0}'.", status_));
+                            exception.Request = new Microsoft.Rest.HttpRequestMessageWrapper(request, null);
+                            exception.Response = new Microsoft.Rest.HttpResponseMessageWrapper(response, responseData_);
+                            request.Dispose();
+                            if (response != null)
+                                response.Dispose();
+                            throw exception;
+                        }
+                    }
+                    finally
+                    {
+                        if (disposeResponse)
+                            response.Dispose();
+                    }
+                }
+            }
+            finally
+            {
+                if (disposeHttpClient)
+                    httpClient.Dispose();
+            }
+        }
+
+        /// <returns>Success</returns>
+        /// <exception cref="Microsoft.Rest.HttpOperationException">A server side error occurred.</exception>
+        public virtual async System.Threading.Tasks.Task<Microsoft.Rest.HttpOperationResponse> CleanupAsync(System.Guid jobKey, string api_version = null, System.Threading.CancellationToken cancellationToken = default)
+        {
+            var p = new System.Text.StringBuilder();
+            p.Append("api/AutopilotForRobotsData/{jobKey}");
+            p.Replace("{jobKey}", System.Uri.EscapeDataString(ConvertToString(jobKey, System.Globalization.CultureInfo.InvariantCulture)));
+            var httpClient = _httpClient;
+            var disposeHttpClient = false;
+            try
+            {
+                using (var request = new System.Net.Http.HttpRequestMessage())
+                {
+                    if (api_version != null)
+                        request.Headers.TryAddWithoutValidation("api-version", ConvertToString(api_version, System.Globalization.CultureInfo.InvariantCulture));
+
+                    request.Method = new System.Net.Http.HttpMethod("DELETE");
+
+                    PrepareRequest(httpClient, request, p);
+
+                    var url_ = p.ToString();
+                    request.RequestUri = new System.Uri(url_, System.UriKind.RelativeOrAbsolute);
+
+                    PrepareRequest(httpClient, request, url_);
+
+                    var response = await httpClient.SendAsync(request, System.Net.Http.HttpCompletionOption.ResponseHeadersRead, cancellationToken).ConfigureAwait(false);
+                    var disposeResponse = false;
+                    try
+                    {
+                        var headers = System.Linq.Enumerable.ToDictionary(response.Headers, h_ => h_.Key, h_ => h_.Value);
+                        if (response.Content != null && response.Content.Headers != null)
+                        {
+                            foreach (var item_ in response.Content.Headers)
+                                headers[item_.Key] = item_.Value;
+                        }
+
+                        ProcessResponse(httpClient, response);
+
+                        var status_ = (int)response.StatusCode;
+
+                        if (status_ == 204)
+                        {
+                            return new Microsoft.Rest.HttpOperationResponse()
+                            {
+                                Response = response,
+                            };
+                        }
+                        else
+                        {
+                            var responseData_ = response.Content == null ? null : await response.Content.ReadAsStringAsync().ConfigureAwait(false);
+                            var exception = new Microsoft.Rest.HttpOperationException(string.Format("Operation returned invalid status code '{0}'.", status_));
+                            exception.Request = new Microsoft.Rest.HttpRequestMessageWrapper(request, null);
+                            exception.Response = new Microsoft.Rest.HttpResponseMessageWrapper(response, responseData_);
+                            request.Dispose();
+                            if (response != null)
+                                response.Dispose();
+                            throw exception;
+                        }
+                    }
+                    finally
+                    {
+                        if (disposeResponse)
+                            response.Dispose();
+                    }
+                }
+            }
+            finally
+            {
+                if (disposeHttpClient)
+                    httpClient.Dispose();
+            }
+        }
+
+        /// <returns>Success</returns>
+        /// <exception cref="Microsoft.Rest.HttpOperationException">A server side error occurred.</exception>
+        public virtual async System.Threading.Tasks.Task<Microsoft.Rest.HttpOperationResponse> ZipAsync(System.Guid jobKey, string directoryPrefix = null, string api_version = null, System.Threading.CancellationToken cancellationToken = default)
+        {
+            var p = new System.Text.StringBuilder();
+            p.Append("api/AutopilotForRobotsData/{jobKey}/zip?");
+            p.Replace("{jobKey}", System.Uri.EscapeDataString(ConvertToString(jobKey, System.Globalization.CultureInfo.InvariantCulture)));            if (directoryPrefix != null)
+            {
+                p.Append(System.Uri.EscapeDataString("directoryPrefix")).Append('=').Append(System.Uri.EscapeDataString(ConvertToString(directoryPrefix, System.Globalization.CultureInfo.InvariantCulture))).Append('&');
+            }
+            p.Length--;
+
+            var httpClient = _httpClient;
+            var disposeHttpClient = false;
+            try
+            {
+                using (var request = new System.Net.Http.HttpRequestMessage())
+                {
+                    if (api_version != null)
+                        request.Headers.TryAddWithoutValidation("api-version", ConvertToString(api_version, System.Globalization.CultureInfo.InvariantCulture));
+
+                    request.Method = new System.Net.Http.HttpMethod("GET");
+
+                    PrepareRequest(httpClient, request, p);
+
+                    var url_ = p.ToString();
+                    request.RequestUri = new System.Uri(url_, System.UriKind.RelativeOrAbsolute);
+
+                    PrepareRequest(httpClient, request, url_);
+
+                    var response = await httpClient.SendAsync(request, System.Net.Http.HttpCompletionOption.ResponseHeadersRead, cancellationToken).ConfigureAwait(false);
+                    var disposeResponse = false;
+                    try
+                    {
+                        var headers = System.Linq.Enumerable.ToDictionary(response.Headers, h_ => h_.Key, h_ => h_.Value);
+                        if (response.Content != null && response.Content.Headers != null)
+                        {
+                            foreach (var item_ in response.Content.Headers)
+                                headers[item_.Key] = item_.Value;
+                        }
+
+                        ProcessResponse(httpClient, response);
+
+                        var status_ = (int)response.StatusCode;
+
+                        if (status_ == 200)
+                        {
+                            return new Microsoft.Rest.HttpOperationResponse()
+                            {
+                                Response = response,
+                            };
+                        }
+                        else
+                        {
+                            var responseData_ = response.Content == null ? null : await response.Content.ReadAsStringAsync().ConfigureAwait(false);
+                            var exception = new Microsoft.Rest.HttpOperationException(string.Format("Operation returned invalid status code '{0}'.", status_));
+                            exception.Request = new Microsoft.Rest.HttpRequestMessageWrapper(request, null);
+                            exception.Response = new Microsoft.Rest.HttpResponseMessageWrapper(response, responseData_);
+                            request.Dispose();
+                            if (response != null)
+                                response.Dispose();
+                            throw exception;
+                        }
+                    }
+                    finally
+                    {
+                        if (disposeResponse)
+                            response.Dispose();
+                    }
+                }
+            }
+            finally
+            {
+                if (disposeHttpClient)
+                    httpClient.Dispose();
+            }
+        }
+
+
+        public bool ReadResponseAsString { get; set; }
+
+        protected struct ObjectResponseResult<T>
+        {
+            public ObjectResponseResult(T responseObject, string responseText)
+            {
+                this.Object = responseObject;
+                this.Text = responseText;
+            }
+
+            public T Object { get; }
+
+            public string Text { get; }
+        }
+
+        protected virtual async Task<ObjectResponseResult<T>> ReadObjectResponseAsync<T>(HttpResponseMessage response, IReadOnlyDictionary<string, IEnumerable<string>> headers, System.Threading.CancellationToken cancellationToken)
+        {
+            if (response == null || response.Content == null)
+            {
+                return new ObjectResponseResult<T>(default(T), string.Empty);
+            }
+
+            if (ReadResponseAsString)
+            {
+                var responseText = await response.Content.ReadAsStringAsync().ConfigureAwait(false);
+                try
+                {
+                    var typedBody = Newtonsoft.Json.JsonConvert.DeserializeObject<T>(responseText, JsonSerializerSettings);
+                    return new ObjectResponseResult<T>(typedBody, responseText);
+                }
+                catch (Newtonsoft.Json.JsonException exception)
+                {
+                    var message = "Could not deserialize the response body string as " + typeof(T).FullName + ".";
+                    throw new Microsoft.Rest.HttpOperationException(message, exception) { Response = new HttpResponseMessageWrapper(response, responseText) };
+                }
+            }
+            else
+            try
+            {
+                using (var responseStream = await response.Content.ReadAsStreamAsync().ConfigureAwait(false))
+                using (var streamReader = new System.IO.StreamReader(responseStream))
+                using (var jsonTextReader = new Newtonsoft.Json.JsonTextReader(streamReader))
+                {
+                    var serializer = Newtonsoft.Json.JsonSerializer.Create(JsonSerializerSettings);
+                    var typedBody = serializer.Deserialize<T>(jsonTextReader);
+                    return new ObjectResponseResult<T>(typedBody, string.Empty);
+                }
+            }
+            catch (Newtonsoft.Json.JsonException exception)
+            {
+                var message = "Could not deserialize the response body stream as " + typeof(T).FullName + ".";
+                throw new Microsoft.Rest.HttpOperationException(message, exception) { Response = new HttpResponseMessageWrapper(response, null) };
+            }
+        }
+
+		private string ConvertToString(object value, System.Globalization.CultureInfo cultureInfo)
+		{
+			if (value == null)
+			{
+				return "";
+			}
+
+			if (value is System.Enum)
+			{
+				string name = System.Enum.GetName(value.GetType(), value);
+				if (name != null)
+				{
+					var field = System.Reflection.IntrospectionExtensions.GetTypeInfo(value.GetType()).GetDeclaredField(name);
+					if (field != null)
+					{
+						var attribute = System.Reflection.CustomAttributeExtensions.GetCustomAttribute(field, typeof(System.Runtime.Serialization.EnumMemberAttribute))
+							as System.Runtime.Serialization.EnumMemberAttribute;
+						if (attribute != null)
+						{
+							return attribute.Value != null ? attribute.Value : name;
+						}
+					}
+
+					var converted = System.Convert.ToString(System.Convert.ChangeType(value, System.Enum.GetUnderlyingType(value.GetType()), cultureInfo));
+					return converted == null ? string.Empty : converted;
+				}
+			}
+			else if (value is bool)
+			{
+				return System.Convert.ToString((bool)value, cultureInfo).ToLowerInvariant();
+			}
+			else if (value is byte[])
+			{
+				return System.Convert.ToBase64String((byte[]) value);
+			}
+			else if (value.GetType().IsArray)
+			{
+				var array = System.Linq.Enumerable.OfType<object>((System.Array) value);
+				return string.Join(",", System.Linq.Enumerable.Select(array, o => ConvertToString(o, cultureInfo)));
+			}
+
+            var result = System.Convert.ToString(value, cultureInfo);
+            return result == null ? "" : result;
+		}
+	}
+}

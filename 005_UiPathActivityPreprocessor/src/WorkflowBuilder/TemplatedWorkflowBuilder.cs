@@ -10,6 +10,7 @@ using System.Activities.Presentation.ViewState;
 using System.Activities.Statements;
 using System.Activities.Validation;
 using System.Diagnostics;
+using Activity = System.Activities.Activity;
 using Microsoft.VisualBasic.Activities;
 using System.Xaml;
 using System.Runtime.CompilerServices;

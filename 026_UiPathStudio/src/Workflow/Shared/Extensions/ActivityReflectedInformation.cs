@@ -13,6 +13,7 @@ using System.Activities.Statements;
 using System.Activities.Validation;
 using System.ComponentModel;
 using System.Diagnostics;
+using Activity = System.Activities.Activity;
 
 using UiPath.Studio.Shared.Extensions;
 

@@ -151,6 +151,7 @@ namespace System.Activities.XamlIntegration
             }
             if (activity is ITextExpression expression && activity is ActivityWithResult withResult)
             {
+                var text = expression.ExpressionText ?? string.Empty;
                 var resultType = withResult.ResultType;
                 var isReference = resultType.IsGenericType && resultType.GetGenericTypeDefinition() == typeof(Location<>);
                 found.Add(new ScopedExpression
@@ -158,7 +159,7 @@ namespace System.Activities.XamlIntegration
                     Expression = expression,
                     ResultType = isReference ? resultType.GetGenericArguments()[0] : resultType,
                     IsReference = isReference,
-                    Scope = scope,
+                    Scope = scope.Where(s => System.Text.RegularExpressions.Regex.IsMatch(text, $@"(?<![\w.]){System.Text.RegularExpressions.Regex.Escape(s.Name)}(?!\w)")).ToList(),
                 });
             }
             var inner = scope;
@@ -168,9 +169,51 @@ namespace System.Activities.XamlIntegration
                 inner = scope.Where(s => variables.All(v => v.Name != s.Name))
                     .Concat(variables.Where(v => !string.IsNullOrEmpty(v.Name)).Select(v => (v.Name, v.Type))).ToList();
             }
+            var handlers = DelegatesOf(activity).Where(d => d.Handler != null)
+                .GroupBy(d => d.Handler).ToDictionary(g => g.Key, g => g.First());
             foreach (var child in WorkflowInspectionServices.GetActivities(activity))
             {
-                Visit(child, inner, found, seen);
+                var childScope = inner;
+                if (handlers.TryGetValue(child, out var owner))
+                {
+                    var arguments = owner.DelegateArguments.Where(a => !string.IsNullOrEmpty(a.Name)).ToList();
+                    childScope = inner.Where(s => arguments.All(a => a.Name != s.Name)).Concat(arguments.Select(a => (a.Name, a.Type))).ToList();
+                }
+                Visit(child, childScope, found, seen);
+            }
+        }
+
+        /// <summary>The delegates an activity holds, directly or in the items of its collections (a TryCatch's catches).</summary>
+        private static IEnumerable<ActivityDelegate> DelegatesOf(object owner, bool nested = false)
+        {
+            foreach (var property in owner.GetType().GetProperties(BindingFlags.Public | BindingFlags.Instance))
+            {
+                if (property.GetIndexParameters().Length > 0)
+                {
+                    continue;
+                }
+                var value = property.GetValue(owner);
+                if (value is ActivityDelegate activityDelegate)
+                {
+                    yield return activityDelegate;
+                }
+                else if (!nested && value is System.Collections.IEnumerable items && value is not string)
+                {
+                    foreach (var item in items)
+                    {
+                        if (item is ActivityDelegate itemDelegate)
+                        {
+                            yield return itemDelegate;
+                        }
+                        else if (item != null && item is not Activity && item is not Variable && item is not Argument)
+                        {
+                            foreach (var inner in DelegatesOf(item, true))
+                            {
+                                yield return inner;
+                            }
+                        }
+                    }
+                }
             }
         }
 

@@ -607,7 +607,7 @@ namespace System.Activities.XamlIntegration
             var children = member.Elements().ToList();
             if (children.Count == 1)
             {
-                return TryReadObject(children[0], null) ?? (object)children[0];
+                return children[0].Name == XName.Get("Null", XamlNamespace) ? null : TryReadObject(children[0], null) ?? (object)children[0];
             }
             return children.Count == 0 ? member.Value : member;
         }

@@ -28,7 +28,9 @@ namespace System.Activities
         [Browsable(false)]
         protected virtual Func<Activity> Implementation { get; set; }
 
-        internal Func<Activity> ImplementationAccessor => Implementation;
+        /// <summary>The variables the activity declares (its Variables collection, where it has one).</summary>
+        internal IList<Variable> RuntimeVariables =>
+            (GetType().GetProperty("Variables", Type.EmptyTypes)?.GetValue(this) as IEnumerable<Variable>)?.ToList() ?? new List<Variable>();
 
         [Browsable(false)]
         protected Collection<Constraint> Constraints { get; }

@@ -163,8 +163,8 @@ namespace System.Activities.XamlIntegration
                 });
             }
             var inner = scope;
-            var variables = activity.GetType().GetProperty("Variables")?.GetValue(activity) as IEnumerable<Variable>;
-            if (variables != null && variables.Any())
+            var variables = activity.RuntimeVariables;
+            if (variables.Count > 0)
             {
                 inner = scope.Where(s => variables.All(v => v.Name != s.Name))
                     .Concat(variables.Where(v => !string.IsNullOrEmpty(v.Name)).Select(v => (v.Name, v.Type))).ToList();

@@ -127,6 +127,10 @@ namespace System.Activities.XamlIntegration
                         property.Attributes.Add(value);
                     }
                 }
+                foreach (var attached in member.Attributes().Where(a => a.Name.LocalName.Contains('.')))
+                {
+                    AttachedProperties.SetValue(property, attached.Name.LocalName, attached.Value);
+                }
                 workflow.Properties.Add(property);
             }
 

@@ -1,4 +1,3 @@
-using System = global::System;
 
 namespace UiPath.Orchestrator.Web.ClientV3
 {

@@ -1,4 +1,3 @@
-using System = global::System;
 
 namespace UiPath.Orchestrator.Web.ClientV3 {
     #pragma warning disable 108 // Disable "CS0108 '{derivedDto}.ToJson()' hides inherited member '{dtoBase}.ToJson()'. Use the new keyword if hiding was intended." when an extension property is named ToJson.

@@ -11,7 +11,6 @@
 
 using Newtonsoft.Json;
 using Newtonsoft.Json.Converters;
-using System = global::System;
 
 #nullable enable
 

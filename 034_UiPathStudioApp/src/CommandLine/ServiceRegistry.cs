@@ -8,5 +8,6 @@ public static class ServiceRegistry
     {
         serviceLocator.RegisterType<ICommandLineExecutionContext, CommandLineExecutionContext>();
         serviceLocator.RegisterType<ICommandLineExecutionContextSerializer, CommandLineExecutionContextSerializer>();
+        serviceLocator.RegisterType<ICommandLineService, CommandLineService>();
     }
 }

@@ -1,0 +1,32 @@
+using UiPath.Studio.App.CommandLine;
+using UiPath.Studio.App.Wrappers;
+using UiPath.Studio.Contracts;
+
+namespace UiPath.Studio.CommandLine;
+
+public static class Program
+{
+    public static async Task<int> Main(string[] args)
+    {
+        using var serviceLocator = CreateServiceLocator();
+        var result = await serviceLocator.ResolveType<ICommandLineService>().TryExecute(args);
+        if (!string.IsNullOrEmpty(result.Message))
+        {
+            Console.WriteLine(result.Message);
+        }
+
+        return result.ExitCode;
+    }
+
+    /// <summary>
+    /// Builds the service locator the way the standalone factories do, with the command line and its verbs.
+    /// </summary>
+    public static IServiceLocator CreateServiceLocator()
+    {
+        var serviceLocator = App.ServiceLocator.ServiceLocator.New();
+        ConsoleWrapper.Register(serviceLocator);
+        serviceLocator.RegisterType<IEnvironment, EnvironmentWrapper>();
+        App.CommandLine.ServiceRegistry.Register(serviceLocator);
+        return serviceLocator;
+    }
+}

@@ -55,7 +55,7 @@ namespace UiPath.Orchestrator.Web.ClientV3
 		public static QueueItemDataDto CreateRandomData(string queueName) {
 			return new QueueItemDataDto {
 				Name = queueName,
-				Priority = Priority.Normal,
+				Priority = global::UiPath.Orchestrator.Web.ClientV3.Priority.Normal,
 				Reference = RandomResourceGenerator.RandomString(5)
 			};
 		}

@@ -19,9 +19,18 @@ namespace UiPath.Orchestrator.Web.ClientV3
     public partial class ODataValueOfString { }
     public partial class ResponseDictionaryDto { }
     public partial class SolutionResult { }
-    public partial class TagDto { }
+    public partial class TagDto
+    {
+        public static TagDto CreateRandom()
+        {
+            return new TagDto { Name = Helpers.RandomResourceGenerator.RandomString(10) };
+        }
 
-    public enum AutomationType { }
+        [JsonProperty("Name", Required = Required.Default, NullValueHandling = NullValueHandling.Ignore)]
+        public string Name { get; set; }
+    }
+
+    public enum AutomationType { Any }
     public enum DataVariationContentType { }
     public enum InstallState { }
     public enum RetentionAction { }

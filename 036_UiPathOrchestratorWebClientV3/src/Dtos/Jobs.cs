@@ -75,7 +75,11 @@ namespace UiPath.Orchestrator.Web.ClientV3
     public partial class VideoRecordingIdentifierDto { }
     public partial class VideoRecordingSettingsDto { }
     public partial class VideoRetentionSettingsDto { }
-    public partial class WebhookEventDto { }
+    public partial class WebhookEventDto
+    {
+        [JsonProperty("EventType", Required = Required.Default, NullValueHandling = NullValueHandling.Ignore)]
+        public string EventType { get; set; }
+    }
 
     public enum FinishedJobsTableSortableColumn { }
     public enum JobPriority { }

@@ -59,7 +59,7 @@ namespace UiPath.Orchestrator.Web.ClientV3
     public partial class UnprocessedItemsCounts { }
 
     public enum BackgroundTaskQueueName { }
-    public enum Priority { }
+    public enum Priority { Normal }
     public enum QueueSlaPredictionSortableColumn { }
     public enum QueuesTableSortableColumn { }
     public enum ReportingUnit { }

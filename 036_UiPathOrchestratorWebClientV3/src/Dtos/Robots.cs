@@ -79,16 +79,16 @@ namespace UiPath.Orchestrator.Web.ClientV3
     public partial class UpdateInfoDto { }
     public partial class UserTokenPayload { }
 
-    public enum MachineScope { }
+    public enum MachineScope { Default, Serverless }
     public enum MachineServerlessLicensingModel { }
-    public enum MachineTargetFramework { }
-    public enum MachineType { }
+    public enum MachineTargetFramework { Portable }
+    public enum MachineType { Template }
     public enum RemoteControlAccess { }
-    public enum RobotHostingType { }
+    public enum RobotHostingType { Floating }
     public enum RobotProvisionType { }
     public enum RobotSize2 { }
     public enum RobotTableSortableColumn { }
-    public enum RobotType { }
-    public enum RobotType2 { }
+    public enum RobotType { NonProduction }
+    public enum RobotType2 { Attended, TestAutomation }
     public enum RuntimesTableSortableColumn { }
 }

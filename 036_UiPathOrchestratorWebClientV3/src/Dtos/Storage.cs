@@ -50,6 +50,24 @@ namespace UiPath.Orchestrator.Web.ClientV3
 
     public enum AllFeedsQueryFeedType { }
     public enum CredentialStoreResourceType2 { }
-    public enum CredentialType { }
+    public enum CredentialType { Default, None, Orchestrator }
     public enum CredentialsProxyResourceType2 { }
+
+    public partial class BlobFileDto
+    {
+        [JsonProperty("FullPath", Required = Required.Default, NullValueHandling = NullValueHandling.Ignore)]
+        public string FullPath { get; set; }
+
+        [JsonProperty("Size", Required = Required.Default, NullValueHandling = NullValueHandling.Ignore)]
+        public long? Size { get; set; }
+    }
+
+    public partial class BlobFileAccessDto
+    {
+        [JsonProperty("Uri", Required = Required.Default, NullValueHandling = NullValueHandling.Ignore)]
+        public string Uri { get; set; }
+
+        [JsonProperty("Verb", Required = Required.Default, NullValueHandling = NullValueHandling.Ignore)]
+        public string Verb { get; set; }
+    }
 }

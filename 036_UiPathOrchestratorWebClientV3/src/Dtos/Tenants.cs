@@ -14,7 +14,11 @@ namespace UiPath.Orchestrator.Web.ClientV3
     public partial class ConnectionDto { }
     public partial class EntityModelPaginationResult { }
     public partial class ExecutionSettingsConfiguration { }
-    public partial class ExecutionSettingsValues { }
+    public partial class ExecutionSettingsValues
+    {
+        [JsonExtensionData]
+        public System.Collections.Generic.IDictionary<string, object> AdditionalProperties { get; set; }
+    }
     public partial class FolderAssignment { }
     public partial class FolderValidationResult { }
     public partial class HostAvailabilityDto { }
@@ -24,7 +28,24 @@ namespace UiPath.Orchestrator.Web.ClientV3
     public partial class ListResultDtoOfNameValueDto { }
     public partial class LookupResponse { }
     public partial class MaintenanceSetting { }
-    public partial class MaintenanceWindowDto { }
+    public partial class MaintenanceWindowDto
+    {
+        [JsonProperty("Enabled", Required = Required.Default, NullValueHandling = NullValueHandling.Ignore)]
+        public bool? Enabled { get; set; }
+
+        [JsonProperty("JobStopStrategy", Required = Required.Default, NullValueHandling = NullValueHandling.Ignore)]
+        [JsonConverter(typeof(StringEnumConverter))]
+        public JobStopStrategy? JobStopStrategy { get; set; }
+
+        [JsonProperty("CronExpression", Required = Required.Default, NullValueHandling = NullValueHandling.Ignore)]
+        public string CronExpression { get; set; }
+
+        [JsonProperty("TimezoneId", Required = Required.Default, NullValueHandling = NullValueHandling.Ignore)]
+        public string TimezoneId { get; set; }
+
+        [JsonProperty("Duration", Required = Required.Default, NullValueHandling = NullValueHandling.Ignore)]
+        public int? Duration { get; set; }
+    }
     public partial class MigrationClient { }
     public partial class ODataValueOfIEnumerableOfAnonymizationResult { }
     public partial class ODataValueOfIEnumerableOfConfigurationEntry { }

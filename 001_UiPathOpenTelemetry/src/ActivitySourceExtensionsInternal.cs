@@ -43,12 +43,4 @@ internal static class ActivitySourceExtensionsInternal
 
         return result;
     }
-
-    /// <summary>
-    /// Any non-null value under the marker key counts, not only "true".
-    /// </summary>
-    internal static bool IsCustomEvent(this Activity activity)
-    {
-        return activity.GetCustomProperty(IsCustomEventTag) is not null;
-    }
 }

@@ -25,7 +25,7 @@ namespace UiPath.Shared
                 var sid = new SecurityIdentifier(WellKnownSidType.WorldSid, null);
                 ms.SetAccessRule(new MutexAccessRule(sid, MutexRights.Synchronize | MutexRights.Modify, AccessControlType.Allow));
             }
-            _singleInstance = new Mutex(false, syncName, out bool createdNew, ms);
+            _singleInstance = MutexAcl.Create(false, syncName, out bool createdNew, ms);
             return createdNew;
         }
 

@@ -2,7 +2,6 @@ using System.Security.AccessControl;
 using System.Security.Principal;
 using System.Threading;
 using UiPath.Shared.Events;
-using UiPath.Tracing;
 
 namespace UiPath.Shared
 {
@@ -40,7 +39,7 @@ namespace UiPath.Shared
 
             // The mutex is not owned; existence alone marks the instance, so createdNew false
             // means another instance already holds the name.
-            _singleInstance = new Mutex(false, syncName, out bool createdNew, security);
+            _singleInstance = MutexAcl.Create(false, syncName, out bool createdNew, security);
 
             return createdNew;
         }

@@ -30,7 +30,7 @@ public static class SuppressTracing
         {
 #pragma warning disable E2E0009
             // actually uses E2E, but can't name the variables to avoid recursion
-            _activity = E2ETracing.Tracer.TraceActivity("Suppress:" + callerMember.ImplicitActivityName(callerFilePath));
+            _activity = E2ETracing.Tracer.TraceActivity("Suppress:" + IE2ETracingExtensions.ImplicitActivityName(callerMember, callerFilePath));
 #pragma warning restore E2E0009
             _previous = _suppressed.Value;
             _suppressed.Value = true;

@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Linq;
 using System.ServiceProcess;
-using UiPath.Tracing;
 
 namespace UiPath.Shared.Configuration
 {

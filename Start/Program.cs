@@ -1,3 +1,4 @@
+using UiPath.Packaging.E2ETracing;
 using UiPath.Studio.App.CommandLine;
 using UiPath.Studio.App.Wrappers;
 using UiPath.Studio.Contracts;
@@ -8,6 +9,8 @@ public static class Program
 {
     public static async Task<int> Main(string[] args)
     {
+        // The run's end-to-end tracing scope (part 010).
+        await using var tracing = MainE2EScope.Create();
         using var serviceLocator = CreateServiceLocator();
         var result = await serviceLocator.ResolveType<ICommandLineService>().TryExecute(args);
         if (!string.IsNullOrEmpty(result.Message))

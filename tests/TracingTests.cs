@@ -1,10 +1,13 @@
 using System.Diagnostics;
+using System.IO.Compression;
 using System.Net;
 using System.Net.Sockets;
 using Microsoft.Extensions.Logging;
 using OpenTelemetry.Trace;
 using UiPath.ErrorInfo;
 using UiPath.OpenTelemetry;
+using UiPath.OpenTelemetry.ApplicationInsights;
+using UiPath.OpenTelemetry.Contracts;
 using UiPath.Packaging.E2ETracing;
 using Xunit;
 
@@ -43,10 +46,7 @@ public class TracingTests
     {
         var exported = new List<Activity>();
         await using var host = StartTracer(exported);
-        var listener = new TcpListener(IPAddress.Loopback, 0);
-        listener.Start();
-        var url = $"http://127.0.0.1:{((IPEndPoint)listener.LocalEndpoint).Port}/";
-        listener.Stop();
+        var url = $"http://127.0.0.1:{FreePort()}/";
         using var client = new HttpClient();
 
         await Assert.ThrowsAsync<HttpRequestException>(() => client.GetAsync(url + "traced"));
@@ -87,6 +87,60 @@ public class TracingTests
             Environment.SetEnvironmentVariable(E2EConsts.EnvironmentTraceId, null);
             Environment.SetEnvironmentVariable(E2EConsts.EnvironmentSpanId, null);
         }
+    }
+
+    [Fact]
+    public async Task SpansAndCustomEventsReachApplicationInsights()
+    {
+        // Stands in for the Application Insights ingestion endpoint, on this machine.
+        var port = FreePort();
+        using var ingestion = new HttpListener();
+        ingestion.Prefixes.Add($"http://127.0.0.1:{port}/");
+        ingestion.Start();
+        var received = new List<string>();
+        _ = Task.Run(async () =>
+        {
+            while (ingestion.IsListening)
+            {
+                var context = await ingestion.GetContextAsync();
+                var body = context.Request.Headers["Content-Encoding"] == "gzip"
+                    ? new GZipStream(context.Request.InputStream, CompressionMode.Decompress)
+                    : context.Request.InputStream;
+                var text = await new StreamReader(body).ReadToEndAsync();
+                lock (received) received.Add(text);
+                context.Response.StatusCode = 200;
+                context.Response.Close();
+            }
+        });
+
+        var options = new ApplicationInsightsExporterOptions
+        {
+            ConnectionString = $"InstrumentationKey=11111111-2222-3333-4444-555555555555;IngestionEndpoint=http://127.0.0.1:{port}/",
+            DeveloperMode = true,
+        };
+        await using (var host = ActivityTracer.Start(builder => builder.AddExporter(ApplicationInsightsExporter.Create(options))))
+        {
+            var source = new ActivitySource(ManagedSources.GetActivitySourceName("Tests"));
+            source.TrackCustomEvent("ProjectPublished", new Dictionary<string, object> { ["packageId"] = "Invoice" });
+            source.StartActivity("PackProject", ActivityKind.Server)?.Dispose();
+            Assert.True(await host.ForceFlush(TimeSpan.FromSeconds(10)));
+
+            for (var i = 0; i < 100 && !Received("PackProject"); i++) await Task.Delay(100);
+        }
+
+        Assert.Contains(received, r => r.Contains("\"EventData\"") && r.Contains("ProjectPublished") && r.Contains("Invoice"));
+        Assert.Contains(received, r => r.Contains("\"RequestData\"") && r.Contains("PackProject"));
+
+        bool Received(string name) { lock (received) return received.Any(r => r.Contains(name)); }
+    }
+
+    private static int FreePort()
+    {
+        var listener = new TcpListener(IPAddress.Loopback, 0);
+        listener.Start();
+        var port = ((IPEndPoint)listener.LocalEndpoint).Port;
+        listener.Stop();
+        return port;
     }
 
     private sealed class ListLogger : ILogger<LoggerTraceListener>

@@ -557,7 +557,7 @@ namespace System.Activities.XamlIntegration
                 var generic = isReference ? typeof(VisualBasicReference<>) : typeof(VisualBasicValue<>);
                 return (ActivityWithResult)Activator.CreateInstance(generic.MakeGenericType(valueType), expression);
             }
-            if (isReference)
+            if (isReference || PlaceholderTypes.IsPlaceholder(valueType))
             {
                 return null;
             }
@@ -779,7 +779,7 @@ namespace System.Activities.XamlIntegration
                 found = FindClrType(clrNamespace + "." + clrName, assembly);
                 if (found == null && placeholder)
                 {
-                    found = PlaceholderTypes.Get(clrNamespace, clrName, assembly);
+                    found = PlaceholderTypes.Get(clrNamespace, clrName);
                 }
             }
             if (found == null)
@@ -788,7 +788,7 @@ namespace System.Activities.XamlIntegration
                 {
                     return null;
                 }
-                found = PlaceholderTypes.Get(xmlNamespace, clrName, null);
+                found = PlaceholderTypes.Get(xmlNamespace, clrName);
             }
             if (arguments.Length > 0)
             {
@@ -850,7 +850,9 @@ namespace System.Activities.XamlIntegration
         private static readonly Dictionary<string, Type> Types = new Dictionary<string, Type>();
         private static System.Reflection.Emit.ModuleBuilder _module;
 
-        internal static Type Get(string clrNamespace, string clrName, string assembly)
+        internal static bool IsPlaceholder(Type type) => type.Assembly.IsDynamic && type.Assembly.GetName().Name == AssemblyName;
+
+        internal static Type Get(string clrNamespace, string clrName)
         {
             var ns = clrNamespace.Contains("://") ? "Unresolved" : clrNamespace;
             var fullName = ns + "." + clrName;

@@ -1,8 +1,8 @@
 // Stand-in for the designer's attached view state (System.Activities.Presentation.ViewState,
 // .View.VirtualizedContainerService, .Expressions.ExpressionActivityEditor, .Annotations.Annotation):
-// values the designer keeps on workflow objects. The stand-in keeps them in a table beside each
-// object, without System.Xaml, so headless callers can read and copy them.
-using System.Runtime.CompilerServices;
+// values the designer keeps on workflow objects. The stand-in keeps them in the table beside each
+// object (the runtime stand-in's table of attached members, filled when a workflow file is read),
+// without System.Xaml, so headless callers can read and copy them.
 using System.Windows;
 
 namespace System.Activities.Presentation
@@ -23,43 +23,20 @@ namespace System.Activities.Presentation
         public override string ToString() => DeclaringType.Name + "." + MemberName;
     }
 
+    /// <summary>The values live in the runtime's attached-member table, where the workflow reader puts them.</summary>
     internal static class AttachedValues
     {
-        private static readonly ConditionalWeakTable<object, Dictionary<AttachedMember, object>> Table = new();
-
         public static T Get<T>(object instance, AttachedMember member)
         {
             if (instance == null)
             {
                 throw new ArgumentNullException(nameof(instance));
             }
-            lock (Table)
-            {
-                return Table.TryGetValue(instance, out var values) && values.TryGetValue(member, out var value) && value is T t
-                    ? t
-                    : default;
-            }
+            return AttachedProperties.GetValue<T>(instance, member.ToString());
         }
 
-        public static void Set(object instance, AttachedMember member, object value)
-        {
-            if (instance == null)
-            {
-                throw new ArgumentNullException(nameof(instance));
-            }
-            lock (Table)
-            {
-                var values = Table.GetOrCreateValue(instance);
-                if (value == null)
-                {
-                    values.Remove(member);
-                }
-                else
-                {
-                    values[member] = value;
-                }
-            }
-        }
+        public static void Set(object instance, AttachedMember member, object value) =>
+            AttachedProperties.SetValue(instance, member.ToString(), value);
     }
 }
 

@@ -6,8 +6,6 @@ namespace ActiproSoftware.Windows.Themes
 {
     public enum ThemeName
     {
-        Aero,
-        Classic,
         HighContrast,
         MetroLight,
         MetroDark,

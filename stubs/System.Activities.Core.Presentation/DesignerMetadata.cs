@@ -6,6 +6,8 @@ namespace System.Activities.Core.Presentation
 {
     public class DesignerMetadata : IRegisterMetadata
     {
-        public void Register() => MetadataStore.AddAttributeTable(new AttributeTableBuilder().CreateTable());
+        public void Register()
+        {
+        }
     }
 }

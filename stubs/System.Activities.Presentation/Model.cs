@@ -14,14 +14,10 @@ namespace System.Activities.Presentation.Model
         public abstract DependencyObject View { get; }
 
         public abstract ModelEditingScope BeginEdit(string description);
-
-        public abstract object GetCurrentValue();
     }
 
     public abstract class ModelProperty
     {
-        public abstract string Name { get; }
-
         public abstract ModelItem Parent { get; }
 
         public abstract ModelItemDictionary Dictionary { get; }
@@ -45,8 +41,6 @@ namespace System.Activities.Presentation.Model
     public abstract class ModelEditingScope : IDisposable
     {
         private bool _done;
-
-        public string Description { get; set; }
 
         public void Complete()
         {

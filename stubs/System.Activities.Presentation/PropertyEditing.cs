@@ -18,8 +18,6 @@ namespace System.Activities.Presentation.PropertyEditing
         public abstract string PropertyName { get; }
 
         public abstract string DisplayName { get; }
-
-        public abstract PropertyValue PropertyValue { get; }
     }
 
     public abstract class PropertyValue
@@ -38,8 +36,6 @@ namespace System.Activities.Presentation.PropertyEditing
 
     public abstract class DialogPropertyValueEditor : PropertyValueEditor
     {
-        public DataTemplate DialogEditorTemplate { get; set; }
-
         public virtual void ShowDialog(PropertyValue propertyValue, IInputElement commandSource)
         {
         }

@@ -10,22 +10,19 @@ namespace System.Activities.Presentation.Validation
         ModelChange,
     }
 
+    /// <summary>Validates the workflow open in the designer; the stand-in designer shows no errors, so a run finds none.</summary>
     public class ValidationService
     {
-        private bool _active = true;
+        public void DeactivateValidation()
+        {
+        }
 
-        public event EventHandler ValidationCompleted;
-
-        public void DeactivateValidation() => _active = false;
-
-        public void ActivateValidation() => _active = true;
+        public void ActivateValidation()
+        {
+        }
 
         public void ValidateWorkflow(ValidationReason reason)
         {
-            if (_active)
-            {
-                ValidationCompleted?.Invoke(this, EventArgs.Empty);
-            }
         }
     }
 }

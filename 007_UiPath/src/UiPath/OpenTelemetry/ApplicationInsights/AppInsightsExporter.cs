@@ -18,6 +18,8 @@ using UiPath.OpenTelemetry.ApplicationInsights.Internals;
 
 namespace UiPath.OpenTelemetry.ApplicationInsights
 {
+    using TelemetryClient = Microsoft.ApplicationInsights.TelemetryClient;
+
     internal sealed class AppInsightsExporter : BaseExporter<Activity>
     {
         public const string DefaultResponseCode = "200";

@@ -46,7 +46,7 @@ internal sealed class Client : ITelemetryClient
         item.Properties[PredefinedProperties.OSVersion] = new PropertyValue<string>(Environment.OSVersion.ToString());
 
         var container = _config.Containers.Find(c => c.Name == item.Container);
-        if (container is { IsPIISent: false })
+        if (container is not { IsPIISent: true })
         {
             item.RemoveProperties((_, value) => value.Sensitive);
         }

@@ -32,7 +32,7 @@ namespace TelemetryClient.Implementations.Configuration.Model
 
         public bool? IsEnabled { get; set; }
 
-        /// <summary>Unless set, properties marked sensitive are dropped before any outlet.</summary>
+        /// <summary>Unless set (or when an item's container is not configured), properties marked sensitive are dropped before any outlet.</summary>
         public bool IsPIISent { get; set; }
 
         public string DefaultEventOutlet { get; set; }

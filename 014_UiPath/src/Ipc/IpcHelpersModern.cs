@@ -24,7 +24,7 @@ namespace UiPath.Ipc;
 public static class IpcHelpersModern
 {
     public static TContract CreateProxyModern<TContract>(
-        TransportAndTimeout transportAndTimeout,
+        this TransportAndTimeout transportAndTimeout,
         ContractCollection callbacks = null,
         IServiceProvider provider = null,
         Action beforeConnect = null,

@@ -1,4 +1,5 @@
 using UiPath.Shared;
+using UiPath.Studio.Contracts.BaseClasses;
 
 namespace UiPath.Project
 {

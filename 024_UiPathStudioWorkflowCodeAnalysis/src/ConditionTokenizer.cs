@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using UiPath.Shared;
 using UiPath.Studio.Workflow.CodeAnalysis.CodeAnalysis;
 using UiPath.Studio.Workflow.CodeAnalysis.LocalizationResources;
+using UiPath.Studio.Contracts.BaseClasses;
 
 namespace UiPath.Studio.Workflow.CodeAnalysis
 {

@@ -10,6 +10,12 @@ namespace UiPath.Studio.Contracts
         /// <summary>
         /// Every time the object is requested, a different instance is created.
         /// </summary>
-        Transient
+        Transient,
+
+        // Older names that callers still use: the service locator treats SingleInstance as Singleton
+        // and the others as a new instance per resolution.
+        SingleInstance = Singleton,
+        Instance = Transient,
+        OncePerRequest = Transient
     }
 }

@@ -5,7 +5,7 @@
 using UiPath.Project;
 using UiPath.Studio.Contracts;
 using UiPath.Studio.Contracts.Project;
-using UiPath.Studio.Plugin.Workflow.Contracts.Publish;
+using UiPath.Studio.ProjectPackager.Publish.Models;
 
 namespace UiPath.Studio.ProjectPackager
 {

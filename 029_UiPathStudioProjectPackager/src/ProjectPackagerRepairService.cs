@@ -1,7 +1,7 @@
 using System.Diagnostics;
 using UiPath.Packaging.E2ETracing;
 using UiPath.Studio.JitAssemblyCompiler.AssemblyGeneration.Interfaces;
-using UiPath.Studio.Plugin.Workflow.Contracts.Publish;
+using UiPath.Studio.ProjectPackager.Publish.Models;
 using UiPath.Studio.ProjectPackager.Publish.Services;
 
 namespace UiPath.Studio.ProjectPackager;

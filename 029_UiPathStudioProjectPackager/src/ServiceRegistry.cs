@@ -35,7 +35,7 @@ using UiPath.Studio.JitAssemblyCompiler.Services;
 using UiPath.Studio.Orchestrator.Common.Services;
 using UiPath.Studio.Platform.PackageInfo.Models;
 using UiPath.Studio.Platform.PackageInfo.Services;
-using UiPath.Studio.Plugin.Workflow.Contracts.Publish;
+using UiPath.Studio.ProjectPackager.Publish.Models;
 using UiPath.Studio.Plugin.Workflow.Contracts.Publish.Interfaces;
 using UiPath.Studio.Plugin.Workflow.LocalTriggers.Transforms;
 using UiPath.Studio.ProjectCleanup;

@@ -16,6 +16,7 @@ using UiPath.Studio.Workflow.Shared.Utilities;
 using UiPath.Workflow.StandaloneAnalyzer.ExternalProcess;
 using UiPath.Workflow.StandaloneAnalyzer.Interfaces;
 using UiPath.Workflow.StandaloneAnalyzer.Local;
+using LogEventArgs = UiPath.Studio.Contracts.Logs.LogEventArgs;
 
 namespace UiPath.Workflow.StandaloneAnalyzer;
 

@@ -1,8 +1,9 @@
 using System;
+using System.Threading;
 
 namespace UiPath.Shared
 {
-    public static class ExceptionExtensions
+    public static class ExceptionMethods
     {
         /// <summary>
         /// Writes the exception to trace output and returns the same text, for example
@@ -14,6 +15,36 @@ namespace UiPath.Shared
             var message = $"{prefix}{exception}, HResult {exception.HResult}";
             System.Diagnostics.Trace.TraceError(message);
             return message;
+        }
+
+        /// <summary>
+        /// Runs the action, and again after <paramref name="delayInMs"/> each time it throws, at most
+        /// <paramref name="retryCount"/> times in all. The last failure is thrown when
+        /// <paramref name="throwOnFailure"/> is set; each failure is traced when
+        /// <paramref name="traceExceptions"/> is set.
+        /// </summary>
+        public static void ExecuteWithRetry(Action action, int retryCount, int delayInMs, bool throwOnFailure = false, bool traceExceptions = true)
+        {
+            for (var attempt = 1; ; attempt++)
+            {
+                try
+                {
+                    action();
+                    return;
+                }
+                catch (Exception exception)
+                {
+                    if (traceExceptions)
+                        exception.Trace($"Attempt {attempt} of {retryCount}");
+                    if (attempt >= retryCount)
+                    {
+                        if (throwOnFailure)
+                            throw;
+                        return;
+                    }
+                }
+                Thread.Sleep(delayInMs);
+            }
         }
     }
 }

@@ -49,6 +49,7 @@ using UiPath.WorkflowProcessor.Common.Services;
 using UiPath.WorkflowProcessor.Common.Services.Helpers;
 using UiPath.WorkflowProcessor.Common.Utils.JsonOptions;
 using UiPath.WorkflowProcessor.Common.Utils.Progress;
+using LogEventArgs = UiPath.Studio.Contracts.Logs.LogEventArgs;
 
 using ICodedWorkflowFileSystemService = UiPath.Studio.CodedWorkflow.Shared.Interfaces.ICodedWorkflowFileSystemService;
 

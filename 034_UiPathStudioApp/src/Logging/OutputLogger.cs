@@ -4,6 +4,7 @@ using System.Diagnostics;
 
 using UiPath.Models;
 using UiPath.Studio.Contracts.Logs;
+using LogEventArgs = UiPath.Studio.Contracts.Logs.LogEventArgs;
 
 namespace UiPath.Studio.App.Logging
 {

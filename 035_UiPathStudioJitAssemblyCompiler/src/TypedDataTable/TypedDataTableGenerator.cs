@@ -9,7 +9,7 @@ using UiPath.Studio.JitAssemblyCompiler.Interfaces;
 using UiPath.Studio.JitAssemblyCompiler.JitAssemblyManager.Interfaces;
 using UiPath.Studio.JitAssemblyCompiler.TypedDataTable.Helpers;
 using UiPath.Studio.JitAssemblyCompiler.TypedDataTable.Interfaces;
-using UiPath.Studio.Plugin.Workflow.Contracts.Project;
+using UiPath.Studio.Contracts.Project;
 
 namespace UiPath.Studio.JitAssemblyCompiler.TypedDataTable;
 

@@ -15,7 +15,7 @@ using UiPath.Studio.CodedWorkflow.Shared.Utils;
 using UiPath.Studio.Contracts;
 using UiPath.Studio.JitAssemblyCompiler.AssemblyGeneration.Interfaces;
 using UiPath.Studio.JitAssemblyCompiler.CodedWorkflow;
-using UiPath.Studio.Plugin.Workflow.Contracts.Project;
+using UiPath.Studio.Contracts.Project;
 
 namespace UiPath.Studio.CodedWorkflow.Shared.Services.Jit;
 

@@ -6,7 +6,7 @@ using System.Threading.Tasks;
 using UiPath.Studio.Contracts;
 using UiPath.Project.ProjectData;
 using UiPath.Studio.Entities.Services;
-using UiPath.Studio.Plugin.Workflow.Contracts.Publish;
+using UiPath.Studio.ProjectPackager.Publish.Models;
 using UiPath.Studio.Shared;
 
 namespace UiPath.Studio.ProjectPackager.Packager.Services;

@@ -13,7 +13,7 @@ using UiPath.Studio.Contracts.Logs;
 using UiPath.Studio.Ipc.Shared;
 using UiPath.Studio.JitAssemblyCompiler.Interfaces;
 using UiPath.Studio.Plugin.Workflow.Contracts.AssemblyGenerator;
-using UiPath.Studio.Plugin.Workflow.Contracts.Project;
+using UiPath.Studio.Contracts.Project;
 using UiPath.Studio.Shared.Utilities;
 using UiPath.Studio.WebServiceRepair.Shared;
 using UiPath.Studio.WebServiceRepair.Shared.CLI;

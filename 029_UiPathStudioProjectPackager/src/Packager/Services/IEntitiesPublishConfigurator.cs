@@ -1,6 +1,6 @@
 using System.Threading;
 using System.Threading.Tasks;
-using UiPath.Studio.Plugin.Workflow.Contracts.Publish;
+using UiPath.Studio.ProjectPackager.Publish.Models;
 
 namespace UiPath.Studio.ProjectPackager.Packager.Services
 {

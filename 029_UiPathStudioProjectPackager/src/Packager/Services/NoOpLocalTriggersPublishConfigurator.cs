@@ -2,7 +2,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using UiPath.Studio.Contracts.Publish;
 using UiPath.Project;
-using UiPath.Studio.Plugin.Workflow.Contracts.Project;
+using UiPath.Studio.Contracts.Project;
 
 namespace UiPath.Studio.ProjectPackager.Packager.Services
 {

@@ -3,7 +3,7 @@ using UiPath.Shared;
 using UiPath.Studio.ProjectPackager.Publish.Services;
 using UiPath.Studio.Contracts;
 using UiPath.Studio.Contracts.Publish;
-using UiPath.Studio.Plugin.Workflow.Contracts.Publish;
+using UiPath.Studio.ProjectPackager.Publish.Models;
 
 namespace UiPath.Studio.ProjectPackager.Packager.Services;
 

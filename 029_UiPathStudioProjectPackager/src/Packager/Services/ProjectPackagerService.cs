@@ -22,7 +22,7 @@ using UiPath.Studio.Contracts.Packaging;
 using UiPath.Studio.Contracts.Profile;
 using UiPath.Studio.Contracts.Project;
 using UiPath.Studio.Contracts.Publish;
-using UiPath.Studio.Plugin.Workflow.Contracts.Publish;
+using UiPath.Studio.ProjectPackager.Publish.Models;
 using UiPath.Studio.ProjectCompiler.Interfaces;
 using UiPath.Studio.ProjectPackager.LocalizationResources;
 using UiPath.Studio.ProjectPackager.Packager.Models;

@@ -11,7 +11,6 @@ using UiPath.Studio.Contracts;
 using UiPath.Studio.Contracts.Project;
 using UiPath.Studio.Ipc.Shared;
 using UiPath.Studio.Plugin.Workflow.Contracts.ActivitiesGenerator;
-using UiPath.Studio.Plugin.Workflow.Contracts.Project;
 using UiPath.Studio.Shared.Utilities;
 using UiPath.Studio.WebServiceRepair.Shared;
 using UiPath.Studio.WebServiceRepair.Shared.CLI;

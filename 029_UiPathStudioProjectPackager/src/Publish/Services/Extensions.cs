@@ -1,7 +1,7 @@
 using NuGet;
 using UiPath.Project;
 using UiPath.Studio.Contracts.Project;
-using UiPath.Studio.Plugin.Workflow.Contracts.Publish;
+using UiPath.Studio.ProjectPackager.Publish.Models;
 using UiPath.Studio.ProjectPackager.LocalizationResources;
 using IWorkflowProject = UiPath.Project.IWorkflowProject;
 using PublishTarget = UiPath.Studio.Contracts.Publish.PublishTarget;

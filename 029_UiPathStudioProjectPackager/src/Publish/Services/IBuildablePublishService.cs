@@ -4,7 +4,7 @@
  * IBuildablePublishService, so calls can be chained. BuildPublisher then produces the full publish
  * service, or BuildPackagerHelper produces the packaging helper.
  */
-using UiPath.Studio.Plugin.Workflow.Contracts.Publish;
+using UiPath.Studio.ProjectPackager.Publish.Models;
 using UiPath.Studio.Contracts.Publish;
 using UiPath.Studio.Contracts;
 using UiPath.Studio.ProjectCompiler.Interfaces;

@@ -1,7 +1,7 @@
 using System;
 using System.Threading.Tasks;
 using UiPath.Studio.Contracts.Project;
-using UiPath.Studio.Plugin.Workflow.Contracts.Publish;
+using UiPath.Studio.ProjectPackager.Publish.Models;
 
 namespace UiPath.Studio.ProjectPackager.Publish.Services
 {

@@ -1,7 +1,7 @@
 using System.Net.Http;
 using System.Threading.Tasks;
-using UiPath.Studio.Plugin.Workflow.Contracts.Publish;
-using UiPath.Studio.Plugin.Workflow.Contracts.Project;
+using UiPath.Studio.ProjectPackager.Publish.Models;
+using UiPath.Studio.Contracts.Project;
 
 namespace UiPath.Studio.ProjectPackager.Publish.Services
 {

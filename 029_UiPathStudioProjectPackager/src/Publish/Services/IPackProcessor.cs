@@ -8,7 +8,7 @@
 using UiPath.Project;
 using UiPath.Studio.Contracts.Packaging;
 using UiPath.Studio.Contracts.Project;
-using UiPath.Studio.Plugin.Workflow.Contracts.Publish;
+using UiPath.Studio.ProjectPackager.Publish.Models;
 using System.IO.Abstractions;
 using UiPath.Studio.ProjectPackager.Packager.Models;
 using System.Threading;

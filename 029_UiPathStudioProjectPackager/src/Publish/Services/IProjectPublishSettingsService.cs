@@ -5,7 +5,7 @@
 using System.Threading.Tasks;
 using UiPath.Studio.Contracts;
 using UiPath.Studio.Contracts.Publish;
-using UiPath.Studio.Plugin.Workflow.Contracts.Publish;
+using UiPath.Studio.ProjectPackager.Publish.Models;
 
 namespace UiPath.Studio.ProjectPackager.Publish.Services;
 

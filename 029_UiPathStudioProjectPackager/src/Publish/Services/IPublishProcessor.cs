@@ -4,8 +4,8 @@ using System.Threading;
 using System.Threading.Tasks;
 using UiPath.Project;
 using UiPath.Studio.App.Publish;
-using UiPath.Studio.Plugin.Workflow.Contracts.Project;
-using UiPath.Studio.Plugin.Workflow.Contracts.Publish;
+using UiPath.Studio.Contracts.Project;
+using UiPath.Studio.ProjectPackager.Publish.Models;
 using UiPath.Studio.ProjectPackager.Packager.Models;
 
 namespace UiPath.Studio.ProjectPackager.Publish.Services

@@ -3,7 +3,7 @@
  * publish settings.
  */
 using UiPath.Studio.Contracts.Publish;
-using UiPath.Studio.Plugin.Workflow.Contracts.Publish;
+using UiPath.Studio.ProjectPackager.Publish.Models;
 using UiPath.Studio.ProjectPackager.Publish.Services.Interfaces;
 
 namespace UiPath.Studio.ProjectPackager.Publish.Services;

@@ -28,7 +28,7 @@ using UiPath.Studio.Contracts.Packaging;
 using UiPath.Studio.Contracts.Project;
 using UiPath.Studio.Contracts.Publish;
 using UiPath.Studio.Contracts.Utils;
-using UiPath.Studio.Plugin.Workflow.Contracts.Publish;
+using UiPath.Studio.ProjectPackager.Publish.Models;
 using UiPath.Studio.Plugin.Workflow.Shared.Project.Interfaces;
 using UiPath.Studio.ProjectPackager.LocalizationResources;
 using UiPath.Studio.ProjectPackager.Publish.Services.Interfaces.Filters;

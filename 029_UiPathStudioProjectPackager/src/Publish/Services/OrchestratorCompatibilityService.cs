@@ -9,10 +9,10 @@ using UiPath.Shared;
 using UiPath.Project.ProjectData.Metadata;
 using UiPath.Studio.Contracts;
 using UiPath.Studio.Contracts.Interfaces;
-using UiPath.Studio.Plugin.Workflow.Contracts.Publish;
+using UiPath.Studio.ProjectPackager.Publish.Models;
 using UiPath.Studio.ProjectPackager.LocalizationResources;
 using UiPath.Studio.Contracts.Publish;
-using UiPath.Studio.Plugin.Workflow.Contracts.Project;
+using UiPath.Studio.Contracts.Project;
 using UiPath.Studio.Plugin.Workflow.Contracts.Testing.DataVariation.Interfaces;
 
 namespace UiPath.Studio.ProjectPackager.Publish.Services

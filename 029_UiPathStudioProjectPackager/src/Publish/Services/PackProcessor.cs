@@ -16,7 +16,7 @@ using UiPath.Studio.Resources;
 using UiPath.Studio.Contracts.ServiceFramework.Models;
 using UiPath.Studio.GlobalArguments.Components;
 using UiPath.Studio.Plugin.Contracts.Publish;
-using UiPath.Studio.Plugin.Workflow.Contracts.Publish;
+using UiPath.Studio.ProjectPackager.Publish.Models;
 using UiPath.Studio.App.Project;
 using UiPath.WorkflowCompiler.Core.Services;
 using UiPath.Studio.ProjectPackager.Publish.Services.Interfaces.Filters;

@@ -2,7 +2,7 @@ using UiPath.Studio.ProjectPackager.Packager.Services;
 using UiPath.WorkflowCompiler.Core.Services;
 using UiPath.Project;
 using UiPath.Studio.Contracts.Project;
-using UiPath.Studio.Plugin.Workflow.Contracts.Publish;
+using UiPath.Studio.ProjectPackager.Publish.Models;
 using UiPath.Studio.Project.Templates;
 using UiPath.Studio.ProjectPackager.Helpers;
 using UiPath.Studio.ProjectPackager.Publish.Services.Interfaces.Filters;

@@ -17,7 +17,7 @@ using UiPath.Studio.Contracts.Publish;
 using UiPath.Studio.Entities.Core.Contracts;
 using UiPath.Studio.Entities.Core.Contracts.Source;
 using UiPath.Studio.Plugin.Workflow.Contracts.FileSystem.IO;
-using UiPath.Studio.Plugin.Workflow.Contracts.Publish;
+using UiPath.Studio.ProjectPackager.Publish.Models;
 using UiPath.Studio.Workflow.Contracts;
 using UiPath.Studio.Workflow.Shared.Utilities;
 using UiPath.Studio.Workflow.Shared.WorkflowAnalyzer;

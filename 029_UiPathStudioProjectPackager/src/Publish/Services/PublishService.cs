@@ -40,7 +40,7 @@ using UiPath.Studio.Ipc.Shared.Utilities;
 using UiPath.Studio.JitAssemblyCompiler.Interfaces;
 using UiPath.Studio.OnlineServices.Models;
 using UiPath.Studio.OnlineServices.Services;
-using UiPath.Studio.Plugin.Workflow.Contracts.Publish;
+using UiPath.Studio.ProjectPackager.Publish.Models;
 using UiPath.Studio.Plugin.Workflow.Contracts.Publish.ProjectPublishSettingsService;
 using UiPath.Studio.Plugin.Workflow.Contracts.Publish.ProjectPublishSettingsService.Interfaces;
 using UiPath.Studio.ProjectCompiler.Interfaces;

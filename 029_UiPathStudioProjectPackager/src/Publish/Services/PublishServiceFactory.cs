@@ -1,7 +1,7 @@
 using System;
 using UiPath.Studio.Contracts;
 using UiPath.Studio.Contracts.Publish;
-using UiPath.Studio.Plugin.Workflow.Contracts.Publish;
+using UiPath.Studio.ProjectPackager.Publish.Models;
 using UiPath.Studio.ProjectCompiler.Interfaces;
 using UiPath.Studio.ProjectPackager.Publish.Services.Interfaces;
 using UiPath.Studio.Workflow.Shared.Project.Interfaces;

@@ -12,7 +12,7 @@ using UiPath.Shared.Extensions;
 using UiPath.Studio.Contracts;
 using UiPath.Studio.Contracts.Project;
 using UiPath.Studio.Contracts.Publish;
-using UiPath.Studio.Plugin.Workflow.Contracts.Publish;
+using UiPath.Studio.ProjectPackager.Publish.Models;
 using UiPath.Studio.Shared;
 using UiPath.Studio.Workflow.Shared.Project.Templates;
 using UiPath.NuGet;

@@ -5,8 +5,8 @@ using UiPath.Shared;
 using UiPath.Shared.EnumerableExtensions;
 using UiPath.Shared.Extensions;
 using UiPath.Studio.Contracts;
-using UiPath.Studio.Plugin.Workflow.Contracts.Project;
-using UiPath.Studio.Plugin.Workflow.Contracts.Publish;
+using UiPath.Studio.Contracts.Project;
+using UiPath.Studio.ProjectPackager.Publish.Models;
 using UiPath.Studio.Plugin.Workflow.Shared.Project.Templates;
 
 namespace UiPath.Studio.ProjectPackager.Publish.Services

@@ -31,7 +31,7 @@ using UiPath.Studio.Contracts.Entities;
 using UiPath.Studio.Contracts.Interfaces;
 using UiPath.Studio.Ipc.Shared.Models;
 using UiPath.Studio.Platform.PackageInfo;
-using UiPath.Studio.Plugin.Workflow.Contracts.Publish;
+using UiPath.Studio.ProjectPackager.Publish.Models;
 using UiPath.Studio.ProjectPackager.Coverage;
 using UiPath.Studio.ProjectPackager.LocalizationResources;
 using UiPath.Studio.ProjectPackager.Packager.Models;

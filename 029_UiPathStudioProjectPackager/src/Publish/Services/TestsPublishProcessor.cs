@@ -17,7 +17,7 @@ using UiPath.Studio.Contracts.ActivitiesGenerator;
 using UiPath.Studio.Contracts.Interfaces;
 using UiPath.Studio.Contracts.ValidationServices;
 using UiPath.Studio.Plugin.Workflow.Contracts.DataVariation.Models;
-using UiPath.Studio.Plugin.Workflow.Contracts.Publish;
+using UiPath.Studio.ProjectPackager.Publish.Models;
 using UiPath.Studio.Plugin.Workflow.Contracts.Testing.DataVariation;
 using UiPath.Studio.Plugin.Workflow.Contracts.Testing.DataVariation.Interfaces;
 using UiPath.Studio.Plugin.Workflow.Shared.ActivitiesGenerator;

@@ -1,5 +1,6 @@
 using System.ComponentModel;
 using UiPath.Shared;
+using UiPath.Studio.Contracts.BaseClasses;
 
 namespace UiPath.Studio.Workflow.Shared.DataVariation.Models
 {

@@ -9,7 +9,7 @@ using UiPath.Studio.JitAssemblyCompiler.Interfaces;
 using UiPath.Studio.Contracts;
 using UiPath.Studio.Contracts.ActivitiesGenerator;
 using UiPath.Studio.Contracts.Packaging;
-using UiPath.Studio.Plugin.Workflow.Contracts.Project;
+using UiPath.Studio.Contracts.Project;
 using UiPath.Studio.Plugin.Workflow.Shared.ActivitiesGenerator;
 using UiPath.WebService.AssemblyGeneration;
 

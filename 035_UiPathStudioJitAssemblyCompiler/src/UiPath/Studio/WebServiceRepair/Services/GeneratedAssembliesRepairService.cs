@@ -7,7 +7,7 @@ using UiPath.Studio.Entities.Services;
 using UiPath.Studio.JitAssemblyCompiler.Interfaces;
 using UiPath.Studio.Plugin.Workflow.Contracts.ActivitiesGenerator;
 using UiPath.Studio.Plugin.Workflow.Contracts.AssemblyGenerator;
-using UiPath.Studio.Plugin.Workflow.Contracts.Project;
+using UiPath.Studio.Contracts.Project;
 using UiPath.Studio.Plugin.Workflow.Shared.ActivitiesGenerator;
 using UiPath.Studio.Shared;
 

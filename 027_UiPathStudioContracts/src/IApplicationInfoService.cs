@@ -1,4 +1,3 @@
-using UiPath.Projects.Contracts.Model.TaskCatalog;
 using UiPath.Studio.Contracts.MVVM;
 
 namespace UiPath.Studio.Contracts

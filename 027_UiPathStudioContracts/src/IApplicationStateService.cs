@@ -1,6 +1,5 @@
 using System.ComponentModel;
 using System.Threading.Tasks;
-using UiPath.Studio.Contracts.Context;
 
 namespace UiPath.Studio.Contracts
 {

@@ -1,6 +1,5 @@
 using System;
 using System.Threading.Tasks;
-using UiPath.Studio.Contracts.Projects;
 
 namespace UiPath.Studio.Contracts
 {

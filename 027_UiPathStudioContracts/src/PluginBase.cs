@@ -1,6 +1,5 @@
 using System;
 
-using UiPath.Core.Utils;
 
 namespace UiPath.Studio.Contracts
 {

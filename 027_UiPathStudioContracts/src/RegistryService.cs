@@ -47,6 +47,40 @@ namespace UiPath.Studio.Contracts
             return default(T);
         }
 
+        public string[] GetSubKeyNames(RegistryType registryType, string keyName)
+        {
+            try
+            {
+                using (var key = GetKey(registryType).OpenSubKey(keyName))
+                {
+                    return key?.GetSubKeyNames() ?? Array.Empty<string>();
+                }
+            }
+            catch (Exception e)
+            {
+                Trace.TraceError(e.ToString());
+            }
+
+            return Array.Empty<string>();
+        }
+
+        public string[] GetValueNames(RegistryType registryType, string keyName)
+        {
+            try
+            {
+                using (var key = GetKey(registryType).OpenSubKey(keyName))
+                {
+                    return key?.GetValueNames() ?? Array.Empty<string>();
+                }
+            }
+            catch (Exception e)
+            {
+                Trace.TraceError(e.ToString());
+            }
+
+            return Array.Empty<string>();
+        }
+
         public bool Set<T>(RegistryType registryType, string key, string name, T value)
         {
             // Computed outside the try, so an unsupported array type throws to the caller rather

@@ -17,7 +17,9 @@ public sealed class NuGetFeed
     public enum FeedType
     {
         Processes = 0,
-        Activities = 1
+        Activities = 1,
+        Shared,
+        User
     }
     public string Url { get; set; }
     public string DisplayName { get; set; }

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using UiPath.Models.NuGetFeed;
+using static UiPath.Models.NuGetFeed;
 using UiPath.Studio.Contracts.Features;
 
 namespace UiPath.Studio.Contracts.Publish

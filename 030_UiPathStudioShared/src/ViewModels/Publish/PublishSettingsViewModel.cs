@@ -6,7 +6,7 @@ using System.Runtime.Serialization;
 using System.Security;
 using System.Windows.Input;
 
-using UiPath.Models.NuGetFeed;
+using static UiPath.Models.NuGetFeed;
 using UiPath.NuGet;
 using UiPath.Project;
 using UiPath.Shared;

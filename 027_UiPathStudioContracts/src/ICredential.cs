@@ -1,0 +1,6 @@
+namespace UiPath.Studio.Contracts
+{
+    public interface ICredential
+    {
+    }
+}

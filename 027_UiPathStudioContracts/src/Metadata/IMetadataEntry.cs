@@ -1,0 +1,6 @@
+namespace UiPath.Studio.Contracts.Metadata
+{
+    public interface IMetadataEntry
+    {
+    }
+}

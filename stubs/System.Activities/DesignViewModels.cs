@@ -23,6 +23,9 @@ namespace System.Activities.DesignViewModels
 
         public IReadOnlyCollection<EntityType> Types { get; }
 
+        /// <summary>Key-value facts about the bundle, written into the compiled assembly's metadata.</summary>
+        public IReadOnlyDictionary<string, string> Metadata { get; set; }
+
         public bool TryResolveType(string definitionName, out EntityType type)
         {
             type = null;

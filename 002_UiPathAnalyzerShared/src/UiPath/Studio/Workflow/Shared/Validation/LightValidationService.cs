@@ -1,6 +1,7 @@
 using System;
 using System.Activities;
 using System.Activities.Validation;
+using ValidationSettings = System.Activities.Validation.ValidationSettings;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;

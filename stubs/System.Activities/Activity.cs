@@ -35,10 +35,6 @@ namespace System.Activities
         [Browsable(false)]
         protected Collection<Constraint> Constraints { get; }
 
-        protected internal virtual void CacheMetadata(ActivityMetadata metadata)
-        {
-        }
-
         public override string ToString() => $"{Id}: {DisplayName}";
     }
 
@@ -130,29 +126,17 @@ namespace System.Activities
     public abstract class NativeActivity : Activity
     {
         protected abstract void Execute(NativeActivityContext context);
-
-        protected virtual void CacheMetadata(NativeActivityMetadata metadata)
-        {
-        }
     }
 
     public abstract class NativeActivity<TResult> : Activity<TResult>
     {
         protected abstract void Execute(NativeActivityContext context);
-
-        protected virtual void CacheMetadata(NativeActivityMetadata metadata)
-        {
-        }
     }
 
     /// <summary>The values of arguments and variables while an activity runs.</summary>
     public class ActivityContext
     {
         private readonly Dictionary<object, object> _values = new Dictionary<object, object>();
-
-        public Guid WorkflowInstanceId { get; } = Guid.NewGuid();
-
-        public string ActivityInstanceId { get; internal set; } = "1";
 
         public T GetValue<T>(InArgument<T> argument) => (T)GetValue((Argument)argument);
 
@@ -196,10 +180,6 @@ namespace System.Activities
 
         public void SetValue(Variable variable, object value) => _values[variable] = value;
 
-        public T GetExtension<T>() where T : class => _extensions.OfType<T>().FirstOrDefault();
-
-        internal readonly List<object> _extensions = new List<object>();
-
         internal static object DefaultOf(Type type) => type != null && type.IsValueType ? Activator.CreateInstance(type) : null;
     }
 
@@ -209,8 +189,6 @@ namespace System.Activities
 
     public sealed class AsyncCodeActivityContext : ActivityContext
     {
-        public object UserState { get; set; }
-
         public bool IsCancellationRequested { get; internal set; }
 
         public void MarkCanceled() => IsCancellationRequested = true;
@@ -231,62 +209,18 @@ namespace System.Activities
         Faulted,
     }
 
-    /// <summary>What an activity declares about its arguments, variables and children.</summary>
-    public struct ActivityMetadata
-    {
-        internal ActivityMetadata(List<RuntimeArgument> arguments, List<ValidationError> errors)
-        {
-            Arguments = arguments;
-            Errors = errors;
-        }
-
-        internal List<RuntimeArgument> Arguments { get; }
-
-        internal List<ValidationError> Errors { get; }
-
-        public void AddArgument(RuntimeArgument argument) => Arguments?.Add(argument);
-
-        public void Bind(Argument binding, RuntimeArgument argument) => argument.BoundArgument = binding;
-
-        public void AddValidationError(string message) => Errors?.Add(new ValidationError(message));
-    }
-
     public struct CodeActivityMetadata
     {
         private readonly List<RuntimeArgument> _arguments;
-        private readonly List<ValidationError> _errors;
 
-        internal CodeActivityMetadata(List<RuntimeArgument> arguments, List<ValidationError> errors)
+        internal CodeActivityMetadata(List<RuntimeArgument> arguments)
         {
             _arguments = arguments;
-            _errors = errors;
         }
 
         public void AddArgument(RuntimeArgument argument) => _arguments?.Add(argument);
 
         public void Bind(Argument binding, RuntimeArgument argument) => argument.BoundArgument = binding;
-
-        public void AddValidationError(string message) => _errors?.Add(new ValidationError(message));
-
-        public void AddValidationError(ValidationError error) => _errors?.Add(error);
-    }
-
-    public struct NativeActivityMetadata
-    {
-        private readonly List<RuntimeArgument> _arguments;
-        private readonly List<ValidationError> _errors;
-
-        internal NativeActivityMetadata(List<RuntimeArgument> arguments, List<ValidationError> errors)
-        {
-            _arguments = arguments;
-            _errors = errors;
-        }
-
-        public void AddArgument(RuntimeArgument argument) => _arguments?.Add(argument);
-
-        public void Bind(Argument binding, RuntimeArgument argument) => argument.BoundArgument = binding;
-
-        public void AddValidationError(string message) => _errors?.Add(new ValidationError(message));
     }
 
     public class InvalidWorkflowException : Exception

@@ -22,8 +22,6 @@ namespace System.Activities
 
     public abstract class Argument
     {
-        public const string ResultValue = "Result";
-
         internal Argument(Type argumentType, ArgumentDirection direction)
         {
             ArgumentType = argumentType;
@@ -35,8 +33,6 @@ namespace System.Activities
         public ArgumentDirection Direction { get; }
 
         public ActivityWithResult Expression { get; set; }
-
-        public int EvaluationOrder { get; set; }
 
         public object Get(ActivityContext context) => context.GetValue(this);
 
@@ -134,15 +130,11 @@ namespace System.Activities
 
         public static InArgument<T> FromValue(T constValue) => new InArgument<T>(constValue);
 
-        public static InArgument<T> FromVariable(Variable variable) => new InArgument<T>(variable);
-
-        public static InArgument<T> FromExpression(Activity<T> expression) => new InArgument<T>(expression);
-
         public static implicit operator InArgument<T>(T constValue) => FromValue(constValue);
 
-        public static implicit operator InArgument<T>(Variable variable) => FromVariable(variable);
+        public static implicit operator InArgument<T>(Variable variable) => new InArgument<T>(variable);
 
-        public static implicit operator InArgument<T>(Activity<T> expression) => FromExpression(expression);
+        public static implicit operator InArgument<T>(Activity<T> expression) => new InArgument<T>(expression);
 
         public static implicit operator InArgument<T>(DelegateArgument delegateArgument) => new InArgument<T>(delegateArgument);
     }
@@ -269,8 +261,6 @@ namespace System.Activities
 
     public abstract class Location
     {
-        public abstract Type LocationType { get; }
-
         public object Value
         {
             get => ValueCore;
@@ -282,8 +272,6 @@ namespace System.Activities
 
     public class Location<T> : Location
     {
-        public override Type LocationType => typeof(T);
-
         public virtual T Value { get; set; }
 
         protected override object ValueCore

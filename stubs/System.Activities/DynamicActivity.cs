@@ -57,8 +57,6 @@ namespace System.Activities
         public Collection<Attribute> Attributes { get; } = new Collection<Attribute>();
 
         public Collection<Constraint> Constraints { get; } = new Collection<Constraint>();
-
-        public Version ImplementationVersion { get; set; }
     }
 
     /// <summary>Values of attached members ("Owner.Member" in the file) set on any object of a workflow.</summary>
@@ -103,19 +101,6 @@ namespace System.Activities
                 {
                     values[name] = value;
                 }
-            }
-        }
-
-        /// <summary>All attached members of an object, by "Owner.Member" name.</summary>
-        public static IReadOnlyDictionary<string, object> GetAll(object instance)
-        {
-            if (instance == null || !Store.TryGetValue(instance, out var values))
-            {
-                return new Dictionary<string, object>();
-            }
-            lock (values)
-            {
-                return new Dictionary<string, object>(values);
             }
         }
     }
@@ -200,32 +185,6 @@ namespace System.Activities
             foreach (var child in GetActivities(activity))
             {
                 AssignIds(child, id + "." + index++, seen);
-            }
-        }
-
-        public static Activity Resolve(Activity root, string id)
-        {
-            CacheMetadata(root);
-            return Walk(root).FirstOrDefault(a => a.Id == id);
-        }
-
-        private static IEnumerable<Activity> Walk(Activity root)
-        {
-            var seen = new HashSet<Activity>();
-            var stack = new Stack<Activity>();
-            stack.Push(root);
-            while (stack.Count > 0)
-            {
-                var activity = stack.Pop();
-                if (!seen.Add(activity))
-                {
-                    continue;
-                }
-                yield return activity;
-                foreach (var child in GetActivities(activity).Reverse())
-                {
-                    stack.Push(child);
-                }
             }
         }
     }

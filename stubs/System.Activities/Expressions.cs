@@ -222,13 +222,13 @@ namespace System.Activities.Expressions
         private const string NamespacesForImplementationName = "TextExpression.NamespacesForImplementation";
         private const string ReferencesForImplementationName = "TextExpression.ReferencesForImplementation";
 
-        public static IList<string> DefaultNamespaces { get; } = new List<string>
+        internal static IList<string> DefaultNamespaces { get; } = new List<string>
         {
             "System", "System.Collections", "System.Collections.Generic", "System.Linq", "System.Activities",
             "System.Activities.Statements", "System.Activities.Expressions",
         }.AsReadOnly();
 
-        public static IList<AssemblyReference> DefaultReferences { get; } = new List<AssemblyReference>
+        internal static IList<AssemblyReference> DefaultReferences { get; } = new List<AssemblyReference>
         {
             new AssemblyReference { AssemblyName = new AssemblyName("System.Activities") },
             new AssemblyReference { AssemblyName = new AssemblyName("mscorlib") },

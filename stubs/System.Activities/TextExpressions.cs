@@ -88,8 +88,6 @@ namespace Microsoft.VisualBasic.Activities
         public static VisualBasicSettings GetSettings(object target) => AttachedProperties.GetValue<VisualBasicSettings>(target, SettingsName);
 
         public static void SetSettings(object target, VisualBasicSettings value) => AttachedProperties.SetValue(target, SettingsName, value);
-
-        public static void SetSettingsForImplementation(object target, VisualBasicSettings value) => SetSettings(target, value);
     }
 }
 

@@ -2,7 +2,6 @@
 // workflow file loading): reads the file with System.Xml into a DynamicActivity (or the root
 // activity of a file without x:Class) or an ActivityBuilder.
 using System.Xaml;
-using System.Xml;
 using System.Xml.Linq;
 
 namespace System.Activities.XamlIntegration
@@ -20,23 +19,10 @@ namespace System.Activities.XamlIntegration
             return Load(reader);
         }
 
-        public static Activity Load(Stream stream) => Load(stream, new ActivityXamlServicesSettings());
-
-        public static Activity Load(Stream stream, ActivityXamlServicesSettings settings)
-        {
-            using var reader = new StreamReader(stream ?? throw new ArgumentNullException(nameof(stream)), leaveOpen: true);
-            return Load(reader, settings);
-        }
-
         public static Activity Load(TextReader textReader) => Load(textReader, new ActivityXamlServicesSettings());
 
         public static Activity Load(TextReader textReader, ActivityXamlServicesSettings settings) =>
             ToActivity(WorkflowXamlReader.Load(Parse(textReader ?? throw new ArgumentNullException(nameof(textReader)))));
-
-        public static Activity Load(XmlReader xmlReader) => Load(xmlReader, new ActivityXamlServicesSettings());
-
-        public static Activity Load(XmlReader xmlReader, ActivityXamlServicesSettings settings) =>
-            ToActivity(WorkflowXamlReader.Load(XDocument.Load(xmlReader ?? throw new ArgumentNullException(nameof(xmlReader)), LoadOptions.SetLineInfo)));
 
         /// <summary>
         /// Reads the workflow of the given XAML reader as an ActivityBuilder and hands it back
@@ -52,8 +38,6 @@ namespace System.Activities.XamlIntegration
             var builder = LoadBuilder(new StringReader(text.ToString()));
             return new XamlObjectReader(builder, schemaContext ?? innerReader.SchemaContext);
         }
-
-        public static XamlReader CreateBuilderReader(XamlReader innerReader) => CreateBuilderReader(innerReader, innerReader.SchemaContext);
 
         internal static ActivityBuilder LoadBuilder(TextReader textReader)
         {

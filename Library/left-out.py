@@ -19,7 +19,9 @@ def read():
     out = {}
     for p in sorted(glob.glob(os.path.join(root, '0*', 'left-out.props'))):
         part = os.path.basename(os.path.dirname(p))
-        out[part] = [m.groups() for m in entry.finditer(open(p).read())]
+        seen = set()
+        out[part] = [g for g in (m.groups() for m in entry.finditer(open(p).read()))
+                     if (g[0], g[1]) not in seen and not seen.add((g[0], g[1]))]
     return out
 
 def write(parts):
@@ -36,6 +38,7 @@ def build():
     return r.returncode, r.stdout + r.stderr
 
 def main():
+    subprocess.run(['dotnet', 'restore', os.path.join(here, 'Library.csproj'), '-v:q'], check=True)
     parts = read()
     for part in parts:
         parts[part] = [e for e in parts[part] if not auto.match(e[2])]

@@ -6,7 +6,6 @@ namespace System.Activities.Presentation.Validation
 {
     public enum ValidationReason
     {
-        Load,
         ModelChange,
     }
 

@@ -147,13 +147,13 @@ internal sealed class TemplateFactory(Client client, string defaultContainer) : 
 {
     private readonly List<IImplicitProperty> _implicitProperties = new();
 
-    public void RegisterImplicitProperty<T>(string name, Func<T> valueProvider, bool sensitive = false) =>
-        _implicitProperties.Add(new ImplicitProperty<T>(name, valueProvider, sensitive));
+    public void RegisterImplicitProperty<T>(string name, Func<T> valueProvider, bool flatten = false) =>
+        _implicitProperties.Add(new ImplicitProperty<T>(name, valueProvider, flatten));
 
     public IEventTemplate Event(string name, string container = null) =>
         new EventTemplate(client, _implicitProperties, name, container ?? defaultContainer);
 
-    public IProperty<T> Property<T>(string name, bool sensitive = false) => new Property<T>(name, sensitive);
+    public IProperty<T> Property<T>(string name, bool flatten = false) => new Property<T>(name, flatten);
 
     private sealed class EventTemplate(Client client, List<IImplicitProperty> implicitProperties, string name, string container) : IEventTemplate
     {
@@ -170,11 +170,11 @@ internal sealed class TemplateFactory(Client client, string defaultContainer) : 
     }
 }
 
-internal sealed class Property<T>(string name, bool sensitive) : IProperty<T>
+internal sealed class Property<T>(string name, bool flatten) : IProperty<T>
 {
     public string Name { get; } = name;
 
-    public bool Sensitive { get; } = sensitive;
+    public bool Flatten { get; } = flatten;
 }
 
 internal sealed class PropertyStore : IPropertyStore
@@ -189,7 +189,21 @@ internal sealed class PropertyStore : IPropertyStore
         set => _values[name] = value;
     }
 
-    public void Set(IProperty property, object value) => _values[property.Name] = new PropertyValue<object>(value, property.Sensitive);
+    public void Set(IProperty property, object value) => Put(this, property.Name, value, property.Flatten);
+
+    /// <summary>Stores <paramref name="value"/> under <paramref name="name"/>, or, flattened, each dictionary entry under its key.</summary>
+    public static void Put(IPropertyStore store, string name, object value, bool flatten)
+    {
+        if (flatten && value is System.Collections.IDictionary entries)
+        {
+            foreach (System.Collections.DictionaryEntry entry in entries)
+            {
+                store[Convert.ToString(entry.Key)] = new PropertyValue<object>(entry.Value);
+            }
+            return;
+        }
+        store[name] = new PropertyValue<object>(value);
+    }
 
     public void RemoveWhere(Func<string, IPropertyValue, bool> match)
     {

@@ -106,7 +106,8 @@ namespace TelemetryClient.Contracts.Properties
     {
         string Name { get; }
 
-        bool Sensitive { get; }
+        /// <summary>A dictionary value is sent as one property per entry.</summary>
+        bool Flatten { get; }
     }
 
     public interface IProperty<T> : IProperty
@@ -161,11 +162,11 @@ namespace TelemetryClient.Contracts.Factories
     public interface ITemplateFactory
     {
         /// <summary>Adds the property, read from <paramref name="valueProvider"/>, to every event this factory emits.</summary>
-        void RegisterImplicitProperty<T>(string name, Func<T> valueProvider, bool sensitive = false);
+        void RegisterImplicitProperty<T>(string name, Func<T> valueProvider, bool flatten = false);
 
         IEventTemplate Event(string name, string container = null);
 
-        IProperty<T> Property<T>(string name, bool sensitive = false);
+        IProperty<T> Property<T>(string name, bool flatten = false);
     }
 
     public interface IEventTemplate

@@ -111,18 +111,19 @@ namespace TelemetryClient.Implementations.Properties
     {
         private readonly Func<T> _valueProvider;
 
-        public ImplicitProperty(string name, Func<T> valueProvider, bool sensitive = false)
+        public ImplicitProperty(string name, Func<T> valueProvider, bool flatten = false)
         {
             Name = name;
             _valueProvider = valueProvider;
-            Sensitive = sensitive;
+            Flatten = flatten;
         }
 
         public string Name { get; }
 
-        public bool Sensitive { get; }
+        /// <summary>A dictionary value is stored as one property per entry.</summary>
+        public bool Flatten { get; }
 
-        public void Store(IPropertyStore store) => store[Name] = new PropertyValue<T>(_valueProvider(), Sensitive);
+        public void Store(IPropertyStore store) => PropertyStore.Put(store, Name, _valueProvider(), Flatten);
     }
 }
 

@@ -12,6 +12,7 @@ using System.Xml;
 using UiPath.ActivityCompiler.Exceptions;
 using UiPath.ActivityCompiler.Properties;
 using UiPath.ActivityCompiler.Logging;
+using UiPath.WorkflowProcessor.Common.Logging;
 
 namespace UiPath.ActivityCompiler.CodeGeneration
 {

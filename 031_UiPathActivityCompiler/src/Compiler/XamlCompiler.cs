@@ -14,6 +14,7 @@ using UiPath.ActivityCompiler.Properties;
 using UiPath.ActivityCompiler.TypeResolvers;
 using UiPath.ActivityCompiler.Utils;
 using UiPath.ActivityCompiler.XamlGeneration;
+using UiPath.WorkflowProcessor.Common.Logging;
 
 using PortableExecutableReference = Microsoft.CodeAnalysis.PortableExecutableReference;
 using ResourceDescription = Microsoft.CodeAnalysis.ResourceDescription;

@@ -6,6 +6,7 @@ using Microsoft.CodeAnalysis.CSharp.Syntax;
 using Microsoft.CodeAnalysis.Text;
 using UiPath.ActivityCompiler.Exceptions;
 using UiPath.ActivityCompiler.Logging;
+using UiPath.WorkflowProcessor.Common.Logging;
 
 namespace UiPath.ActivityCompiler.CompilerV2
 {

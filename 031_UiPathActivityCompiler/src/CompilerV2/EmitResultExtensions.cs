@@ -3,6 +3,7 @@ using Microsoft.CodeAnalysis.Emit;
 using Microsoft.CodeAnalysis.Text;
 using System.Linq;
 using UiPath.ActivityCompiler.Logging;
+using UiPath.WorkflowProcessor.Common.Logging;
 
 namespace UiPath.ActivityCompiler.CompilerV2
 {

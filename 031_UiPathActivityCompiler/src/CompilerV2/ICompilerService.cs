@@ -3,6 +3,7 @@ using System.IO;
 using Microsoft.CodeAnalysis;
 using Microsoft.CodeAnalysis.Text;
 using UiPath.ActivityCompiler.Logging;
+using UiPath.WorkflowProcessor.Common.Logging;
 
 namespace UiPath.ActivityCompiler.CompilerV2
 {

@@ -6,6 +6,7 @@ using Microsoft.CodeAnalysis.VisualBasic;
 using Microsoft.CodeAnalysis.VisualBasic.Syntax;
 using UiPath.ActivityCompiler.Exceptions;
 using UiPath.ActivityCompiler.Logging;
+using UiPath.WorkflowProcessor.Common.Logging;
 
 namespace UiPath.ActivityCompiler.CompilerV2
 {

@@ -3,14 +3,14 @@ using System.Diagnostics;
 using System.Runtime.Serialization;
 using System.Runtime.Serialization.Json;
 
-namespace UiPath.ActivityCompiler.Logging
+namespace UiPath.WorkflowProcessor.Common.Logging
 {
     /// <summary>
     /// One trace entry; with EmitDefaultValue false, null optional members are left out of the
     /// serialized output entirely.
     /// </summary>
     [DataContract]
-    public class CompilerTraceMessage
+    public class WorkflowProcessorTraceMessage
     {
         /// <summary>
         /// Required, so every serialized message carries its event type.

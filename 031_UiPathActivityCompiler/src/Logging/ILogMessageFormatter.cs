@@ -1,10 +1,10 @@
-namespace UiPath.ActivityCompiler.Logging
+namespace UiPath.WorkflowProcessor.Common.Logging
 {
     /// <summary>
     /// Turns a compiler trace message into display text.
     /// </summary>
     public interface ILogMessageFormatter
     {
-        string GetMessage(CompilerTraceMessage message);
+        string GetMessage(WorkflowProcessorTraceMessage message);
     }
 }

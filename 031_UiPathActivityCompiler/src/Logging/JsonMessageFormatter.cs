@@ -1,7 +1,7 @@
 using System.IO;
 using System.Text;
 
-namespace UiPath.ActivityCompiler.Logging
+namespace UiPath.WorkflowProcessor.Common.Logging
 {
     public class JsonMessageFormatter : ILogMessageFormatter
     {
@@ -9,8 +9,8 @@ namespace UiPath.ActivityCompiler.Logging
         /// One shared serializer instance serves every message, because it is built only once.
         /// </summary>
         private static System.Runtime.Serialization.Json.DataContractJsonSerializer _jsonSerializer =
-            new System.Runtime.Serialization.Json.DataContractJsonSerializer(typeof(CompilerTraceMessage));
-        public string GetMessage(CompilerTraceMessage message)
+            new System.Runtime.Serialization.Json.DataContractJsonSerializer(typeof(WorkflowProcessorTraceMessage));
+        public string GetMessage(WorkflowProcessorTraceMessage message)
         {
             using (MemoryStream stream = new MemoryStream())
             {

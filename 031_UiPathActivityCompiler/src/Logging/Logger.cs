@@ -4,7 +4,7 @@ using System.Linq;
 using System.Text;
 using System;
 
-namespace UiPath.ActivityCompiler.Logging
+namespace UiPath.WorkflowProcessor.Common.Logging
 {
     public class Logger
     {
@@ -74,7 +74,7 @@ namespace UiPath.ActivityCompiler.Logging
             return sb.ToString();
         }
 
-        public void WriteLine(CompilerTraceMessage message)
+        public void WriteLine(WorkflowProcessorTraceMessage message)
         {
             var txt = _messageFormatter.GetMessage(message);
 
@@ -120,7 +120,7 @@ namespace UiPath.ActivityCompiler.Logging
 
         public void WriteLine(string message, string category = null, TraceEventType evType = TraceEventType.Information, int? durationMs = null)
         {
-            WriteLine(new CompilerTraceMessage()
+            WriteLine(new WorkflowProcessorTraceMessage()
             {
                 Message = message,
                 Category = category,

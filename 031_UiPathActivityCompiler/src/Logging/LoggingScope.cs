@@ -1,14 +1,14 @@
 using System;
 using System.Diagnostics;
 
-namespace UiPath.ActivityCompiler.Logging
+namespace UiPath.WorkflowProcessor.Common.Logging
 {
 
     /// <summary>
     /// Tracks weighted progress through nested compilation steps; each scope's completion adds its
     /// RelativeWeight share to the parent, up to the root.
     /// </summary>
-    public class LoggingScope
+    public class LoggingScope : ILoggingScope
     {
         private const double CompleteScopeProgress = 100d;
         public LoggingScopeOptions Options { get; private set; }
@@ -161,6 +161,10 @@ namespace UiPath.ActivityCompiler.Logging
             else if (logCompleted && !string.IsNullOrEmpty(Options.CompletedMessage))
                 Logger.WriteLine(Options.CompletedMessage, Options.Category, Options.CompletedMessageType ?? TraceEventType.Information, DurationMs);
         }
+
+        public void WriteLine(string message, string category = null, TraceEventType evType = TraceEventType.Information) => Logger.WriteLine(message, category, evType);
+
+        public void WriteError(string message, string category = null) => Logger.WriteError(message, category);
 
         public override string ToString()
         {

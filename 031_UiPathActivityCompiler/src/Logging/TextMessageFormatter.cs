@@ -1,6 +1,6 @@
 using UiPath.ActivityCompiler.Properties;
 
-namespace UiPath.ActivityCompiler.Logging
+namespace UiPath.WorkflowProcessor.Common.Logging
 {
     public class TextMessageFormatter : ILogMessageFormatter
     {
@@ -8,7 +8,7 @@ namespace UiPath.ActivityCompiler.Logging
         /// Returns an empty string when there is no message, so category and duration alone never
         /// produce output.
         /// </summary>
-        public string GetMessage(CompilerTraceMessage message)
+        public string GetMessage(WorkflowProcessorTraceMessage message)
         {
             var result = string.Empty;
             if (!string.IsNullOrEmpty(message.Message))

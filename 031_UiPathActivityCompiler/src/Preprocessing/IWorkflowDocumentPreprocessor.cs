@@ -4,6 +4,7 @@ using System.Activities.XamlIntegration;
 using System.Xaml;
 using UiPath.ActivityCompiler.Logging;
 using UiPath.ActivityCompiler.Utils;
+using UiPath.WorkflowProcessor.Common.Logging;
 
 namespace UiPath.ActivityCompiler.Preprocessing
 {

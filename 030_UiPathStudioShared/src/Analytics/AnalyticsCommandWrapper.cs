@@ -9,6 +9,7 @@
 using System;
 using UiPath.Shared;
 using UiPath.Studio.Analytics.Contracts;
+using UiPath.Studio.Contracts.MVVM.Commands;
 using UiPath.Studio.Shared.MVVM.Commands;
 using UiPath.Studio.Shared.MVVM.Commands.Interfaces;
 

@@ -6,6 +6,7 @@
 using System.Threading.Tasks;
 using UiPath.Studio.Analytics.Contracts;
 using UiPath.Studio.Shared.Analytics.Contracts;
+using ITelemetryProvider = UiPath.Studio.Shared.Analytics.Contracts.ITelemetryProvider;
 
 namespace UiPath.Studio.Shared.Analytics
 {

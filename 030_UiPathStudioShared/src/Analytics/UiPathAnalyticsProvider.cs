@@ -20,6 +20,7 @@ using TelemetryClient.Implementations.Configuration.Model;
 using UiPath.Shared;
 using UiPath.Studio.Analytics.Contracts;
 using UiPath.Studio.Shared.Analytics.Contracts;
+using ITelemetryProvider = UiPath.Studio.Shared.Analytics.Contracts.ITelemetryProvider;
 
 namespace UiPath.Studio.Shared.Analytics
 {

@@ -1,6 +1,7 @@
 using System.Windows;
 using System.Windows.Controls;
 using ActiproSoftware.Windows.Controls.Ribbon.Controls;
+using UiPath.Studio.Contracts.MVVM.Commands;
 using UiPath.Studio.Shared.MVVM.Commands;
 using UiPath.Studio.Shared.Utilities;
 

@@ -2,6 +2,7 @@ using ActiproSoftware.Windows.Controls.Ribbon.Controls;
 using System;
 using System.Runtime.CompilerServices;
 using System.Timers;
+using Timer = System.Timers.Timer;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;

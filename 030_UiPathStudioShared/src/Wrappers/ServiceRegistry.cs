@@ -2,6 +2,8 @@ using System;
 using System.Windows;
 using System.Windows.Threading;
 using UiPath.Studio.Contracts;
+using UiPath.Studio.Shared.MVVM.Commands;
+using UiPath.Studio.Shared.MVVM.Commands.Interfaces;
 using UiPath.Studio.Shared.Wrappers.Controls;
 
 namespace UiPath.Studio.Shared.Wrappers
@@ -14,6 +16,7 @@ namespace UiPath.Studio.Shared.Wrappers
             serviceLocator.RegisterInstance<Func<IDispatcherTimer>>(() => new DispatcherTimerWrapper(new DispatcherTimer()));
             serviceLocator.RegisterType<ITaskScheduler, TaskSchedulerWrapper>();
             serviceLocator.RegisterType<IAppDomain, AppDomainWrapper>();
+            serviceLocator.RegisterType<ICommandFactory, CommandFactory>();
 
             RegisterControlWrappers(serviceLocator);
         }

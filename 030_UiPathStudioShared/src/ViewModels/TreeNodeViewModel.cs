@@ -9,6 +9,7 @@ using System.Windows.Media;
 using UiPath.Shared;
 using UiPath.Studio.Contracts;
 using UiPath.Studio.Contracts.BaseClasses;
+using UiPath.Studio.App.Collections;
 using UiPath.Studio.Contracts.Interfaces;
 using UiPath.Studio.Shared.Interfaces;
 using UiPath.Studio.Shared.MVVM;

@@ -4,7 +4,6 @@ using Newtonsoft.Json;
 using UiPath.Studio.Contracts.Project;
 using UiPath.Studio.Workflow.Shared;
 using UiPath.Studio.Workflow.Shared.Project.Services;
-using UiPath.Studio.Workflow.Shared.Services.LocalAssembly;
 
 namespace UiPath.Project {
     /// <summary>

@@ -6,8 +6,6 @@ using Newtonsoft.Json;
 using UiPath.Studio.Contracts.Packaging;
 using UiPath.Studio.Workflow.Shared;
 using UiPath.Studio.Workflow.Shared.Project.Services;
-using UiPath.Studio.Workflow.Shared.Services.LocalAssembly;
-using UiPath.Activities.System.Jobs.Activities;
 using UiPath.NuGet;
 using UiPath.Project.Interfaces;
 using UiPath.Project.ProjectData;

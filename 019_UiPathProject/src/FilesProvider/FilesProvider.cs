@@ -18,7 +18,7 @@ using UiPath.Shared.Extensions;
 
 namespace UiPath.Project.FilesProvider
 {
-    public class FilesProvider : IFilesProvider
+    public class FilesProvider : ICompilableFilesProvider, IPackageFilesProvider
     {
         private readonly IFileSystemService _fileSystem;
 

@@ -5,7 +5,9 @@ namespace UiPath.Project.ProjectData
     public enum WorkflowSerialization
     {
         DataContract,
-        NewtonsoftJson
+        NewtonsoftJson,
+        XAML,
+        NativeXAML
     }
 
     public enum OutputType
@@ -17,8 +19,11 @@ namespace UiPath.Project.ProjectData
 
     public enum ProjectProfile
     {
-        Developement,
-        Business
+        Development,
+        Business,
+        Unknown,
+        StudioX,
+        Rpa
     }
 
     public enum PipType
@@ -30,7 +35,8 @@ namespace UiPath.Project.ProjectData
     public enum ExecutionEngine
     {
         Workflow,
-        CommandLine
+        CommandLine,
+        Robot
     }
 
     public interface IEntitiesStore

@@ -44,7 +44,7 @@ namespace UiPath.Project.ProjectData
         /// </summary>
         public bool SupportsPersistence { get; set; }
 
-		[JsonConverter(typeof(VersionConverter))]
+		[JsonConverter(typeof(Newtonsoft.Json.Converters.VersionConverter))]
 		public Version RobotVersion { get; set; }
 	}
 }

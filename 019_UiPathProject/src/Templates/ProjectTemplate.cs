@@ -1,4 +1,4 @@
-using UiPath.Configuration;
+using UiPath.Shared.Configuration;
 using System.IO;
 using System;
 

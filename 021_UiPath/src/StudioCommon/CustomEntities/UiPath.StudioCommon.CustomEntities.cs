@@ -31,7 +31,7 @@ namespace UiPath.StudioCommon.CustomEntities
                     OutputKind.DynamicallyLinkedLibrary,
                     false)
                 .WithOptimizationLevel(OptimizationLevel.Release)
-                .WithPlatform(Platform.AnyCpu)
+                .WithPlatform(Microsoft.CodeAnalysis.Platform.AnyCpu)
                 .WithNullableContextOptions(NullableContextOptions.Enable)
                 .WithGeneralDiagnosticOption(ReportDiagnostic.Suppress);
 

@@ -7,7 +7,7 @@ using System.Activities.DesignViewModels;
 using System.Activities.Expressions;
 using System.Collections.Concurrent;
 using UiPath.StudioCommon.CustomEntities;
-using UiPath.StudioWeb.StudioCommon.Utils;
+using UiPath.Studio.JitAssemblyCompiler.Helpers;
 
 namespace UiPath.StudioWeb.StudioCommon.JitCustomTypes.Services
 {

@@ -1,0 +1,13 @@
+namespace UiPath.Studio.Analyzer.Models;
+
+public interface ILocalTriggerModel
+{
+}
+
+public interface IStartTriggersModel
+{
+}
+
+public interface IIntegrationTriggerModel
+{
+}

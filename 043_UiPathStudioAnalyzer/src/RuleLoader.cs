@@ -1,0 +1,128 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using Microsoft.CodeAnalysis.Diagnostics;
+using UiPath.Analyzer.Shared.Interfaces;
+using UiPath.Analyzer.Shared.Service;
+using UiPath.Shared;
+using UiPath.Studio.Activities.Api;
+using UiPath.Studio.Activities.Api.Analyzer.Rules;
+
+namespace UiPath.Studio.Analyzer;
+
+/// <summary>
+/// Loads the rules and counters of the rules library, each as its class's Get() builds it with its
+/// default configuration (a rule written for any variable container is loaded for all of them),
+/// and those that the assemblies of an additional rule folder register.
+/// </summary>
+public sealed class RuleLoader : AnalyzerConfigurationService, IRuleLoader
+{
+    private const string RulesLibraryNamespace = "UiPath.Studio.RulesLibrary";
+    private string _additionalRuleFolder;
+    private string _fileFilter;
+    private bool _isLoaded;
+
+    public override bool HasFeature(string name) => true;
+
+    public DiagnosticAnalyzer[] GetCodedRules() => [];
+
+    public void SetAdditionalRuleFolder(string additionalRuleFolder, string fileFilter = null)
+    {
+        _additionalRuleFolder = additionalRuleFolder;
+        _fileFilter = fileFilter;
+    }
+
+    public void LoadRulesAndCounters(string profileKey)
+    {
+        // Rules are loaded once; a later profile only changes which of them apply.
+        ActiveProfile = profileKey;
+        if (_isLoaded)
+        {
+            return;
+        }
+
+        _isLoaded = true;
+        foreach (var type in typeof(RuleLoader).Assembly.GetTypes().Where(IsRulesLibraryClass))
+        {
+            var get = CloseGeneric(type)?.GetMethod("Get", BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic);
+            if (get == null || !(typeof(Rule).IsAssignableFrom(get.ReturnType) || typeof(Counter).IsAssignableFrom(get.ReturnType)))
+            {
+                continue;
+            }
+
+            var parameters = get.GetParameters();
+            if (parameters.Length > 1 || parameters.Length == 1 && parameters[0].ParameterType != typeof(string))
+            {
+                continue;
+            }
+
+            Register(get.Invoke(null, parameters.Length == 0 ? [] : [profileKey]));
+        }
+
+        LoadAdditionalRules();
+    }
+
+    private static bool IsRulesLibraryClass(Type type) =>
+        type.IsClass && type.IsAbstract && type.IsSealed && !type.IsNested &&
+        type.Namespace?.StartsWith(RulesLibraryNamespace, StringComparison.Ordinal) == true;
+
+    /// <summary>
+    /// A rule class written for any T of a kind (where T : IVariableContainer) is loaded for that kind.
+    /// </summary>
+    private static Type CloseGeneric(Type type)
+    {
+        if (!type.IsGenericTypeDefinition)
+        {
+            return type;
+        }
+
+        var parameters = type.GetGenericArguments();
+        var constraints = parameters.Select(p => p.GetGenericParameterConstraints().FirstOrDefault(c => c.IsInterface)).ToArray();
+        return constraints.Any(c => c == null) ? null : type.MakeGenericType(constraints);
+    }
+
+    private void LoadAdditionalRules()
+    {
+        if (string.IsNullOrEmpty(_additionalRuleFolder) || !Directory.Exists(_additionalRuleFolder))
+        {
+            return;
+        }
+
+        foreach (var file in Directory.GetFiles(_additionalRuleFolder, string.IsNullOrEmpty(_fileFilter) ? "*.dll" : _fileFilter))
+        {
+            try
+            {
+                foreach (var type in Assembly.LoadFrom(file).GetTypes()
+                             .Where(t => !t.IsAbstract && typeof(IRegisterAnalyzerConfiguration).IsAssignableFrom(t)))
+                {
+                    ((IRegisterAnalyzerConfiguration)Activator.CreateInstance(type)).Initialize(this);
+                }
+            }
+            catch (Exception ex)
+            {
+                // A rule assembly that does not load is skipped, so the others still register.
+                ex.Trace(nameof(LoadAdditionalRules));
+            }
+        }
+    }
+
+    private void Register(object item)
+    {
+        var (name, type) = item switch
+        {
+            Rule => (nameof(AddRule), item.GetType()),
+            Counter => (nameof(AddCounter), item.GetType()),
+            _ => (null, null)
+        };
+        if (name == null || !type.IsGenericType)
+        {
+            return;
+        }
+
+        typeof(AnalyzerConfigurationService).GetMethod(name)!
+            .MakeGenericMethod(type.GetGenericArguments()[0])
+            .Invoke(this, [item]);
+    }
+}

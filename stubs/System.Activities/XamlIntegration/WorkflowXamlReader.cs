@@ -127,6 +127,10 @@ namespace System.Activities.XamlIntegration
                         property.Attributes.Add(value);
                     }
                 }
+                foreach (var attached in member.Attributes().Where(a => a.Name.LocalName.Contains('.')))
+                {
+                    AttachedProperties.SetValue(property, attached.Name.LocalName, attached.Value);
+                }
                 workflow.Properties.Add(property);
             }
 
@@ -607,7 +611,7 @@ namespace System.Activities.XamlIntegration
             var children = member.Elements().ToList();
             if (children.Count == 1)
             {
-                return TryReadObject(children[0], null) ?? (object)children[0];
+                return children[0].Name == XName.Get("Null", XamlNamespace) ? null : TryReadObject(children[0], null) ?? (object)children[0];
             }
             return children.Count == 0 ? member.Value : member;
         }

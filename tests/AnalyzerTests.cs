@@ -1,0 +1,136 @@
+using System.Diagnostics;
+using Newtonsoft.Json;
+using UiPath.Analyzer.Shared;
+using UiPath.Analyzer.Shared.Args;
+using UiPath.Analyzer.Shared.Governance.Models;
+using UiPath.Analyzer.Shared.Service;
+using UiPath.Studio.Analyzer;
+using Xunit;
+
+namespace UiPath.Tests;
+
+/// <summary>
+/// The analysis engine on the sample projects of tests/data/analyzer: the rules of the rules
+/// library, their default configuration, the rules configuration file and the governance filter.
+/// </summary>
+public class AnalyzerTests
+{
+    private static string Sample(string name) => Path.Combine(AppContext.BaseDirectory, "data", "analyzer", name);
+
+    private sealed class Callback : IWorkflowAnalyzerCallback
+    {
+        public List<AnalyzerMessage> Messages { get; } = new();
+        public Task<bool> SendMessage(AnalyzerMessage message) => SendMessages([message]);
+        public Task<bool> SendMetadataMessage(AnalyzerMetadataMessage metadataMessage) => Task.FromResult(true);
+        public Task JobCompleted(WorkItem item) => Task.CompletedTask;
+        public Task<bool> SendMetadataMessages(AnalyzerMetadataMessage[] metadataMessages) => Task.FromResult(true);
+        public Task WorkCompleted(bool isValid) => Task.CompletedTask;
+
+        public Task<bool> SendMessages(AnalyzerMessage[] analyzerMessages)
+        {
+            Messages.AddRange(analyzerMessages);
+            return Task.FromResult(true);
+        }
+    }
+
+    private static ProjectWorkItem WorkItem(string directory) => new()
+    {
+        Directory = directory,
+        Path = Path.Combine(directory, "project.json"),
+        DisplayName = Path.GetFileName(directory),
+        EntryPoint = Path.Combine(directory, "Main.xaml"),
+        ExpressionLanguage = "VisualBasic",
+        ProjectOutputType = "Process",
+        ProjectProfileType = "Development",
+        Files = Directory.GetFiles(directory, "*.xaml").Select(f => new WorkItem { Path = f }).ToArray()
+    };
+
+    private static async Task<string[]> Analyze(string project, string rulesConfigFile = null, GovernanceRulesConfig governance = null)
+    {
+        var callback = new Callback();
+        var analyzer = new WorkflowAnalyzer(new RuleLoader(), callback);
+        if (rulesConfigFile != null)
+        {
+            await analyzer.SetCustomRuleConfigFilePath(rulesConfigFile);
+        }
+        await analyzer.SetRulesFilters(governance, AnalyzerService.GetApplicableRuleFilters("Development"));
+        await analyzer.LoadAssembliesAndConfiguration([], "Development", false);
+        await analyzer.AnalyzeProject(WorkItem(Sample(project)));
+        return callback.Messages.Select(m => m.ErrorCode).Distinct().ToArray();
+    }
+
+    [Fact]
+    public async Task BadProjectBreaksItsRules()
+    {
+        var codes = await Analyze("BadProject");
+
+        Assert.Contains("ST-NMG-001", codes);
+        Assert.Contains("ST-NMG-008", codes);
+        Assert.Contains("ST-MRD-008", codes);
+    }
+
+    [Fact]
+    public async Task CleanProjectHasNoMessages()
+    {
+        Assert.Empty(await Analyze("CleanProject"));
+    }
+
+    [Fact]
+    public async Task RulesConfigFileSwitchesARuleOff()
+    {
+        var codes = await Analyze("BadProject", Path.Combine(Sample("BadProject"), "NamingOff.json"));
+
+        Assert.DoesNotContain("ST-NMG-001", codes);
+        Assert.Contains("ST-MRD-008", codes);
+    }
+
+    [Fact]
+    public async Task RuleAtLevelOffDoesNotRun()
+    {
+        var file = Path.GetTempFileName();
+        File.WriteAllText(file, """{ "Rules": [ { "RuleId": "ST-MRD-008", "ErrorLevel": "Off" } ] }""");
+
+        var codes = await Analyze("BadProject", file);
+
+        Assert.DoesNotContain("ST-MRD-008", codes);
+        Assert.Contains("ST-NMG-001", codes);
+    }
+
+    [Fact]
+    public async Task GovernanceConfigKeepsOnlyTheRulesItLists()
+    {
+        var governance = JsonConvert.DeserializeObject<GovernanceRulesConfig>(
+            """{ "Rules": [ { "RuleId": "ST-MRD-008", "IsEnabled": true, "ErrorLevel": "Error" } ] }""");
+
+        var callback = new Callback();
+        var analyzer = new WorkflowAnalyzer(new RuleLoader(), callback);
+        await analyzer.SetRulesFilters(governance, AnalyzerService.GetApplicableRuleFilters("Development"));
+        await analyzer.LoadAssembliesAndConfiguration([], "Development", false);
+        await analyzer.AnalyzeProject(WorkItem(Sample("BadProject")));
+
+        Assert.All(callback.Messages, m => Assert.Equal("ST-MRD-008", m.ErrorCode));
+        Assert.All(callback.Messages, m => Assert.Equal(TraceLevel.Error, m.ErrorSeverity));
+        Assert.NotEmpty(callback.Messages);
+    }
+
+    [Fact]
+    public async Task BusinessProfileRunsOnlyBusinessRules()
+    {
+        var callback = new Callback();
+        var analyzer = new WorkflowAnalyzer(new RuleLoader(), callback);
+        await analyzer.SetRulesFilters(null, AnalyzerService.GetApplicableRuleFilters("Business"));
+        await analyzer.LoadAssembliesAndConfiguration([], "Business", false);
+        await analyzer.AnalyzeProject(WorkItem(Sample("BadProject")));
+
+        Assert.DoesNotContain(callback.Messages, m => m.ErrorCode == "ST-MRD-008");
+    }
+
+    [Fact]
+    public async Task BrokenRulesConfigFileIsAnError()
+    {
+        var file = Path.GetTempFileName();
+        File.WriteAllText(file, "{ not json");
+
+        await Assert.ThrowsAnyAsync<JsonException>(() => Analyze("BadProject", file));
+    }
+}

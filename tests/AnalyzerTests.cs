@@ -33,8 +33,10 @@ public class AnalyzerTests
         }
     }
 
+    /// <summary>The work item of a sample project; the clean one also names its Automation Hub idea (ST-USG-034).</summary>
     private static ProjectWorkItem WorkItem(string directory) => new()
     {
+        AutomationHubIdeaUrl = Path.GetFileName(directory) == "CleanProject" ? "https://127.0.0.1/ideas/1" : null,
         Directory = directory,
         Path = Path.Combine(directory, "project.json"),
         DisplayName = Path.GetFileName(directory),

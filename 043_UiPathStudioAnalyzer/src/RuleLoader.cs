@@ -44,7 +44,7 @@ public sealed class RuleLoader : AnalyzerConfigurationService, IRuleLoader
         }
 
         _isLoaded = true;
-        foreach (var type in typeof(RuleLoader).Assembly.GetTypes().Where(IsRulesLibraryClass))
+        foreach (var type in GetLoadableTypes(typeof(RuleLoader).Assembly).Where(IsRulesLibraryClass))
         {
             var get = CloseGeneric(type)?.GetMethod("Get", BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic);
             if (get == null || !(typeof(Rule).IsAssignableFrom(get.ReturnType) || typeof(Counter).IsAssignableFrom(get.ReturnType)))
@@ -64,9 +64,34 @@ public sealed class RuleLoader : AnalyzerConfigurationService, IRuleLoader
         LoadAdditionalRules();
     }
 
-    private static bool IsRulesLibraryClass(Type type) =>
-        type.IsClass && type.IsAbstract && type.IsSealed && !type.IsNested &&
-        type.Namespace?.StartsWith(RulesLibraryNamespace, StringComparison.Ordinal) == true;
+    /// <summary>
+    /// The types of an assembly that load here; types built on the desktop UI do not load without it.
+    /// </summary>
+    private static IEnumerable<Type> GetLoadableTypes(Assembly assembly)
+    {
+        try
+        {
+            return assembly.GetTypes();
+        }
+        catch (ReflectionTypeLoadException ex)
+        {
+            return ex.Types.Where(t => t != null);
+        }
+    }
+
+    private static bool IsRulesLibraryClass(Type type)
+    {
+        try
+        {
+            return type.Namespace?.StartsWith(RulesLibraryNamespace, StringComparison.Ordinal) == true &&
+                   type.IsClass && type.IsAbstract && type.IsSealed && !type.IsNested;
+        }
+        catch (FileNotFoundException)
+        {
+            // A type nested in one built on the desktop UI cannot even say where it is declared.
+            return false;
+        }
+    }
 
     /// <summary>
     /// A rule class written for any T of a kind (where T : IVariableContainer) is loaded for that kind.

@@ -13,7 +13,7 @@ namespace UiPath.Shared.Threading
         /// <summary>
         /// Lets a task run on without being awaited; a failure is traced instead of lost.
         /// </summary>
-        public static void DoNotAwait(this Task task)
+        public static void TraceError(this Task task)
         {
             task?.ContinueWith(t => t.Exception?.Trace(), TaskContinuationOptions.OnlyOnFaulted);
         }

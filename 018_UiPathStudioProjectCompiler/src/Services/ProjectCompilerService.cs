@@ -292,7 +292,7 @@ public sealed class ProjectCompilerService : ProjectCompilerCleanUpService, IPro
 
                     if (shouldLogParallelCompilersTelemetry)
                     {
-                        ParallelRunCompilerV3(mapperEntries, compilableWorkflows, compilableSourceFiles, referencedAssemblies, localAssemblies, project, settings, originalProject).DoNotAwait();
+                        ParallelRunCompilerV3(mapperEntries, compilableWorkflows, compilableSourceFiles, referencedAssemblies, localAssemblies, project, settings, originalProject).TraceError();
                     }
 
                     try

@@ -83,9 +83,9 @@ public sealed class ServiceHostBuilder
 {
     private readonly ContractCollection _endpoints = new();
 
-    public ServiceHostBuilder(IServiceProvider serviceProvider) => ServiceProvider = serviceProvider;
+    private readonly IServiceProvider _serviceProvider;
 
-    public IServiceProvider ServiceProvider { get; }
+    public ServiceHostBuilder(IServiceProvider serviceProvider) => _serviceProvider = serviceProvider;
 
     internal ServerTransport Transport { get; set; }
 
@@ -100,7 +100,7 @@ public sealed class ServiceHostBuilder
 
     public ServiceHost Build() => new(new IpcServer
     {
-        ServiceProvider = ServiceProvider,
+        ServiceProvider = _serviceProvider,
         Transport = Transport ?? throw new InvalidOperationException("No transport: call UseNamedPipes."),
         Endpoints = _endpoints,
         RequestTimeout = RequestTimeout,

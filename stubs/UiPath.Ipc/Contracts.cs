@@ -36,36 +36,25 @@ public sealed record Error(string Message, string StackTrace, string Type, Error
 
 public sealed class RemoteException : Exception
 {
+    private readonly Error _error;
+
     public RemoteException(Error error) : base(error.Message, error.InnerError == null ? null : new RemoteException(error.InnerError))
     {
-        Error = error;
+        _error = error;
     }
 
-    public Error Error { get; }
+    public override string StackTrace => _error.StackTrace;
 
-    public string Type => Error.Type;
-
-    public override string StackTrace => Error.StackTrace;
-
-    public override string ToString() => Error.ToString();
+    public override string ToString() => _error.ToString();
 }
 
 /// <summary>Information handed to IpcClient.BeforeOutgoingCall.</summary>
 public sealed class CallInfo
 {
-    internal CallInfo(bool newConnection, System.Reflection.MethodInfo method, object[] arguments)
-    {
-        NewConnection = newConnection;
-        Method = method;
-        Arguments = arguments;
-    }
+    internal CallInfo(bool newConnection) => NewConnection = newConnection;
 
     /// <summary>True for the first call over a connection that was just made.</summary>
     public bool NewConnection { get; }
-
-    public System.Reflection.MethodInfo Method { get; }
-
-    public object[] Arguments { get; }
 }
 
 /// <summary>Contracts a server serves (or a client answers as callbacks), each with its instance.</summary>

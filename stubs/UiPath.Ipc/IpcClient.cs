@@ -68,7 +68,7 @@ public sealed class IpcClient
             var (peer, isNew) = await client.Connect(ct);
             if (client.BeforeOutgoingCall != null)
             {
-                await client.BeforeOutgoingCall(new CallInfo(isNew, method, args), ct);
+                await client.BeforeOutgoingCall(new CallInfo(isNew), ct);
             }
             return await peer.CallAsync(contract.FullName, method, args, client.RequestTimeout);
         }

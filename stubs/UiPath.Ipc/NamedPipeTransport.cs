@@ -48,8 +48,6 @@ public sealed class NamedPipeServerTransport : ServerTransport
 
 public sealed class NamedPipeClientTransport : ClientTransport
 {
-    public string ServerName { get; set; } = ".";
-
     public string PipeName { get; set; }
 
     /// <summary>Lets the server impersonate the caller (Windows only).</summary>
@@ -58,7 +56,7 @@ public sealed class NamedPipeClientTransport : ClientTransport
     internal override async Task<Stream> ConnectAsync(TimeSpan timeout, CancellationToken ct)
     {
         var level = AllowImpersonation && OperatingSystem.IsWindows() ? TokenImpersonationLevel.Impersonation : TokenImpersonationLevel.Identification;
-        var pipe = new NamedPipeClientStream(ServerName, PipeName, PipeDirection.InOut, PipeOptions.Asynchronous, level);
+        var pipe = new NamedPipeClientStream(".", PipeName, PipeDirection.InOut, PipeOptions.Asynchronous, level);
         try
         {
             await pipe.ConnectAsync(timeout == Timeout.InfiniteTimeSpan ? Timeout.Infinite : (int)Math.Min(int.MaxValue, timeout.TotalMilliseconds), ct);

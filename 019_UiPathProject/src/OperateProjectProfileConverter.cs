@@ -10,7 +10,7 @@ public class OperateProjectProfileConverter : JsonConverter<ProjectProfile>
 	{
 		return reader.GetString()?.ToLower() == "business"
 			? ProjectProfile.Business
-			: ProjectProfile.Developement;
+			: ProjectProfile.Development;
 	}
 
 	public override void Write(Utf8JsonWriter writer, ProjectProfile value, JsonSerializerOptions options)

@@ -14,7 +14,7 @@ namespace UiPath.Project
             }
             catch (JsonSerializationException)
             {
-                return ProjectProfile.Developement;
+                return ProjectProfile.Development;
             }
         }
     }

@@ -179,7 +179,7 @@ namespace UiPath.Project
         /// </summary>
         public static string GetProjectFolder(string rootProjectDirectory, TargetFramework targetFramework)
         {
-            return Path.Combine(rootProjectDirectory, targetFramework == TargetFramework.NETFramework
+            return Path.Combine(rootProjectDirectory, targetFramework == TargetFramework.Legacy
                 ? @"lib/net45"
                 : StaticResourcesFolder);
         }

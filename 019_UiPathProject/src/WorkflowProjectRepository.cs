@@ -72,7 +72,7 @@ namespace UiPath.Project
                     StartsInPiP = args.StartsInPiP,
                     MustRestoreAllDependencies = true,
                     PipType = args.PipType,
-                    WorkflowSerialization = args.TargetFramework == TargetFramework.NETFramework ? WorkflowSerialization.XAML : WorkflowSerialization.NativeXAML,
+                    WorkflowSerialization = args.TargetFramework == TargetFramework.Legacy ? WorkflowSerialization.XAML : WorkflowSerialization.NativeXAML,
                 },
                 ExpressionLanguage = args.ExpressionLanguage,
                 DesignOptions = new DesignOptions(args.FilesMetadata ?? new List<ProjectFileInfo>())

@@ -6,6 +6,8 @@ namespace UiPath.Studio.Contracts
     public enum StudioEdition
     {
         Enterprise,
-        Connected
+        Connected,
+        Professional,
+        Community
     }
 }

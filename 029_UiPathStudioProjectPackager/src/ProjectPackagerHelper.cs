@@ -31,7 +31,7 @@ internal class ProjectPackagerHelper
         IEnumerable<string> missingFiles,
         IFileSystem fileSystem)
     {
-        using var _ = performanceLog.TrackInterval(performanceOption: nameof(GenerateCodedWorkflowsServicesFile));
+        using var _ = performanceLog.TrackInterval(methodName: nameof(GenerateCodedWorkflowsServicesFile));
         var generateConnections = profile?.GetFlag("EnableConnectionsForCodedWorkflows") ?? true;
         var allowConnections = userOperationsService is not null && generateConnections;
         var requests = await CodeGenerationRequestFactory.GetRequests(directoryProviderService, project, fileSystem, missingFiles, allowConnections);

@@ -35,7 +35,7 @@ public static class InvokeWorkflowFactory
         {
             // When the target framework is NET, the message asks for an upgrade. For any other
             // framework, it reports the dependencies as missing.
-            throw new MissingDependenciesException(GlobalSettings.TargetFramework == TargetFramework.NET ?
+            throw new MissingDependenciesException(GlobalSettings.TargetFramework is TargetFramework.Windows or TargetFramework.Portable ?
                 Resources.TemplatedWorkflowBuilder_UpgradeSystemActivities :
                 Resources.TemplatedWorkflowBuilder_MissingSystemActivities);
         }

@@ -12,5 +12,14 @@ public enum LogLevel
     Warning,
     Error,
     Critical,
-    Off
+    Off,
+
+    // Plain text output, passed on as written.
+    Text,
+
+    // The names the Studio side uses for the same levels.
+    Debug = Verbose,
+    Info = Information,
+    Warn = Warning,
+    Fatal = Critical
 }

@@ -532,7 +532,7 @@ public sealed class ProjectCompilerService : ProjectCompilerCleanUpService, IPro
             EnableSplitCompilation = settings.EnableSplitCompilation,
             UseCompilerV3 = settings.UseCompilerV3,
             IsWebApp = settings.IsWebApp,
-            IgnoreXamlViewNodes = project?.TargetFramework == TargetFramework.NET6,
+            IgnoreXamlViewNodes = project?.TargetFramework is TargetFramework.Windows or TargetFramework.Portable,
             SourceFiles = deps.compilableSourceFiles.ToArray(),
             TemporarySourceFilesFolder = Path.Combine(project?.ProjectDirectory ?? string.Empty, ".local", "install"),
             DebuggableSources = deps.compilableSourceFiles.Any() && settings.EnableSplitCompilation,

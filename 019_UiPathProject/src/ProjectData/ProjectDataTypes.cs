@@ -17,8 +17,11 @@ namespace UiPath.Project.ProjectData
 
     public enum ProjectProfile
     {
-        Developement,
-        Business
+        Development,
+        Business,
+        Unknown,
+        StudioX,
+        Rpa
     }
 
     public enum PipType

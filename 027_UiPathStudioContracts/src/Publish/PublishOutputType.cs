@@ -15,6 +15,44 @@ namespace UiPath.Studio.Contracts.Publish
         [Description(nameof(Objects))]
         Objects,
         [Description(nameof(Template))]
-        Template
+        Template,
+        [Description(nameof(TestCases))]
+        TestCases,
+        [Description(nameof(TestCaseProject))]
+        TestCaseProject,
+        [Description(nameof(StudioProject))]
+        StudioProject,
+        [Description(nameof(StudioLibrary))]
+        StudioLibrary,
+        [Description(nameof(NugetPackage))]
+        NugetPackage,
+        [Description(nameof(NugetAndStudioLibrary))]
+        NugetAndStudioLibrary,
+        [Description(nameof(Activities))]
+        Activities,
+        [Description(nameof(Workflows))]
+        Workflows,
+        [Description(nameof(LazyConfigs))]
+        LazyConfigs,
+        [Description(nameof(Generic))]
+        Generic,
+        [Description(nameof(ExportMetadata))]
+        ExportMetadata,
+        [Description(nameof(LegacyProcess))]
+        LegacyProcess,
+        [Description(nameof(LegacyLibrary))]
+        LegacyLibrary,
+        [Description(nameof(ProcessWithCustomActivities))]
+        ProcessWithCustomActivities,
+        [Description(nameof(ProcessWithCustomActivitiesProfileProject))]
+        ProcessWithCustomActivitiesProfileProject,
+        [Description(nameof(ProcessProfileProject))]
+        ProcessProfileProject,
+        [Description(nameof(ProcessWithRuntimePackageOnly))]
+        ProcessWithRuntimePackageOnly,
+        [Description(nameof(RuntimeWithoutProcessPackageOnly))]
+        RuntimeWithoutProcessPackageOnly,
+        [Description(nameof(RuntimeWithProcessPackageSeparateOutput))]
+        RuntimeWithProcessPackageSeparateOutput
     }
 }

@@ -229,7 +229,7 @@ namespace UiPath.ActivityCompiler.Compiler
                     errorMessage += " " + exception.InnerException.Message;
                 }
 
-                throw new Exceptions.UiPathLocalizedException(
+                throw new WorkflowProcessor.Common.Exceptions.UiPathLocalizedException(
                   string.Format(Resources.Unable_to_create_activity_builder_for_document, errorMessage),
                   exception);
             }

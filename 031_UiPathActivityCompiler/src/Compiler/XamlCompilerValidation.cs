@@ -12,6 +12,7 @@ using UiPath.ActivityCompiler.Preprocessing;
 using UiPath.ActivityCompiler.Properties;
 
 using UiPath.Studio.App.Assemblies;
+using UiPath.WorkflowProcessor.Common.Exceptions;
 
 using TextExpressionCompiler = System.Activities.XamlIntegration.TextExpressionCompiler;
 using TextExpressionCompilerResults = System.Activities.XamlIntegration.TextExpressionCompilerResults;

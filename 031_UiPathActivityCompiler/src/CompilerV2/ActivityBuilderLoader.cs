@@ -7,6 +7,7 @@ using System.IO;
 using System.Xaml;
 using UiPath.ActivityCompiler.Exceptions;
 using UiPath.ActivityCompiler.Properties;
+using UiPath.WorkflowProcessor.Common.Exceptions;
 
 namespace UiPath.ActivityCompiler.CompilerV2
 {

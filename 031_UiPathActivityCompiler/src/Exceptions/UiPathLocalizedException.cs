@@ -1,7 +1,8 @@
 using System;
 using System.Runtime.Serialization;
+using UiPath.ActivityCompiler.Exceptions;
 
-namespace UiPath.ActivityCompiler.Exceptions
+namespace UiPath.WorkflowProcessor.Common.Exceptions
 {
     [Serializable]
     class UiPathLocalizedException : UiPathCompilerException

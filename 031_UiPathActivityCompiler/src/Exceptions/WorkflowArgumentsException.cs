@@ -1,4 +1,5 @@
 using UiPath.ActivityCompiler.Logging;
+using UiPath.WorkflowProcessor.Common.Exceptions;
 
 namespace UiPath.ActivityCompiler.Exceptions
 {

@@ -83,7 +83,7 @@ internal class DesignTimeBuildGenerator : IDesignTimeBuildGenerator, IJitAssembl
 
     public IEnumerable<string> GetAssembliesPaths(IWorkflowProjectModel project)
     {
-        if (project.TargetFramework == TargetFramework.NotSet)
+        if (project.TargetFramework == TargetFramework.Unknown)
         {
             return Array.Empty<string>();
         }

@@ -3,7 +3,16 @@ namespace UiPath.Project.ProjectData.Metadata
     public enum EditingStatus
     {
         InProgress,
-        Publishable
+        Publishable,
+        NotSpecified,
+        Created,
+        Edited,
+        Document,
+        Draft,
+        Ready,
+        Finalized,
+        PublishContent,
+        Disabled
     }
 
     public enum ExecutionTemplateType
@@ -11,7 +20,11 @@ namespace UiPath.Project.ProjectData.Metadata
         Local,        // path to local *.*proj that will define the execution behaviour
         BuiltIn,      // requires License or Community edition - the behaviour is already defined into the studio
         Package,       // path to the published package and the full path to the *.*proj into it
-        PackageFileTemplate // path to the singular compiled file inside the runtime
+        PackageFileTemplate, // path to the singular compiled file inside the runtime
+        Api,
+        Web,
+        REFramework,
+        REFrameworkFromPackage
     }
 
     /// <summary>

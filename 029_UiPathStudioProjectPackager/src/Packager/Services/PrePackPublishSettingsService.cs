@@ -51,7 +51,7 @@ public sealed class PrePackPublishSettingsService : IProjectPublishSettingsServi
     {
         return settings.SeparateRuntimeDependencies && project.TargetFramework switch
         {
-            TargetFramework.NotSpecified => false,
+            TargetFramework.Unknown => false,
             _ => settings.PublishOutputType is PublishOutputType.Library
         };
     }

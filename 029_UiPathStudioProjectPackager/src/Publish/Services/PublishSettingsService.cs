@@ -61,6 +61,6 @@ public class PublishSettingsService : IPublishSettingsService
     protected virtual bool ShouldSplitOutput(IPublishSettings defaultSettings, IProject project)
     {
         var enableLibrarySplit = this._profile.GetFlag("EnableLibrarySplitToDesignAndRuntime");
-        return enableLibrarySplit && defaultSettings.PublishOutputType == PublishOutputType.Library && project.TargetFramework != TargetFramework.NETFramework && defaultSettings.SeparateRuntimeDependencies;
+        return enableLibrarySplit && defaultSettings.PublishOutputType == PublishOutputType.Library && project.TargetFramework != TargetFramework.Legacy && defaultSettings.SeparateRuntimeDependencies;
     }
 }

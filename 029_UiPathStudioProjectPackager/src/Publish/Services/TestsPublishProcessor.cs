@@ -108,7 +108,7 @@ namespace UiPath.Studio.ProjectPackager.Publish.Services
         private void ExcludeDraftTestCases(IWorkflowProjectModel projectModel)
         {
             // Draft test cases are excluded only outside .NET Framework projects.
-            if (_project.TargetFramework != TargetFramework.NetFramework)
+            if (_project.TargetFramework != TargetFramework.Legacy)
             {
                 _project.ExcludedFiles = _project.ExcludedFiles
                     .Concat(projectModel.GetAllFileInfo<TestCaseFileInfo>()

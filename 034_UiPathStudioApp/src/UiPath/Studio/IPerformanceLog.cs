@@ -20,7 +20,7 @@ public interface IPerformanceLog
     /// <summary>
     ///     Tracks an interval with begin and end event names, derived from the method name if not supplied
     /// </summary>
-    IDisposable TrackInterval(string details = null, [CallerMemberName] string name = "", bool isDetailedLogging = false);
+    IDisposable TrackInterval(string activityName = null, [CallerMemberName] string methodName = "", bool isDetailedLogging = false);
 
     /// <summary>
     ///     Adds a generic event. If name is not supplied then it will be derived from the method

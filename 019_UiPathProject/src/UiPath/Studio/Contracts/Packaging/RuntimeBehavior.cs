@@ -5,5 +5,8 @@ namespace UiPath.Studio.Contracts.Packaging
         None,
         LowestApplicable,
         Strict,
+        Default,
+        FixedDependency,
+        Detect,
     }
 }

@@ -97,7 +97,7 @@ namespace UiPath.Studio.CodedWorkflow.Shared.Services.Jit
 
         public IEnumerable<string> GetAssembliesPaths(IWorkflowProject project)
         {
-            if (project.TargetFramework == TargetFramework.NotDefined)
+            if (project.TargetFramework == TargetFramework.Unknown)
                 return Array.Empty<string>();
 
             var (designTimeBuild, _) = _codedWorkflowDirectoryProviderService.GetDesignTimeBuildAssemblyInfo(project.ProjectDirectory);

@@ -69,6 +69,7 @@ public class AnalyzerTests
         Assert.Contains("ST-NMG-001", codes);
         Assert.Contains("ST-NMG-008", codes);
         Assert.Contains("ST-MRD-008", codes);
+        Assert.Contains("ST-PRR-004", codes);
     }
 
     [Fact]

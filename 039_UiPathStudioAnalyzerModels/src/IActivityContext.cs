@@ -11,4 +11,5 @@ public interface IActivityContext
     IReadOnlyCollection<IVariableModel> Variables { get; }
     IReadOnlyCollection<IArgumentModel> WorkflowArguments { get; }
     IReadOnlyCollection<IMemberModel> DelegateArguments { get; }
+    IProjectSummary Project { get; }
 }

@@ -6,4 +6,5 @@ namespace UiPath.Studio.Analyzer.Models;
 public interface IExpressionModel : IWorkflowElement
 {
     string DefinedExpression { get; }
+    string DefaultValue { get; }
 }

@@ -16,5 +16,13 @@ public interface IFlowNodeModel : IWorkflowElement
 {
     IActivityModel ChildActivity { get; }
     IExpressionModel Expression { get; }
-    IReadOnlyCollection<IFlowNodeModel> OutConnections { get; }
+    IReadOnlyCollection<IFlowConnectionModel> OutConnections { get; }
+}
+
+/// <summary>
+/// A connection from a flowchart node to the node it leads to.
+/// </summary>
+public interface IFlowConnectionModel
+{
+    IFlowNodeModel Node { get; }
 }

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using UiPath.Studio.Activities.Api.Analyzer.InspectionObjects;
 
 namespace UiPath.Studio.Analyzer.Models;
 
@@ -14,6 +15,8 @@ public interface IProjectSummary : IInspectionObject
     string ProjectOutputType { get; }
     string ProjectProfileType { get; }
     string AutomationHubIdeaUrl { get; }
+    bool SupportsPersistence { get; }
+    IReadOnlyCollection<ITemplateModel> Templates { get; }
     IReadOnlyCollection<string> Tags { get; }
     IReadOnlyCollection<IPackageReference> PackageReferences { get; }
 }

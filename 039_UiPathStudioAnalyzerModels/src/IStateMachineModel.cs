@@ -11,6 +11,8 @@ public interface IStateMachineModel : IActivityModel
 public interface IStateModel : IVariableContainer
 {
     IActivityContext Context { get; }
+    IActivityModel Entry { get; }
+    IActivityModel Exit { get; }
     IReadOnlyCollection<ITransition> Transitions { get; }
 }
 

@@ -358,6 +358,8 @@ public sealed class WorkflowAnalyzer : IWorkflowAnalyzer
         ProjectOutputType = projectWorkItem.ProjectOutputType,
         ProjectProfileType = projectWorkItem.ProjectProfileType,
         AutomationHubIdeaUrl = projectWorkItem.AutomationHubIdeaUrl,
+        SupportsPersistence = projectWorkItem.SupportsPersistence,
+        Templates = projectWorkItem.Templates?.ToList() ?? [],
         Tags = projectWorkItem.Tags?.Select(t => t.ToString()).ToList() ?? [],
         PackageReferences = projectWorkItem.PackageReferences?.Select(p => new PackageReferenceModel
         {
@@ -454,8 +456,8 @@ public sealed class WorkflowAnalyzer : IWorkflowAnalyzer
     private static AnalyzerItem ToItem(IInspectionObject member) => member switch
     {
         null => null,
-        IVariableModel => new AnalyzerItem { Name = member.DisplayName, Type = AnalyzerItemType.Variable },
         IArgumentModel => new AnalyzerItem { Name = member.DisplayName, Type = AnalyzerItemType.Argument },
+        IVariableModel => new AnalyzerItem { Name = member.DisplayName, Type = AnalyzerItemType.Variable },
         IDependency => new AnalyzerItem { Name = member.DisplayName, Type = AnalyzerItemType.Dependency },
         IPropertyModel => new AnalyzerItem { Name = member.DisplayName, Type = AnalyzerItemType.Property },
         IActivityModel => new AnalyzerItem { Name = member.DisplayName, Type = AnalyzerItemType.Activity },

@@ -18,7 +18,7 @@ namespace UiPath.Studio.RulesLibrary.Rules.ProjectMigration
             return new Rule<IWorkflowModel>(
                 name: LocalizationResources.Strings.ST_AMG_001_Name,
                 id: RuleId,
-                inspect: Inspect)
+                inspector: Inspect)
             {
                 RecommendationMessage = LocalizationResources.Strings.ST_AMG_001_Recommendation,
                 DefaultErrorLevel = DefaultErrorLevel

@@ -21,7 +21,7 @@ namespace UiPath.Studio.RulesLibrary.Rules.ProjectMigration
             return new Rule<IWorkflowModel>(
                 name: LocalizationResources.Strings.ST_PMG_002_Name,
                 id: RuleId,
-                inspect: Inspect)
+                inspector: Inspect)
             {
                 RecommendationMessage = LocalizationResources.Strings.ST_PMG_002_Recommendation,
                 DefaultErrorLevel = DefaultErrorLevel

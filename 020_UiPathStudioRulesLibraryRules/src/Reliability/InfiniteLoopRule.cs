@@ -19,7 +19,7 @@ namespace UiPath.Studio.RulesLibrary.Rules.Reliability
             return new Rule<IActivityModel>(
                 name: LocalizationResources.Strings.ST_REL_006_Name,
                 id: RuleId,
-                inspect: Inspect)
+                inspector: Inspect)
             {
                 RecommendationMessage = LocalizationResources.Strings.ST_REL_006_Recommendation,
                 DefaultErrorLevel = DefaultErrorLevel

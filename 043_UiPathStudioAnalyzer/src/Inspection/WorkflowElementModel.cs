@@ -22,17 +22,16 @@ public abstract class WorkflowElementModel : IWorkflowElement
 public class MemberModel : WorkflowElementModel, IMemberModel
 {
     public string DefinedExpression { get; set; }
-}
-
-public sealed class VariableModel : MemberModel, IVariableModel
-{
     public string DefaultValue { get; set; }
 }
 
-public sealed class ArgumentModel : MemberModel, IArgumentModel
+public class VariableModel : MemberModel, IVariableModel
 {
-    public System.Activities.ArgumentDirection Direction { get; set; }
-    public string DefaultValue { get; set; }
+}
+
+public sealed class ArgumentModel : VariableModel, IArgumentModel
+{
+    public ArgumentDirection Direction { get; set; }
 }
 
 public sealed class PropertyModel : MemberModel, IPropertyModel
@@ -46,4 +45,5 @@ public sealed class ActivityContextModel : IActivityContext
     public IReadOnlyCollection<IVariableModel> Variables { get; set; } = [];
     public IReadOnlyCollection<IArgumentModel> WorkflowArguments { get; set; } = [];
     public IReadOnlyCollection<IMemberModel> DelegateArguments { get; set; } = [];
+    public IProjectSummary Project { get; set; }
 }

@@ -29,6 +29,8 @@ public sealed class ProjectSummaryModel : IProjectSummary
     public string ProjectOutputType { get; set; }
     public string ProjectProfileType { get; set; }
     public string AutomationHubIdeaUrl { get; set; }
+    public bool SupportsPersistence { get; set; }
+    public IReadOnlyCollection<UiPath.Studio.Activities.Api.Analyzer.InspectionObjects.ITemplateModel> Templates { get; set; } = [];
     public IReadOnlyCollection<string> Tags { get; set; } = [];
     public IReadOnlyCollection<IPackageReference> PackageReferences { get; set; } = [];
 }

@@ -39,7 +39,7 @@ public static class WorkflowModelReader
         if (rootActivity != null)
         {
             WorkflowInspectionServices.CacheMetadata(rootActivity);
-            var root = ToModel(rootActivity, null, [], arguments, new HashSet<Activity>());
+            var root = ToModel(rootActivity, null, [], arguments, project, new HashSet<Activity>());
             root.IsRootOrActivityContainer = true;
             workflow.Root = root;
         }
@@ -48,7 +48,7 @@ public static class WorkflowModelReader
     }
 
     private static ActivityModel ToModel(Activity activity, ActivityModel parent, IReadOnlyCollection<IVariableModel> scope,
-        IReadOnlyCollection<IArgumentModel> workflowArguments, HashSet<Activity> seen)
+        IReadOnlyCollection<IArgumentModel> workflowArguments, IProjectSummary project, HashSet<Activity> seen)
     {
         seen.Add(activity);
         ActivityModel model = activity switch
@@ -66,7 +66,7 @@ public static class WorkflowModelReader
         model.Arguments = GetArguments(activity).Select(a => ToArgument(a.Name, a.Argument, model)).ToList();
         model.Properties = GetProperties(activity, model);
         var inScope = scope.Concat(model.Variables).ToList();
-        model.Context = new ActivityContextModel { Variables = inScope, WorkflowArguments = workflowArguments };
+        model.Context = new ActivityContextModel { Variables = inScope, WorkflowArguments = workflowArguments, Project = project };
 
         var expressions = GetArguments(activity).Select(a => a.Argument.Expression).Where(e => e != null).ToHashSet();
         var children = new Dictionary<Activity, ActivityModel>();
@@ -77,7 +77,7 @@ public static class WorkflowModelReader
                 continue;
             }
 
-            children[child] = ToModel(child, model, inScope, workflowArguments, seen);
+            children[child] = ToModel(child, model, inScope, workflowArguments, project, seen);
         }
         model.Children = children.Values.ToList();
 
@@ -199,7 +199,7 @@ public static class WorkflowModelReader
     {
         DisplayName = name,
         Type = argument.ArgumentType?.AssemblyQualifiedName,
-        Direction = argument.Direction,
+        Direction = (Models.ArgumentDirection)argument.Direction,
         DefinedExpression = Unbracket(argument.Expression?.ToString()),
         ImmediateParent = owner
     };
@@ -207,9 +207,9 @@ public static class WorkflowModelReader
     private static ArgumentModel ToWorkflowArgument(DynamicActivityProperty property)
     {
         var argument = property.Value as Argument;
-        var direction = typeof(InArgument).IsAssignableFrom(property.Type) ? ArgumentDirection.In
-            : typeof(OutArgument).IsAssignableFrom(property.Type) ? ArgumentDirection.Out
-            : ArgumentDirection.InOut;
+        var direction = typeof(InArgument).IsAssignableFrom(property.Type) ? Models.ArgumentDirection.In
+            : typeof(OutArgument).IsAssignableFrom(property.Type) ? Models.ArgumentDirection.Out
+            : Models.ArgumentDirection.InOut;
         var defaultValue = Unbracket(argument?.Expression?.ToString());
         return new ArgumentModel
         {

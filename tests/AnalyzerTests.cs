@@ -4,7 +4,10 @@ using UiPath.Analyzer.Shared;
 using UiPath.Analyzer.Shared.Args;
 using UiPath.Analyzer.Shared.Governance.Models;
 using UiPath.Analyzer.Shared.Service;
+using UiPath.Analyzer.Shared.Governance.Services;
 using UiPath.Studio.Analyzer;
+using UiPath.Studio.Governance.Services;
+using UiPath.Workflow.StandaloneAnalyzer;
 using Xunit;
 
 namespace UiPath.Tests;
@@ -135,5 +138,41 @@ public class AnalyzerTests
         File.WriteAllText(file, "{ not json");
 
         await Assert.ThrowsAnyAsync<JsonException>(() => Analyze("BadProject", file));
+    }
+
+    [Fact]
+    public void AutomationOpsPolicyBecomesARulesConfig()
+    {
+        const string policy = """
+            { "Data": {
+                "analyzer-allow-edit": "false",
+                "embedded-rules-config-rules": [
+                  { "code-embedded-rules-config-rules": "ST-NMG-001", "is-enabled-embedded-rules-config-rules": "false", "default-action": "Error" },
+                  { "code-embedded-rules-config-rules": "ST-MRD-008", "is-enabled-embedded-rules-config-rules": "true" } ],
+                "embedded-rules-config-counter": [] } }
+            """;
+
+        var config = new AutomationOpsGovernanceRulesConfigConverter(new AnalyzerRulesProcessor())
+            .GetGovernanceAnalyzerConfig(policy, TraceLevel.Warning);
+        var rules = GovernanceRulesConfigConverter.GovernanceConfigToResult(config, TraceLevel.Warning).Config.Rules;
+
+        Assert.False(rules.Single(r => r.RuleId == "ST-NMG-001").IsEnabled);
+        Assert.Equal(TraceLevel.Error, rules.Single(r => r.RuleId == "ST-NMG-001").ErrorLevel);
+        Assert.Equal(TraceLevel.Warning, rules.Single(r => r.RuleId == "ST-MRD-008").ErrorLevel);
+    }
+
+    [Fact]
+    public void StudioPolicyWithAReferencedFileGivesThatFile()
+    {
+        const string policy = """
+            { "Profiles": { "Development": { "Analyzer": { "AllowEdit": false, "ReferencedRulesConfigFile": "/rules/RuleConfig.json" } } } }
+            """;
+
+        var config = new StudioGovernanceRulesConfigConverter(new GovernanceJsonSerializer())
+            .GetGovernanceAnalyzerConfig(policy, TraceLevel.Warning);
+        var result = GovernanceRulesConfigConverter.GovernanceConfigToResult(config, TraceLevel.Warning);
+
+        Assert.Equal("/rules/RuleConfig.json", result.RuleConfigPath);
+        Assert.Null(result.Config);
     }
 }

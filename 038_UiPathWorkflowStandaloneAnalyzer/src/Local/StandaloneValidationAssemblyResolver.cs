@@ -43,7 +43,7 @@ namespace UiPath.Workflow.StandaloneAnalyzer.Local
                     //Orchestrator/StudioPro force cache invalidation to ensure updated assemblies are resolved after downloading new packages.
                     //This was deemed to safe to do here, as we should only be using the latest version of packages for our local validation anyway.
 
-                    _assemblyLoadContext.InvalidateCache(invalidateActivities: false);
+                    _assemblyLoadContext.InvalidateCache(invalidateCollectibleAssembLyCache: false);
                     // Retry the project context only after both caches missed, so the refresh cost
                     // is paid only on a miss.
                     assembly = _assemblyLoadContext.GetAssembly(name);

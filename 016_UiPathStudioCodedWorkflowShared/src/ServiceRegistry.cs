@@ -32,7 +32,7 @@ public sealed class ServiceRegistry
 
         serviceLocator.RegisterType<ICodeGeneratorServiceRepository, CodeGeneratorServiceRepository>();
         
-        serviceLocator.RegisterType<IEntrypointCodeGeneratorServiceV2, EntrypointCodeGeneratorServiceV2>();
+        serviceLocator.RegisterType<IEntrypointCodeGeneratorServiceV2, AsyncEntrypointCodeGeneratorService>();
         
         // Support services
         serviceLocator.RegisterType<ICodedWorkflowDiscoveryService, CodedWorkflowDiscoveryService>();

@@ -10,7 +10,7 @@ using UiPath.Studio.CodedWorkflow.Shared.Models;
 
 namespace UiPath.Studio.CodedWorkflow.Shared.Services
 {
-    internal class AsyncEntrypointCodeGeneratorService : BaseEntrypointCodeGeneratorService, IAsyncEntrypointCodeGeneratorService
+    internal class AsyncEntrypointCodeGeneratorService : BaseEntrypointCodeGeneratorService, IEntrypointCodeGeneratorServiceV2
     {
         public AsyncEntrypointCodeGeneratorService(IFileSystem fileSystem, ICodedWorkflowDirectoryProviderService codedWorkflowDirectoryProviderService, ICodedWorkflowFileSystemService codedWorkflowFileSystemService) 
             : base(fileSystem, codedWorkflowDirectoryProviderService, codedWorkflowFileSystemService)

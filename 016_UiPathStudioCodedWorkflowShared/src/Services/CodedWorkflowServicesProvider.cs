@@ -38,7 +38,7 @@ internal class CodedWorkflowServicesProvider : ICodedWorkflowServicesProvider
         return _serviceTypes;
     }
 
-    public (IEnumerable<string> Imports, IDictionary<string, Type> ServiceTypes) GetServicesTypesAndImports(ICodedWorkflowProjectAssemblyProvider assemblyContainer)
+    public (IEnumerable<string> imports, IDictionary<string, Type> servicesTypes) GetServicesTypesAndImports(ICodedWorkflowProjectAssemblyProvider assemblyContainer)
     {
         StoreCodedImportsAndServiceTypes(assemblyContainer.Assemblies);
         return (_imports, _serviceTypes);

@@ -26,7 +26,7 @@ public class FileSystemProviderService(
     public string GetDesignTimeBuildCacheFile(string projectDirectory)
         => _fileSystem.Path.Combine(GetDesignTimeBuildDirectory(projectDirectory), "cache.json");
 
-    public (string AssemblyPath, DesignTimeAssemblyInfo BuildInfo) GetDesignTimeBuildAssemblyInfo(
+    public (string cachePath, DesignTimeAssemblyInfo assemblyInfo) GetDesignTimeBuildAssemblyInfo(
         string projectDirectory)
     {
         var cacheFile = GetDesignTimeBuildCacheFile(projectDirectory);
@@ -143,6 +143,20 @@ public class FileSystemProviderService(
 
         return projectFiles.ToList();
     }
+
+    public IList<string> GetAllProjectFiles(string projectDirectory, string filters = "*.cs")
+        => GetCompilableUserDefinedProjectFiles(projectDirectory, filters)
+            .Union(GetAllGeneratedFiles(projectDirectory)).ToList();
+
+    public IList<string> GetInternalGeneratedCompilableFiles(string projectDirectory)
+        => InternalCompilableFileNames(projectDirectory).Where(_fileSystem.File.Exists).ToList();
+
+    public IList<string> GetConnectionFiles(string projectDirectory)
+        => InternalConnectionsFileNames(projectDirectory).Where(_fileSystem.File.Exists).ToList();
+
+    public IList<string> GetAllGeneratedFiles(string projectDirectory)
+        => GetInternalGeneratedCompilableFiles(projectDirectory)
+            .Union(GetConnectionFiles(projectDirectory)).ToList();
 
     public IList<string> GetMissingGeneratedFiles(string projectDirectory)
         => InternalCompilableFileNames(projectDirectory)

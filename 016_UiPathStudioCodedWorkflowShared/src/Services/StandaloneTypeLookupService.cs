@@ -34,7 +34,7 @@ public class StandaloneTypeLookupService : ITypeLookupService
         return type;
     }
 
-    public async Task<(string Type, string? DeclaringAssembly)> TypeAndAssemblyLookup(string filePath, ITypeInfo typeInfo)
+    public async Task<(string typeName, string assemblyName)> TypeAndAssemblyLookup(string filePath, ITypeInfo typeInfo)
     {
         if (!IsReady || !_semanticModels.TryGetValue(filePath, out var semanticModel))
             return (typeInfo.TypeName(), null);

@@ -21,7 +21,7 @@ internal class DesignTimeCodeBuilderService(
 {
     private ConcurrentDictionary<string, ConcurrentDictionary<string, SourceSyntaxTree>> _syntaxTreeCache { get; set; } = new(PathComparer.OrdinalIgnoreCase);
 
-    public (IEnumerable<SourceSyntaxTree> CodeFiles, int? Hash) GetSyntaxTrees(
+    public (IEnumerable<SourceSyntaxTree> syntaxTrees, int? cacheVersion) GetSyntaxTrees(
         string projectDirectory, string projectName)
     {
         EnsureProjectDirectoryInitialized(projectDirectory);

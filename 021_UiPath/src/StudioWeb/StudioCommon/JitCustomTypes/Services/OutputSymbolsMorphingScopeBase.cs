@@ -8,6 +8,7 @@ using System.Activities.Expressions;
 using System.Collections.Concurrent;
 using UiPath.StudioCommon.CustomEntities;
 using UiPath.Studio.JitAssemblyCompiler.Helpers;
+using UiPath.StudioWeb.StudioCommon.Utils;
 
 namespace UiPath.StudioWeb.StudioCommon.JitCustomTypes.Services
 {

@@ -5,7 +5,7 @@ using UiPath.Studio.Contracts;
 
 namespace UiPath.Studio.CommandLine;
 
-public static class Program
+public static partial class Program
 {
     public static async Task<int> Main(string[] args)
     {
@@ -30,6 +30,10 @@ public static class Program
         ConsoleWrapper.Register(serviceLocator);
         serviceLocator.RegisterType<IEnvironment, EnvironmentWrapper>();
         App.CommandLine.ServiceRegistry.Register(serviceLocator);
+        RegisterPackagerVerbs(serviceLocator);
         return serviceLocator;
     }
+
+    /// <summary>The verbs of the standalone packager (PackagerVerbs.cs): pack, restore, publish.</summary>
+    static partial void RegisterPackagerVerbs(IServiceLocator serviceLocator);
 }

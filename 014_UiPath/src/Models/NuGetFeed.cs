@@ -12,7 +12,13 @@ public sealed class NuGetFeed
     {
         Disabled = 0,
         ThroughService = 1,
-        UsingApiKey = 2
+        UsingApiKey = 2,
+
+        // The names the Studio side uses for the same methods.
+        None = Disabled,
+        Orchestrator = ThroughService,
+        NuGet = UsingApiKey,
+        CustomServer = UsingApiKey
     }
     public enum FeedType
     {

@@ -1,4 +1,4 @@
-using UiPath.Models.NuGetFeed;
+using static UiPath.Models.NuGetFeed;
 using UiPath.NuGet;
 using UiPath.RestAPI;
 using UiPath.Studio.App.Publish;
@@ -6,6 +6,7 @@ using UiPath.Studio.Contracts.Publish;
 using UiPath.Studio.Orchestrator.Feeds.Services;
 using UiPath.Studio.ProjectPackager.Publish.Models;
 using UiPath.Studio.Workflow.Shared.LocalizationResources;
+using PublishResult = UiPath.Studio.App.Publish.PublishResult;
 
 namespace UiPath.Studio.ProjectPackager.Publish.Services
 {

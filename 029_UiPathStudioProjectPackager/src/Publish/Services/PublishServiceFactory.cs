@@ -25,11 +25,11 @@ public sealed class PublishServiceFactory : IPublishServiceFactory
         var publishOutputType = publishSettings.PublishOutputType;
         IBuildablePublishService service = publishOutputType switch
         {
-            PublishOutputType.Activities or
-                PublishOutputType.Workflows or
+            PublishOutputType.Library or
+                PublishOutputType.Process or
                 PublishOutputType.Objects or
-                PublishOutputType.LazyConfigs or
-                PublishOutputType.Generic => BuildFor(publishOutputType),
+                PublishOutputType.Tests or
+                PublishOutputType.Template => BuildFor(publishOutputType),
             _ => throw new ArgumentException(nameof(publishOutputType))
         };
         service = ConfigurePublishService(publishSettings, service);
@@ -48,10 +48,11 @@ public sealed class PublishServiceFactory : IPublishServiceFactory
         var publishOutputType = publishSettings.PublishOutputType;
         IBuildablePublishService service = publishOutputType switch
         {
-            PublishOutputType.Activities or
-                PublishOutputType.Workflows or
+            PublishOutputType.Library or
+                PublishOutputType.Process or
                 PublishOutputType.Objects or
-                PublishOutputType.Generic => BuildFor(publishOutputType),
+                PublishOutputType.Tests or
+                PublishOutputType.Template => BuildFor(publishOutputType),
             _ => throw new ArgumentException(nameof(publishOutputType))
         };
         service = ConfigurePublishService(publishSettings, service);

@@ -10,7 +10,7 @@ using UiPath.Studio.ProjectPackager.Packager.Services.Interfaces;
 
 namespace UiPath.Studio.ProjectPackager.Packager.PackageDescriptor.Files;
 
-internal class AppsFile : IPackageDescriptorFile
+internal class AppsFile : IPackageDescriptorFile, IPackageDescriptorEntry
 {
     private IPackageDescriptorSerializer _serializer;
     private IFileSystem _fileSystem;

@@ -10,7 +10,7 @@ using UiPath.Studio.ProjectPackager.Packager.Services.Interfaces;
 
 namespace UiPath.Studio.ProjectPackager.Packager.PackageDescriptor.Files;
 
-internal class BindingsFile : IPackageDescriptorFile
+internal class BindingsFile : IPackageDescriptorFile, IPackageDescriptorEntry
 {
     private IFileSystem _fileSystem;
 

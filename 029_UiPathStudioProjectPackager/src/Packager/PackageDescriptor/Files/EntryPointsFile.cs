@@ -11,7 +11,7 @@ using UiPath.Studio.Workflow.Shared.EntryPoints;
 
 namespace UiPath.Studio.ProjectPackager.Packager.PackageDescriptor.Files;
 
-internal class EntryPointsFile : IPackageDescriptorFile
+internal class EntryPointsFile : IPackageDescriptorFile, IPackageDescriptorEntry
 {
     private IEntryPointsFileGenerator _entryPointsFileGenerator;
 

@@ -16,7 +16,7 @@ using UiPath.Studio.ProjectPackager.Packager.Services.Interfaces;
 
 namespace UiPath.Studio.ProjectPackager.Packager.PackageDescriptor.Files;
 
-internal class OperateFile : IPackageDescriptorFile
+internal class OperateFile : IPackageDescriptorFile, IPackageDescriptorEntry
 {
     private IPackageDescriptorSerializer _serializer;
     private IFileSystem _fileSystem;

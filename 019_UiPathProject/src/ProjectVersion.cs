@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using NuGet.Versioning;
 using UiPath.Shared.Extensions;
+using UiPath.Studio.Shared.MVVM;
 
 namespace UiPath.Project
 {

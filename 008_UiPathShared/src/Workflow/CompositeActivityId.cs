@@ -3,14 +3,13 @@ using System;
 namespace UiPath.Shared.Workflow
 {
     /// <summary>
-    /// Names an activity in a workflow by both of its ids: the runtime id ("1.12") and the
-    /// designer's IdRef ("Sequence_1"). Two are equal when both ids match.
+    /// Names an activity of a workflow both ways it is known: its runtime id ("1.2.3") and the
+    /// reference id the workflow file gives it.
     /// </summary>
     [Serializable]
-    public class CompositeActivityId : IEquatable<CompositeActivityId>
+    public sealed class CompositeActivityId : IEquatable<CompositeActivityId>
     {
         public string Id { get; set; }
-
         public string IdRef { get; set; }
 
         public void CopyFrom(CompositeActivityId other)
@@ -19,20 +18,13 @@ namespace UiPath.Shared.Workflow
             IdRef = other?.IdRef;
         }
 
-        public bool Equals(CompositeActivityId other) => other is not null && Id == other.Id && IdRef == other.IdRef;
+        public bool Equals(CompositeActivityId other) =>
+            other is not null && Id == other.Id && IdRef == other.IdRef;
 
         public override bool Equals(object obj) => Equals(obj as CompositeActivityId);
 
         public override int GetHashCode() => HashCode.Combine(Id, IdRef);
-    }
 
-    /// <summary>
-    /// Something that points at one activity of a workflow.
-    /// </summary>
-    public interface IActivityIdentifier
-    {
-        string ActivityId { get; }
-
-        string ActivityIdRef { get; }
+        public override string ToString() => Id ?? IdRef;
     }
 }

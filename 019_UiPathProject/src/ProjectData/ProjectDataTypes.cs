@@ -5,7 +5,9 @@ namespace UiPath.Project.ProjectData
     public enum WorkflowSerialization
     {
         DataContract,
-        NewtonsoftJson
+        NewtonsoftJson,
+        XAML,
+        NativeXAML
     }
 
     public enum OutputType
@@ -33,7 +35,8 @@ namespace UiPath.Project.ProjectData
     public enum ExecutionEngine
     {
         Workflow,
-        CommandLine
+        CommandLine,
+        Robot
     }
 
     public interface IEntitiesStore

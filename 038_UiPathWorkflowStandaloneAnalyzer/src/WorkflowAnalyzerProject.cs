@@ -27,6 +27,7 @@ using UiPath.Studio.Workflow.Shared.Project;
 using UiPath.Studio.Workflow.Shared.Project.ProjectTypes;
 using UiPath.Studio.Workflow.Shared.Utilities;
 using UiPath.Workflow.StandaloneAnalyzer.Interfaces;
+using Package = UiPath.NuGet.Package;
 
 namespace UiPath.Workflow.StandaloneAnalyzer;
 

@@ -1,5 +1,6 @@
 using NuGet.Versioning;
 using UiPath.Activities.Contracts;
+using UiPath.NuGet;
 
 namespace UiPath.Studio.CodedWorkflow.Shared.Utils;
 

@@ -1,3 +1,5 @@
+using UiPath.NuGet;
+
 namespace UiPath.Studio.ProjectPackager.Standalone;
 
 public class ProjectDependenciesProviderStandalone : IProjectDependenciesProvider

@@ -1,6 +1,7 @@
 using System.Threading.Tasks;
 using UiPath.Studio.Contracts;
 using UiPath.Studio.Plugin.Workflow.Shared.Services.Interfaces;
+using UiPath.Studio.Contracts.Project;
 
 namespace UiPath.Studio.ProjectPackager.Publish.Services
 {

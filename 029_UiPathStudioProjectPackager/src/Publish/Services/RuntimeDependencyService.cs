@@ -1,3 +1,6 @@
+using UiPath.NuGet;
+using UiPath.Studio.Contracts.Project;
+
 namespace UiPath.Studio.ProjectPackager.Publish.Services;
 
 public sealed class RuntimeDependencyService : IRuntimeDependencyService

@@ -9,6 +9,7 @@ using UiPath.Shared.Extensions;
 using UiPath.Studio.Contracts;
 using UiPath.Studio.Contracts.Packaging;
 using UiPath.Studio.Shared.Utilities;
+using UiPath.NuGet;
 
 namespace UiPath.Studio.Plugin.Workflow.DataVariation
 {

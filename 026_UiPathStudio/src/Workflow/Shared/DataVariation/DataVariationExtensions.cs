@@ -10,6 +10,7 @@ using UiPath.Studio.Activities.Api;
 using UiPath.Studio.Contracts;
 using UiPath.Studio.Contracts.Packaging;
 using UiPath.Studio.Shared.Utilities;
+using UiPath.NuGet;
 
 namespace UiPath.Studio.Workflow.Shared.DataVariation
 {

@@ -1,4 +1,5 @@
 using UiPath.Activities.Contracts;
+using UiPath.NuGet;
 
 namespace UiPath.Studio.Workflow.Shared.DataVariation
 {

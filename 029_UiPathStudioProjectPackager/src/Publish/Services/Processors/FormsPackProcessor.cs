@@ -1,3 +1,5 @@
+using UiPath.Studio.Contracts.Project;
+
 namespace UiPath.Studio.ProjectPackager.Publish.Services.Processors;
 
 internal sealed class FormsPackProcessor : IFormsPackProcessor

@@ -208,5 +208,10 @@ namespace UiPath.WorkflowProcessor.Common.Logging
         public int? ScopeWeight { get; set; }
         public int? ScopeIndex { get; set; }
         public int? ScopeCount { get; set; }
+
+        /// <summary>
+        /// The workflow file the scope works on, named in the errors reported from it.
+        /// </summary>
+        public string ScopeDocumentFileName { get; set; }
     }
 }

@@ -59,7 +59,7 @@ def main():
             break
         print(f'{len(found)} more files left out', flush=True)
         for (part, f), reason in sorted(found.items()):
-            parts[part].append(('Compile', f, reason))
+            parts[part].append(('Page' if f.endswith('.xaml') else 'Compile', f, reason))
     total = sum(len(glob.glob(os.path.join(root, p, '**', '*.cs'), recursive=True)) for p in parts)
     out = sum(1 for v in parts.values() for k, f, r in v if k == 'Compile')
     print(f'in the build: {total - out} of {total} .cs files')

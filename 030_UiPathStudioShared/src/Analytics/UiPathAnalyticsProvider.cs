@@ -150,7 +150,7 @@ namespace UiPath.Studio.Shared.Analytics
 
         public void FireEvent(
             string eventName,
-            params (string name, object value)[] objects)
+            params (string key, object value)[] objects)
         {
             try
             {
@@ -169,7 +169,7 @@ namespace UiPath.Studio.Shared.Analytics
                             // the property key.
                             if (tuple.value != null)
                             {
-                                var prop = GetOrCreateProperty(tuple.name, tuple.value.GetType());
+                                var prop = GetOrCreateProperty(tuple.key, tuple.value.GetType());
                                 evt.Properties.Set(prop, tuple.value);
                             }
                         }

@@ -6,6 +6,7 @@
 using System;
 using System.Threading;
 using System.Windows;
+using UiPath.Shared;
 
 namespace UiPath.Studio.Shared.Utilities
 {   

@@ -47,6 +47,8 @@ namespace UiPath.Studio.Shared.StatusBarControls.ViewModels
             ToolTip = actionControlDescription.Tooltip;
         }
 
+        public virtual double OrderNumber { get; set; }
+
         public virtual string ToolTip
         {
             get { return _toolTip; }

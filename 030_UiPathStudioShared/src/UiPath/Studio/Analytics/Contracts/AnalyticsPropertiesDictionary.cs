@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UiPath.Studio.Contracts;
-using UiPath.Studio.Contracts.Analytics;
 
 namespace UiPath.Studio.Analytics.Contracts
 {

@@ -14,6 +14,7 @@ using UiPath.ActivityCompiler.Properties;
 using UiPath.ActivityCompiler.TypeResolvers;
 using UiPath.ActivityCompiler.Utils;
 using UiPath.ActivityCompiler.XamlGeneration;
+using UiPath.WorkflowProcessor.Common.Logging;
 
 using PortableExecutableReference = Microsoft.CodeAnalysis.PortableExecutableReference;
 using ResourceDescription = Microsoft.CodeAnalysis.ResourceDescription;
@@ -228,7 +229,7 @@ namespace UiPath.ActivityCompiler.Compiler
                     errorMessage += " " + exception.InnerException.Message;
                 }
 
-                throw new Exceptions.UiPathLocalizedException(
+                throw new WorkflowProcessor.Common.Exceptions.UiPathLocalizedException(
                   string.Format(Resources.Unable_to_create_activity_builder_for_document, errorMessage),
                   exception);
             }

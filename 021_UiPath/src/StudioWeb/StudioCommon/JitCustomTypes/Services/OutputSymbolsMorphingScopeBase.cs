@@ -7,6 +7,7 @@ using System.Activities.DesignViewModels;
 using System.Activities.Expressions;
 using System.Collections.Concurrent;
 using UiPath.StudioCommon.CustomEntities;
+using UiPath.Studio.JitAssemblyCompiler.Helpers;
 using UiPath.StudioWeb.StudioCommon.Utils;
 
 namespace UiPath.StudioWeb.StudioCommon.JitCustomTypes.Services

@@ -36,7 +36,7 @@ public class ProjectModelTests
         Assert.Equal("string", (string)input["properties"]!["customer"]!["type"]!);
         Assert.Equal("integer", (string)input["properties"]!["retries"]!["type"]!);
         Assert.Equal(3, (int)input["properties"]!["retries"]!["default"]!);
-        Assert.Equal(["customer"], input["required"]!.AsArray().Select(n => (string)n!));
+        Assert.Equal(new[] { "customer" }, input["required"]!.AsArray().Select(n => (string)n!));
         Assert.Null(entryPoint["output"]!["required"]);
         Assert.Null(input["properties"]!["total"]);
         Assert.Equal("number", (string)entryPoint["output"]!["properties"]!["total"]!["type"]!);
@@ -60,7 +60,7 @@ public class ProjectModelTests
     {
         var bindings = ActivityPackageBindings.LoadFrom(typeof(ProjectModelTests).Assembly);
 
-        Assert.Equal(["Pkg.AddQueueItem", "Pkg.GetQueueItem"], bindings.ActivityBindings.Keys);
+        Assert.Equal(new[] { "Pkg.AddQueueItem", "Pkg.GetQueueItem" }, bindings.ActivityBindings.Keys);
         var add = Assert.Single(bindings.ActivityBindings["Pkg.AddQueueItem"]);
         Assert.Null(add.Activities);
         Assert.Equal(ValueSource.Property, add.DefaultValueSource);
@@ -69,9 +69,9 @@ public class ProjectModelTests
         Assert.Equal(ValueSource.Constant, add.Values["folder"].ValueSource);
         Assert.Equal("Shared", add.Values["folder"].Value);
         // A sub-binding limited to one activity is kept only under that activity.
-        Assert.Equal(["folder"], add.SubBindings.Select(b => b.Type));
+        Assert.Equal(new[] { "folder" }, add.SubBindings.Select(b => b.Type));
         var get = Assert.Single(bindings.ActivityBindings["Pkg.GetQueueItem"]);
-        Assert.Equal(["filter", "folder"], get.SubBindings.Select(b => b.Type));
+        Assert.Equal(new[] { "filter", "folder" }, get.SubBindings.Select(b => b.Type));
         Assert.Equal(ValueSource.Property, get.SubBindings[0].Key.ValueSource);
     }
 
@@ -152,7 +152,7 @@ public class ProjectModelTests
 
         person.GetType().GetProperty("Age")!.SetValue(person, 5);
 
-        Assert.Equal(["changing Age 0", "changed Age 5"], seen);
+        Assert.Equal(new[] { "changing Age 0", "changed Age 5" }, seen);
         Assert.Equal(5, person.GetType().GetProperty("Age")!.GetValue(person));
     }
 

@@ -30,7 +30,7 @@ namespace UiPath.Project
             fileSystem.CreateDirectory(localDirectory);
         }
 
-        public static string GetLocalDirectory(string projectFilePath)
+        public static string GetLocalDirectory(this string projectFilePath)
             => Path.Combine(Path.GetDirectoryName(projectFilePath), ".local");
 
         public static Task<T> ToFaultedTask<T>(this Exception exception)

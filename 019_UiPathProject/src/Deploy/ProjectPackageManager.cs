@@ -92,7 +92,7 @@ namespace UiPath.Project.Deploy
             string destinationFolder,
             string releaseNotes = null,
             string author = null)
-            => BuildPackage(new PackProjectRequest(project: project, destinationFolder: destinationFolder, releaseNotes: releaseNotes, packageName: packageName, author: author));
+            => BuildPackage(new PackProjectRequest(project: project, nugetFileGroups: null, tags: null, description: null, destinationFolder: destinationFolder, releaseNotes: releaseNotes, packageName: packageName, author: author));
 
         public BuildPackageResult BuildPackage(PackProjectRequest request)
         {

@@ -6,7 +6,7 @@ using System.Text;
 using UiPath.Studio.Contracts;
 using UiPath.Studio.Contracts.Logs;
 using UiPath.WorkflowProcessor.Common.Logging;
-using UiPath.WorkflowProcessor.Common.Properties;
+using UiPath.ActivityCompiler.Properties;
 using UiPath.WorkflowProcessor.Common.Services;
 using ActivitiesLogLevel = UiPath.Models.LogLevel;
 

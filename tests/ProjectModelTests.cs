@@ -27,7 +27,7 @@ public class ProjectModelTests
         var schema = Schema(
             new UiPathAutomationArgument("customer", typeof(string), ArgumentDirection.In, true),
             new UiPathAutomationArgument("retries", typeof(int), ArgumentDirection.In, false, "3"),
-            new UiPathAutomationArgument("total", typeof(decimal), ArgumentDirection.Out, false));
+            new UiPathAutomationArgument("done", typeof(bool), ArgumentDirection.Out, false));
 
         var entryPoint = schema["entryPoints"]![0]!;
         Assert.Equal("Main.xaml", (string)entryPoint["filePath"]!);
@@ -38,8 +38,8 @@ public class ProjectModelTests
         Assert.Equal(3, (int)input["properties"]!["retries"]!["default"]!);
         Assert.Equal(new[] { "customer" }, input["required"]!.AsArray().Select(n => (string)n!));
         Assert.Null(entryPoint["output"]!["required"]);
-        Assert.Null(input["properties"]!["total"]);
-        Assert.Equal("number", (string)entryPoint["output"]!["properties"]!["total"]!["type"]!);
+        Assert.Null(input["properties"]!["done"]);
+        Assert.Equal("boolean", (string)entryPoint["output"]!["properties"]!["done"]!["type"]!);
     }
 
     [Fact]

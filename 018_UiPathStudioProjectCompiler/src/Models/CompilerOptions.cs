@@ -40,7 +40,7 @@ public sealed class CompilerOptions
 
     public bool EnableRunInIsolationWorkflows { get; set; }
 
-    public bool EnableSplitCompilation { get; set; }
+    public bool SplitCompilation { get; set; }
 
     public bool ReadyToRun { get; set; }
 

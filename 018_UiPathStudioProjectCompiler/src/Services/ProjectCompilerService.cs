@@ -529,7 +529,7 @@ public sealed class ProjectCompilerService : ProjectCompilerCleanUpService, IPro
             InvokeWorkflowProcessing = isPortable,
             EnableRunInIsolationWorkflows = !isPortable,
             AddActivitiesMetadata = settings.AddActivitiesMetadata,
-            EnableSplitCompilation = settings.EnableSplitCompilation,
+            SplitCompilation = settings.EnableSplitCompilation,
             UseCompilerV3 = settings.UseCompilerV3,
             IsWebApp = settings.IsWebApp,
             IgnoreXamlViewNodes = project?.TargetFramework is TargetFramework.Windows or TargetFramework.Portable,

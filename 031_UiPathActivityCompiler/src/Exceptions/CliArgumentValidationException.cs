@@ -1,4 +1,4 @@
-using UiPath.ActivityCompiler.Logging;
+using UiPath.WorkflowProcessor.Common.Logging;
 using UiPath.WorkflowProcessor.Common.Exceptions;
 
 namespace UiPath.ActivityCompiler.Exceptions

@@ -1,6 +1,6 @@
-namespace UiPath.ActivityCompiler.Logging
+namespace UiPath.WorkflowProcessor.Common.Logging
 {
-    using Properties;
+    using UiPath.ActivityCompiler.Properties;
 
     /// <summary>
     /// Category labels come from localized resources and are read once, when the class is first

@@ -208,5 +208,6 @@ namespace UiPath.WorkflowProcessor.Common.Logging
         public int? ScopeWeight { get; set; }
         public int? ScopeIndex { get; set; }
         public int? ScopeCount { get; set; }
+        public string ScopeDocumentFileName { get; set; }
     }
 }

@@ -1,0 +1,29 @@
+using UiPath.ActivityCompiler.CompilerV3;
+using UiPath.ActivityCompiler.Logging;
+using UiPath.Studio.ProjectCompiler.Models;
+using UiPath.WorkflowProcessor.Common.Interfaces;
+using UiPath.WorkflowProcessor.Common.Logging;
+using UiPath.WorkflowProcessor.Common.Preprocessing;
+
+namespace UiPath.ActivityCompiler.CommandLine;
+
+internal static partial class Program
+{
+    /// <summary>
+    /// Loads the project's workflow documents and runs 031's V3 compiler on them (one library, or one
+    /// per workflow when the options ask for split compilation), writing each library it returns.
+    /// </summary>
+    static partial void Compile(CompilationOptions compilationOptions, CompilerOptions projectFiles, LoggingScope scope)
+    {
+        List<IWorkflowDocument> projectWorkflows = null;
+        scope.ExecutePreCompile(preCompile => preCompile.ExecuteXamlListBuilder(listScope =>
+        {
+            var preprocessor = new WorkflowDocumentPreprocessor(compilationOptions.PathToCompile, compilationOptions.LibraryName);
+            projectWorkflows = projectFiles.MapperEntries.Select(file => preprocessor.Load(listScope, file)).ToList();
+        }));
+        var workflowsToCompile = projectWorkflows.Where(document => projectFiles.WorkflowsToCompile.Contains(document.FilePath)).ToList();
+
+        foreach (var (path, stream) in ProjectCompilerFactory.GetProjectCompiler(projectWorkflows, workflowsToCompile, compilationOptions).Compile(scope))
+            scope.ExecuteCompilerV3AssemblyWriter(_ => File.WriteAllBytes(path, stream.ToArray()), path);
+    }
+}

@@ -1,6 +1,6 @@
 using UiPath.ActivityCompiler.CompilerV3;
 using UiPath.ActivityCompiler.Logging;
-using UiPath.Studio.ProjectCompiler.Models;
+using ProjectCompilerOptions = UiPath.Studio.ProjectCompiler.Models.CompilerOptions;
 using UiPath.WorkflowProcessor.Common.Interfaces;
 using UiPath.WorkflowProcessor.Common.Logging;
 using UiPath.WorkflowProcessor.Common.Preprocessing;
@@ -13,7 +13,7 @@ internal static partial class Program
     /// Loads the project's workflow documents and runs 031's V3 compiler on them (one library, or one
     /// per workflow when the options ask for split compilation), writing each library it returns.
     /// </summary>
-    static partial void Compile(CompilationOptions compilationOptions, CompilerOptions projectFiles, LoggingScope scope)
+    static partial void Compile(CompilationOptions compilationOptions, ProjectCompilerOptions projectFiles, LoggingScope scope)
     {
         List<IWorkflowDocument> projectWorkflows = null;
         scope.ExecutePreCompile(preCompile => preCompile.ExecuteXamlListBuilder(listScope =>

@@ -3,7 +3,7 @@ using System.Runtime.Serialization.Json;
 using UiPath.ActivityCompiler.Exceptions;
 using UiPath.ActivityCompiler.Logging;
 using UiPath.ActivityCompiler.Properties;
-using UiPath.Studio.ProjectCompiler.Models;
+using ProjectCompilerOptions = UiPath.Studio.ProjectCompiler.Models.CompilerOptions;
 using UiPath.WorkflowProcessor.Common.Exceptions;
 using UiPath.WorkflowProcessor.Common.Logging;
 
@@ -26,7 +26,7 @@ internal static partial class Program
         {
             LoggingManager.ExecuteMain(main =>
             {
-                (CompilationOptions, CompilerOptions) options = default;
+                (CompilationOptions, ProjectCompilerOptions) options = default;
                 main.ExecutePreCompile(preCompile => preCompile.ExecuteValidateArguments(_ => options = ValidateArguments(args)));
                 Compile(options.Item1, options.Item2, main);
             });
@@ -39,13 +39,13 @@ internal static partial class Program
         }
     }
 
-    static partial void Compile(CompilationOptions compilationOptions, CompilerOptions projectFiles, LoggingScope scope);
+    static partial void Compile(CompilationOptions compilationOptions, ProjectCompilerOptions projectFiles, LoggingScope scope);
 
     /// <summary>
     /// Reads the options file named by the arguments twice: as 031's CompilationOptions and as the
     /// CompilerOptions 018 wrote, whose document lists and dependencies the compiler takes apart.
     /// </summary>
-    internal static (CompilationOptions, CompilerOptions) ValidateArguments(string[] args)
+    internal static (CompilationOptions, ProjectCompilerOptions) ValidateArguments(string[] args)
     {
         if (args.Length != 3 || args[0] != "studio" || args[1] != "--optionsFile")
             throw new CliArgumentValidationException(Resources.Program_ValidateArguments_InvalidArguments);
@@ -55,15 +55,15 @@ internal static partial class Program
             throw new CliArgumentValidationException(string.Format(Resources.Program_ValidateArguments_OptionsFileDoesNotExist, optionsFile));
 
         CompilationOptions options;
-        CompilerOptions projectFiles;
+        ProjectCompilerOptions projectFiles;
         try
         {
             options = Read<CompilationOptions>(optionsFile);
-            projectFiles = Read<CompilerOptions>(optionsFile);
+            projectFiles = Read<ProjectCompilerOptions>(optionsFile);
         }
         catch (Exception exception)
         {
-            throw new CliArgumentValidationException(string.Format(Resources.Program_ValidateArguments_InvalidSettingsFile, optionsFile), exception);
+            throw new CliArgumentValidationException(string.Format(Resources.Program_ValidateArguments_InvalidSettingsFile, optionsFile, exception.Message), exception);
         }
 
         options.PathToCompile = Path.GetFullPath(options.ProjectDirectory ?? string.Empty);

@@ -11,6 +11,7 @@ public interface IProjectSummary : IInspectionObject
     string Directory { get; }
     string ProjectFilePath { get; }
     string EntryPointName { get; }
+    IReadOnlyCollection<string> EntryPoints { get; }
     string ExpressionLanguage { get; }
     string ProjectOutputType { get; }
     string ProjectProfileType { get; }

@@ -354,6 +354,7 @@ public sealed class WorkflowAnalyzer : IWorkflowAnalyzer
         Directory = projectWorkItem.Directory,
         ProjectFilePath = projectWorkItem.Path,
         EntryPointName = projectWorkItem.EntryPoint == null ? null : Path.GetRelativePath(projectWorkItem.Directory ?? string.Empty, projectWorkItem.EntryPoint),
+        EntryPoints = projectWorkItem.EntryPoints?.Select(e => Path.GetRelativePath(projectWorkItem.Directory ?? string.Empty, e)).ToList() ?? [],
         ExpressionLanguage = projectWorkItem.ExpressionLanguage,
         ProjectOutputType = projectWorkItem.ProjectOutputType,
         ProjectProfileType = projectWorkItem.ProjectProfileType,

@@ -1,5 +1,5 @@
 using UiPath.Studio.Analyzer.Models;
-using UiPath.Studio.RulesLibrary.Rules.Utils;
+using UiPath.Studio.Analyzer.Models.Utils;
 
 namespace UiPath.Studio.RulesLibrary.Rules.Extensions;
 

@@ -13,7 +13,7 @@ internal static class ExpressionsUtils
 {
     private static readonly Regex Tokens = new(@"""(?:[^""]|"""")*""|(?<!\.\s*)\b[\p{L}_][\p{L}\p{Nd}_]*\b", RegexOptions.Compiled);
 
-    internal static IEnumerable<IVariableModel> VariablesUsedByExpression(string expression, string expressionLanguage, IEnumerable<IVariableModel> variables)
+    internal static List<IVariableModel> VariablesUsedByExpression(string expression, string expressionLanguage, IEnumerable<IVariableModel> variables)
     {
         if (string.IsNullOrEmpty(expression) || variables == null)
         {

@@ -25,6 +25,7 @@ public sealed class ProjectSummaryModel : IProjectSummary
     public string Directory { get; set; }
     public string ProjectFilePath { get; set; }
     public string EntryPointName { get; set; }
+    public IReadOnlyCollection<string> EntryPoints { get; set; } = [];
     public string ExpressionLanguage { get; set; }
     public string ProjectOutputType { get; set; }
     public string ProjectProfileType { get; set; }

@@ -1,3 +1,4 @@
+using UiPath.Studio.Analyzer.Models.Utils;
 using System.Text.RegularExpressions;
 
 namespace UiPath.Studio.RulesLibrary.Rules.Utils.VersionPatternMatchers;

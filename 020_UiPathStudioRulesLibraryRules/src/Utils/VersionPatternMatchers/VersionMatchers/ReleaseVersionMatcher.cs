@@ -1,3 +1,4 @@
+using UiPath.Studio.Analyzer.Models.Utils;
 using NuGet.Versioning;
 using System;
 using System.Collections.Generic;

@@ -3,13 +3,14 @@ using System;
 namespace UiPath.Shared.Workflow
 {
     /// <summary>
-    /// Names an activity of a workflow both ways it is known: its runtime id ("1.2.3") and the
-    /// reference id the workflow file gives it.
+    /// Names an activity in a workflow by both of its ids: the runtime id ("1.12") and the
+    /// designer's IdRef ("Sequence_1"). Two are equal when both ids match.
     /// </summary>
     [Serializable]
-    public sealed class CompositeActivityId : IEquatable<CompositeActivityId>
+    public class CompositeActivityId : IEquatable<CompositeActivityId>
     {
         public string Id { get; set; }
+
         public string IdRef { get; set; }
 
         public void CopyFrom(CompositeActivityId other)
@@ -18,13 +19,22 @@ namespace UiPath.Shared.Workflow
             IdRef = other?.IdRef;
         }
 
-        public bool Equals(CompositeActivityId other) =>
-            other is not null && Id == other.Id && IdRef == other.IdRef;
+        public bool Equals(CompositeActivityId other) => other is not null && Id == other.Id && IdRef == other.IdRef;
 
         public override bool Equals(object obj) => Equals(obj as CompositeActivityId);
 
         public override int GetHashCode() => HashCode.Combine(Id, IdRef);
 
         public override string ToString() => Id ?? IdRef;
+    }
+
+    /// <summary>
+    /// Something that points at one activity of a workflow.
+    /// </summary>
+    public interface IActivityIdentifier
+    {
+        string ActivityId { get; }
+
+        string ActivityIdRef { get; }
     }
 }

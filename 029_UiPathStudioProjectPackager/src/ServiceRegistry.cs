@@ -355,7 +355,7 @@ namespace UiPath.Studio.ProjectPackager
             try
             {
                 var packageService = new BundledPackageService(new FileSystem());
-                var targetFramework = UiPath.Shared.TargetFramework.NetCore;
+                var targetFramework = UiPath.Shared.TargetFramework.Portable;
                 var package = packageService.GetPackageInfo("UiPath.DataService.Core", targetFramework);
 
                 if (package?.Files?.Count > 0)

@@ -1,0 +1,112 @@
+using System.Net;
+using System.Net.Sockets;
+using System.Text.Json.Nodes;
+using NuGet.Frameworks;
+using NuGet.Packaging;
+using NuGet.Versioning;
+using UiPath.Studio.Contracts.Publish;
+using UiPath.Studio.ProjectPackager.Publish.Models;
+using UiPath.Studio.ProjectPackager.Publish.Services;
+using Xunit;
+using static UiPath.Models.NuGetFeed;
+
+namespace UiPath.Tests;
+
+// The packager's publish job (part 029): packages pushed by its NuGet uploader to a folder feed and
+// to the NuGet feed of the orchestration-server stand-in (stubs/OrchestratorServer) on 127.0.0.1.
+public sealed class PackagerTests : IDisposable
+{
+    private readonly string _folder = Directory.CreateTempSubdirectory("packager-tests").FullName;
+    private readonly OrchestratorServer.Server _server;
+
+    public PackagerTests()
+    {
+        var probe = new TcpListener(IPAddress.Loopback, 0);
+        probe.Start();
+        var port = ((IPEndPoint)probe.LocalEndpoint).Port;
+        probe.Stop();
+        _server = new OrchestratorServer.Server(port);
+        _server.Start();
+    }
+
+    public void Dispose()
+    {
+        _server.Dispose();
+        Directory.Delete(_folder, recursive: true);
+    }
+
+    /// <summary>The sample project's dependency, made here rather than kept as a binary: one content file.</summary>
+    private string MakePackage(string id, string version)
+    {
+        var builder = new PackageBuilder { Id = id, Version = NuGetVersion.Parse(version), Description = id };
+        builder.Authors.Add("tests");
+        builder.DependencyGroups.Add(new PackageDependencyGroup(NuGetFramework.AnyFramework, Array.Empty<PackageDependency>()));
+        var content = Path.Combine(_folder, id + ".txt");
+        File.WriteAllText(content, id);
+        builder.Files.Add(new PhysicalPackageFile { SourcePath = content, TargetPath = "content/" + id + ".txt" });
+        var path = Path.Combine(_folder, $"{id}.{version}.nupkg");
+        using (var stream = File.Create(path))
+        {
+            builder.Save(stream);
+        }
+        return path;
+    }
+
+    private static Task<UiPath.Studio.App.Publish.PublishPackagesResult> Push(string package, string feed) =>
+        new NuGetPackageUploader().UploadAsync(Request(package, feed), 60);
+
+    private static PushPackagesRequest Request(string package, string feed)
+    {
+        var request = new PushPackagesRequest
+        {
+            FeedModel = new FeedModel { FeedUrl = feed, ApiKey = "key", PublishMethod = PackagePublishMethod.NuGet }
+        };
+        request.PackagesPaths.Add(package);
+        return request;
+    }
+
+    [Fact]
+    public async Task Publish_to_a_folder_feed_puts_the_package_in_the_folder()
+    {
+        var feed = Directory.CreateDirectory(Path.Combine(_folder, "feed")).FullName;
+
+        var result = await Push(MakePackage("Sample.Dependency", "1.0.0"), feed);
+
+        Assert.True(result.Succeeded);
+        Assert.Equal(("Sample.Dependency", "1.0.0"), (result.Packages.Single().Id, result.Packages.Single().Version));
+        Assert.Single(Directory.EnumerateFiles(feed, "sample.dependency.1.0.0.nupkg", new EnumerationOptions { RecurseSubdirectories = true, MatchCasing = MatchCasing.CaseInsensitive }));
+    }
+
+    [Fact]
+    public async Task Publish_to_the_orchestration_server_feed_stores_the_package_and_lists_it_back()
+    {
+        var feed = _server.BaseAddress + "nuget/Processes";
+
+        await Push(MakePackage("Sample.Process", "1.0.1"), feed);
+
+        using var http = new HttpClient();
+        var listed = JsonNode.Parse(await http.GetStringAsync(feed)).AsArray().Single();
+        Assert.Equal(("Sample.Process", "1.0.1"), ((string)listed["Id"], (string)listed["Version"]));
+        var stored = await http.GetByteArrayAsync(feed + "/Sample.Process/1.0.1");
+        Assert.Equal(File.ReadAllBytes(Path.Combine(_folder, "Sample.Process.1.0.1.nupkg")), stored);
+    }
+
+    [Fact]
+    public async Task Publishing_the_same_version_twice_to_the_server_feed_fails()
+    {
+        var feed = _server.BaseAddress + "nuget/Processes";
+        var package = MakePackage("Sample.Process", "1.0.2");
+        await Push(package, feed);
+
+        await Assert.ThrowsAnyAsync<Exception>(() => Push(package, feed));
+    }
+
+    [Fact]
+    public async Task Publishing_a_package_that_does_not_exist_fails()
+    {
+        var feed = Directory.CreateDirectory(Path.Combine(_folder, "feed")).FullName;
+
+        await Assert.ThrowsAnyAsync<Exception>(() => Push(Path.Combine(_folder, "missing.1.0.0.nupkg"), feed));
+        Assert.Empty(Directory.EnumerateFiles(feed, "*", SearchOption.AllDirectories));
+    }
+}

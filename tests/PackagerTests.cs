@@ -40,7 +40,7 @@ public sealed class PackagerTests : IDisposable
     {
         var builder = new PackageBuilder { Id = id, Version = NuGetVersion.Parse(version), Description = id };
         builder.Authors.Add("tests");
-        builder.DependencyGroups.Add(new PackageDependencyGroup(NuGetFramework.AnyFramework, Array.Empty<PackageDependency>()));
+        builder.DependencyGroups.Add(new PackageDependencyGroup(NuGetFramework.AnyFramework, Array.Empty<global::NuGet.Packaging.Core.PackageDependency>()));
         var content = Path.Combine(_folder, id + ".txt");
         File.WriteAllText(content, id);
         builder.Files.Add(new PhysicalPackageFile { SourcePath = content, TargetPath = "content/" + id + ".txt" });

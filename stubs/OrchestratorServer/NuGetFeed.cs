@@ -12,17 +12,17 @@ namespace OrchestratorServer;
 public sealed class NuGetFeed
 {
     private readonly object _lock = new();
-    private readonly Dictionary<string, SortedDictionary<string, byte[]>> _feeds = new(StringComparer.OrdinalIgnoreCase);
+    private readonly Dictionary<string, SortedDictionary<string, Stored>> _feeds = new(StringComparer.OrdinalIgnoreCase);
 
     public void Map(Server server)
     {
         server.Map("PUT", @"nuget/(?<feed>[^/]+)/?", c => Locked(() => Push(c)));
         server.Map("GET", @"nuget/(?<feed>[^/]+)/?", c => Locked(() => Reply.Json(new JsonArray(Feed(c["feed"])
-            .Select(p => (JsonNode)new JsonObject { ["Id"] = p.Key.Split('/')[0], ["Version"] = p.Key.Split('/')[1], ["Size"] = p.Value.Length })
+            .Select(p => (JsonNode)new JsonObject { ["Id"] = p.Value.Id, ["Version"] = p.Value.Version, ["Size"] = p.Value.Data.Length })
             .ToArray()))));
         server.Map("GET", @"nuget/(?<feed>[^/]+)/(?<id>[^/]+)/(?<version>[^/]+)", c => Locked(() =>
             Feed(c["feed"]).TryGetValue(Key(c["id"], c["version"]), out var data)
-                ? new Reply(200, "application/octet-stream", data)
+                ? new Reply(200, "application/octet-stream", data.Data)
                 : Reply.Error(404, $"no package {c["id"]} {c["version"]}")));
     }
 
@@ -34,11 +34,13 @@ public sealed class NuGetFeed
         }
     }
 
-    private SortedDictionary<string, byte[]> Feed(string name)
+    private sealed record Stored(string Id, string Version, byte[] Data);
+
+    private SortedDictionary<string, Stored> Feed(string name)
     {
         if (!_feeds.TryGetValue(name, out var feed))
         {
-            _feeds[name] = feed = new SortedDictionary<string, byte[]>(StringComparer.OrdinalIgnoreCase);
+            _feeds[name] = feed = new SortedDictionary<string, Stored>(StringComparer.OrdinalIgnoreCase);
         }
         return feed;
     }
@@ -66,7 +68,7 @@ public sealed class NuGetFeed
         {
             return Reply.Error(409, $"the feed already holds {key}");
         }
-        feed[key] = package;
+        feed[key] = new Stored(Value("id"), Value("version"), package);
         return new Reply(201);
     }
 

@@ -1,4 +1,4 @@
-using UiPath.Models.NuGetFeed;
+using static UiPath.Models.NuGetFeed;
 using UiPath.Studio.Contracts.Publish;
 using UiPath.Studio.Orchestrator.Common.Services;
 using UiPath.Studio.Plugin.Workflow.Contracts.Governance;

@@ -1,0 +1,8 @@
+namespace UiPath.DriverExtensions
+{
+    public enum InstallMethodName
+    {
+        None,
+        Default,
+    }
+}

@@ -1,0 +1,10 @@
+namespace UiPath.DriverExtensions
+{
+    public enum InstallationScope
+    {
+        User,
+        Admin,
+        AdminMSI,
+        PerMachine,
+    }
+}

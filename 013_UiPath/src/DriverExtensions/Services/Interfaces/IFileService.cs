@@ -1,0 +1,7 @@
+namespace UiPath.DriverExtensions.Services.Interfaces
+{
+    public interface IFileService
+    {
+        bool FileExists(string filePath);
+    }
+}

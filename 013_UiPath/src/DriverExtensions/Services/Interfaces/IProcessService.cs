@@ -1,0 +1,11 @@
+using System.Diagnostics;
+
+namespace UiPath.DriverExtensions.Services.Interfaces
+{
+    public interface IProcessService
+    {
+        IProcess Create(ProcessStartInfo startInfo);
+
+        bool IsProcessRunning(string processName);
+    }
+}

@@ -13,8 +13,9 @@ internal static partial class Program
     /// Loads the project's workflow documents and runs 031's V3 compiler on them (one library, or one
     /// per workflow when the options ask for split compilation), writing each library it returns.
     /// </summary>
-    static partial void Compile(CompilationOptions compilationOptions, ProjectCompilerOptions projectFiles, LoggingScope scope)
+    static partial void Compile(CompilationOptions compilationOptions, ProjectCompilerOptions projectFiles, LoggingScope scope, ref bool compiled)
     {
+        compiled = true;
         List<IWorkflowDocument> projectWorkflows = null;
         scope.ExecutePreCompile(preCompile => preCompile.ExecuteXamlListBuilder(listScope =>
         {

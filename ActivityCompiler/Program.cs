@@ -28,7 +28,10 @@ internal static partial class Program
             {
                 (CompilationOptions, ProjectCompilerOptions) options = default;
                 main.ExecutePreCompile(preCompile => preCompile.ExecuteValidateArguments(_ => options = ValidateArguments(args)));
-                Compile(options.Item1, options.Item2, main);
+                var compiled = false;
+                Compile(options.Item1, options.Item2, main, ref compiled);
+                if (!compiled)
+                    throw new NotSupportedException("The compile step is not in this build (ActivityCompiler.csproj holds out Program.Compile.cs).");
             });
             return 0;
         }
@@ -39,7 +42,7 @@ internal static partial class Program
         }
     }
 
-    static partial void Compile(CompilationOptions compilationOptions, ProjectCompilerOptions projectFiles, LoggingScope scope);
+    static partial void Compile(CompilationOptions compilationOptions, ProjectCompilerOptions projectFiles, LoggingScope scope, ref bool compiled);
 
     /// <summary>
     /// Reads the options file named by the arguments twice: as 031's CompilationOptions and as the

@@ -4,6 +4,7 @@ using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.CompilerServices;
 
 namespace UiPath.Shared
 {
@@ -39,7 +40,7 @@ namespace UiPath.Shared
         /// The text of a resource embedded in the assembly, found by the end of its manifest name (the
         /// file name), for example "Template.txt" for "My.Namespace.Template.txt".
         /// </summary>
-        public static string GetEmbeddedResourceAsString(Assembly assembly, string resourceName)
+        public static string GetEmbeddedResourceAsString(this Assembly assembly, string resourceName)
         {
             var fullName = assembly.GetManifestResourceNames()
                 .FirstOrDefault(n => n == resourceName || n.EndsWith("." + resourceName, StringComparison.Ordinal))
@@ -71,10 +72,43 @@ namespace UiPath.Shared
                 .FirstOrDefault();
         }
 
+        private static readonly ConditionalWeakTable<Assembly, string> ShortNames = new ConditionalWeakTable<Assembly, string>();
+
+        /// <summary>
+        /// The assembly's simple name ("System.Activities"), read once per assembly; an assembly
+        /// that is unloaded is not kept alive by the cache.
+        /// </summary>
+        public static string GetCachedShortName(this Assembly assembly)
+        {
+            return ShortNames.GetValue(assembly, a => a.GetName().Name);
+        }
+
+        /// <summary>
+        /// When the assembly's file was last written (its build date); the minimal date for an
+        /// assembly loaded from memory.
+        /// </summary>
+        public static DateTime GetLastWriteTime(this Assembly assembly)
+        {
+            return string.IsNullOrEmpty(assembly.Location) ? DateTime.MinValue : File.GetLastWriteTime(assembly.Location);
+        }
+
+        /// <summary>
+        /// The informational version as built, for example "23.10.1-beta.2+a1b2c3"; the assembly
+        /// version where there is none.
+        /// </summary>
+        public static string GetInformationalVersion(this Assembly assembly)
+        {
+            return assembly.GetCustomAttribute<AssemblyInformationalVersionAttribute>()?.InformationalVersion ?? assembly.GetName().Version?.ToString();
+        }
+
+        /// <summary>
+        /// The informational version without its build metadata, for example "23.10.1-beta.2".
+        /// </summary>
+        public static string GetVersionWithPreReleaseTag(this Assembly assembly) => GetProductVersion(assembly);
+
         private static string GetProductVersion(Assembly assembly)
         {
-            var informational = assembly.GetCustomAttribute<AssemblyInformationalVersionAttribute>()?.InformationalVersion;
-            return informational?.Split('+')[0] ?? assembly.GetName().Version?.ToString();
+            return assembly.GetInformationalVersion()?.Split('+')[0];
         }
     }
 }

@@ -3,6 +3,7 @@ namespace UiPath.Robot.Api.Shared
     using System;
     using System.Linq;
     using System.ServiceProcess;
+    using UiPath.Shared;
 
     internal static class MachineConfiguration
     {

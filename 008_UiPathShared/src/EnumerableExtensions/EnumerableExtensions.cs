@@ -13,6 +13,23 @@ namespace UiPath.Shared.EnumerableExtensions
                 action(item);
         }
 
+        /// <summary>
+        /// Removes the items that match, as List.RemoveAll does for any list; returns how many went.
+        /// </summary>
+        public static int RemoveAll<T>(this IList<T> list, Predicate<T> match)
+        {
+            var removed = 0;
+            for (var i = list.Count - 1; i >= 0; i--)
+            {
+                if (match(list[i]))
+                {
+                    list.RemoveAt(i);
+                    removed++;
+                }
+            }
+            return removed;
+        }
+
         public static void AddRange<T>(this ICollection<T> collection, IEnumerable<T> items)
         {
             foreach (var item in items)

@@ -18,6 +18,32 @@ namespace UiPath.Shared
         }
 
         /// <summary>
+        /// As Trace, followed by the stack of the caller: for an exception that was made but never
+        /// thrown, which carries no stack trace of its own.
+        /// </summary>
+        public static string TraceWithEnvStackTrace(this Exception exception, string label = null)
+        {
+            var message = $"{exception.Trace(label)}{Environment.NewLine}{Environment.StackTrace}";
+            System.Diagnostics.Trace.TraceError(Environment.StackTrace);
+            return message;
+        }
+
+        /// <summary>
+        /// The exception's stack trace, or null where reading it fails.
+        /// </summary>
+        public static string SafeStackTrace(this Exception exception)
+        {
+            try
+            {
+                return exception?.StackTrace;
+            }
+            catch (Exception)
+            {
+                return null;
+            }
+        }
+
+        /// <summary>
         /// Runs the action, and again after <paramref name="delayInMs"/> each time it throws, at most
         /// <paramref name="retryCount"/> times in all. The last failure is thrown when
         /// <paramref name="throwOnFailure"/> is set; each failure is traced when

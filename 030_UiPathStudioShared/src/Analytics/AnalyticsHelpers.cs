@@ -44,7 +44,7 @@ namespace UiPath.Studio.Shared.Analytics
 
         public static string AnonymizeString(string whatToAnonymize)
         {
-            using (SHA1 sha1 = new SHA1Cng())
+            using (SHA1 sha1 = SHA1.Create())
             {
                 byte[] input = Encoding.UTF8.GetBytes(whatToAnonymize);
                 byte[] hash = sha1.ComputeHash(input);
@@ -54,7 +54,7 @@ namespace UiPath.Studio.Shared.Analytics
             }
         }
 
-        public static string GetPrivacyAwareValue(object parameter)
+        public static string GetPrivacyAwareValue(this object parameter)
         {
             if (parameter is Type type)
                 return GetPrivacyAwareTypeName(type);

@@ -1,3 +1,5 @@
+using UiPath.Shared.Extensions;
+
 namespace UiPath.Studio.Shared.Extensions
 {
     public static class SearchExtensions

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 
 using UiPath.Studio.Shared.LocalizationResources;
+using UiPath.Shared.Extensions;
 
 namespace UiPath.Studio.Shared.Validation
 {

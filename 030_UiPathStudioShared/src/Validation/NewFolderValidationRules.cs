@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.IO.Abstractions;
 using UiPath.Studio.Shared.LocalizationResources;
+using UiPath.Shared.Extensions;
 
 namespace UiPath.Studio.Shared.Validation
 {

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using UiPath.Shared.Extensions;
 
 namespace UiPath.Studio.Shared.Validation
 {

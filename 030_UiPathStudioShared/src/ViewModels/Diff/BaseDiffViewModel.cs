@@ -5,6 +5,7 @@ using System.IO.Abstractions;
 using UiPath.Studio.Contracts.BaseClasses;
 using UiPath.Studio.Shared.MVVM.Commands;
 using UiPath.Studio.Shared.MVVM.Commands.Interfaces;
+using UiPath.Shared.Extensions;
 
 namespace UiPath.Studio.Shared.ViewModels.Diff
 {

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using UiPath.Shared.Extensions;
 
-namespace UiPath.Shared
+namespace UiPath.Studio.Shared.Utilities
 {
     /// <summary>
     /// Compares paths as the file system does: case and the kind of separator do not matter.

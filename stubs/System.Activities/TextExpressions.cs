@@ -4,58 +4,59 @@
 using System.Activities;
 using System.Activities.Expressions;
 
-namespace Microsoft.VisualBasic.Activities
+namespace System.Activities.Expressions
 {
-    public sealed class VisualBasicValue<TResult> : CodeActivity<TResult>, ITextExpression
+    /// <summary>What the VB and C# expression stand-ins share: their text and language, never evaluated.</summary>
+    public abstract class TextExpressionBase<TResult> : CodeActivity<TResult>, ITextExpression
     {
-        public VisualBasicValue()
+        protected TextExpressionBase(string language, string expressionText)
         {
-        }
-
-        public VisualBasicValue(string expressionText)
-        {
+            Language = language;
             ExpressionText = expressionText;
         }
 
         public string ExpressionText { get; set; }
 
-        public string Language => "VB";
+        public string Language { get; }
 
         public bool RequiresCompilation => true;
 
         public System.Linq.Expressions.Expression GetExpressionTree() =>
-            throw new NotSupportedException("The workflow stand-in keeps VB expressions as text only.");
+            throw new NotSupportedException("The workflow stand-in keeps " + Language + " expressions as text only.");
 
         protected override TResult Execute(CodeActivityContext context) =>
             throw new NotSupportedException("The workflow stand-in does not evaluate expressions.");
 
         public override string ToString() => ExpressionText;
     }
+}
 
-    public sealed class VisualBasicReference<TResult> : CodeActivity<Location<TResult>>, ITextExpression
+namespace Microsoft.VisualBasic.Activities
+{
+    public sealed class VisualBasicValue<TResult> : TextExpressionBase<TResult>
+    {
+        public VisualBasicValue()
+            : this(null)
+        {
+        }
+
+        public VisualBasicValue(string expressionText)
+            : base("VB", expressionText)
+        {
+        }
+    }
+
+    public sealed class VisualBasicReference<TResult> : TextExpressionBase<Location<TResult>>
     {
         public VisualBasicReference()
+            : this(null)
         {
         }
 
         public VisualBasicReference(string expressionText)
+            : base("VB", expressionText)
         {
-            ExpressionText = expressionText;
         }
-
-        public string ExpressionText { get; set; }
-
-        public string Language => "VB";
-
-        public bool RequiresCompilation => true;
-
-        public System.Linq.Expressions.Expression GetExpressionTree() =>
-            throw new NotSupportedException("The workflow stand-in keeps VB expressions as text only.");
-
-        protected override Location<TResult> Execute(CodeActivityContext context) =>
-            throw new NotSupportedException("The workflow stand-in does not evaluate expressions.");
-
-        public override string ToString() => ExpressionText;
     }
 
     public class VisualBasicImportReference : IEquatable<VisualBasicImportReference>
@@ -93,55 +94,29 @@ namespace Microsoft.VisualBasic.Activities
 
 namespace Microsoft.CSharp.Activities
 {
-    public sealed class CSharpValue<TResult> : CodeActivity<TResult>, ITextExpression
+    public sealed class CSharpValue<TResult> : TextExpressionBase<TResult>
     {
         public CSharpValue()
+            : this(null)
         {
         }
 
         public CSharpValue(string expressionText)
+            : base("C#", expressionText)
         {
-            ExpressionText = expressionText;
         }
-
-        public string ExpressionText { get; set; }
-
-        public string Language => "C#";
-
-        public bool RequiresCompilation => true;
-
-        public System.Linq.Expressions.Expression GetExpressionTree() =>
-            throw new NotSupportedException("The workflow stand-in keeps C# expressions as text only.");
-
-        protected override TResult Execute(CodeActivityContext context) =>
-            throw new NotSupportedException("The workflow stand-in does not evaluate expressions.");
-
-        public override string ToString() => ExpressionText;
     }
 
-    public sealed class CSharpReference<TResult> : CodeActivity<Location<TResult>>, ITextExpression
+    public sealed class CSharpReference<TResult> : TextExpressionBase<Location<TResult>>
     {
         public CSharpReference()
+            : this(null)
         {
         }
 
         public CSharpReference(string expressionText)
+            : base("C#", expressionText)
         {
-            ExpressionText = expressionText;
         }
-
-        public string ExpressionText { get; set; }
-
-        public string Language => "C#";
-
-        public bool RequiresCompilation => true;
-
-        public System.Linq.Expressions.Expression GetExpressionTree() =>
-            throw new NotSupportedException("The workflow stand-in keeps C# expressions as text only.");
-
-        protected override Location<TResult> Execute(CodeActivityContext context) =>
-            throw new NotSupportedException("The workflow stand-in does not evaluate expressions.");
-
-        public override string ToString() => ExpressionText;
     }
 }

@@ -1,0 +1,20 @@
+using System.Collections.Generic;
+using UiPath.ActivitiesMetadata;
+using UiPath.StudioWeb.StudioCommon.Bindings;
+
+namespace UiPath.Studio.ActivitiesInformation
+{
+    /// <summary>
+    /// The activities metadata an activities assembly carries as its ActivitiesMetadata.json
+    /// resource, with the package bindings it registers.
+    /// </summary>
+    public class ActivitiesAssemblyInformation
+    {
+        public List<ActivityInformation> Activities { get; set; }
+
+        /// <summary>Full name of the type that registers the activities' design api.</summary>
+        public string DesignerRegistrationType { get; set; }
+
+        public ActivityPackageBindings BindingDefinition { get; set; }
+    }
+}

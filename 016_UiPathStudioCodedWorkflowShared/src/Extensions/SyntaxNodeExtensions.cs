@@ -14,7 +14,6 @@ using UiPath.Studio.ActivitiesInformation;
 using UiPath.Studio.CodedWorkflow.Shared.Interfaces;
 using UiPath.Studio.CodedWorkflow.Shared.LocalizationResources;
 using UiPath.Studio.CodedWorkflow.Shared.Models;
-using UiPath.Studio.CodedWorkflow.Shared.Syntax;
 using UiPath.Studio.CodedWorkflow.Shared.Utils;
 using UiPath.Studio.Contracts.Utils;
 using UiPath.Studio.Workflow.Shared.Utilities;

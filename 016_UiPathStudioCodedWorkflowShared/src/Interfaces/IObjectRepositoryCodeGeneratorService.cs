@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using UiPath.Studio.CodedWorkflow.Shared.Wrappers;
 using UiPath.Studio.ObjectBrowser.Workflow.Services;
 using UiPath.Studio.Plugin.Workflow.Contracts.ObjectBrowser.Models;
 using UiPath.Shared;

@@ -3,7 +3,7 @@ using System.IO.Abstractions;
 using Microsoft.CodeAnalysis;
 using Microsoft.CodeAnalysis.CSharp;
 using UiPath.Studio.CodedWorkflow.Shared.Interfaces;
-using UiPath.Studio.CodedWorkflow.Shared.Shared.Extensions;
+using UiPath.Studio.CodedWorkflow.Shared.Extensions;
 using UiPath.Studio.CodedWorkflow.Shared.Utils;
 using UiPath.Studio.Plugin.Workflow.CodedWorkflows.Models;
 using UiPath.Studio.Shared.Extensions;

@@ -14,4 +14,6 @@ public interface IActivityModel : IVariableContainer, IExpressionContainer
     string AnnotationText { get; }
     /// <summary>The workflow's root activity, or an activity that only holds others (a sequence's body, a branch).</summary>
     bool IsRootOrActivityContainer { get; }
+    /// <summary>The package bindings the activity carries (none where its package registers none).</summary>
+    IReadOnlyCollection<UiPath.Studio.Activities.Api.PackageBindings.IPackageBindingModel> PackageBindings => [];
 }

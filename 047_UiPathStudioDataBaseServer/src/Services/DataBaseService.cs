@@ -109,6 +109,7 @@ public sealed class DataBaseService : IDataBaseService
         }
     }
 
+    /// <summary>The files the workflow invokes; a literal file name is taken relative to the project folder, with either separator.</summary>
     private IReadOnlyCollection<FileReference> GetReferencedFiles(WorkflowModel model) =>
         Activities(model.Root)
             .Where(a => a.Type != null && a.Type.Split('.').Last() == InvokeWorkflowFileType)
@@ -117,7 +118,7 @@ public sealed class DataBaseService : IDataBaseService
             .Select(m => new FileReference
             {
                 ReferencedFileName = m.IsLiteral
-                    ? _fileSystem.Path.GetFullPath(_fileSystem.Path.Combine(_projectFolder, m.DefinedExpression))
+                    ? _fileSystem.Path.GetFullPath(_fileSystem.Path.Combine(_projectFolder, m.DefinedExpression.Replace('\\', _fileSystem.Path.DirectorySeparatorChar)))
                     : m.DefinedExpression,
                 HasLiteralExpression = m.IsLiteral
             })

@@ -4,7 +4,6 @@ using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Reflection;
-using System.Runtime.CompilerServices;
 
 namespace UiPath.Shared
 {
@@ -70,17 +69,6 @@ namespace UiPath.Shared
                 .Where(a => string.Equals(a.GetName().Name, simpleName, StringComparison.OrdinalIgnoreCase))
                 .OrderByDescending(a => a.GetName().Version)
                 .FirstOrDefault();
-        }
-
-        private static readonly ConditionalWeakTable<Assembly, string> ShortNames = new ConditionalWeakTable<Assembly, string>();
-
-        /// <summary>
-        /// The assembly's simple name ("System.Activities"), read once per assembly; an assembly
-        /// that is unloaded is not kept alive by the cache.
-        /// </summary>
-        public static string GetCachedShortName(this Assembly assembly)
-        {
-            return ShortNames.GetValue(assembly, a => a.GetName().Name);
         }
 
         /// <summary>

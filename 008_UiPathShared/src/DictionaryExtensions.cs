@@ -13,5 +13,19 @@ namespace UiPath.Shared
                 dictionary[key] = value = new TValue();
             return value;
         }
+
+        /// <summary>
+        /// Copies the entries of <paramref name="source"/> into the dictionary and returns it; a key
+        /// it already holds keeps its value unless <paramref name="overwriteExisting"/> is set.
+        /// </summary>
+        public static IDictionary<TKey, TValue> MergeWith<TKey, TValue>(this IDictionary<TKey, TValue> dictionary, IDictionary<TKey, TValue> source, bool overwriteExisting = false)
+        {
+            foreach (var entry in source ?? new Dictionary<TKey, TValue>())
+            {
+                if (overwriteExisting || !dictionary.ContainsKey(entry.Key))
+                    dictionary[entry.Key] = entry.Value;
+            }
+            return dictionary;
+        }
     }
 }

@@ -31,6 +31,8 @@ namespace UiPath.Shared
 
         IEnumerable<string> EnumerateFiles(string path, string searchPattern, SearchOption searchOption);
 
+        IEnumerable<string> EnumerateDirectories(string path, string searchPattern, SearchOption searchOption);
+
         IEnumerable<string> GetDirectoryFiles(string path, string searchPattern, SearchOption searchOption);
     }
 
@@ -62,6 +64,8 @@ namespace UiPath.Shared
         public IEnumerable<string> GetDirectories(string path) => Directory.GetDirectories(path);
 
         public IEnumerable<string> EnumerateFiles(string path, string searchPattern, SearchOption searchOption) => Directory.EnumerateFiles(path, searchPattern, searchOption);
+
+        public IEnumerable<string> EnumerateDirectories(string path, string searchPattern, SearchOption searchOption) => Directory.EnumerateDirectories(path, searchPattern, searchOption);
 
         public IEnumerable<string> GetDirectoryFiles(string path, string searchPattern, SearchOption searchOption) => Directory.GetFiles(path, searchPattern, searchOption);
     }

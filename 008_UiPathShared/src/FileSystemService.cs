@@ -29,6 +29,8 @@ namespace UiPath.Shared
 
         IEnumerable<string> GetDirectories(string path);
 
+        IEnumerable<string> EnumerateDirectories(string path, string searchPattern, SearchOption searchOption);
+
         IEnumerable<string> EnumerateFiles(string path, string searchPattern, SearchOption searchOption);
 
         IEnumerable<string> GetDirectoryFiles(string path, string searchPattern, SearchOption searchOption);
@@ -60,6 +62,8 @@ namespace UiPath.Shared
         public string GetParentDirectoryFullName(string path) => Directory.GetParent(Path.GetFullPath(path).TrimEnd(Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar))?.FullName;
 
         public IEnumerable<string> GetDirectories(string path) => Directory.GetDirectories(path);
+
+        public IEnumerable<string> EnumerateDirectories(string path, string searchPattern, SearchOption searchOption) => Directory.EnumerateDirectories(path, searchPattern, searchOption);
 
         public IEnumerable<string> EnumerateFiles(string path, string searchPattern, SearchOption searchOption) => Directory.EnumerateFiles(path, searchPattern, searchOption);
 

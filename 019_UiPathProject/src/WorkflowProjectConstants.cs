@@ -144,7 +144,7 @@ namespace UiPath.Project
         public static string GetOriginalFileName(string backupFileName) =>
             backupFileName?.TrimStart(BackupFilePrefix[0]);
 
-        public static bool IsBackupFileName(string fileName) =>
+        public static bool IsBackupFileName(this string fileName) =>
             fileName?.StartsWith(BackupFilePrefix) ?? false;
 
         /// <summary>

@@ -12,7 +12,7 @@ public interface ICodedWorkflowWithEntryPoint : IWorkflowEntrypoint
 
     int LineOfEntryPoint { get; set; }
 
-    IEnumerable<(string ArgName, string ArgTypeName)> OrderedEntryPointArgs { get; }
+    IEnumerable<(string Name, string Type)> OrderedEntryPointArgs { get; }
 
     bool HasTaskReturnType { get; set; }
 

@@ -13,7 +13,7 @@ namespace UiPath.Studio.CodedWorkflow.Shared.Models
         public IEnumerable<IArgumentInfo> InArgs { get; private set; }
         public IEnumerable<ITypeInfo> OutArgs { get; private set; }
         public IEnumerable<ITypeInfo> InOutArgs { get; private set; }
-        public IEnumerable<(string ArgName, string ArgTypeName)> OrderedEntryPointArgs { get; private set; }
+        public IEnumerable<(string Name, string Type)> OrderedEntryPointArgs { get; private set; }
         public IEnumerable<string> Usings { get; set; }
         public int LineOfEntryPoint { get; set; }
         public bool HasTaskReturnType { get; set; }

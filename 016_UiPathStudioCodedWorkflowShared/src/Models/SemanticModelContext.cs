@@ -17,7 +17,7 @@ public class SemanticModelContext
     /// </summary>
     /// <param name="sourceFiles">The source code files to be analyzed.</param>
     /// <param name="startIfNoReady">Determines if the Workspace should start the initialization. If <see langword="false"/> it will returned a pending task.</param>
-    public SemanticModelContext(IEnumerable<CodeSourceFile> sourceFiles, bool startIfNoReady) : this(sourceFiles,startIfNoReady, Array.Empty<string>())
+    public SemanticModelContext(IEnumerable<CodeSourceFile> sourceFiles, bool startIfNoReady = false) : this(sourceFiles,startIfNoReady, Array.Empty<string>())
     {
     }
 

@@ -67,7 +67,7 @@ namespace UiPath.Studio.CodedWorkflow.Shared.Services
         {
             var classDeclaration = SyntaxFactory.ClassDeclaration(outClassName);
 
-            classDeclaration = AddParametersPropertiesToClass(classDeclaration, codedWf);
+            classDeclaration = AddClassProperties(classDeclaration, codedWf);
 
             classDeclaration = classDeclaration
                 .AddMembers(GenerateConstructorDeclaration(outClassName, codedWf))
@@ -166,6 +166,20 @@ namespace UiPath.Studio.CodedWorkflow.Shared.Services
             // is empty.
             return SyntaxFactory.ReturnStatement(SyntaxFactory.SimpleLambdaExpression(
                 SyntaxFactory.Parameter(SyntaxFactory.Identifier("endContext")), blockSyntax));
+        }
+
+        /// <summary>
+        /// "var codedWorkflow = new Namespace.Class();": the instance the entry point is invoked on.
+        /// </summary>
+        static LocalDeclarationStatementSyntax GetDeclareWorkflow(ICodedWorkflowWithEntryPoint codedWf)
+        {
+            return SyntaxFactory.LocalDeclarationStatement(
+                SyntaxFactory.VariableDeclaration(SyntaxFactory.IdentifierName("var"))
+                    .WithVariables(SyntaxFactory.SingletonSeparatedList(
+                        SyntaxFactory.VariableDeclarator(SyntaxFactory.Identifier("codedWorkflow"))
+                            .WithInitializer(SyntaxFactory.EqualsValueClause(
+                                SyntaxFactory.ObjectCreationExpression(GetQualifiedName(codedWf.ClassNamespace, codedWf.ClassName))
+                                    .WithArgumentList(SyntaxFactory.ArgumentList()))))));
         }
 
         static ExpressionStatementSyntax GetInitializeWorkflow()

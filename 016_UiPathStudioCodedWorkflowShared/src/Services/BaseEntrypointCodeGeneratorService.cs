@@ -406,9 +406,9 @@ namespace UiPath.Studio.CodedWorkflow.Shared.Services
                                                             GenericName(Identifier(argumentDirection),
                                                                     TypeArgumentList(
                                                                         SingletonSeparatedList<TypeSyntax>(
-                                                                            IdentifierName(typeName))))
+                                                                            IdentifierName(typeName)))))
                                                                 .WithArgumentList(
-                                                                    ArgumentList())))),
+                                                                    ArgumentList()))),
                                                 Token(SyntaxKind.CommaToken),
                                                 Argument(
                                                     LiteralExpression(

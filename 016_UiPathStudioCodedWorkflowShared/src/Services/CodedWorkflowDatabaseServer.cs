@@ -216,7 +216,7 @@ internal class CodedWorkflowDatabaseServer : ICodedWorkflowDatabaseServer
                     return;
                 var changedEntrypoint = await OnFileAddedOrChanged(filePath, targetProject);
                 await OnEntrypointChanged(changedEntrypoint, targetProject, false);
-            }, evt: e.FullPath, debouncingTime: TimeSpan.FromSeconds(1));
+            }, parameter: e.FullPath, delay: TimeSpan.FromSeconds(1));
         return Task.CompletedTask;
     }
 
@@ -349,7 +349,7 @@ internal class CodedWorkflowDatabaseServer : ICodedWorkflowDatabaseServer
                     var file = new CodeSourceFile(filePath, cSharpRoot);
                     await _semanticTypeProvider.AddSemanticInfo([entrypoint],
                         new SemanticModelContext([file],
-                            updatedCode: true));
+                            startIfNoReady: true));
                 }
 
                 return entrypoint;

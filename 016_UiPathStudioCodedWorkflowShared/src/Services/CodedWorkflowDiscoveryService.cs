@@ -229,7 +229,7 @@ public class CodedWorkflowDiscoveryService : ICodedWorkflowDiscoveryService
             return result;
         }
         var content = _fileSystem.File.ReadAllText(projectJsonPath);
-        var project = _workflowProjectRepository.OpenProjectFromText(content, projectJsonPath, validate: true);
+        var project = _workflowProjectRepository.OpenProjectFromText(content, projectJsonPath, true);
 
         if (project == null)
         {

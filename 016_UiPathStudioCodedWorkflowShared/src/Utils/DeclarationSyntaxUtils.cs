@@ -91,7 +91,7 @@ public static class DeclarationSyntaxUtils
             _ => false
         };
 
-    public static string GetValidParameterIdentifier(ITypeInfo typeInfo)
+    public static string GetValidParameterIdentifier(this ITypeInfo typeInfo)
     {
         return !typeInfo.IdentifierName.Equals("result")  &&  !typeInfo.IdentifierName.Equals("isolated") 
             ? typeInfo.IdentifierName : 

@@ -5,7 +5,7 @@ using NuGet.Frameworks;
 using NuGet.Packaging;
 using NuGet.Packaging.Core;
 using NuGet.Versioning;
-using UiPath.Project.Utilities;
+using UiPath.NuGet;
 
 namespace UiPath.Project.Deploy
 {
@@ -107,6 +107,14 @@ namespace UiPath.Project.Deploy
         {
             builder.AddFiles(basePath, source, destination ?? string.Empty, exclude);
             return builder;
+        }
+
+        /// <summary>Writes the package to <paramref name="path"/>, creating its folder.</summary>
+        public static void Save(this PackageBuilder builder, string path)
+        {
+            Directory.CreateDirectory(Path.GetDirectoryName(Path.GetFullPath(path)));
+            using var stream = File.Create(path);
+            builder.Save(stream);
         }
 
         private static PackageBuilder WithRepository(PackageBuilder builder, Action<RepositoryMetadata> set, string value)

@@ -9,8 +9,10 @@ using System.Text.RegularExpressions;
 using System.Xml;
 using UiPath.Studio.Plugin.Workflow.Contracts.WorkflowHandling;
 using UiPath.Studio.Plugin.Workflow.Services.Interfaces;
+using UiPath.Studio.Plugin.Workflow.Shared.Utilities;
+using UiPath.Studio.ActivitiesInformation;
 
-namespace UiPath.Studio.Plugin.Workflow.Shared.Utilities
+namespace UiPath.Studio.Workflow.Shared.Utilities
 {
     public static class WorkflowContentExtractor
     {

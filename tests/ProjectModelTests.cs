@@ -4,6 +4,12 @@ using System.ComponentModel;
 using System.Reflection;
 using System.Text.Json.Nodes;
 using Microsoft.CodeAnalysis;
+using Microsoft.CodeAnalysis.CSharp;
+using NuGet.Packaging;
+using UiPath.Project.Deploy;
+using UiPath.Shared;
+using UiPath.Studio.CodedWorkflow.Shared;
+using UiPath.Studio.CodedWorkflow.Shared.Models;
 using UiPath.StudioCommon.CustomEntities;
 using UiPath.StudioCommon.Expressions;
 using UiPath.StudioWeb.StudioCommon.Bindings;
@@ -161,5 +167,93 @@ public class ProjectModelTests
     {
         Assert.Throws<ArgumentException>(() => new CustomEntityCompilerService().Compile(PersonBundle(false),
             new CustomDataTypesCompilerOptions { AssemblyName = "A", Namespace = "N", AvailableReferences = new Dictionary<string, MetadataReference>() }));
+    }
+
+    private static string NewFolder(string name) =>
+        Path.Combine(Path.GetTempPath(), "project-model-" + Guid.NewGuid().ToString("N"), name);
+
+    private static Task<Project.WorkflowProject> CreateProject(string folder) =>
+        new Project.WorkflowProjectRepository().CreateNewJson(new Project.CreateNewJsonArgs
+        {
+            FolderPath = folder,
+            Main = "Main.xaml",
+            ExpressionLanguage = Project.ExpressionLanguage.CSharp,
+            TargetFramework = TargetFramework.Windows,
+            OutputType = Project.ProjectData.OutputType.Process
+        });
+
+    [Fact]
+    public async Task ProjectIsCreatedSavedAndOpenedAgain()
+    {
+        var folder = NewFolder("Invoices");
+        var repository = new Project.WorkflowProjectRepository();
+        var created = await CreateProject(folder);
+
+        Assert.Contains("\"schemaVersion\": \"4.0\"", File.ReadAllText(Path.Combine(folder, "project.json")));
+        var opened = repository.OpenProjectFromPath(created.FilePath);
+        Assert.Equal("Invoices", opened.Name);
+        Assert.Equal("Main.xaml", opened.Main);
+        Assert.Equal(Project.ExpressionLanguage.CSharp, opened.ExpressionLanguage);
+
+        opened.Description = "Reads invoices";
+        repository.Save(opened);
+        Assert.Equal("Reads invoices", repository.OpenProjectFromPath(created.FilePath).Description);
+        await Assert.ThrowsAsync<NotSupportedException>(() => CreateProject(folder));
+    }
+
+    [Fact]
+    public void OlderProjectFileIsMigratedAndUnknownOnesRefused()
+    {
+        var repository = new Project.WorkflowProjectRepository();
+        var path = Path.Combine(NewFolder("Old"), "project.json");
+
+        var project = repository.OpenProjectFromText(
+            """{ "name": "Old", "schemaVersion": "3.2", "projectType": "Library", "main": "Flow.xaml", "dependencies": { "UiPath.System.Activities": "[22.4.1]" } }""",
+            path);
+
+        Assert.Equal(Project.ProjectData.OutputType.Library, project.DesignOptions.OutputType);
+        Assert.Equal("Flow.xaml", project.Main);
+        Assert.Equal(new[] { "UiPath.System.Activities" }, project.Dependencies.Select(d => d.Id));
+        Assert.Contains("\"schemaVersion\": \"4.0\"", project.ToJson());
+        Assert.Throws<NotSupportedException>(() => repository.OpenProjectFromText("""{ "name": "x" }""", path));
+    }
+
+    [Fact]
+    public async Task PackageHoldsTheProjectFiles()
+    {
+        var folder = NewFolder("Invoices");
+        var project = await CreateProject(folder);
+        File.Copy(Path.Combine("data", "SampleSequence.xaml"), Path.Combine(folder, "Main.xaml"));
+
+        var result = new ProjectPackageManager(new FileSystemService())
+            .BuildPackage(project, null, Path.Combine(folder, "..", "out"), "First release", "Finance");
+
+        using var package = new PackageArchiveReader(result.NuGetFilePath);
+        Assert.Equal("Invoices", package.NuspecReader.GetId());
+        Assert.Equal("1.0.0", package.NuspecReader.GetVersion().ToNormalizedString());
+        Assert.Equal("First release", package.NuspecReader.GetReleaseNotes());
+        Assert.Contains(package.GetFiles(), f => f.EndsWith("/Main.xaml"));
+        Assert.DoesNotContain(package.GetFiles(), f => f.EndsWith("project.json") && f.Contains(".local"));
+    }
+
+    [Fact]
+    public void CodedWorkflowsAreFoundFromTheEntryPointsWithTheWorkflowsTheyRun()
+    {
+        var folder = NewFolder("Coded");
+        Directory.CreateDirectory(folder);
+        File.WriteAllText(Path.Combine(folder, "project.json"),
+            """{ "name": "Coded", "schemaVersion": "4.0", "main": "Main.xaml", "entryPoints": [ { "filePath": "Main.xaml" }, { "filePath": "Process.cs" } ] }""");
+        const string code = """
+            public class Process : CodedWorkflow
+            {
+                [Workflow]
+                public void Execute() { RunWorkflow("Sub.xaml"); }
+            }
+            """;
+        var discovery = CodedWorkflowSharedFactory.CreateStandaloneCodedWorkflowDiscoveryService(new System.IO.Abstractions.FileSystem());
+
+        Assert.Equal(new[] { "Process.cs" }, discovery.GetAllCodedWorkflowFiles(folder, asRelativePath: true));
+        var source = new CodeSourceFile(Path.Combine(folder, "Process.cs"), CSharpSyntaxTree.ParseText(code).GetRoot());
+        Assert.Equal(new[] { "Sub.xaml" }, discovery.GetDependencies(folder, source));
     }
 }

@@ -4,7 +4,6 @@ using System.Text.Json;
 using System.Text.RegularExpressions;
 using UiPath.Shared;
 using UiPath.Shared.Extensions;
-using UiPath.Shared.Studio;
 using UiPath.Studio;
 using UiPath.Studio.Activities.Api.PackageBindings;
 using UiPath.Studio.Analyzer.Models;

@@ -6,11 +6,11 @@ using System.Reflection;
 using System.Runtime.Loader;
 using UiPath.Shared;
 using UiPath.StudioWeb.StudioCommon.Bindings;
-using UiPath.StudioWeb.StudioCommon.Bindings.Interfaces;
 using UiPath.StudioWeb.StudioCommon.Bindings.Json;
 using UiPath.Studio.ActivitiesInformation.PackageBindings;
 using UiPath.Studio.ActivitiesInformation.PackageBindings.Models;
 using UiPath.Studio.Workflow.Shared.ActivitiesMetadata;
+using UiPath.Studio.ActivitiesInformation;
 
 namespace UiPath.WorkflowCompiler.Bindings.Services;
 

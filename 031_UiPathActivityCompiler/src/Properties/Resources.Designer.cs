@@ -89,6 +89,12 @@ namespace UiPath.ActivityCompiler.Properties {
             }
         }
         
+        public static string Categories_TemplateMerge_TEMPLATEMERGE {
+            get {
+                return ResourceManager.GetString("Categories_TemplateMerge_TEMPLATEMERGE", resourceCulture);
+            }
+        }
+        
         public static string CodeCompiler_CompileCode_Compile_Errors {
             get {
                 return ResourceManager.GetString("CodeCompiler_CompileCode_Compile_Errors", resourceCulture);

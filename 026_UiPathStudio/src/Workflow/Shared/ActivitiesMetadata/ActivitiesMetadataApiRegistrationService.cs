@@ -5,6 +5,7 @@ using System.Linq;
 using System.Reflection;
 using UiPath.Studio.Activities.Api;
 using UiPath.Shared;
+using UiPath.Studio.ActivitiesInformation;
 
 namespace UiPath.Studio.Workflow.Shared.ActivitiesMetadata;
 

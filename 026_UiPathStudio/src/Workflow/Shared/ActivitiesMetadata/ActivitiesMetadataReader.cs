@@ -9,6 +9,7 @@ using UiPath.StudioWeb.StudioCommon.Bindings;
 using UiPath.Studio.Activities.Api;
 using UiPath.Shared.Extensions;
 using JsonSerializer = System.Text.Json.JsonSerializer;
+using UiPath.Studio.ActivitiesInformation;
 
 namespace UiPath.Studio.Workflow.Shared.ActivitiesMetadata;
 

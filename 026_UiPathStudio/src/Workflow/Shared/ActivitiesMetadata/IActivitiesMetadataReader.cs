@@ -1,4 +1,5 @@
 using System.Reflection;
+using UiPath.Studio.ActivitiesInformation;
 
 namespace UiPath.Studio.Workflow.Shared.ActivitiesMetadata;
 

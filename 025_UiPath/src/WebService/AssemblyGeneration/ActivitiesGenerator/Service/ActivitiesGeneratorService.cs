@@ -20,6 +20,8 @@ using UiPath.Studio.Contracts.ActivitiesGenerator;
 using UiPath.Studio.Workflow.Shared.ActivitiesMetadata;
 using System.Diagnostics;
 using System.Activities;
+using UiPath.ActivitiesMetadata;
+using UiPath.Studio.ActivitiesInformation;
 
 namespace UiPath.WebService.AssemblyGeneration.ActivitiesGenerator.Service
 {

@@ -14,6 +14,8 @@ using UiPath.Studio.Activities.Api;
 using UiPath.StudioWeb.StudioCommon.Bindings;
 using System.Threading.Tasks;
 using Designer.BackEnd;
+using UiPath.ActivitiesMetadata;
+using UiPath.Studio.ActivitiesInformation;
 
 
 namespace UiPath.Studio.Plugin.Workflow.Project.Services

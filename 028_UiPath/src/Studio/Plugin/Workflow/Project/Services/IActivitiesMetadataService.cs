@@ -16,6 +16,7 @@ using UiPath.Studio.Workflow.ActivitiesMetadata;
 using UiPath.Studio.Workflow.ProjectActivities.Processor.Models;
 using UiPath.Studio.Workflow.Shared.ActivitiesMetadata;
 using UiPath.StudioWeb.StudioCommon.Bindings;
+using UiPath.Studio.ActivitiesInformation;
 
 namespace UiPath.Studio.Plugin.Workflow.Project.Services
 {

@@ -1,0 +1,35 @@
+using System.Collections.Generic;
+
+namespace UiPath.ActivitiesMetadata
+{
+    /// <summary>
+    /// An activity as an activities assembly describes it in its ActivitiesMetadata.json resource:
+    /// its type and the resource keys of its texts and icon.
+    /// </summary>
+    public class ActivityInformation
+    {
+        public string FullName { get; set; }
+        public string DisplayNameKey { get; set; }
+        public string DescriptionKey { get; set; }
+        public string CategoryKey { get; set; }
+        public string IconKey { get; set; }
+        public List<PropertyInformation> Properties { get; set; }
+    }
+
+    /// <summary>A property of an activity as the metadata describes it.</summary>
+    public class PropertyInformation
+    {
+        public string Name { get; set; }
+        public string DisplayNameKey { get; set; }
+        public string TooltipKey { get; set; }
+        public bool IsPrincipal { get; set; }
+        public bool IsRequired { get; set; }
+        public bool IsVisible { get; set; }
+        public PropertyCategoryInformation Category { get; set; }
+    }
+
+    public class PropertyCategoryInformation
+    {
+        public string Name { get; set; }
+    }
+}

@@ -1,4 +1,5 @@
 using System.IO.Abstractions;
+using System.Text.Json.Nodes;
 using UiPath.Studio.Activities.Api.PackageBindings;
 using UiPath.Studio.App.Analytics;
 using UiPath.Studio.App.ServiceLocator;
@@ -10,6 +11,7 @@ using UiPath.Studio.DataBaseServer.Shared.Models.Workflow;
 using UiPath.Studio.DataBaseServer.Shared.Services;
 using UiPath.Studio.Plugin.Workflow.Shared.Api;
 using UiPath.Studio.Workflow.Shared.Execution;
+using UiPath.WorkflowCompiler.Bindings.Services;
 using Xunit;
 
 namespace UiPath.Tests;
@@ -52,6 +54,16 @@ public sealed class Part011Tests : IAsyncDisposable
         await _session.SetProjectData(new DbProjectDataArgs(_project, []));
         return _session.Adapter;
     }
+
+    /// <summary>What an activities package registers for its SendMail activity: a connection keyed by ConnectionId.</summary>
+    private void RegisterConnectionBinding() =>
+        _locator.ResolveType<IPackageBindingsApiService>().AddPackageBindingMetadata(new PackageBindingMetadata
+        {
+            ActivityType = "SendMail",
+            BindingType = "Connection",
+            Key = new PropertyMetadata { ContractName = "ConnectionId", PropertyName = "ConnectionId" },
+            PropertiesMetadata = [new PropertyMetadata { ContractName = "folder", PropertyName = "Folder" }]
+        });
 
     private Task<WorkflowReferences> References(IDataBaseService db, params string[] workflows) =>
         new WorkflowReferencesService(() => db, new FileSystem(), new PerformanceLogNoOp()).GetWorkflowReferences(workflows, _project);
@@ -117,13 +129,7 @@ public sealed class Part011Tests : IAsyncDisposable
     public async Task PackageBindingReferencesTakeTheValuesTheActivitySets()
     {
         var main = Write("Main.xaml", """<ui:SendMail DisplayName="Send" ConnectionId="conn-1" Folder="[inbox]" />""");
-        _locator.ResolveType<IPackageBindingsApiService>().AddPackageBindingMetadata(new PackageBindingMetadata
-        {
-            ActivityType = "SendMail",
-            BindingType = "Connection",
-            Key = new PropertyMetadata { ContractName = "ConnectionId", PropertyName = "ConnectionId" },
-            PropertiesMetadata = [new PropertyMetadata { ContractName = "folder", PropertyName = "Folder" }]
-        });
+        RegisterConnectionBinding();
         var results = new List<QueryPackageBindingReferencesResult>();
 
         await (await Start()).Query(new QueryPackageBindingReferencesArgs { Workflows = [main] },
@@ -133,6 +139,22 @@ public sealed class Part011Tests : IAsyncDisposable
         Assert.Equal(("Connection", "Send", "conn-1", false), (binding.BindingType, binding.ActivityDisplayName, binding.Key.Value, binding.Key.IsExpression));
         var folder = Assert.Single(binding.Properties);
         Assert.Equal(("folder", "inbox", true), (folder.Name, folder.Value, folder.IsExpression));
+    }
+
+    [Fact]
+    public async Task PackageBindingsFileListsEachBoundResourceOnce()
+    {
+        var main = Write("Main.xaml", """<ui:SendMail DisplayName="Send" ConnectionId="conn-1" /><ui:SendMail DisplayName="Again" ConnectionId="conn-1" /><ui:SendMail DisplayName="Other" ConnectionId="conn-2" />""");
+        RegisterConnectionBinding();
+        var file = Path.Combine(_project, ".project", "bindings.json");
+        var db = await Start();
+
+        await new PackageBindingsGeneratorService(() => db, new PerformanceLogNoOp(), new FileSystem())
+            .GeneratePackageBindingsFile([main], [], file, _project);
+
+        var resources = JsonNode.Parse(File.ReadAllText(file))!["resources"]!.AsArray();
+        Assert.Equal(new[] { "Connection.conn-1", "Connection.conn-2" },
+            resources.Select(r => $"{r!["resource"]}.{r["key"]}").Order());
     }
 
     public async ValueTask DisposeAsync()

@@ -18,8 +18,10 @@ namespace UiPath.Studio.Contracts.Utils
             return string.Compare(extension, fileExtension, StringComparison.InvariantCultureIgnoreCase) == 0;
         }
 
+        public const string WorkflowExtension = ".xaml";
+
         public static bool HasWorkflowExtension(this string filePath)
-            => filePath.HasExtension(".xaml");
+            => filePath.HasExtension(WorkflowExtension);
 
         public static bool HasCSharpExtension(this string filePath)
             => filePath.HasExtension(".cs");

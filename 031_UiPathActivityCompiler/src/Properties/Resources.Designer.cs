@@ -89,6 +89,12 @@ namespace UiPath.ActivityCompiler.Properties {
             }
         }
         
+        public static string Categories_GenerateCode_GENERATECODE {
+            get {
+                return ResourceManager.GetString("Categories_GenerateCode_GENERATECODE", resourceCulture);
+            }
+        }
+        
         public static string Categories_TemplateMerge_TEMPLATEMERGE {
             get {
                 return ResourceManager.GetString("Categories_TemplateMerge_TEMPLATEMERGE", resourceCulture);

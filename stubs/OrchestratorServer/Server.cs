@@ -15,11 +15,15 @@ public sealed record Call(Match Path, System.Collections.Specialized.NameValueCo
     public string this[string group] => Path.Groups[group].Value;
 
     public JsonNode Json => Body.Length == 0 ? null : JsonNode.Parse(Body);
+
+    public System.Collections.Specialized.NameValueCollection Headers { get; init; } = new();
 }
 
 /// <summary>A handler's answer: status, content type and body.</summary>
 public sealed record Reply(int Status, string ContentType = null, byte[] Body = null)
 {
+    public Dictionary<string, string> Headers { get; } = new();
+
     public static Reply Json(JsonNode node, int status = 200) =>
         new(status, "application/json", Encoding.UTF8.GetBytes(node?.ToJsonString() ?? "null"));
 
@@ -41,9 +45,13 @@ public sealed class Server : IDisposable
         new Folders().Map(this);
         new AutopilotData(BaseAddress).Map(this);
         new NuGetFeed().Map(this);
+        new JobAttachments(BaseAddress, () => ApiSupportedVersions).Map(this);
     }
 
     public string BaseAddress { get; }
+
+    /// <summary>The API versions the server says it supports (HEAD odata/$metadata).</summary>
+    public string ApiSupportedVersions { get; set; } = "19.0,20.0";
 
     /// <summary>Adds a route: the path (without the leading '/', unescaped) must match the whole pattern.</summary>
     public void Map(string method, string pattern, Func<Call, Reply> handle) =>
@@ -93,7 +101,7 @@ public sealed class Server : IDisposable
                 var match = pattern.Match(path);
                 if (method == request.HttpMethod && match.Success)
                 {
-                    reply = handle(new Call(match, request.QueryString, body.ToArray(), request.ContentType));
+                    reply = handle(new Call(match, request.QueryString, body.ToArray(), request.ContentType) { Headers = request.Headers });
                     break;
                 }
             }
@@ -105,6 +113,10 @@ public sealed class Server : IDisposable
 
         var response = context.Response;
         response.StatusCode = reply.Status;
+        foreach (var (name, value) in reply.Headers)
+        {
+            response.Headers[name] = value;
+        }
         if (reply.ContentType != null)
         {
             response.ContentType = reply.ContentType;

@@ -1,4 +1,5 @@
 using System.Runtime.Caching;
+using Nito.AsyncEx;
 using UiPath.ConnectionClient.Contracts;
 
 namespace UiPath.ConnectionClient.Helpers;

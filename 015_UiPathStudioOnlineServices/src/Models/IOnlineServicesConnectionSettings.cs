@@ -1,3 +1,5 @@
+using UiPath.RestAPI;
+
 namespace UiPath.Studio.OnlineServices.Models;
 
 public interface IOnlineServicesConnectionSettings : IConnectionSettings, IEquatable<IOnlineServicesConnectionSettings>

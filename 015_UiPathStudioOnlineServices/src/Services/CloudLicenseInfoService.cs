@@ -35,7 +35,7 @@ internal sealed class CloudLicenseInfoService : ICloudLicenseInfoService
 
     public CloudLicenseInfo CachedValue => _cachedInfo;
 
-    public async Task<CloudLicenseInfo> GetAsync(CancellationToken ct)
+    public async Task<CloudLicenseInfo> QueryLicenseInfo(CancellationToken ct = default)
     {
         await _semaphore.WaitAsync(ct);
         using var releaseLock = new DisposableAction(() => _semaphore.Release());
@@ -149,7 +149,7 @@ internal sealed class CloudLicenseInfoService : ICloudLicenseInfoService
     private async Task<string> ExecuteQuery(string url, ICloudApiClient cloudApiClient, CancellationToken ct)
     {
         return await cloudApiClient.RequestAsync(new Uri(url), HttpMethod.Get, new StringContent(string.Empty, Encoding.UTF8, "application/json"),
-            cancellationToken: ct);
+            ct: ct);
     }
 
     private const string StudioProductCodePrefix = "STD";

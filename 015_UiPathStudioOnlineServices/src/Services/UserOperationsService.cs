@@ -9,7 +9,6 @@ using UiPath.RestAPI;
 using UiPath.Service.Api;
 using UiPath.Shared;
 using UiPath.Shared.Events;
-using UiPath.Studio.OnlineServices.Factories;
 using UiPath.Studio.OnlineServices.Models;
 using UiPath.Studio.Shared.Services;
 using Tenant = UiPath.Service.Api.Tenant;

@@ -1,0 +1,6 @@
+namespace UiPath.Studio.OnlineServices.Helpers;
+
+internal static class Constants
+{
+    public const string JsonMediaType = "application/json";
+}

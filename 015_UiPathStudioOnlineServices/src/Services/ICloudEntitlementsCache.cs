@@ -1,0 +1,4 @@
+namespace UiPath.Studio.OnlineServices.Services;
+
+/// <summary>The entitlements queried in this session, by name (CloudEntitlementsCache).</summary>
+internal interface ICloudEntitlementsCache : ICacheService<Entitlement>;

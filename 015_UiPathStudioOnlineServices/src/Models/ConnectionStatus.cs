@@ -5,6 +5,6 @@ public enum ConnectionStatus
     Undefined,
     Orchestrator,
     NoOrchestrator,
-    RobotServiceUnavailable,
-    RobotError
+    NotAvailable,
+    UnknownError
 }

@@ -45,5 +45,7 @@ public interface IOnlineServicesConnectionSettings : IConnectionSettings, IEquat
 
     string GetServiceUrl(string partialServiceUrl);
 
+    string GetResourceUrl(string partialUrl);
+
     Task<UriBuilder?> GetCloudServiceUriAsync(string serviceName, string? partialUrl = null);
 }

@@ -100,7 +100,7 @@ namespace UiPath.Studio.OnlineServices.Services
 
                 ConnectionStatusEventArgs connectionEventArg = new ConnectionStatusEventArgs(Status, _settings)
                 {
-                    IsSignedIn = e.UserInfoWrapper?.State == UserInfoState.SignedIn
+                    IsSignedIn = e.UserInfoWrapper?.State == UserInfoState.Signedin
                 };
                 ConnectionChanged?.SafeInvoke(this, connectionEventArg);
             }
@@ -271,7 +271,7 @@ namespace UiPath.Studio.OnlineServices.Services
                 ex.Trace();
             }
 
-            return new UserInfoJWTPayload(cloudUserId: null, organizationId: null);
+            return new UserInfoJWTPayload(UserId: null, OrganizationId: null);
         }
     }
 }

@@ -1,3 +1,5 @@
+using UiPath.Models;
+
 namespace UiPath.Service.Api;
 
 /// <summary>

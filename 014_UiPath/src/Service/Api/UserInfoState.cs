@@ -8,6 +8,6 @@ namespace UiPath.Service.Api
     {
         SignInUnavailable = 0,
         SignedOut = 1,
-        SignedInConfirmed = 2
+        Signedin = 2
     }
 }

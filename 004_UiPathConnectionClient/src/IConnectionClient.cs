@@ -1,4 +1,6 @@
-namespace UiPath.ConnectionClient.Contracts;
+using UiPath.ConnectionClient.Contracts;
+
+namespace UiPath.ConnectionClient;
 
 /// <summary>
 /// The Integration Service connections as an activity sees them: connections, connectors, their

@@ -1,5 +1,5 @@
 // Stands in for the orchestration server: its REST API as the generated clients of part 036 call
-// it (folders, autopilot job data, NuGet feeds), on 127.0.0.1 only. It keeps what it receives in memory and
+// it (folders, autopilot job data, NuGet feeds, job attachments), on 127.0.0.1 only. It keeps what it receives in memory and
 // answers from that. Usage: OrchestratorServer <port>; it runs until its standard input closes
 // or it is stopped.
 namespace OrchestratorServer;

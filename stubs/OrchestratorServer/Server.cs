@@ -1,5 +1,6 @@
 // Stand-in for the orchestration server (see Program.cs): an HttpListener on 127.0.0.1 with a
-// table of routes. Each area of the API maps its own routes (Folders.cs, AutopilotData.cs, NuGetFeed.cs); a new
+// table of routes. Each area of the API maps its own routes (Folders.cs, AutopilotData.cs, NuGetFeed.cs,
+// JobAttachments.cs); a new
 // area is one more class with a Map method, called from the constructor below.
 using System.Net;
 using System.Text;

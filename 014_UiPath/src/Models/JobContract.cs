@@ -56,7 +56,7 @@ public record PipOverrides
         => (StartsInPip, _pipType) = targetSession switch
         {
             TargetSession.Main => (false, (PipType?)null),
-            TargetSession.ChildSession => (true, (PipType?)PipType.WindowsSession),
+            TargetSession.ChildSession => (true, (PipType?)PipType.ChildSession),
             TargetSession.SecondaryDesktop => (true, (PipType?)PipType.SecondaryDesktop),
             _ => ((bool?)null, (PipType?)null),
         };
@@ -69,7 +69,7 @@ public record PipOverrides
             InvokeTargetSession.Default => currentTargetSession switch
             {
                 TargetSession.Main => (false, (PipType?)null),
-                TargetSession.ChildSession => (true, (PipType?)PipType.WindowsSession),
+                TargetSession.ChildSession => (true, (PipType?)PipType.ChildSession),
                 TargetSession.SecondaryDesktop => (true, (PipType?)PipType.SecondaryDesktop),
                 _ => throw new ArgumentOutOfRangeException(currentTargetSession.ToString())
             },
@@ -89,7 +89,7 @@ public record PipOverrides
             {
                 return pipType switch
                 {
-                    PipType.WindowsSession => TargetSession.ChildSession,
+                    PipType.ChildSession => TargetSession.ChildSession,
                     PipType.SecondaryDesktop => TargetSession.SecondaryDesktop,
                     _ => throw new InvalidOperationException("Cannot determine TargetSession, project not installed.")
                 };

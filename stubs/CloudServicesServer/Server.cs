@@ -1,0 +1,143 @@
+// Stand-in for the cloud services the online services of part 015 call, on 127.0.0.1 only, for
+// organizations at /{org} and their tenants at /{org}/{tenant}:
+//   GET {org}/portal_/api/organization/UserOrganizationInfo  the organization of the caller
+//   GET {org}/{tenant}/odata/Settings/...GetWebSettings()     the tenant's web settings, with the
+//                                                            api-supported-versions header
+//   GET {org}/{tenant}/odata/Users/...GetCurrentUser         the signed-in user
+//   GET {org}/{tenant}/odata/Users/...GetCurrentPermissions  that user's permissions
+//   {org}/lease_/... and {org}/license_/...                  the licence server: it always refuses
+// Callers are known by their bearer token (AddUser); an unknown or missing token is answered 401.
+using System.Collections.Concurrent;
+using System.Net;
+using System.Text;
+using System.Text.Json.Nodes;
+using System.Text.RegularExpressions;
+
+namespace CloudServicesServer;
+
+public sealed record User(string Organization, string Tenant, string UserName, string EmailAddress, string[] Permissions);
+
+public sealed class Server : IDisposable
+{
+    private const string Org = "(?<org>[^/_]+)", Tenant = "(?<tenant>[^/_]+)";
+    private readonly HttpListener _listener = new();
+    private readonly List<(string Method, Regex Path, Func<Match, User, (int, JsonNode)> Handle)> _routes = new();
+    private readonly ConcurrentDictionary<string, User> _users = new();
+
+    public Server(int port)
+    {
+        BaseAddress = $"http://127.0.0.1:{port}/";
+        _listener.Prefixes.Add(BaseAddress);
+
+        Map("GET", $"{Org}/portal_/api/organization/UserOrganizationInfo", (m, u) => Own(m, u, () => (200, new JsonObject
+        {
+            ["accountUserDto"] = new JsonObject { ["companyName"] = $"{u.Organization} Inc.", ["accountLogicalName"] = u.Organization }
+        })));
+        Map("GET", $@"{Org}/{Tenant}/odata/Settings/UiPath\.Server\.Configuration\.OData\.GetWebSettings\(\)", (m, u) => Own(m, u, () => (200, new JsonObject
+        {
+            ["Keys"] = new JsonArray("CloudRPA.Instance.Enabled", "TenantKey"),
+            ["Values"] = new JsonArray("true", TenantKey(u))
+        })));
+        Map("GET", $@"{Org}/{Tenant}/odata/Users/UiPath\.Server\.Configuration\.OData\.GetCurrentUser", (m, u) => Own(m, u, () => (200, new JsonObject
+        {
+            ["UserName"] = u.UserName,
+            ["EmailAddress"] = u.EmailAddress,
+            ["TenantDisplayName"] = u.Tenant
+        })));
+        Map("GET", $@"{Org}/{Tenant}/odata/Users/UiPath\.Server\.Configuration\.OData\.GetCurrentPermissions", (m, u) => Own(m, u, () => (200, new JsonObject
+        {
+            ["Permissions"] = new JsonArray(u.Permissions.Select(p => (JsonNode)p).ToArray())
+        })));
+        Map("GET", $"{Org}/(lease|license)_/.*", (m, u) => Refuse());
+        Map("POST", $"{Org}/(lease|license)_/.*", (m, u) => Refuse());
+    }
+
+    public string BaseAddress { get; }
+
+    /// <summary>The API versions the tenants' settings answer says the server supports.</summary>
+    public string ApiSupportedVersions { get; set; } = "20.10";
+
+    /// <summary>Makes a user known by its bearer token; returns the tenant's URL as a robot would be connected to it.</summary>
+    public string AddUser(string token, User user)
+    {
+        _users[token] = user;
+        return $"{BaseAddress}{user.Organization}/{user.Tenant}";
+    }
+
+    public void Start()
+    {
+        _listener.Start();
+        Task.Run(Loop);
+    }
+
+    public void Dispose() => _listener.Close();
+
+    /// <summary>The tenant's key, made from its name, the same on every call.</summary>
+    public static string TenantKey(User user) => new Guid(System.Security.Cryptography.MD5.HashData(Encoding.UTF8.GetBytes(user.Organization + "/" + user.Tenant))).ToString();
+
+    private void Map(string method, string pattern, Func<Match, User, (int, JsonNode)> handle) =>
+        _routes.Add((method, new Regex("^" + pattern + "$", RegexOptions.CultureInvariant), handle));
+
+    // A user sees only its own organization and tenant.
+    private static (int, JsonNode) Own(Match match, User user, Func<(int, JsonNode)> handle) =>
+        match.Groups["org"].Value == user.Organization && (!match.Groups["tenant"].Success || match.Groups["tenant"].Value == user.Tenant)
+            ? handle()
+            : Error(403, "not a member of this organization or tenant");
+
+    // The licence server of this stand-in grants nothing: every licence and entitlement query is refused.
+    private static (int, JsonNode) Refuse() => Error(403, "licensing is not available");
+
+    private static (int, JsonNode) Error(int status, string message) => (status, new JsonObject { ["message"] = message });
+
+    private async Task Loop()
+    {
+        while (_listener.IsListening)
+        {
+            HttpListenerContext context;
+            try
+            {
+                context = await _listener.GetContextAsync();
+            }
+            catch (Exception) when (!_listener.IsListening)
+            {
+                return;
+            }
+            _ = Task.Run(() => Serve(context));
+        }
+    }
+
+    private void Serve(HttpListenerContext context)
+    {
+        var request = context.Request;
+        (int Status, JsonNode Body) reply;
+        var auth = request.Headers["Authorization"];
+        if (auth == null || !auth.StartsWith("Bearer ", StringComparison.Ordinal) || !_users.TryGetValue(auth["Bearer ".Length..], out var user))
+        {
+            reply = Error(401, "a known bearer token is required");
+        }
+        else
+        {
+            var path = Uri.UnescapeDataString(request.Url!.AbsolutePath.TrimStart('/'));
+            request.InputStream.CopyTo(Stream.Null);
+            reply = Error(404, $"no route for {request.HttpMethod} /{path}");
+            foreach (var (method, pattern, handle) in _routes)
+            {
+                var match = pattern.Match(path);
+                if (method == request.HttpMethod && match.Success)
+                {
+                    reply = handle(match, user);
+                    break;
+                }
+            }
+        }
+
+        var body = Encoding.UTF8.GetBytes(reply.Body?.ToJsonString() ?? "");
+        var response = context.Response;
+        response.StatusCode = reply.Status;
+        response.Headers["api-supported-versions"] = ApiSupportedVersions;
+        response.ContentType = "application/json";
+        response.ContentLength64 = body.Length;
+        response.OutputStream.Write(body);
+        response.Close();
+    }
+}

@@ -1,0 +1,145 @@
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using UiPath.Activities.Api.Base;
+using UiPath.ConnectionClient;
+using UiPath.ConnectionClient.Contracts;
+using UiPath.Platform.NetCore.JobAttachments.Contracts;
+using UiPath.Robot.Activities.Api;
+using Xunit;
+
+namespace UiPath.Tests;
+
+// Part 037's job attachments client against the attachment endpoints of the orchestration-server
+// stand-in, and part 004's connection client against the Integration Service stand-in
+// (stubs/ConnectionsServer), both on 127.0.0.1.
+public sealed class Part006Tests : IDisposable
+{
+    private readonly OrchestratorServer.Server _orchestrator = new(FreePort());
+
+    public Part006Tests() => _orchestrator.Start();
+
+    public void Dispose() => _orchestrator.Dispose();
+
+    private static int FreePort()
+    {
+        var probe = new TcpListener(IPAddress.Loopback, 0);
+        probe.Start();
+        var port = ((IPEndPoint)probe.LocalEndpoint).Port;
+        probe.Stop();
+        return port;
+    }
+
+    /// <summary>The robot's access provider as the clients see it: resource URLs and tokens by scope.</summary>
+    private sealed class AccessProvider(Func<string, string> urls, Func<bool, string> token) : IAccessProvider, IExecutorRuntime
+    {
+        public IAccessProvider AccessProvider => this;
+        public Task<string> GetAccessToken(string scope, bool force = false) => Task.FromResult(token(force));
+        public Task<string> GetAccessToken(string scope, bool force, CancellationToken cancellationToken) => Task.FromResult(token(force));
+        public Task<string> GetResourceUrl(string scope) => Task.FromResult(urls(scope));
+        public Task<string> GetResourceUrl(string scope, CancellationToken cancellationToken) => Task.FromResult(urls(scope));
+        public void Dispose() { }
+    }
+
+    // The client the robot's activities get (JobAttachmentsClient.Instance), made anew per test, with
+    // the executor runtime the robot registers pointing it at the stand-in.
+    private IJobAttachments NewAttachmentsClient()
+    {
+        ServiceResolver.Default.Register<IExecutorRuntime>(new AccessProvider(_ => _orchestrator.BaseAddress, _ => "robot-token"));
+        var type = typeof(IJobAttachments).Assembly.GetType("UiPath.Platform.NetCore.JobAttachments.Implementation.JobAttachmentsClient");
+        return (IJobAttachments)Activator.CreateInstance(type, nonPublic: true);
+    }
+
+    [Fact]
+    public async Task JobAttachments_upload_download_and_bind_to_a_job()
+    {
+        var client = NewAttachmentsClient();
+        Assert.True(await client.CheckSupportAsync(default));
+
+        var attachment = await client.UploadAttachmentAsync("report.txt", new MemoryStream(Encoding.UTF8.GetBytes("total: 42")));
+        using (var download = await client.DownloadAttachmentAsync(attachment.Id.ToString()))
+        {
+            Assert.Equal("total: 42", await new StreamReader(download).ReadToEndAsync());
+        }
+        var bound = await client.BindAttachmentToJobAsync(attachment.Id.ToString(), Guid.NewGuid().ToString());
+        Assert.Equal("report.txt", bound.Name);
+    }
+
+    [Fact]
+    public async Task JobAttachments_are_refused_by_a_server_older_than_20()
+    {
+        _orchestrator.ApiSupportedVersions = "18.0,19.0";
+        var client = NewAttachmentsClient();
+
+        Assert.False(await client.CheckSupportAsync(default));
+        await Assert.ThrowsAsync<NotSupportedException>(() => client.UploadAttachmentAsync("a.txt", new MemoryStream()));
+    }
+
+    [Fact]
+    public async Task JobAttachments_unknown_attachment_fails_with_the_server_answer()
+    {
+        var client = NewAttachmentsClient();
+
+        var error = await Assert.ThrowsAsync<OrchestratorHttpException>(() => client.DownloadAttachmentAsync(Guid.NewGuid().ToString()));
+        Assert.Equal(HttpStatusCode.NotFound, error.StatusCode);
+        Assert.Contains("no such attachment", error.ResponseBody);
+        await Assert.ThrowsAsync<ArgumentNullException>(() => client.BindAttachmentToJobAsync(" ", "job"));
+    }
+
+    // ConnectionClientBuilder keeps the first client it builds for the whole process, so all
+    // connection tests share one stand-in. Its access provider hands out a stale token until asked
+    // to refresh; the stand-in takes only the fresh one.
+    private static readonly Lazy<(ConnectionsServer.Server Server, IConnectionClient Client)> Connections = new(() =>
+    {
+        var server = new ConnectionsServer.Server(FreePort());
+        server.Start();
+        server.AcceptedTokens["fresh-token"] = true;
+        server.AddConnector("uipath-mail", "Mail");
+        server.AddConnector("slack", "Slack");
+        var urls = new Dictionary<string, string> { ["connections"] = server.ConnectionsUrl, ["elements"] = server.ElementsUrl };
+        var client = new ConnectionClientBuilder().Build(new AccessProvider(scope => urls[scope], force => force ? "fresh-token" : "stale-token"));
+        return (server, client);
+    });
+
+    [Fact]
+    public async Task Connections_are_listed_and_their_tokens_cached_until_refreshed()
+    {
+        var (server, client) = Connections.Value;
+        var id = server.AddConnection("uipath-mail", "work mail", isDefault: true);
+
+        Assert.True(await client.IsConnectionServiceEnabled(forceRefresh: true));
+        Assert.Contains(await client.ListConnectionsAsync("uipath-mail", forceRefresh: true, default), c => c.Id == id);
+        Assert.Equal("uipath-mail", (await client.GetConnectionAsync(id)).Connector.Key);
+        Assert.Contains(await client.ListConnectorsAync(forceRefresh: true), c => c.Key == "uipath-mail");
+
+        var token = await client.GetAccessToken(id);
+        Assert.StartsWith(id, token.AccessToken);
+        Assert.Equal(token.AccessToken, (await client.GetAccessToken(id)).AccessToken);
+        Assert.NotEqual(token.AccessToken, (await client.GetFreshAccessToken(id)).AccessToken);
+    }
+
+    [Fact]
+    public async Task Connections_ping_drops_a_cached_connection_whose_state_changed()
+    {
+        var (server, client) = Connections.Value;
+        var id = server.AddConnection("uipath-mail", "old mail");
+        Assert.Equal("Enabled", (await client.GetConnectionAsync(id)).State);
+
+        server.SetState(id, "Failed");
+        Assert.Equal("Enabled", (await client.GetConnectionAsync(id)).State);
+        Assert.Equal("Failed", (await client.CheckConnection(id)).Status);
+        Assert.Equal("Failed", (await client.GetConnectionAsync(id)).State);
+    }
+
+    [Fact]
+    public async Task Connections_errors_carry_the_status_and_code_of_the_service()
+    {
+        var (_, client) = Connections.Value;
+
+        var error = await Assert.ThrowsAsync<ConnectionHttpException>(() => client.GetConnectionAsync("nope", default, forceRefresh: true));
+        Assert.Equal(HttpStatusCode.NotFound, error.StatusCode);
+        Assert.Equal("ConnectionNotFound", error.ErrorCode);
+        await Assert.ThrowsAsync<ArgumentNullException>(() => client.GetAccessToken(""));
+        Assert.Equal("DefaultConnectionNotFound", (await Assert.ThrowsAsync<ConnectionHttpException>(() => client.GetDefaultConnectionAsync("slack", default, true))).ErrorCode);
+    }
+}

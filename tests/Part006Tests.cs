@@ -31,7 +31,7 @@ public sealed class Part006Tests : IDisposable
     }
 
     /// <summary>The robot's access provider as the clients see it: resource URLs and tokens by scope.</summary>
-    private sealed class AccessProvider(Func<string, string> urls, Func<bool, string> token) : IAccessProvider, IExecutorRuntime
+    private sealed class Robot(Func<string, string> urls, Func<bool, string> token) : IAccessProvider, IExecutorRuntime
     {
         public IAccessProvider AccessProvider => this;
         public Task<string> GetAccessToken(string scope, bool force = false) => Task.FromResult(token(force));
@@ -45,7 +45,7 @@ public sealed class Part006Tests : IDisposable
     // the executor runtime the robot registers pointing it at the stand-in.
     private IJobAttachments NewAttachmentsClient()
     {
-        ServiceResolver.Default.Register<IExecutorRuntime>(new AccessProvider(_ => _orchestrator.BaseAddress, _ => "robot-token"));
+        ServiceResolver.Default.Register<IExecutorRuntime>(new Robot(_ => _orchestrator.BaseAddress, _ => "robot-token"));
         var type = typeof(IJobAttachments).Assembly.GetType("UiPath.Platform.NetCore.JobAttachments.Implementation.JobAttachmentsClient");
         return (IJobAttachments)Activator.CreateInstance(type, nonPublic: true);
     }
@@ -97,7 +97,7 @@ public sealed class Part006Tests : IDisposable
         server.AddConnector("uipath-mail", "Mail");
         server.AddConnector("slack", "Slack");
         var urls = new Dictionary<string, string> { ["connections"] = server.ConnectionsUrl, ["elements"] = server.ElementsUrl };
-        var client = new ConnectionClientBuilder().Build(new AccessProvider(scope => urls[scope], force => force ? "fresh-token" : "stale-token"));
+        var client = new ConnectionClientBuilder().Build(new Robot(scope => urls[scope], force => force ? "fresh-token" : "stale-token"));
         return (server, client);
     });
 

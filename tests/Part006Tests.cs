@@ -5,14 +5,19 @@ using UiPath.Activities.Api.Base;
 using UiPath.ConnectionClient;
 using UiPath.ConnectionClient.Contracts;
 using UiPath.Platform.NetCore.JobAttachments.Contracts;
+using UiPath.RestAPI;
 using UiPath.Robot.Activities.Api;
+using UiPath.Studio.OnlineServices.Models;
+using UiPath.Studio.OnlineServices.Services;
+using UiPath.Studio.OnlineServices.Services.Interfaces;
 using Xunit;
 
 namespace UiPath.Tests;
 
 // Part 037's job attachments client against the attachment endpoints of the orchestration-server
 // stand-in, and part 004's connection client against the Integration Service stand-in
-// (stubs/ConnectionsServer), both on 127.0.0.1.
+// (stubs/ConnectionsServer), and part 015's cloud services against stubs/CloudServicesServer, all
+// on 127.0.0.1.
 public sealed class Part006Tests : IDisposable
 {
     private readonly OrchestratorServer.Server _orchestrator = new(FreePort());
@@ -141,5 +146,71 @@ public sealed class Part006Tests : IDisposable
         Assert.Equal("ConnectionNotFound", error.ErrorCode);
         await Assert.ThrowsAsync<ArgumentNullException>(() => client.GetAccessToken(""));
         Assert.Equal("DefaultConnectionNotFound", (await Assert.ThrowsAsync<ConnectionHttpException>(() => client.GetDefaultConnectionAsync("slack", default, true))).ErrorCode);
+    }
+
+    /// <summary>The signed-in user's token, as the robot's user operations hand it to the cloud clients.</summary>
+    private sealed class Tokens(string token) : IAccessTokenProvider
+    {
+        public Task<string> GetAccessToken(bool shouldRefresh, string scope, CancellationToken cancellationToken = default) => Task.FromResult(token);
+    }
+
+    /// <summary>The connection settings as the robot reports them (ConnectionSettingsService needs the robot service).</summary>
+    private sealed class Connected(IOnlineServicesConnectionSettings settings) : IConnectionSettingsService
+    {
+        public UiPath.Studio.OnlineServices.Models.ConnectionStatus Status => settings.Status;
+        public event EventHandler<ConnectionStatusEventArgs> ConnectionChanged { add { } remove { } }
+        public Task<IOnlineServicesConnectionSettings> GetCurrentSettings(CancellationToken cancellationToken = default) => Task.FromResult(settings);
+        public Task<string> GetTenantId(CancellationToken cancellationToken = default) => Task.FromResult(settings.TenantId);
+        public Task<IOnlineServicesConnectionSettings> GetFreshSettings(CancellationToken cancellationToken = default) => Task.FromResult(settings);
+        public Task<bool> ChangeTenantAsync(UiPath.Service.Api.Tenant newTenant) => Task.FromResult(false);
+    }
+
+    private static (CloudServicesServer.Server Cloud, CloudServicesServer.User User, OnlineServicesConnectionSettings Settings) Cloud()
+    {
+        var cloud = new CloudServicesServer.Server(FreePort());
+        cloud.Start();
+        var user = new CloudServicesServer.User("acme", "DefaultTenant", "alice", "alice@acme.test", new[] { "Robots.View" });
+        var settings = new OnlineServicesConnectionSettings { OrganizationId = "acme-id" };
+        settings.UpdateUrls(cloud.AddUser("alice-token", user), scope => Task.FromResult($"{cloud.BaseAddress}acme/{scope}_"));
+        return (cloud, user, settings);
+    }
+
+    [Fact]
+    public async Task CloudInfo_reads_the_organization_api_version_and_tenant()
+    {
+        var (cloud, user, settings) = Cloud();
+        using var _ = cloud;
+
+        var info = await new CloudInfoService(new CloudApiClient(new Tokens("alice-token"))).GetCloudInfoAsync(settings);
+
+        Assert.Equal(("acme Inc.", "acme"), (info.OrganizationName, info.OrganizationLogicalName));
+        Assert.True(info.IsCloud);
+        Assert.Equal(new Version(20, 10), info.ApiVersion);
+        Assert.Equal(CloudServicesServer.Server.TenantKey(user), info.TenantId);
+    }
+
+    [Fact]
+    public async Task CloudInfo_for_a_caller_the_cloud_does_not_know_stays_empty()
+    {
+        var (cloud, _, settings) = Cloud();
+        using var _ = cloud;
+
+        var info = await new CloudInfoService(new CloudApiClient(new Tokens("someone-else"))).GetCloudInfoAsync(settings);
+
+        Assert.Null(info.OrganizationName);
+        Assert.Null(info.TenantId);
+        Assert.False(info.IsCloud);
+    }
+
+    [Fact]
+    public async Task CloudLicenseInfo_is_never_granted_when_the_licence_server_refuses()
+    {
+        var (cloud, _, settings) = Cloud();
+        using var _ = cloud;
+        var type = typeof(ICloudLicenseInfoService).Assembly.GetType("UiPath.Studio.OnlineServices.Services.CloudLicenseInfoService");
+        var licence = (ICloudLicenseInfoService)Activator.CreateInstance(type, new Connected(settings), (Func<ICloudApiClient>)(() => new CloudApiClient(new Tokens("alice-token"))));
+
+        Assert.Null(await licence.QueryLicenseInfo());
+        Assert.Null(licence.CachedValue);
     }
 }

@@ -1,3 +1,5 @@
+using UiPath.RestAPI;
+
 namespace UiPath.Studio.OnlineServices.Models;
 
 public interface IOnlineServicesConnectionSettings : IConnectionSettings, IEquatable<IOnlineServicesConnectionSettings>
@@ -42,6 +44,8 @@ public interface IOnlineServicesConnectionSettings : IConnectionSettings, IEquat
     string? GetAppUrl(string partialAppUrl);
 
     string GetServiceUrl(string partialServiceUrl);
+
+    string GetResourceUrl(string partialUrl);
 
     Task<UriBuilder?> GetCloudServiceUriAsync(string serviceName, string? partialUrl = null);
 }

@@ -6,8 +6,9 @@ namespace UiPath.Studio.Contracts
     public enum SearchOptions
     {
         None = 0,
+        Default = None,
         MatchCase = 1,
-        MatchWholeWord = 2,
-        UseRegularExpression = 4
+        WholeWords = 2,
+        Regex = 4
     }
 }

@@ -1,3 +1,5 @@
+using UiPath.DriverExtensions.Services;
+
 namespace UiPath.DriverExtensions
 {
     public class DriverExtensionsServiceFactory
@@ -11,16 +13,15 @@ namespace UiPath.DriverExtensions
                 logger.Log("Cannot build an instance of " + typeof(IDriverExtensionsService).Name + ": the configuration is invalid");
                 return null;
             } 
-            // The process, system-info and file services are passed as null here.
             return new DriverExtensionsService(
                 config.DriverExtensionsConstants, 
                 config.UserInterface, 
                 config.Logger, 
                 config.IsSilent, 
                 config.TelemetryClient,
-                null, 
-                null, 
-                null,
+                new ProcessService(config.Logger), 
+                new SystemInfoService(), 
+                new FileService(),
                 config.Language);
         }
     }

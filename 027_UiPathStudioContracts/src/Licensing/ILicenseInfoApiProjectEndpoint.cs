@@ -6,7 +6,7 @@ namespace UiPath.Studio.Contracts.Licensing
   public enum Edition
   {
     Undefined,
-    Basic,
+    Free,
     Community,
     Academic,
     Trial,

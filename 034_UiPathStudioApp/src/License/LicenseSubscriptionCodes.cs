@@ -26,26 +26,26 @@ namespace UiPath.Studio.App.License
 					return Edition.Undefined;
 				case Trial:
 				case ProTrial:
-					return Edition.Enterprise;
+					return Edition.Trial;
 				case Academic:
-					return Edition.Community;
+					return Edition.Academic;
 				case UiPathers:
 				case EntUiPathers:
 				case UiCloud:
-					return Edition.Cloud;
+					return Edition.UiPathers;
 				case FreeSku:
 				case Kit:
 					return Edition.Free;
 				case Pro:
 				case NotForResale:
-					return Edition.Business;
+					return Edition.Enterprise;
 			}
 
 			if (subscriptionCode.StartsWith(Enterprise))
-				return Edition.Business;
+				return Edition.Enterprise;
 			
 			if (subscriptionCode.StartsWith(Community))
-				return Edition.Registered;
+				return Edition.Community;
 			
 			return Edition.Undefined;
 		}	

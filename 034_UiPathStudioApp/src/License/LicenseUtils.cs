@@ -5,7 +5,7 @@ namespace UiPath.Studio.App.License;
 public static class LicenseUtils
 {
     public static readonly StudioLicense UndefinedLicense = new(
-        Edition.None,
+        Edition.Undefined,
         RegistrationState.NoLicenseAvailable,
         LicenseProvider.Undefined,
         null, null, null, null, null
@@ -13,24 +13,24 @@ public static class LicenseUtils
 
     public static StudioLicense UndefinedLicenseWithErrorMessage(string errorMessage)
     {
-        return new StudioLicense(Edition.None, RegistrationState.NoLicenseAvailable, LicenseProvider.Undefined, null, null, null, null, errorMessage);
+        return new StudioLicense(Edition.Undefined, RegistrationState.NoLicenseAvailable, LicenseProvider.Undefined, null, null, null, null, errorMessage);
     }
 
     public static EditionWithDetails GetEditionFromSubscriptionCode(string subscriptionCode)
     {
         // Exact codes are matched before the prefix checks, so "ENT-UIPATH" maps to UiPathers
-        // rather than Enterprise; unknown codes give None.
+        // rather than Enterprise; unknown codes give Undefined.
         Edition edition = subscriptionCode switch
         {
-            null => Edition.None,
+            null => Edition.Undefined,
             "TRIAL" or "PRO-TRIAL" => Edition.Trial,
-            "AAE" => Edition.AAE,
+            "AAE" => Edition.Academic,
             "UIP" or "ENT-UIPATH" or "UiCLOUD" => Edition.UiPathers,
             "FREESKU" or "KIT" => Edition.Free,
             "PRO" or "NFR" => Edition.Enterprise,
             _ when subscriptionCode.StartsWith("ENT") => Edition.Enterprise,
             _ when subscriptionCode.StartsWith("COM") => Edition.Community,
-            _ => Edition.None
+            _ => Edition.Undefined
         };
 
         // The raw subscription code is kept alongside the edition, including when it is null.

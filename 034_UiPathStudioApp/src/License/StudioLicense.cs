@@ -72,11 +72,11 @@ namespace UiPath.Studio.App.License
                 errorMessage: errorMessage, products: null);
         }
 
-        public bool IsCommunity() => Edition.Equals(Edition.Registered);
+        public bool IsCommunity() => Edition.Equals(Edition.Community);
 
         public bool IsCommunityWithInternalProvider() => IsCommunity() && Provider == LicenseProvider.Internal;
 
-        public bool IsEnterpriseOrUiPathersEdition() => Edition == Edition.Enterprise || Edition == Edition.Business || Edition == Edition.Cloud;
+        public bool IsEnterpriseOrUiPathersEdition() => Edition == Edition.Trial || Edition == Edition.Enterprise || Edition == Edition.UiPathers;
 
         public bool IsActive() => RegistrationState.IsActiveState();
 

@@ -75,8 +75,8 @@ namespace UiPath.Studio.App.Validation
         {
             var allowedNames = string.Join(", ", _notAllowedFolderNames);
             return new ValidationResult(
-                !_notAllowedFolderNames.Any(notAllowedFolderName =>
-                    notAllowedFolderName.Equals(folderName, StringComparison.InvariantCultureIgnoreCase)).ToValidationStatus(),
+                (!_notAllowedFolderNames.Any(notAllowedFolderName =>
+                    notAllowedFolderName.Equals(folderName, StringComparison.InvariantCultureIgnoreCase))).ToValidationStatus(),
                 string.Format(LocalizationResources.ExceptionMessages.ValidationError_InvalidFileName, propertyDisplayName, allowedNames)
             );
         }

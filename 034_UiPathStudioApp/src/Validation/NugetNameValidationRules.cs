@@ -23,7 +23,7 @@ namespace UiPath.Studio.App.Validation
         internal static ValidationResult CheckIsEmpty(string nameToValidate, string propertyDisplayName)
         {
             return new ValidationResult(
-                !string.IsNullOrEmpty(nameToValidate).ToValidationStatus(),
+                (!string.IsNullOrEmpty(nameToValidate)).ToValidationStatus(),
                 string.Format(ExceptionMessages.ValidationError_Required, propertyDisplayName)
             );
         }

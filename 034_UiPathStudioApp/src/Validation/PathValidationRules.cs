@@ -42,7 +42,7 @@ namespace UiPath.Studio.App.Validation
 
         private static ValidationResult CheckIsEmpty(string path, string propertyDisplayName)
         {
-            return new ValidationResult(!string.IsNullOrEmpty(path).ToValidationStatus(), string.Format(ExceptionMessages.ValidationError_Required, propertyDisplayName));
+            return new ValidationResult((!string.IsNullOrEmpty(path)).ToValidationStatus(), string.Format(ExceptionMessages.ValidationError_Required, propertyDisplayName));
         }
 
         private static ValidationResult CheckIsFullyQualified(string path, string propertyDisplayName)

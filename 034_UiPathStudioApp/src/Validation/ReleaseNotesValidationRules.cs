@@ -20,7 +20,7 @@ namespace UiPath.Studio.App.Validation
             }
 
             return new ValidationResult(
-                !string.IsNullOrEmpty(text).ToValidationStatus(),
+                (!string.IsNullOrEmpty(text)).ToValidationStatus(),
                 ExceptionMessages.ReleaseNotesEmpty,
                 ValidationSeverity.Error);
         }

@@ -48,7 +48,7 @@ namespace UiPath.Studio.App.Validation
         public static ValidationResult CheckIsEmpty(string projectName)
         {
             // Valid only when the identifier is neither null nor "".
-            return new ValidationResult(!string.IsNullOrEmpty(projectName).ToValidationStatus(), ExceptionMessages.EmptyIdentifier);
+            return new ValidationResult((!string.IsNullOrEmpty(projectName)).ToValidationStatus(), ExceptionMessages.EmptyIdentifier);
         }
 
         /// <summary>

@@ -1,4 +1,5 @@
 using UiPath.Studio.Contracts.Wrappers;
+using ITimer = UiPath.Studio.Contracts.Wrappers.ITimer;
 
 namespace UiPath.Studio.App.Wrappers
 {

@@ -22,7 +22,7 @@ public class DependencyCollectionProjectItem : ProjectItemBase, IEquatable<Depen
             _project = project ?? throw new ArgumentNullException(nameof(project));
         }
 
-        public override ProjectItemType ProjectItemType => ProjectItemType.Dependencies;
+        public override ProjectItemType ProjectItemType => ProjectItemType.ReferenceCollection;
 
         public override IReadOnlyCollection<IProjectItem> GetChildren(bool refresh = false)
         {

@@ -86,7 +86,7 @@ public class DependencyProjectItem : ProjectItemBase, IEquatable<DependencyProje
         return _children;
     }
 
-    public override ProjectItemType ProjectItemType => ProjectItemType.DependencyPackage;
+    public override ProjectItemType ProjectItemType => ProjectItemType.Reference;
 
     public override string IconUri => !IsValid ? InvalidDependencyIconImageUri :
                                !IsResolved ? UnresolvedDependecyRangeIconImageUri :

@@ -21,7 +21,7 @@ public class ProjectItemBase : IProjectItem, ITreeModel<IProjectItem>
 
     protected ProjectItemBase(IProjectItem parent)
     {
-        ProjectItemType = ProjectItemType.Project;
+        ProjectItemType = ProjectItemType.ProjectRoot;
         Parent = parent;
         OrderNumber = 100;
     }

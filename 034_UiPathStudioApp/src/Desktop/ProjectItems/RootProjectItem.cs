@@ -29,7 +29,7 @@ public class RootProjectItem : ProjectItemBase
         Name = project.DisplayName;
     }
 
-    public override ProjectItemType ProjectItemType => ProjectItemType.Project;
+    public override ProjectItemType ProjectItemType => ProjectItemType.ProjectRoot;
 
     public override Task<bool> Rename(string newName)
     {

@@ -29,7 +29,7 @@ public sealed class WebServiceCollectionProjectItem : ProjectItemBase, IEquatabl
         _location = extendedFileSystem.Path.Combine(project.Directory, "Services");
     }
 
-    public override ProjectItemType ProjectItemType => ProjectItemType.WebServicePackageCollection;
+    public override ProjectItemType ProjectItemType => ProjectItemType.WebServiceCollection;
 
     public override IReadOnlyCollection<IProjectItem> GetChildren(bool refresh)
     {

@@ -31,7 +31,7 @@ public class WebServiceProjectItem : ProjectItemBase, IEquatable<WebServiceProje
         WebDocumentUri = webService?.WebDocumentUri;
     }
 
-    public override ProjectItemType ProjectItemType => ProjectItemType.WebServicePackage;
+    public override ProjectItemType ProjectItemType => ProjectItemType.WebService;
 
     public override string IconUri
     {

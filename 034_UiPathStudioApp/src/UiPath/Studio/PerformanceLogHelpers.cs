@@ -26,7 +26,7 @@ namespace UiPath.Studio
             }
             catch (Exception ex)
             {
-                Trace(ex, nameof(GetFileId));
+                ex.Trace(nameof(GetFileId));
                 return string.Empty;
             }
         }
@@ -40,11 +40,11 @@ namespace UiPath.Studio
                     return string.Empty;
                 }
                 var id = GetFileId(fileName, projectId, projectDirectory, factoryId);
-                return $"{id}; KB: {fileSystem.FileInfo.FromFileName(fileName).Length >> 10}";
+                return $"{id}; KB: {fileSystem.FileInfo.New(fileName).Length >> 10}";
             }
             catch (Exception ex)
             {
-                Trace(ex, nameof(GetFileDetails));
+                ex.Trace(nameof(GetFileDetails));
                 return string.Empty;
             }
         }

@@ -1,0 +1,325 @@
+using System.Diagnostics;
+using System.IO.Abstractions;
+using System.Security;
+using UiPath.DriverExtensions;
+using UiPath.Studio;
+using UiPath.Studio.App.Cache;
+using UiPath.Studio.App.Credentials;
+using UiPath.Studio.App.License;
+using UiPath.Studio.App.Migration;
+using UiPath.Studio.App.Processes;
+using UiPath.Studio.App.Search;
+using UiPath.Studio.App.Validation;
+using UiPath.Studio.Contracts;
+using UiPath.Studio.Contracts.Licensing;
+using UiPath.Studio.Contracts.Migration;
+using Xunit;
+
+namespace UiPath.Tests;
+
+// Part 034 (service locator, caches, migrations, search, validation, licence, credentials,
+// processes, performance log) and part 013 (browser extensions through the setup program
+// stand-in, stubs/SetupExtensions).
+public class Part034Tests
+{
+    private static IServiceLocator CacheLocator()
+    {
+        var serviceLocator = UiPath.Studio.App.ServiceLocator.ServiceLocator.New();
+        serviceLocator.RegisterType<IFileSystem, FileSystem>();
+        CacheServiceRegistry.Register(serviceLocator);
+        return serviceLocator;
+    }
+
+    [Fact]
+    public void File_cache_from_the_service_locator_keeps_a_value_for_the_next_instance()
+    {
+        var file = Path.Combine(Directory.CreateTempSubdirectory().FullName, "sub", "cache.json");
+        using var serviceLocator = CacheLocator();
+        var first = serviceLocator.ResolveType<ICacheService<List<string>>>();
+        first.Initialize(new FileStorageSettings(file));
+        Assert.Null(first.Get());
+        first.Set(new List<string> { "a", "b" });
+
+        var second = serviceLocator.ResolveType<ICacheService<List<string>>>();
+        Assert.NotSame(first, second);
+        second.Initialize(new FileStorageSettings(file));
+        Assert.Equal(new[] { "a", "b" }, second.Get());
+    }
+
+    [Fact]
+    public void Memory_cache_is_shared_by_key_and_copies_only_when_transient()
+    {
+        using var serviceLocator = CacheLocator();
+        var key = Guid.NewGuid().ToString();
+        var writer = serviceLocator.ResolveType<ICacheService<List<string>>>();
+        writer.Initialize(new MemoryStorageSettings(key, isTransient: false));
+        var value = new List<string> { "x" };
+        writer.Set(value);
+
+        var shared = serviceLocator.ResolveType<ICacheService<List<string>>>();
+        shared.Initialize(new MemoryStorageSettings(key, isTransient: false));
+        Assert.Same(value, shared.Get());
+
+        var transient = serviceLocator.ResolveType<ICacheService<List<string>>>();
+        transient.Initialize(new MemoryStorageSettings(key, isTransient: true));
+        Assert.NotSame(value, transient.Get());
+        Assert.Equal(value, transient.Get());
+    }
+
+    [Fact]
+    public void Cache_errors_throw_before_initialize_and_only_when_not_caught()
+    {
+        using var serviceLocator = CacheLocator();
+        var cache = serviceLocator.ResolveType<ICacheService<List<string>>>();
+        Assert.Throws<InvalidOperationException>(() => cache.Get());
+
+        var file = Path.Combine(Directory.CreateTempSubdirectory().FullName, "bad.json");
+        File.WriteAllText(file, "{ not json");
+        cache.Initialize(new FileStorageSettings(file));
+        Assert.Null(cache.Get());
+        cache.Initialize(new FileStorageSettings(file, catchAllExceptions: false));
+        Assert.ThrowsAny<Exception>(() => cache.Get());
+    }
+
+    private sealed class Migration(string id, Func<bool> apply) : IAppMigration
+    {
+        public int Runs;
+        public string Id => id;
+        public Task<bool> Apply()
+        {
+            Runs++;
+            return Task.FromResult(apply());
+        }
+    }
+
+    [Fact]
+    public async Task AppMigrator_runs_each_migration_until_it_succeeds_once()
+    {
+        var name = "test-" + Guid.NewGuid();
+        using var serviceLocator = CacheLocator();
+        var done = new Migration("done", () => true);
+        var failing = new Migration("failing", () => throw new InvalidOperationException());
+        var later = new Migration("later", () => false);
+        try
+        {
+            await new AppMigrator(name, new FileSystem(), serviceLocator.ResolveType<ICacheService<List<string>>>())
+                .Apply(new[] { done, failing, later });
+            await new AppMigrator(name, new FileSystem(), serviceLocator.ResolveType<ICacheService<List<string>>>())
+                .Apply(new[] { done, failing, later });
+
+            Assert.Equal(1, done.Runs);
+            Assert.Equal(2, failing.Runs);
+            Assert.Equal(2, later.Runs);
+        }
+        finally
+        {
+            File.Delete(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "UiPath/Migrations", name + ".migration"));
+        }
+    }
+
+    [Fact]
+    public void Fuzzy_search_matches_abbreviations_and_typos_but_not_unrelated_text()
+    {
+        Assert.True("Open Browser".IsFuzzyEqual("open brow", out var prefix));
+        Assert.True(prefix > 0.9);
+        Assert.True("Open Browser".IsFuzzyEqual("ob", out _));
+        Assert.True("Message Box".IsFuzzyEqual("mesage box", out _));
+        Assert.False("Message Box".IsFuzzyEqual("invoke code", out _));
+        Assert.Equal(1.0, "MARTHA".RateSimilarity("MARTHA"));
+        Assert.Equal(0.0, "abc".RateSimilarity("xyz"));
+        Assert.True("MARTHA".RateSimilarity("MARHTA") > "MARTHA".RateSimilarity("MAXXXX"));
+    }
+
+    [Fact]
+    public void Search_regex_follows_case_word_and_regex_options()
+    {
+        Assert.Matches(SearchHelper.GetSearchRegex("open", SearchOptions.Default), "Open file");
+        Assert.DoesNotMatch(SearchHelper.GetSearchRegex("open", SearchOptions.MatchCase), "Open file");
+        Assert.DoesNotMatch(SearchHelper.GetSearchRegex("open", SearchOptions.WholeWords), "reopened");
+        Assert.DoesNotMatch(SearchHelper.GetSearchRegex("a.c", SearchOptions.None), "abc");
+        Assert.Matches(SearchHelper.GetSearchRegex("a.c", SearchOptions.Regex), "abc");
+    }
+
+    [Fact]
+    public void Release_notes_and_identifier_rules_reject_empty_values_only()
+    {
+        Assert.Equal(ValidationStatus.Invalid, ReleaseNotesValidationRules.GetReleaseNotesValidationErrors("", enforced: true).Status);
+        Assert.Equal("Release notes are required.", ReleaseNotesValidationRules.GetReleaseNotesValidationErrors(null, enforced: true).ErrorMessages.Single());
+        Assert.NotEqual(ValidationStatus.Invalid, ReleaseNotesValidationRules.GetReleaseNotesValidationErrors("Fixes", enforced: true).Status);
+        Assert.NotEqual(ValidationStatus.Invalid, ReleaseNotesValidationRules.GetReleaseNotesValidationErrors("", enforced: false).Status);
+
+        Assert.Equal(ValidationStatus.Invalid, VbIdentifierValidationRules.CheckIsEmpty("").Status);
+        Assert.Equal(ValidationStatus.Valid, VbIdentifierValidationRules.CheckIsEmpty("Main").Status);
+    }
+
+    [Fact]
+    public void New_root_folder_rule_rejects_reserved_and_existing_names()
+    {
+        var root = Directory.CreateTempSubdirectory().FullName;
+        Directory.CreateDirectory(Path.Combine(root, "Existing"));
+        var rule = new NewFolderValidationRules(new FileSystem(), null).WithArguments("Path", "Folder");
+        ValidationResult Check(string name) => (ValidationResult)rule.ApplyRule(new Dictionary<string, object> { ["Path"] = Path.Combine(root, name) });
+
+        Assert.True(Check("Data").IsValid);
+        Assert.Equal(ValidationStatus.Invalid, Check("system").Status);
+        Assert.Equal(ValidationStatus.Invalid, Check("Existing").Status);
+        Assert.Equal(ValidationStatus.InternalError, ((ValidationResult)rule.ApplyRule(new Dictionary<string, object>())).Status);
+    }
+
+    private static readonly LicensingProduct[] StudioProduct = { new("STDCU") };
+
+    [Fact]
+    public void Highest_active_licence_wins_and_no_licence_is_active_without_one()
+    {
+        var community = new StudioLicense(Edition.Community, RegistrationState.ActiveLicense, LicenseProvider.Internal, StudioProduct);
+        var enterprise = new StudioLicense(Edition.Enterprise, RegistrationState.ActiveLicenseInGracePeriod, LicenseProvider.Undefined, StudioProduct);
+        var expired = new StudioLicense(Edition.UiPathers, RegistrationState.LicenseExpired, LicenseProvider.Undefined, StudioProduct);
+
+        Assert.Same(enterprise, StudioLicense.SelectHighest(community, expired, enterprise));
+        Assert.Same(expired, StudioLicense.SelectHighest(expired));
+        Assert.Same(StudioLicense.Undefined, StudioLicense.SelectHighest());
+        Assert.False(StudioLicense.Undefined.HasActiveStudioLicense());
+        Assert.False(new StudioLicense(Edition.Enterprise, RegistrationState.ActiveLicense, LicenseProvider.Undefined, null).HasActiveStudioLicense());
+        Assert.True(enterprise.HasActiveStudioLicense());
+        Assert.True(community.IsCommunityWithInternalProvider());
+        Assert.True(new StudioLicense(Edition.Trial, RegistrationState.ActiveLicense, LicenseProvider.Undefined, null).IsEnterpriseOrUiPathersEdition());
+        Assert.False(community.IsEnterpriseOrUiPathersEdition());
+    }
+
+    [Theory]
+    [InlineData(null, Edition.Undefined)]
+    [InlineData("TRIAL", Edition.Trial)]
+    [InlineData("AAE", Edition.Academic)]
+    [InlineData("ENT-UIPATH", Edition.UiPathers)]
+    [InlineData("ENT-1234", Edition.Enterprise)]
+    [InlineData("COM-1", Edition.Community)]
+    [InlineData("KIT", Edition.Free)]
+    [InlineData("XYZ", Edition.Undefined)]
+    public void Subscription_codes_map_to_editions(string code, Edition edition)
+    {
+        Assert.Equal(edition, LicenseSubscriptionCodes.GetEditionFromSubscriptionCode(code));
+    }
+
+    [Fact]
+    public void Credentials_are_saved_loaded_and_deleted_in_the_credential_store()
+    {
+        var service = new CredentialsManagerService();
+        var id = "test:" + Guid.NewGuid();
+        var password = new SecureString();
+        foreach (var c in "secret") password.AppendChar(c);
+
+        Assert.Null(service.Load(id));
+        service.Save(id, new UserPasswordLogin { User = "robot", Password = password, MethodId = "basic" });
+        var loaded = service.Load(id);
+        Assert.Equal("robot", loaded.User);
+        Assert.Equal("basic", loaded.MethodId);
+        Assert.Equal("secret", new System.Net.NetworkCredential(string.Empty, loaded.Password).Password);
+        Assert.True(service.Delete(id));
+        Assert.False(service.Delete(id));
+        Assert.Null(service.Load(id));
+    }
+
+    [Fact]
+    public void Process_service_starts_a_process_and_reports_its_exit_code()
+    {
+        var service = new ProcessService(p => new ProcessWrapper(p));
+        using var process = service.Start(new ProcessStartInfo("dotnet", "--version") { RedirectStandardOutput = true });
+        process.WaitForExit();
+        Assert.Equal(0, process.ExitCode);
+        Assert.Equal(Environment.ProcessId, service.GetCurrentProcess().Id);
+    }
+
+    [Fact]
+    public void Performance_log_records_intervals_and_events_of_open_sessions_only()
+    {
+        IPerformanceLog log = new PerformanceLog();
+        log.AddEvent("before");
+        log.Begin("session");
+        using (log.TrackInterval(activityName: "Compile", methodName: "Build"))
+        {
+        }
+        log.AddEvent("loaded", name: "Load");
+        log.End("session");
+        log.AddEvent("after");
+
+        var text = log.GetFormattedLog("session");
+        Assert.Contains("Build", text);
+        Assert.Contains("loaded", text);
+        Assert.DoesNotContain("before", text);
+        Assert.DoesNotContain("after", text);
+        Assert.Equal(string.Empty, log.GetFormattedLog("other"));
+    }
+
+    private static string SetupProgramFolder()
+    {
+        // The stand-in's build output: stubs/SetupExtensions/bin/<configuration>/net10.0.
+        var testFolder = new DirectoryInfo(AppContext.BaseDirectory);
+        var configuration = testFolder.Parent.Name;
+        var root = testFolder;
+        while (!Directory.Exists(Path.Combine(root.FullName, "stubs")))
+        {
+            root = root.Parent;
+        }
+        var source = Path.Combine(root.FullName, "stubs", "SetupExtensions", "bin", configuration, "net10.0");
+        var common = Directory.CreateTempSubdirectory().FullName;
+        foreach (var file in Directory.GetFiles(source, "SetupExtensions*"))
+        {
+            File.Copy(file, Path.Combine(common, Path.GetFileName(file)));
+        }
+        return common;
+    }
+
+    [Fact]
+    public void Driver_extensions_install_and_uninstall_a_browser_extension_through_the_setup_program()
+    {
+        var common = SetupProgramFolder();
+        var log = new List<string>();
+        var service = new DriverExtensionsServiceFactory().Build(new DriverExtensionsServiceConfig
+        {
+            UiPathCommonDirectory = common,
+            InstallerName = "Studio",
+            Language = "en",
+            LogFunc = log.Add
+        });
+
+        var handler = service.GetExtensionsHandler(InstallationScope.User);
+        Assert.False(handler.GetExtensionStatus(ExtensionType.Chrome).IsInstalled);
+        Assert.True(handler.InstallExtension(ExtensionType.Chrome));
+
+        var chrome = service.GetExtensionsHandler(InstallationScope.User).GetExtensionStatus(ExtensionType.Chrome);
+        Assert.True(chrome.IsInstalled);
+        Assert.Equal(new[] { "Studio" }, chrome.ProductReferences);
+        Assert.True(handler.UninstallExtension(ExtensionType.Chrome));
+        Assert.False(handler.UninstallExtension(ExtensionType.Chrome));
+
+        var asked = File.ReadAllLines(Path.Combine(common, "SetupExtensions.log"));
+        Assert.Equal("/status-user /language=en", asked[0]);
+        Assert.Equal("/language=en /install-chrome /product-name=Studio /disable-info-messages", asked[1]);
+        Assert.StartsWith("/language=en /uninstall-chrome", asked[3]);
+    }
+
+    [Fact]
+    public void Driver_extensions_relay_the_setup_programs_messages_and_refuse_a_bad_configuration()
+    {
+        Assert.Null(new DriverExtensionsServiceFactory().Build(new DriverExtensionsServiceConfig
+        {
+            UiPathCommonDirectory = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString()),
+            InstallerName = "Studio"
+        }));
+
+        var common = SetupProgramFolder();
+        var shown = new List<DriverExtensionsMessage>();
+        var service = new DriverExtensionsServiceFactory().Build(new DriverExtensionsServiceConfig
+        {
+            UiPathCommonDirectory = common,
+            InstallerName = "Studio",
+            EnableCompletionMessages = true,
+            LogFunc = _ => { },
+            ShowMessageFunc = m => { shown.Add(m); return "OK"; }
+        });
+
+        Assert.True(service.GetExtensionsHandler(InstallationScope.User).InstallExtension(ExtensionType.Edge));
+        Assert.Equal("Edge", shown.Single().Parameters[DriverExtensionsMessage.ParameterName_BrowserName]);
+        Assert.Contains("reply {\"result\":\"OK\"}", File.ReadAllLines(Path.Combine(common, "SetupExtensions.log")));
+    }
+}

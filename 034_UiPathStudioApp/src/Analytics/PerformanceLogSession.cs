@@ -10,7 +10,7 @@ using TelemetryClient.Contracts.Attributes;
 using TelemetryClient.Contracts.Model;
 using TelemetryClient.Util;
 using UiPath.Studio.Analytics.Contracts;
-using UiPath.Studio.Shared.Analytics;
+using TelemetryHelpers = UiPath.Studio.Shared.Analytics.TelemetryHelpers;
 using UiPath.Studio.App.Dispose;
 using UiPath.Service.Api;
 

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using UiPath.Studio.App.Features.Interfaces;
 
 namespace UiPath.Studio.App.Features;
 

@@ -76,11 +76,11 @@ namespace UiPath.ActivityCompiler
             // language such as "cs" or "vb" in a different case throws NotImplementedException.
             var assemblyInfoContent = expressionLanguage switch
             {
-                "VB" => Assembly.GetExecutingAssembly().GetEmbeddedResourceAsString(AssemblyInfoTemplateVB)
+                "VB" => AssemblyUtils.GetEmbeddedResourceAsString(Assembly.GetExecutingAssembly(), AssemblyInfoTemplateVB)
                     .Replace(AssemblyMetadataKey, assemblyMetadataKey)
                     .Replace(AssemblyMetadataValue, assemblyMetadataValue)
                     .Replace(AssemblyVersionMacro, assemblyVersion),
-                "C#" => Assembly.GetExecutingAssembly().GetEmbeddedResourceAsString(AssemblyInfoTemplateCS)
+                "C#" => AssemblyUtils.GetEmbeddedResourceAsString(Assembly.GetExecutingAssembly(), AssemblyInfoTemplateCS)
                     .Replace(AssemblyMetadataKey, assemblyMetadataKey)
                     .Replace(AssemblyMetadataValue, assemblyMetadataValue)
                     .Replace(AssemblyVersionMacro, assemblyVersion),

@@ -54,7 +54,7 @@ internal sealed class FilePathToActivityMapper
         string[] qualifiedName = CompilerConstants.MapperValue.Split('.');
         if (qualifiedName.Length < 2) throw new ArgumentException("MapperValue");
 
-        string generatedMapper = AssemblyUtils.GetEmbeddedResourceAsString(Assembly.GetExecutingAssembly(), "MapFilePathToActivityTemplate.txt");
+        string generatedMapper = UiPath.Shared.AssemblyUtils.GetEmbeddedResourceAsString(Assembly.GetExecutingAssembly(), "MapFilePathToActivityTemplate.txt");
         generatedMapper = generatedMapper
             .Replace(USING_ALIAS, _usingAliasCode.ToString())
             .Replace(NAMESPACE_NAME, qualifiedName[0])

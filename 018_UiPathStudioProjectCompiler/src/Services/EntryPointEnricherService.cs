@@ -1,9 +1,10 @@
 using System.IO.Abstractions;
 using UiPath.Project;
-using UiPath.Studio.ProjectCompiler.Extensions;
+using UiPath.Studio.CodedWorkflow.Shared.Extensions;
+using UiPath.Studio.CodedWorkflow.Shared.Models;
 using UiPath.Studio.ProjectCompiler.Interfaces;
 using UiPath.Studio.ProjectCompiler.Models;
-using UiPath.Studio.ProjectCompiler.Models.Interfaces;
+using UiPath.Studio.CodedWorkflow.Shared.Interfaces;
 using UiPath.Studio.ProjectCompiler.Utilities;
 using UiPath.WorkflowProcessor.Common.Preprocessing;
 

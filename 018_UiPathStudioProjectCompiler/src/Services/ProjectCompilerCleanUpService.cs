@@ -27,7 +27,7 @@ namespace UiPath.Studio.ProjectCompiler.Services
 
             foreach (var file in _fileSystem.Directory.EnumerateFiles(compilationOutputDirectory))
             {
-                var fileInfo = _fileSystem.FileInfo.FromFileName(file);
+                var fileInfo = _fileSystem.FileInfo.New(file);
 
                 if (fileInfo.Name.StartsWith(projectName))
                 {

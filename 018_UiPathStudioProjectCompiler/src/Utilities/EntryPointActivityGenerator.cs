@@ -7,7 +7,7 @@ using Microsoft.CodeAnalysis.CSharp;
 using Microsoft.CodeAnalysis.CSharp.Syntax;
 using Microsoft.CodeAnalysis.Simplification;
 using UiPath.Project;
-using UiPath.Studio.ProjectCompiler.Models.Interfaces;
+using UiPath.Studio.CodedWorkflow.Shared.Interfaces;
 using UiPath.WorkflowProcessor.Common.Utils;
 
 namespace UiPath.Studio.ProjectCompiler.Utilities

@@ -9,7 +9,7 @@ namespace UiPath.Studio.ProjectCompiler.Utilities
     using Microsoft.CodeAnalysis.Formatting;
     using Microsoft.CodeAnalysis.Simplification;
     using UiPath.Project;
-    using UiPath.Studio.ProjectCompiler.Models.Interfaces;
+    using UiPath.Studio.CodedWorkflow.Shared.Interfaces;
     using UiPath.WorkflowProcessor.Common.Utils;
 
     /// <summary>

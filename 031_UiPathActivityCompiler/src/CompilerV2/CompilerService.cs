@@ -2,7 +2,7 @@ using System;
 
 namespace UiPath.ActivityCompiler.CompilerV2
 {
-    public static class CompilerService
+    internal static class CompilerService
     {
         /// <summary>
         /// The match is exact and case-sensitive, so "c#" or "vb" throw ArgumentException. Each

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.IO;
 using Microsoft.CodeAnalysis;
+using Microsoft.CodeAnalysis.Emit;
 using Microsoft.CodeAnalysis.Text;
 using Microsoft.CodeAnalysis.VisualBasic;
 using Microsoft.CodeAnalysis.VisualBasic.Syntax;
@@ -15,18 +16,18 @@ namespace UiPath.ActivityCompiler.CompilerV2
     /// </summary>
     public class VisualBasicCompilerService : ICompilerService
     {
-        public SyntaxTree ParseSyntaxTree(SourceText text)
+        public SyntaxTree ParseSyntaxTree(SourceText text, string path = null)
         {
-            return SyntaxFactory.ParseSyntaxTree(text);
+            return SyntaxFactory.ParseSyntaxTree(text, path: path ?? string.Empty);
         }
         
-        public Compilation GetCompilation(string assemblyName, IEnumerable<SyntaxTree> syntaxTrees, IEnumerable<PortableExecutableReference> references)
+        public Compilation GetCompilation(string assemblyName, IEnumerable<SyntaxTree> syntaxTrees, IEnumerable<MetadataReference> references, bool withDebugInfo = false)
         {
             var vbCompilationOptions = new VisualBasicCompilationOptions(
                 OutputKind.DynamicallyLinkedLibrary,
                 scriptClassName: "Script",
                 optionInfer:true,
-                optimizationLevel: OptimizationLevel.Release);
+                optimizationLevel: withDebugInfo ? OptimizationLevel.Debug : OptimizationLevel.Release);
 
             return VisualBasicCompilation.Create(assemblyName, syntaxTrees, references, vbCompilationOptions);
         }
@@ -37,10 +38,18 @@ namespace UiPath.ActivityCompiler.CompilerV2
         /// </summary>
         public void Emit(Stream stream, Compilation compilation, IEnumerable<ResourceDescription> manifestResources, LoggingScope scope)
         {
-            var emitResult = compilation.Emit(stream, manifestResources: manifestResources);
-            
+            HandleEmitResults(compilation.Emit(stream, manifestResources: manifestResources), scope);
+        }
+
+        public void Emit(Stream stream, Stream pdbStream, Stream xmlStream, Compilation compilation, IEnumerable<ResourceDescription> manifestResources, LoggingScope scope, EmitOptions emitOptions)
+        {
+            HandleEmitResults(compilation.Emit(stream, pdbStream, xmlStream, manifestResources: manifestResources, options: emitOptions), scope);
+        }
+
+        public void HandleEmitResults(EmitResult emitResult, LoggingScope scope)
+        {
             if (emitResult.Success) return;
-            
+
             var errorMessage = emitResult.GetErrorMessage(scope);
             throw new VisualBasicCompilationException(errorMessage);
         }

@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using Microsoft.CodeAnalysis;
+using UiPath.ActivityCompiler.CompilerV2;
 using UiPath.ActivityCompiler.Interfaces;
 using UiPath.ActivityCompiler.Utils;
 using UiPath.WorkflowProcessor.Common.Interfaces;
@@ -47,7 +48,7 @@ internal abstract class ProjectCompiler : IGenerateLibraryRequest, IProjectCompi
         // any path. Keys ignore case. A duplicate absolute path makes ToDictionary throw.
         PathsToClassNames = projectWorkflows
             .ToDictionary(d => d.DocumentAbsolutePath,
-                d => (((IWorkflow) d).ClassNamespace, ((IWorkflow) d ).ClassName),
+                d => new PathToClassNameEntry(((IWorkflow) d).ClassNamespace, ((IWorkflow) d ).ClassName),
                 StringComparer.InvariantCultureIgnoreCase);
     }
 
@@ -55,7 +56,11 @@ internal abstract class ProjectCompiler : IGenerateLibraryRequest, IProjectCompi
 
     public string? LibraryName => _compilationOptions.LibraryName;
 
-    public Dictionary<string, (string? classNamespace, string? className)> PathsToClassNames { get; private set; }
+    public Dictionary<string, PathToClassNameEntry> PathsToClassNames { get; private set; }
+
+    public string OutputFolder => _compilationOptions.OutputFolder;
+
+    public string TemporarySourceFilesFolder => _compilationOptions.TemporarySourceFilesFolder;
 
     /// <summary>
     /// Throws no exception here, but yields null if PathToCompile was not set.

@@ -176,7 +176,7 @@ internal static class CompilerUtils
         return ArgumentDirection.Out;
     }
 
-    public static bool TryNormalizePathSeparators(string path, out string filteredPath)
+    public static bool TryNormalizePathSeparators(this string path, out string filteredPath)
     {
         filteredPath = path;
 

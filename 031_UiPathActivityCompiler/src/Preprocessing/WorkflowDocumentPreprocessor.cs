@@ -1,0 +1,83 @@
+using System.Xml;
+using UiPath.ActivityCompiler.Preprocessing;
+using UiPath.ActivityCompiler.Properties;
+using UiPath.WorkflowProcessor.Common.Interfaces;
+using UiPath.WorkflowProcessor.Common.Logging;
+
+namespace UiPath.WorkflowProcessor.Common.Preprocessing
+{
+    /// <summary>
+    /// Loads the workflow files of one project into WorkflowDocuments: the class a workflow compiles
+    /// to is its x:Class (else the file name, in the project's namespace), its category the folder
+    /// it lies in.
+    /// </summary>
+    public class WorkflowDocumentPreprocessor : IWorkflowDocumentPreprocessor
+    {
+        private const string XamlNamespace = "http://schemas.microsoft.com/winfx/2006/xaml";
+
+        public delegate WorkflowDocumentPreprocessor Factory(string projectPath, string projectName);
+
+        private readonly string _projectPath;
+        private readonly string _projectName;
+
+        public WorkflowDocumentPreprocessor(string projectPath, string projectName)
+        {
+            _projectPath = projectPath;
+            _projectName = projectName;
+        }
+
+        public WorkflowDocument Load(LoggingScope scope, string xamlFilePath)
+        {
+            var absolutePath = Path.GetFullPath(xamlFilePath, _projectPath);
+            scope?.WriteLine(string.Format(Resources.WorkflowDocumentPreprocessor_Load_Loading_xaml, absolutePath));
+
+            var document = new XmlDocument { PreserveWhitespace = true };
+            document.Load(absolutePath);
+            var root = document.DocumentElement!;
+            var relativePath = Path.GetRelativePath(_projectPath, absolutePath);
+            var xClass = root.GetAttribute("Class", XamlNamespace);
+            var lastDot = xClass.LastIndexOf('.');
+
+            var workflowDocument = new WorkflowDocument
+            {
+                DocumentAbsolutePath = absolutePath,
+                DocumentPath = xamlFilePath,
+                Document = document,
+                RelativePath = relativePath,
+                ClassName = xClass.Length > 0 ? xClass[(lastDot + 1)..] : ToIdentifier(Path.GetFileNameWithoutExtension(absolutePath)),
+                ClassNamespace = lastDot > 0 ? xClass[..lastDot] : ToIdentifier(_projectName),
+                Category = Path.GetDirectoryName(relativePath) is { Length: > 0 } folder ? folder : null,
+                DocumentNamespaces = root.Attributes.Cast<XmlAttribute>()
+                    .Where(a => a.Prefix == "xmlns" || a.Name == "xmlns")
+                    .ToDictionary(a => a.Prefix == "xmlns" ? a.LocalName : string.Empty, a => a.Value),
+                Arguments = root.SelectNodes("*[local-name()='Members']/*[local-name()='Property']")!.Cast<XmlElement>()
+                    .Select(ToArgument).ToList(),
+            };
+
+            scope?.WriteLine(Resources.WorkflowDocumentPreprocessor_Load_Loading_xaml_completed);
+            return workflowDocument;
+        }
+
+        IWorkflowDocument IWorkflowDocumentPreprocessor.Load(LoggingScope scope, string xamlFilePath) => Load(scope, xamlFilePath);
+
+        /// <summary>For example Type "InArgument(x:String)" gives Kind "InArgument" and XamlType "x:String".</summary>
+        private static WorkflowArgument ToArgument(XmlElement property)
+        {
+            var type = property.GetAttribute("Type");
+            var open = type.IndexOf('(');
+            return new WorkflowArgument
+            {
+                Name = property.GetAttribute("Name"),
+                Kind = open > 0 ? type[..open] : "Property",
+                XamlType = open > 0 ? type[(open + 1)..type.LastIndexOf(')')] : type,
+                XamlFullType = type,
+            };
+        }
+
+        private static string ToIdentifier(string name)
+        {
+            var identifier = new string((name ?? string.Empty).Select(c => char.IsLetterOrDigit(c) ? c : '_').ToArray());
+            return identifier.Length > 0 && char.IsDigit(identifier[0]) ? "_" + identifier : identifier;
+        }
+    }
+}

@@ -20,9 +20,10 @@ internal static partial class Program
         scope.ExecutePreCompile(preCompile => preCompile.ExecuteXamlListBuilder(listScope =>
         {
             var preprocessor = new WorkflowDocumentPreprocessor(compilationOptions.PathToCompile, compilationOptions.LibraryName);
-            projectWorkflows = projectFiles.MapperEntries.Select(file => preprocessor.Load(listScope, file)).ToList();
+            projectWorkflows = projectFiles.MapperEntries.Select(file => (IWorkflowDocument)preprocessor.Load(listScope, file)).ToList();
         }));
-        var workflowsToCompile = projectWorkflows.Where(document => projectFiles.WorkflowsToCompile.Contains(document.FilePath)).ToList();
+        var toCompile = projectFiles.WorkflowsToCompile.Select(file => Path.GetFullPath(file, compilationOptions.PathToCompile)).ToHashSet(StringComparer.OrdinalIgnoreCase);
+        var workflowsToCompile = projectWorkflows.Where(document => toCompile.Contains(document.DocumentAbsolutePath)).ToList();
 
         foreach (var (path, stream) in ProjectCompilerFactory.GetProjectCompiler(projectWorkflows, workflowsToCompile, compilationOptions).Compile(scope))
             scope.ExecuteCompilerV3AssemblyWriter(_ => File.WriteAllBytes(path, stream.ToArray()), path);

@@ -1,6 +1,9 @@
 using System.Diagnostics;
+using System.Reflection.Metadata;
+using System.Reflection.PortableExecutable;
 using System.Runtime.Serialization.Json;
 using UiPath.Studio.ProjectCompiler.Models;
+using UiPath.Studio.ProjectCompiler.Services;
 using Xunit;
 
 namespace UiPath.Tests;
@@ -94,5 +97,80 @@ public class CompilerTests
         Assert.Equal(1, exitCode);
         Assert.Contains(message, output);
         Assert.False(Directory.Exists(options.OutputFolder));
+    }
+
+    private const string CompileStepHeldOut =
+        "ActivityCompiler.csproj holds out Program.Compile.cs until 031 CompilerUtils compiles (UiPath.ActivitiesMetadata, WorkflowInformationHelper)";
+
+    private static CompilerOptions CompileProjectOptions() => new()
+    {
+        LibraryName = "CompileProject",
+        ProjectDirectory = Path.Combine(AppContext.BaseDirectory, "data", "CompileProject"),
+        OutputFolder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName()),
+        MapperEntries = ["Main.xaml", Path.Combine("Flows", "Child.xaml")],
+        WorkflowsToCompile = ["Main.xaml", Path.Combine("Flows", "Child.xaml")],
+        Version = "1.2.3",
+        EmbedMapperFunction = true,
+    };
+
+    private static (Version Version, HashSet<string> Types, HashSet<string> Properties) Read(string assemblyPath)
+    {
+        using var pe = new PEReader(File.OpenRead(assemblyPath));
+        var reader = pe.GetMetadataReader();
+        var types = reader.TypeDefinitions.Select(h => reader.GetTypeDefinition(h))
+            .Select(t => $"{reader.GetString(t.Namespace)}.{reader.GetString(t.Name)}").ToHashSet();
+        var properties = reader.PropertyDefinitions.Select(h => reader.GetString(reader.GetPropertyDefinition(h).Name)).ToHashSet();
+        return (reader.GetAssemblyDefinition().Version, types, properties);
+    }
+
+    [Fact(Skip = CompileStepHeldOut)]
+    public void A_project_compiles_into_one_library_with_a_class_per_workflow_and_the_path_mapper()
+    {
+        var options = CompileProjectOptions();
+        var (exitCode, output) = RunCompiler("studio", "--optionsFile", WriteOptions(options));
+        Assert.True(exitCode == 0, output);
+
+        var (version, types, properties) = Read(Path.Combine(options.OutputFolder, "CompileProject.dll"));
+        Assert.Equal(new Version(1, 2, 3, 0), version);
+        Assert.Contains("CompileProject.Main", types);
+        Assert.Contains("CompileProject.Flows.Child", types);
+        Assert.Contains(types, t => t.StartsWith("UiPath.MapFilePathToActivity_"));
+        Assert.Superset(new HashSet<string> { "in_Name", "in_Count", "out_Items", "in_Text" }, properties);
+    }
+
+    [Fact(Skip = CompileStepHeldOut)]
+    public void Split_compilation_writes_one_library_per_workflow_stamped_with_the_hash_018_checks()
+    {
+        var options = CompileProjectOptions();
+        options.SplitCompilation = true;
+        var (exitCode, output) = RunCompiler("studio", "--optionsFile", WriteOptions(options));
+        Assert.True(exitCode == 0, output);
+
+        var child = Path.Combine(options.OutputFolder, "CompileProject_Flows_Child.dll");
+        Assert.Contains("CompileProject.Flows.Child", Read(child).Types);
+        Assert.True(File.Exists(Path.Combine(options.OutputFolder, "CompileProject.dll")));
+        using var xaml = File.OpenRead(Path.Combine(options.ProjectDirectory, "Flows", "Child.xaml"));
+        Assert.Equal(Convert.ToHexStringLower(System.Security.Cryptography.SHA256.HashData(xaml)), new AssemblyXamlHashExtractor().GetXamlHashFromAssembly(child));
+    }
+
+    [Fact(Skip = CompileStepHeldOut)]
+    public void A_workflow_whose_argument_type_is_not_loaded_fails_with_the_compile_errors()
+    {
+        var (exitCode, output) = RunCompiler("studio", "--optionsFile", WriteOptions(SampleOptions()));
+        Assert.Equal(1, exitCode);
+        Assert.Contains("Compile errors", output);
+    }
+
+    [Fact(Skip = CompileStepHeldOut)]
+    public void An_activity_IdRef_that_is_no_identifier_is_refused()
+    {
+        var options = CompileProjectOptions();
+        options.ProjectDirectory = Directory.CreateTempSubdirectory().FullName;
+        File.WriteAllText(Path.Combine(options.ProjectDirectory, "Main.xaml"),
+            File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "data", "CompileProject", "Main.xaml")).Replace("\"WriteLine_1\"", "\"Write Line\""));
+        options.MapperEntries = options.WorkflowsToCompile = ["Main.xaml"];
+        var (exitCode, output) = RunCompiler("studio", "--optionsFile", WriteOptions(options));
+        Assert.Equal(1, exitCode);
+        Assert.Contains("'Write Line' of activity 'WriteLine' is not a valid identifier", output);
     }
 }

@@ -46,7 +46,7 @@ internal sealed class LibraryFactoryAssemblyRepository : ILibraryFactoryAssembly
         {
             if (assembly != null)
             {
-                var outputNameKey = AssemblyNameCache.GetCachedShortName(assembly);
+                var outputNameKey = assembly.GetCachedShortName();
                 outputAssemblies.TryAdd(outputNameKey, assembly);
             }
         }

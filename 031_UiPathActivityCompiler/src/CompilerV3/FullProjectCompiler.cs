@@ -1,6 +1,7 @@
 namespace UiPath.ActivityCompiler.CompilerV3;
 
 using System;
+using CompilationOptions = UiPath.ActivityCompiler.CompilationOptions;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.IO;
@@ -52,7 +53,7 @@ internal class FullProjectCompiler : ProjectCompiler
             }
 
             // Add AssemblyInfo.cs file
-            var assemblyInfoSyntaxTree = AssemblyInfoFactory.GenerateAssemblyInfo(AssemblyVersion, "C#", null);
+            var assemblyInfoSyntaxTree = AssemblyInfoFactory.GenerateAssemblyInfoSyntaxTree(AssemblyVersion, "C#", null);
 
             syntaxTrees.Add(assemblyInfoSyntaxTree);
             // A null library name becomes an empty assembly name, so the output file would be

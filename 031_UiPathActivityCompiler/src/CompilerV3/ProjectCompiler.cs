@@ -1,6 +1,7 @@
 namespace UiPath.ActivityCompiler.CompilerV3;
 
 using System;
+using CompilationOptions = UiPath.ActivityCompiler.CompilationOptions;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;

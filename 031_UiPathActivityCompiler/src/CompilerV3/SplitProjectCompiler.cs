@@ -1,6 +1,7 @@
 namespace UiPath.ActivityCompiler.CompilerV3;
 
 using System;
+using CompilationOptions = UiPath.ActivityCompiler.CompilationOptions;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.IO;
@@ -109,7 +110,7 @@ internal class SplitProjectCompiler : ProjectCompiler
         // Each per-workflow assembly is stamped with the hash of its own source file. That
         // requires AbsolutePath to be set.
         var xamlHash = CompilerUtils.GetXamlHash(workflowCompilationUnit.AbsolutePath!);
-        var assemblyInfoSyntaxTree = AssemblyInfoFactory.GenerateAssemblyInfo(AssemblyVersion, "C#", xamlHash);
+        var assemblyInfoSyntaxTree = AssemblyInfoFactory.GenerateAssemblyInfoSyntaxTree(AssemblyVersion, "C#", xamlHash);
         syntaxTrees.Add(assemblyInfoSyntaxTree);
 
         // The name is derived from the library name and the workflow's relative path, giving each

@@ -466,5 +466,23 @@ namespace UiPath.ActivityCompiler.Properties {
                 return ResourceManager.GetString("XamlTypeResolver_Initialize_Unable_To_Load_Specified_Dependency", resourceCulture);
             }
         }
+        
+        public static string AssemblyInfoTemplate_CSharp {
+            get {
+                return ResourceManager.GetString("AssemblyInfoTemplate_CSharp", resourceCulture);
+            }
+        }
+        
+        public static string ActivityInitializer {
+            get {
+                return ResourceManager.GetString("ActivityInitializer", resourceCulture);
+            }
+        }
+        
+        public static string XamlTypeResolver {
+            get {
+                return ResourceManager.GetString("XamlTypeResolver", resourceCulture);
+            }
+        }
     }
 }

@@ -20,7 +20,7 @@ internal static class NamingExtensions
         return _namespaceNames.GetOrAdd(idx, _ => GetUniqueIdentifier("Namespace"));
     }
 
-    public static string GetUniqueIdentifier(string prefix)
+    public static string GetUniqueIdentifier(this string prefix)
     {
         return $"{prefix}_{GetUniqueIdentifier()}";
     }

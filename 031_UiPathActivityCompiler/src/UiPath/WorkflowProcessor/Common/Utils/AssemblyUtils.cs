@@ -1,3 +1,4 @@
+using System.Diagnostics;
 using System.Reflection;
 
 namespace UiPath.WorkflowProcessor.Common.Utils;

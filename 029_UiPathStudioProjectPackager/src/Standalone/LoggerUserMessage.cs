@@ -2,6 +2,7 @@ using UiPath.Models;
 using UiPath.Studio.Contracts;
 using UiPath.Studio.Contracts.Interfaces;
 using UiPath.Studio.Contracts.Logs;
+using LogEventArgs = UiPath.Studio.Contracts.Logs.LogEventArgs;
 
 namespace UiPath.Studio.ProjectPackager.Standalone;
 

@@ -6,6 +6,7 @@ using System.Text;
 using UiPath.Models;
 using UiPath.Studio.Contracts;
 using UiPath.Studio.Contracts.Logs;
+using LogEventArgs = UiPath.Studio.Contracts.Logs.LogEventArgs;
 using UiPath.Studio.ProjectPackager.Compiler.Models;
 
 namespace UiPath.Studio.ProjectPackager.Compiler.Services

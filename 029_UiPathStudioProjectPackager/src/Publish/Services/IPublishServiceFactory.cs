@@ -5,6 +5,7 @@
 using UiPath.Studio.Contracts.Publish;
 using UiPath.Studio.ProjectPackager.Publish.Models;
 using UiPath.Studio.ProjectPackager.Publish.Services.Interfaces;
+using UiPath.Studio.Workflow.Shared.Project.Interfaces;
 
 namespace UiPath.Studio.ProjectPackager.Publish.Services;
 

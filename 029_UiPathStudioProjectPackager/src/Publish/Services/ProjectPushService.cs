@@ -1,5 +1,6 @@
 using static UiPath.Models.NuGetFeed;
 using UiPath.NuGet;
+using UiPath.Project;
 using UiPath.RestAPI;
 using UiPath.Studio.App.Publish;
 using UiPath.Studio.Contracts.Publish;

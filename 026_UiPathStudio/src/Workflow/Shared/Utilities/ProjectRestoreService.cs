@@ -8,6 +8,7 @@ using UiPath.Shared.EnumerableExtensions;
 using UiPath.Studio.App.Packages;
 using UiPath.Studio.Contracts;
 using UiPath.Studio.Contracts.Logs;
+using LogEventArgs = UiPath.Studio.Contracts.Logs.LogEventArgs;
 using UiPath.Studio.Workflow.Shared.Interfaces;
 using UiPath.Studio.Workflow.Shared.Project;
 

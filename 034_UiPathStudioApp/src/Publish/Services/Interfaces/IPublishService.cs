@@ -1,8 +1,6 @@
 using System;
 using System.Security;
 using UiPath.Studio.Contracts.Publish;
-using UiPath.Studio.Shared.Activities;
-using UiPath.Studio.Shared.Activities.Contracts;
 
 namespace UiPath.Studio.App.Publish.Services.Interfaces
 {

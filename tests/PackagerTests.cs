@@ -109,4 +109,37 @@ public sealed class PackagerTests : IDisposable
         await Assert.ThrowsAnyAsync<Exception>(() => Push(Path.Combine(_folder, "missing.1.0.0.nupkg"), feed));
         Assert.Empty(Directory.EnumerateFiles(feed, "*", SearchOption.AllDirectories));
     }
+
+    // The publish verb, run through the start's command line as `publish -f <nupkg> -u <feed>` is.
+    private static Task<UiPath.Studio.Contracts.ICommandLineExecuteResult> RunVerb(params string[] args)
+    {
+        Environment.SetEnvironmentVariable(UiPath.Studio.App.CommandLine.CommandLineExecutionContext.ENV_VAR_DISABLE_REDIRECTED_INPUT, "1");
+        return UiPath.Studio.CommandLine.Program.CreateServiceLocator()
+            .ResolveType<UiPath.Studio.Contracts.ICommandLineService>().TryExecute(args);
+    }
+
+    [Fact]
+    public async Task Publish_verb_lands_the_package_in_the_stand_in_feed()
+    {
+        var feed = _server.BaseAddress + "nuget/Processes";
+
+        var result = await RunVerb("publish", "-f", MakePackage("Sample.Verb", "2.0.0"), "-u", feed, "-k", "key");
+
+        Assert.Equal(0, result.ExitCode);
+        Assert.Equal($"Sample.Verb 2.0.0 -> {feed}", result.Message);
+        using var http = new HttpClient();
+        var listed = JsonNode.Parse(await http.GetStringAsync(feed)).AsArray().Single();
+        Assert.Equal(("Sample.Verb", "2.0.0"), ((string)listed["Id"], (string)listed["Version"]));
+    }
+
+    [Fact]
+    public async Task Publish_verb_of_a_missing_package_ends_with_an_error_and_pushes_nothing()
+    {
+        var feed = Directory.CreateDirectory(Path.Combine(_folder, "feed")).FullName;
+
+        var result = await RunVerb("publish", "-f", Path.Combine(_folder, "missing.1.0.0.nupkg"), "-u", feed);
+
+        Assert.Equal(1, result.ExitCode);
+        Assert.Empty(Directory.EnumerateFiles(feed, "*", SearchOption.AllDirectories));
+    }
 }

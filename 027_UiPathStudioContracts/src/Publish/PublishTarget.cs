@@ -7,6 +7,12 @@ namespace UiPath.Studio.Contracts.Publish
         Robot,
         OrchestratorTenant,
         OrchestratorPersonalFolder,
-        OrchestratorFolderHierarchy
+        OrchestratorFolderHierarchy,
+        Orchestrator,
+        Remote,
+        Storage,
+        LocalProcesses,
+        CustomFeed,
+        LocalFeed
     }
 }

@@ -31,7 +31,7 @@ public sealed class ConsoleUserMessage : IUserMessageExtended
                 _console.WriteLine(FormatMessage());
                 break;
 
-            case MessagePriority.Warn:
+            case MessagePriority.Warning:
             case MessagePriority.Error:
                 _console.WriteError(FormatMessage());
                 break;

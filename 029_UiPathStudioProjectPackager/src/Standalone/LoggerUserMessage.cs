@@ -30,7 +30,7 @@ public sealed class LoggerUserMessage : IUserMessageExtended
         _logger.Log(new LogEventArgs(DateTime.Now, _exception?.Message ?? _message, _priority switch
         {
             MessagePriority.Info => LogLevel.Information,
-            MessagePriority.Warn => LogLevel.Warning,
+            MessagePriority.Warning => LogLevel.Warning,
             MessagePriority.Error => LogLevel.Error,
             _ => LogLevel.Trace
         }));

@@ -6,10 +6,6 @@
  */
 using UiPath.Studio.App.ServiceLocator;
 using UiPath.Studio.Contracts;
-using UiPath.Studio.Project.Services.ProjectCreation.Interfaces;
-using UiPath.Studio.ProjectCompiler.Compilers.Interfaces;
-using UiPath.Studio.ProjectCompiler.Contracts;
-using UiPath.Studio.ProjectExplorer.Services.AppWiring.Interfaces;
 using UiPath.Studio.ProjectPackager.Publish.Services;
 
 namespace UiPath.Studio.ProjectPackager.Packager.Services;

@@ -1,7 +1,6 @@
 #pragma warning disable
 using System.IO.Abstractions;
 using UiPath.Packaging.E2ETracing;
-using UiPath.Project.Exceptions;
 using UiPath.Shared;
 using UiPath.Studio.App.FileSystem;
 using UiPath.Studio.Shared;
@@ -9,21 +8,12 @@ using UiPath.Studio.ProjectPackager.Packager.Models;
 using UiPath.Studio.ProjectPackager.Packager.Services;
 using UiPath.Project;
 using UiPath.Project.ProjectData;
-using UiPath.Studio.Contracts.Models;
 using UiPath.Studio.Contracts.Project;
 using UiPath.Studio.Contracts.Publish;
-using UiPath.Studio.Resources;
-using UiPath.Studio.Contracts.ServiceFramework.Models;
-using UiPath.Studio.GlobalArguments.Components;
-using UiPath.Studio.Plugin.Contracts.Publish;
 using UiPath.Studio.ProjectPackager.Publish.Models;
 using UiPath.Studio.App.Project;
 using UiPath.WorkflowCompiler.Core.Services;
 using UiPath.Studio.ProjectPackager.Publish.Services.Interfaces.Filters;
-using UiPath.Studio.Project.Templates;
-using TaskModel = UiPath.Studio.Contracts.Models.TaskModel;
-using WorkflowModel = UiPath.Studio.Contracts.Models.WorkflowModel;
-using UiPath.Studio.ProjectPackager.Helpers;
 
 namespace UiPath.Studio.ProjectPackager.Publish.Services
 {

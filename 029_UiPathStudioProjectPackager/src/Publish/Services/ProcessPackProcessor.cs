@@ -3,8 +3,6 @@ using UiPath.WorkflowCompiler.Core.Services;
 using UiPath.Project;
 using UiPath.Studio.Contracts.Project;
 using UiPath.Studio.ProjectPackager.Publish.Models;
-using UiPath.Studio.Project.Templates;
-using UiPath.Studio.ProjectPackager.Helpers;
 using UiPath.Studio.ProjectPackager.Publish.Services.Interfaces.Filters;
 
 namespace UiPath.Studio.ProjectPackager.Publish.Services

@@ -11,7 +11,7 @@ namespace UiPath.Studio.ProjectPackager.Packager.PackageDescriptor.Models;
 internal class DesignOptionsDto
 {
     [JsonConverter(typeof(OperateProjectProfileConverter))]
-    public ProjectData.ProjectProfile ProjectProfile { get; init; }
+    public ProjectProfile ProjectProfile { get; init; }
 
     public string[] FileInfoCollection { get; set; } = [];
 }

@@ -14,5 +14,7 @@ namespace UiPath.Studio.ProjectPackager.Packager.PackageDescriptor.Models
         WebApp,
         Process,
         ProcessOrchestration,
+        Coded,
+        CodedWorkflow,
     }
 }

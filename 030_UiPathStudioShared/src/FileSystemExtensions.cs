@@ -1,46 +1,76 @@
+using System;
+using System.IO;
 using System.IO.Abstractions;
-using UiPath.Shared;
 
 namespace UiPath.Studio.Shared
 {
     public static class FileSystemExtensions
     {
         /// <summary>
-        /// Deletes the file if it is there; one that can't be deleted stays, and the answer is false.
+        /// True when the folder exists; a path that can't be asked about (malformed, no access) counts as missing.
         /// </summary>
-        public static bool TryDeleteFile(this IFileSystem fileSystem, string path)
+        public static bool CheckDirectoryExists(this IFileSystem fileSystem, string path)
         {
             try
             {
-                if (fileSystem.File.Exists(path))
-                {
-                    fileSystem.File.Delete(path);
-                }
+                return !string.IsNullOrWhiteSpace(path) && fileSystem.Directory.Exists(path);
+            }
+            catch (Exception e) when (e is IOException or UnauthorizedAccessException or ArgumentException or NotSupportedException)
+            {
+                return false;
+            }
+        }
+
+        public static bool CheckDirectoryExists(this string path, IFileSystem fileSystem) => fileSystem.CheckDirectoryExists(path);
+
+        public static void EnforceDirectory(this IFileSystem fileSystem, string directory)
+        {
+            if (!fileSystem.Directory.Exists(directory))
+                fileSystem.Directory.CreateDirectory(directory);
+        }
+
+        /// <summary>
+        /// Creates the folder that will hold the file, where it is missing.
+        /// </summary>
+        public static void EnforcePathDirectory(this IFileSystem fileSystem, string filePath)
+        {
+            var directory = fileSystem.Path.GetDirectoryName(filePath);
+            if (!string.IsNullOrEmpty(directory))
+                fileSystem.EnforceDirectory(directory);
+        }
+
+        /// <summary>
+        /// Deletes the file if it is there; a failure is traced, not thrown. True when the file is gone.
+        /// </summary>
+        public static bool TryDeleteFile(this IFileSystem fileSystem, string filePath)
+        {
+            try
+            {
+                if (fileSystem.File.Exists(filePath))
+                    fileSystem.File.Delete(filePath);
                 return true;
             }
-            catch (Exception e) when (e is IOException or UnauthorizedAccessException)
+            catch (Exception e) when (e is IOException or UnauthorizedAccessException or ArgumentException or NotSupportedException)
             {
-                e.Trace();
+                System.Diagnostics.Trace.TraceWarning($"Could not delete {filePath}: {e.Message}");
                 return false;
             }
         }
 
         /// <summary>
-        /// Deletes the folder with all it holds if it is there; one that can't be deleted stays, and the answer is false.
+        /// Deletes the folder with all it holds if it is there; a failure is traced, not thrown. True when the folder is gone.
         /// </summary>
-        public static bool TryDeleteFolder(this IFileSystem fileSystem, string path)
+        public static bool TryDeleteFolder(this IFileSystem fileSystem, string directory)
         {
             try
             {
-                if (fileSystem.Directory.Exists(path))
-                {
-                    fileSystem.Directory.Delete(path, recursive: true);
-                }
+                if (fileSystem.Directory.Exists(directory))
+                    fileSystem.Directory.Delete(directory, recursive: true);
                 return true;
             }
-            catch (Exception e) when (e is IOException or UnauthorizedAccessException)
+            catch (Exception e) when (e is IOException or UnauthorizedAccessException or ArgumentException or NotSupportedException)
             {
-                e.Trace();
+                System.Diagnostics.Trace.TraceWarning($"Could not delete {directory}: {e.Message}");
                 return false;
             }
         }

@@ -2,6 +2,7 @@ using System;
 using System.IO.Abstractions;
 using System.Threading.Tasks;
 using UiPath.Studio.Contracts;
+using UiPath.Studio.DataBaseServer.Shared.Interfaces;
 using UiPath.Studio.DataBaseServer.Shared.Models.JobArgs;
 using UiPath.Studio.DataBaseServer.Shared.Services;
 using UiPath.Studio.ProjectPackager.Publish.Services.Interfaces;
@@ -32,7 +33,7 @@ namespace UiPath.Studio.ProjectPackager.Standalone
 						
 			Endpoint = Guid.NewGuid().ToString();
 
-			var adapter = new DataBaseServerAdapter(true, (friendlyName, callback, processObserver) => new DataBaseIpcFactory(friendlyName, callback, processObserver, ipcFactoryBaseServices));
+			var adapter = new DataBaseServerAdapter(DataBaseSerializationMode.Newtonsoft, (friendlyName, callback, processObserver) => new DataBaseIpcFactory(friendlyName, callback, processObserver, ipcFactoryBaseServices));
 			// The adapter must be connected before Init runs; Init sends the assemblies and
 			// project folder to the connected server.
 			await adapter.ConnectToServer(Endpoint, clientName, true, exeLocation);

@@ -30,6 +30,8 @@ namespace UiPath.Studio.ProjectPackager.Packager.Models
         /// Values start at 1, so default(UpdateProjectVersionEnum) is 0 and matches no member.
         /// </summary>
         PersistOnly = 1,
-        PersistAndRestore = 2
+        PersistAndRestore = 2,
+        ToNextPatch,
+        ToNextMinor
     }
 }

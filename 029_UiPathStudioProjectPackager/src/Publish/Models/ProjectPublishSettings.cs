@@ -35,6 +35,12 @@ namespace UiPath.Studio.ProjectPackager.Publish.Models
         public bool IncludeOriginalXaml { get; set; }
 
         public bool CompileExpressions { get; set; }
+
+        /// <summary>
+        /// What started the publish (<see cref="PluginWorkflowConstants"/>: not set, or extracting a library).
+        /// </summary>
+        public string InitiatedBy { get; set; } = PluginWorkflowConstants.InitiatedByNotSet;
+
         /// <summary>
         /// Adds a tag at most once; null, empty and duplicate tags are ignored, and the match is
         /// case-sensitive.

@@ -74,7 +74,7 @@ namespace UiPath.Studio.ProjectPackager.Publish.Services
         protected virtual IWorkflowProject CloneWorkflowProject(IWorkflowProjectModel projectModel)
         {
             return _workflowProjectRepository.OpenProjectFromText(projectModel.InternalProject.ToJson(),
-                projectModel.InternalProject.FilePath, preserveExistingData: false);
+                projectModel.InternalProject.FilePath, ignoreOutputType: false);
         }
 
         protected virtual void CopyFromClonedWorkflowProject(IWorkflowProject originalWorkflowProject, IWorkflowProject clonedWorkflowProject)

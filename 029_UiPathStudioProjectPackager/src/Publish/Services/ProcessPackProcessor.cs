@@ -52,7 +52,7 @@ namespace UiPath.Studio.ProjectPackager.Publish.Services
             var runtimeProject = _workflowProjectRepository.OpenProjectFromText(
                 projectModel.InternalProject,
                 _runtimeDependencyService.GetRuntimeDependencies(projectModel),
-                preserveExistingData: false);
+                ignoreOutputType: false);
             
             return runtimeProject;
         }

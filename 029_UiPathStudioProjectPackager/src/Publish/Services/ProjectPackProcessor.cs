@@ -2,6 +2,7 @@ using System.IO.Abstractions;
 using UiPath.Project;
 using UiPath.Project.ProjectData;
 using UiPath.Project.ProjectData.Metadata;
+using UiPath.Shared;
 using UiPath.Shared.EnumerableExtensions;
 using UiPath.Studio.App.Utils;
 using UiPath.Studio.Contracts;

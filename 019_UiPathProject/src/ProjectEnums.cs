@@ -37,5 +37,6 @@ namespace UiPath.Project
         Release,
         Debug,
         Design,
+        Base,
     }
 }

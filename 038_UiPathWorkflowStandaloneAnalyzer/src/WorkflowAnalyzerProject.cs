@@ -186,7 +186,7 @@ internal sealed partial class WorkflowAnalyzerProject : IWorkflowAnalyzerProject
         AnalyzerRunTypes analyzerRunType = default;
         if (action.HasFlag(AnalyzerAction.Analyze))
         {
-            analyzerRunType |= AnalyzerRunTypes.Analyzer;
+            analyzerRunType |= AnalyzerRunTypes.Analyze;
         }
 
         if (action.HasFlag(AnalyzerAction.Metadata))

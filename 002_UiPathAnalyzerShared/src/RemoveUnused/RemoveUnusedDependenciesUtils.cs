@@ -93,10 +93,10 @@ namespace UiPath.Analyzer.Shared.RemoveUnused
                                                            .Dependencies
                                                            .Select(
                                                                d => new SubDependency(
-                                                                   d.id,
-                                                                   d.resolvedVersion,
-                                                                   d.resolvedVersion,
-                                                                   !unresolvedPackages.Contains(d.id)))
+                                                                   d.Id,
+                                                                   d.Version,
+                                                                   d.Version,
+                                                                   !unresolvedPackages.Contains(d.Id)))
                                                            .Concat(new[] { new SubDependency(topLevelPackage.Name, topLevelPackage.Version, topLevelPackage.Version, !unresolvedPackages.Contains(topLevelPackage.Name)) })
                                                            .ToList()
                                                            .AsReadOnly();

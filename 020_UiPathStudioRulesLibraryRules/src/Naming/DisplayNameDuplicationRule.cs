@@ -6,10 +6,8 @@ using System.Activities.Presentation.Common.Constants;
 using UiPath.Shared.TypeHelpers;
 using UiPath.Studio.Activities.Api.Analyzer;
 using UiPath.Studio.Activities.Api.Analyzer.Rules;
-using UiPath.Studio.Analyzer.Constants;
 using UiPath.Studio.Analyzer.Models;
 using UiPath.Studio.RulesLibrary.LocalizationResources;
-using UiPath.Studio.RulesLibrary.Rules.Constants;
 using UiPath.Studio.RulesLibrary.Rules.Extensions;
 
 namespace UiPath.Studio.RulesLibrary.Rules.Naming;

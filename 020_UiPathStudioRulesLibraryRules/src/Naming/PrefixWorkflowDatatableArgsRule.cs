@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.Text.RegularExpressions;
 using UiPath.Studio.Activities.Api.Analyzer.Rules;
-using UiPath.Studio.Analyzer.Constants;
 using UiPath.Studio.Analyzer.Models;
 using UiPath.Studio.RulesLibrary.LocalizationResources;
 

@@ -2,10 +2,8 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;
 using UiPath.Studio.Activities.Api.Analyzer.Rules;
-using UiPath.Studio.Analyzer.Constants;
 using UiPath.Studio.Analyzer.Models;
 using UiPath.Studio.RulesLibrary.LocalizationResources;
-using UiPath.Studio.RulesLibrary.Rules.Constants;
 
 namespace UiPath.Studio.RulesLibrary.Rules.Naming;
 

@@ -9,9 +9,9 @@ namespace UiPath.Studio.Workflow.Shared.Project
         public Package Package { get; init; }
         public string FullPath { get; init; }
         /// <summary>
-        /// Each entry names a library, its target framework and a type string, as tuples.
+        /// Each dependency as its id, the version range asked for and the version restored (null when unresolved).
         /// </summary>
-        public List<(string LibraryName, string TargetFrameworkName, string Type)> Dependencies { get; init; }
+        public List<(string Id, string VersionRange, string Version)> Dependencies { get; init; }
         public List<string> Assemblies { get; init; }
     }
 }

@@ -91,7 +91,7 @@ namespace UiPath.WebService.AssemblyGeneration.Web.ActivitiesGenerator.Service
             webServiceActivityType switch
             {
                 WebServiceType.Postman => ActivitiesReferencedAssembliesPostman,
-                WebServiceType.SOAP => throw new NotImplementedException(_netCoreNotSupportedExceptionMessage),
+                WebServiceType.Soap => throw new NotImplementedException(_netCoreNotSupportedExceptionMessage),
                 WebServiceType.Swagger => ActivitiesReferencedAssembliesSwagger,
                 _ => Array.Empty<string>(),
             };
@@ -100,7 +100,7 @@ namespace UiPath.WebService.AssemblyGeneration.Web.ActivitiesGenerator.Service
             webServiceActivityType switch
             {
                 WebServiceType.Postman => ClientReferencedAssembliesPostman,
-                WebServiceType.SOAP => throw new NotImplementedException(_netCoreNotSupportedExceptionMessage),
+                WebServiceType.Soap => throw new NotImplementedException(_netCoreNotSupportedExceptionMessage),
                 WebServiceType.Swagger => ClientReferencedAssembliesSwagger,
                 _ => Array.Empty<string>(),
         };

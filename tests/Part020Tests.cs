@@ -1,0 +1,109 @@
+using UiPath.Analyzer.Shared;
+using UiPath.Analyzer.Shared.Args;
+using UiPath.Analyzer.Shared.Service;
+using UiPath.Studio.Analyzer;
+using Xunit;
+
+namespace UiPath.Tests;
+
+/// <summary>
+/// Rules of the rules library (part 020) completed this session, run by the analysis engine on
+/// tests/data/analyzer/BadProject with their parameters given in a rules configuration file.
+/// </summary>
+public class Part020Tests
+{
+    private sealed class Callback : IWorkflowAnalyzerCallback
+    {
+        public List<AnalyzerMessage> Messages { get; } = new();
+        public Task<bool> SendMessage(AnalyzerMessage message) => SendMessages([message]);
+        public Task<bool> SendMetadataMessage(AnalyzerMetadataMessage metadataMessage) => Task.FromResult(true);
+        public Task JobCompleted(WorkItem item) => Task.CompletedTask;
+        public Task<bool> SendMetadataMessages(AnalyzerMetadataMessage[] metadataMessages) => Task.FromResult(true);
+        public Task WorkCompleted(bool isValid) => Task.CompletedTask;
+
+        public Task<bool> SendMessages(AnalyzerMessage[] analyzerMessages)
+        {
+            Messages.AddRange(analyzerMessages);
+            return Task.FromResult(true);
+        }
+    }
+
+    /// <summary>The descriptions of one rule's messages on BadProject, with the project's packages and a rules config.</summary>
+    private static async Task<string[]> Messages(string ruleId, string rulesConfig = null, params (string Name, string Version)[] packages)
+    {
+        var directory = Path.Combine(AppContext.BaseDirectory, "data", "analyzer", "BadProject");
+        var callback = new Callback();
+        var analyzer = new WorkflowAnalyzer(new RuleLoader(), callback);
+        if (rulesConfig != null)
+        {
+            var file = Path.GetTempFileName();
+            File.WriteAllText(file, rulesConfig);
+            await analyzer.SetCustomRuleConfigFilePath(file);
+        }
+        await analyzer.SetRulesFilters(null, AnalyzerService.GetApplicableRuleFilters("Development"));
+        await analyzer.LoadAssembliesAndConfiguration([], "Development", false);
+        await analyzer.AnalyzeProject(new ProjectWorkItem
+        {
+            Directory = directory,
+            Path = Path.Combine(directory, "project.json"),
+            DisplayName = "BadProject",
+            EntryPoint = Path.Combine(directory, "Main.xaml"),
+            ExpressionLanguage = "VisualBasic",
+            ProjectOutputType = "Process",
+            ProjectProfileType = "Development",
+            Files = [new WorkItem { Path = Path.Combine(directory, "Main.xaml") }],
+            PackageReferences = packages.Select(p => new PackageReference { Name = p.Name, Version = p.Version }).ToArray()
+        });
+        return callback.Messages.Where(m => m.ErrorCode == ruleId).Select(m => m.Description).ToArray();
+    }
+
+    private static string Parameters(string ruleId, params (string Name, string Value)[] parameters) =>
+        $$"""{ "Rules": [ { "RuleId": "{{ruleId}}", "Parameters": [ {{string.Join(", ", parameters.Select(p => $$"""{ "Name": "{{p.Name}}", "Value": "{{p.Value}}" }"""))}} ] } ] }""";
+
+    [Fact]
+    public async Task UnusedVariablesAreReportedAndUsedOnesAreNot()
+    {
+        var messages = await Messages("ST-USG-009");
+
+        Assert.Equal(2, messages.Length);
+        Assert.Contains(messages, m => m.Contains("'bad_Name'"));
+    }
+
+    [Fact]
+    public async Task RequiredPackagesReportOnlyThePackagesTheProjectLacks()
+    {
+        var config = Parameters("ST-USG-027", ("RequiredPackages", "UiPath.System.Activities >= 23.4.0, UiPath.Excel.Activities"));
+
+        var messages = await Messages("ST-USG-027", config, ("UiPath.System.Activities", "23.10.2"));
+
+        Assert.Equal(["Required package missing: 'UiPath.Excel.Activities'"], messages);
+    }
+
+    [Fact]
+    public async Task RequiredPackageInAVersionBelowTheRangeIsMissing()
+    {
+        var config = Parameters("ST-USG-027", ("RequiredPackages", "UiPath.System.Activities >= 23.4.0"));
+
+        Assert.Single(await Messages("ST-USG-027", config, ("UiPath.System.Activities", "22.10.3")));
+    }
+
+    [Fact]
+    public async Task ProhibitedPackagesAreReported()
+    {
+        var config = Parameters("ST-USG-014", ("ProhibitedPackages", "UiPath.Mail.*"));
+
+        var messages = await Messages("ST-USG-014", config, ("UiPath.System.Activities", "23.10.2"), ("UiPath.Mail.Activities", "1.20.0"));
+
+        Assert.Equal(["Restricted packages usage: 'UiPath.Mail.Activities 1.20.0'"], messages);
+    }
+
+    [Fact]
+    public async Task PackagesOutsideTheAllowedListAreReported()
+    {
+        var config = Parameters("ST-USG-014", ("AllowedPackages", "UiPath.System.Activities"));
+
+        var messages = await Messages("ST-USG-014", config, ("UiPath.System.Activities", "23.10.2"), ("UiPath.Mail.Activities", "1.20.0"));
+
+        Assert.Equal(["Restricted packages usage: 'UiPath.Mail.Activities 1.20.0'"], messages);
+    }
+}

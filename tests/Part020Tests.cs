@@ -106,4 +106,26 @@ public class Part020Tests
 
         Assert.Equal(["Restricted packages usage: 'UiPath.Mail.Activities 1.20.0'"], messages);
     }
+
+    [Fact]
+    public async Task ProhibitedActivitiesAreReported()
+    {
+        var config = Parameters("ST-USG-026", ("ProhibitedActivities", "System.Activities.Statements.Delay"));
+
+        var messages = await Messages("ST-USG-026", config);
+
+        Assert.Single(messages);
+        Assert.Contains("Wait Five Seconds", messages[0]);
+    }
+
+    [Fact]
+    public async Task ActivitiesOutsideTheAllowedListAreReported()
+    {
+        var config = Parameters("ST-USG-026", ("AllowedActivities", "System.Activities.Statements.Sequence"));
+
+        var messages = await Messages("ST-USG-026", config);
+
+        Assert.Single(messages);
+        Assert.Contains("Wait Five Seconds", messages[0]);
+    }
 }

@@ -25,6 +25,6 @@ internal static class ExpressionsUtils
         return variables.Where(v => v?.DisplayName != null && names.Contains(v.DisplayName)).ToList();
     }
 
-    internal static bool IsExpressionUsingAnyVariables(string expression, string expressionLanguage, IEnumerable<IVariableModel> variables) =>
+    internal static bool IsExpressionUsingAnyVariables(this string expression, string expressionLanguage, IEnumerable<IVariableModel> variables) =>
         VariablesUsedByExpression(expression, expressionLanguage, variables).Any();
 }

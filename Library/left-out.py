@@ -19,9 +19,10 @@ def read():
     out = {}
     for p in sorted(glob.glob(os.path.join(root, '0*', 'left-out.props'))):
         part = os.path.basename(os.path.dirname(p))
-        seen = set()
-        out[part] = [g for g in (m.groups() for m in entry.finditer(open(p).read()))
-                     if (g[0], g[1]) not in seen and not seen.add((g[0], g[1]))]
+        seen, found = set(), [m.groups() for m in entry.finditer(open(p).read())]
+        hand = {(g[0], g[1]) for g in found if not auto.match(g[2])}
+        out[part] = [g for g in found if (not auto.match(g[2]) or (g[0], g[1]) not in hand)
+                     and (g[0], g[1]) not in seen and not seen.add((g[0], g[1]))]
     return out
 
 def write(parts):

@@ -89,6 +89,18 @@ namespace UiPath.ActivityCompiler.Properties {
             }
         }
         
+        public static string Categories_GenerateCode_GENERATECODE {
+            get {
+                return ResourceManager.GetString("Categories_GenerateCode_GENERATECODE", resourceCulture);
+            }
+        }
+        
+        public static string Categories_TemplateMerge_TEMPLATEMERGE {
+            get {
+                return ResourceManager.GetString("Categories_TemplateMerge_TEMPLATEMERGE", resourceCulture);
+            }
+        }
+        
         public static string CodeCompiler_CompileCode_Compile_Errors {
             get {
                 return ResourceManager.GetString("CodeCompiler_CompileCode_Compile_Errors", resourceCulture);
@@ -464,6 +476,24 @@ namespace UiPath.ActivityCompiler.Properties {
         public static string XamlTypeResolver_Initialize_Unable_To_Load_Specified_Dependency {
             get {
                 return ResourceManager.GetString("XamlTypeResolver_Initialize_Unable_To_Load_Specified_Dependency", resourceCulture);
+            }
+        }
+        
+        public static string AssemblyInfoTemplate_CSharp {
+            get {
+                return ResourceManager.GetString("AssemblyInfoTemplate_CSharp", resourceCulture);
+            }
+        }
+        
+        public static string ActivityInitializer {
+            get {
+                return ResourceManager.GetString("ActivityInitializer", resourceCulture);
+            }
+        }
+        
+        public static string XamlTypeResolver {
+            get {
+                return ResourceManager.GetString("XamlTypeResolver", resourceCulture);
             }
         }
     }

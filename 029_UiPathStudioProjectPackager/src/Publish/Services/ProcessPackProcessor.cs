@@ -3,8 +3,6 @@ using UiPath.WorkflowCompiler.Core.Services;
 using UiPath.Project;
 using UiPath.Studio.Contracts.Project;
 using UiPath.Studio.ProjectPackager.Publish.Models;
-using UiPath.Studio.Project.Templates;
-using UiPath.Studio.ProjectPackager.Helpers;
 using UiPath.Studio.ProjectPackager.Publish.Services.Interfaces.Filters;
 
 namespace UiPath.Studio.ProjectPackager.Publish.Services
@@ -54,7 +52,7 @@ namespace UiPath.Studio.ProjectPackager.Publish.Services
             var runtimeProject = _workflowProjectRepository.OpenProjectFromText(
                 projectModel.InternalProject,
                 _runtimeDependencyService.GetRuntimeDependencies(projectModel),
-                preserveExistingData: false);
+                ignoreOutputType: false);
             
             return runtimeProject;
         }

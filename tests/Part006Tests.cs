@@ -5,7 +5,10 @@ using UiPath.Activities.Api.Base;
 using UiPath.ConnectionClient;
 using UiPath.ConnectionClient.Contracts;
 using UiPath.Platform.NetCore.JobAttachments.Contracts;
+using UiPath.Ipc;
+using UiPath.Models;
 using UiPath.RestAPI;
+using UiPath.Service.Api;
 using UiPath.Robot.Activities.Api;
 using UiPath.Studio.OnlineServices.Models;
 using UiPath.Studio.OnlineServices.Services;
@@ -16,8 +19,8 @@ namespace UiPath.Tests;
 
 // Part 037's job attachments client against the attachment endpoints of the orchestration-server
 // stand-in, and part 004's connection client against the Integration Service stand-in
-// (stubs/ConnectionsServer), and part 015's cloud services against stubs/CloudServicesServer, all
-// on 127.0.0.1.
+// (stubs/ConnectionsServer), part 015's cloud services against stubs/CloudServicesServer, all on
+// 127.0.0.1, and part 014's robot proxies against the robot-service stand-in on the user's pipe.
 public sealed class Part006Tests : IDisposable
 {
     private readonly OrchestratorServer.Server _orchestrator = new(FreePort());
@@ -162,7 +165,7 @@ public sealed class Part006Tests : IDisposable
         public Task<IOnlineServicesConnectionSettings> GetCurrentSettings(CancellationToken cancellationToken = default) => Task.FromResult(settings);
         public Task<string> GetTenantId(CancellationToken cancellationToken = default) => Task.FromResult(settings.TenantId);
         public Task<IOnlineServicesConnectionSettings> GetFreshSettings(CancellationToken cancellationToken = default) => Task.FromResult(settings);
-        public Task<bool> ChangeTenantAsync(UiPath.Service.Api.Tenant newTenant) => Task.FromResult(false);
+        public Task<bool> ChangeTenantAsync(Tenant newTenant) => Task.FromResult(false);
     }
 
     private static (CloudServicesServer.Server Cloud, CloudServicesServer.User User, OnlineServicesConnectionSettings Settings) Cloud()
@@ -212,5 +215,41 @@ public sealed class Part006Tests : IDisposable
 
         Assert.Null(await licence.QueryLicenseInfo());
         Assert.Null(licence.CachedValue);
+    }
+
+    [Fact]
+    public async Task RobotSettings_proxy_connects_the_robot_and_reads_its_settings()
+    {
+        await using var robot = new RobotServiceServer.RobotService();
+        robot.Start();
+        var settings = SettingsProxyFactory.Create();
+
+        Assert.True(await settings.ConnectToServer(new ConnectToServerParameters("http://127.0.0.1:5125/acme/DefaultTenant", "machine-key")));
+        Assert.Equal("http://127.0.0.1:5125/acme/DefaultTenant", await settings.GetOrchestratorUrl());
+        Assert.True(await settings.SetLogLevel(new SetValueParameters<LogLevel>(LogLevel.Warning)));
+        Assert.Equal(LogLevel.Warning, await settings.GetLogLevel());
+        Assert.False(await settings.ConnectToServer(new ConnectToServerParameters("not a url", "machine-key")));
+    }
+
+    [Fact]
+    public async Task RobotUserOperations_sign_in_and_hand_the_cloud_clients_the_user_token()
+    {
+        var (cloud, _, _) = Cloud();
+        using var _ = cloud;
+        await using var robot = new RobotServiceServer.RobotService();
+        robot.Start();
+        robot.SignInAs(new UserInfo("u1", "alice", "alice@acme.test", "Alice", "Smith"), scope => "alice-token", scope => $"{cloud.BaseAddress}acme/{scope}_");
+        var userOperations = new UserOperationsService(() => null, () => null);
+
+        await userOperations.Initialize();
+        Assert.True(userOperations.IsUserSignedIn);
+        Assert.Equal("alice", userOperations.UserInfoWrapper.User?.UserName);
+        var settings = new OnlineServicesConnectionSettings();
+        settings.UpdateUrls($"{cloud.BaseAddress}acme/DefaultTenant", userOperations);
+        Assert.Equal("acme Inc.", (await new CloudInfoService(new CloudApiClient(userOperations)).GetCloudInfoAsync(settings)).OrganizationName);
+
+        await userOperations.SignOut();
+        Assert.False(userOperations.IsUserSignedIn);
+        await Assert.ThrowsAsync<RemoteException>(() => userOperations.GetAccessToken(false, "Orchestrator"));
     }
 }

@@ -6,6 +6,7 @@ using UiPath.Studio;
 using UiPath.Studio.App.Cache;
 using UiPath.Studio.App.Credentials;
 using UiPath.Studio.App.License;
+using UiPath.Studio.App.Logging;
 using UiPath.Studio.App.Migration;
 using UiPath.Studio.App.Processes;
 using UiPath.Studio.App.Search;
@@ -248,6 +249,31 @@ public class Part034Tests
         Assert.DoesNotContain("before", text);
         Assert.DoesNotContain("after", text);
         Assert.Equal(string.Empty, log.GetFormattedLog("other"));
+    }
+
+    [Fact]
+    public void Log_manager_loads_the_shipped_configuration_with_the_process_name_and_skips_a_missing_file()
+    {
+        var listeners = Trace.Listeners.Count;
+        var before = NLog.LogManager.Configuration;
+        try
+        {
+            StudioLogManager.InitializeForStandalone(Path.Combine(AppContext.BaseDirectory, "missing.config"), "Part034");
+            Assert.Same(before, NLog.LogManager.Configuration);
+
+            StudioLogManager.InitializeForStandalone(Path.Combine(AppContext.BaseDirectory, "Studio.NLog.config"), "Part034");
+            var target = Assert.IsType<NLog.Targets.FileTarget>(NLog.LogManager.Configuration.FindTargetByName("file"));
+            Assert.EndsWith("_Part034.log", target.FileName.ToString());
+            Assert.Equal(listeners + 1, Trace.Listeners.Count);
+        }
+        finally
+        {
+            while (Trace.Listeners.Count > listeners)
+            {
+                Trace.Listeners.RemoveAt(Trace.Listeners.Count - 1);
+            }
+            NLog.LogManager.Configuration = before;
+        }
     }
 
     private static string SetupProgramFolder()

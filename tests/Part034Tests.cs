@@ -153,6 +153,40 @@ public class Part034Tests
         Assert.Equal(ValidationStatus.Valid, VbIdentifierValidationRules.CheckIsEmpty("Main").Status);
     }
 
+    [Theory]
+    [InlineData("My.Package", null)]
+    [InlineData("My Package", null)]
+    [InlineData("", "Name is required.")]
+    [InlineData("a$b", "Name contains characters that are not allowed: $")]
+    [InlineData("a.-b", "Name cannot contain . and - next to each other.")]
+    [InlineData("package.", "Name cannot end with ..")]
+    public void NuGet_name_rules_name_the_first_fault(string name, string error)
+    {
+        var result = NugetNameValidationRules.GetNameValidationErrors(name, "Name");
+        Assert.Equal(error == null, result.IsValid);
+        if (error != null)
+        {
+            Assert.Equal(error, result.ErrorMessages.Single());
+        }
+        Assert.False(NugetNameValidationRules.GetNameValidationErrors(new string('a', 101), "Name").IsValid);
+    }
+
+    [Fact]
+    public void Uri_and_identifier_rules_accept_absolute_uris_and_language_identifiers()
+    {
+        ValidationResult Uri(string value, bool allowEmpty) => UriValidationRules.CheckUri(new Dictionary<string, object> { ["Url"] = value }, "Url", allowEmpty);
+        Assert.True(Uri("https://127.0.0.1/feed", false).IsValid);
+        Assert.False(Uri("not a uri", false).IsValid);
+        Assert.False(Uri("", false).IsValid);
+        Assert.True(Uri("", true).IsValid);
+        Assert.Equal(ValidationStatus.InternalError, UriValidationRules.CheckUri(new Dictionary<string, object>(), "Url", true).Status);
+
+        Assert.True(IdentifierValidationRules.HasInvalidCharacters("_total1", UiPath.Project.ExpressionLanguage.CSharp).IsValid);
+        Assert.False(IdentifierValidationRules.HasInvalidCharacters("class", UiPath.Project.ExpressionLanguage.CSharp).IsValid);
+        Assert.False(IdentifierValidationRules.HasInvalidCharacters("my var", UiPath.Project.ExpressionLanguage.VisualBasic).IsValid);
+        Assert.Equal("The identifier must start with a letter or _.", IdentifierValidationRules.HasInvalidCharacters("1abc", UiPath.Project.ExpressionLanguage.VisualBasic).ErrorMessages.Single());
+    }
+
     [Fact]
     public void New_root_folder_rule_rejects_reserved_and_existing_names()
     {
@@ -199,6 +233,19 @@ public class Part034Tests
     public void Subscription_codes_map_to_editions(string code, Edition edition)
     {
         Assert.Equal(edition, LicenseSubscriptionCodes.GetEditionFromSubscriptionCode(code));
+    }
+
+    [Fact]
+    public void Licence_utils_keep_the_subscription_code_and_read_end_dates_as_unix_seconds()
+    {
+        var edition = LicenseUtils.GetEditionFromSubscriptionCode("ENT-UIPATH");
+        Assert.Equal(Edition.UiPathers, edition.Edition);
+        Assert.Equal("ENT-UIPATH", edition.SubscriptionCode);
+        Assert.Equal("NEW-CODE", LicenseUtils.GetEditionFromSubscriptionCode("NEW-CODE").ToString());
+        Assert.Equal(new DateTime(2024, 1, 1), LicenseUtils.GetLicenseEndDateFromTicks(1704067200 + 3600));
+        Assert.Null(LicenseUtils.GetLicenseEndDateFromTicks(0));
+        Assert.False(LicenseUtils.UndefinedLicense.HasActiveStudioLicense());
+        Assert.Equal("no key", LicenseUtils.UndefinedLicenseWithErrorMessage("no key").ErrorMessage);
     }
 
     [Fact]

@@ -20,7 +20,7 @@ public static class FileSystemExtensions
 
     public static void ClearFlag(this IFileSystem fileSystem, string filePath, FileAttributes flag)
     {
-        var fileInfo = fileSystem.FileInfo.FromFileName(filePath);
+        var fileInfo = fileSystem.FileInfo.New(filePath);
         fileInfo.Attributes &= ~flag;
     }
 
@@ -118,7 +118,7 @@ public static class FileSystemExtensions
         try
         {
             List<string> dirList = new();
-            var dirInfo = fileSystem.DirectoryInfo.FromDirectoryName(input);
+            var dirInfo = fileSystem.DirectoryInfo.New(input);
             var spacedFolderFound = false;
 
             while (true)
@@ -192,7 +192,7 @@ public static class FileSystemExtensions
     {
         try
         {
-            return fileSystem.DirectoryInfo.FromDirectoryName(directory)?.Parent?.FullName;
+            return fileSystem.DirectoryInfo.New(directory)?.Parent?.FullName;
         }
         catch (Exception e)
         {
@@ -237,7 +237,7 @@ public static class FileSystemExtensions
 
         var numberOfTries = 1;
 
-        var directoryName = fileSystem.DirectoryInfo.FromDirectoryName(directoryPath).Name;
+        var directoryName = fileSystem.DirectoryInfo.New(directoryPath).Name;
         var parentDirectoryPath = fileSystem.TryGetDirectoryParent(directoryPath);
 
         while (fileSystem.Directory.Exists(directoryPath) && numberOfTries < MaxRetriesFileName)
@@ -266,7 +266,7 @@ public static class FileSystemExtensions
 
     public static void CopyDirectory(this IFileSystem fileSystem, string source, string destination)
     {
-        var dirInfo = fileSystem.DirectoryInfo.FromDirectoryName(source);
+        var dirInfo = fileSystem.DirectoryInfo.New(source);
 
         if (!fileSystem.Directory.Exists(destination))
         {

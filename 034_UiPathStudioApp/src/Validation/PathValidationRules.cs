@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.IO.Abstractions;
 using System.Linq;
 using UiPath.Shared.Extensions;
-using UiPath.Studio.App.Extensions;
 using UiPath.Studio.App.LocalizationResources;
 using UiPath.Studio.Contracts.Utils;
 

@@ -13,7 +13,6 @@ using UiPath.Studio.Workflow.Shared.ActivitiesMetadata;
 using UiPath.Studio.Activities.Api;
 using UiPath.StudioWeb.StudioCommon.Bindings;
 using System.Threading.Tasks;
-using Designer.BackEnd;
 using UiPath.ActivitiesMetadata;
 using UiPath.Studio.ActivitiesInformation;
 

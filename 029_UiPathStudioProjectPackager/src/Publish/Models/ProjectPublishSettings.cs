@@ -63,6 +63,11 @@ namespace UiPath.Studio.ProjectPackager.Publish.Models
 
         public List<NugetFileGroup> NugetFileGroups { get; set; }
 
+        /// <summary>
+        /// The file groups of the runtime package, where the project's runtime dependencies go in a package of their own.
+        /// </summary>
+        public List<NugetFileGroup> NugetFileGroupsRuntime { get; set; }
+
         public object ObjectPublisher { get; set; }
     }
 }

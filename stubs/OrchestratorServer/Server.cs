@@ -1,5 +1,6 @@
 // Stand-in for the orchestration server (see Program.cs): an HttpListener on 127.0.0.1 with a
-// table of routes. Each area of the API maps its own routes (Folders.cs, AutopilotData.cs, NuGetFeed.cs); a new
+// table of routes. Each area of the API maps its own routes (Folders.cs, AutopilotData.cs, NuGetFeed.cs,
+// JobAttachments.cs); a new
 // area is one more class with a Map method, called from the constructor below.
 using System.Net;
 using System.Text;
@@ -15,11 +16,15 @@ public sealed record Call(Match Path, System.Collections.Specialized.NameValueCo
     public string this[string group] => Path.Groups[group].Value;
 
     public JsonNode Json => Body.Length == 0 ? null : JsonNode.Parse(Body);
+
+    public System.Collections.Specialized.NameValueCollection Headers { get; init; } = new();
 }
 
 /// <summary>A handler's answer: status, content type and body.</summary>
 public sealed record Reply(int Status, string ContentType = null, byte[] Body = null)
 {
+    public Dictionary<string, string> Headers { get; } = new();
+
     public static Reply Json(JsonNode node, int status = 200) =>
         new(status, "application/json", Encoding.UTF8.GetBytes(node?.ToJsonString() ?? "null"));
 
@@ -41,9 +46,13 @@ public sealed class Server : IDisposable
         new Folders().Map(this);
         new AutopilotData(BaseAddress).Map(this);
         new NuGetFeed().Map(this);
+        new JobAttachments(BaseAddress, () => ApiSupportedVersions).Map(this);
     }
 
     public string BaseAddress { get; }
+
+    /// <summary>The API versions the server says it supports (HEAD odata/$metadata).</summary>
+    public string ApiSupportedVersions { get; set; } = "19.0,20.0";
 
     /// <summary>Adds a route: the path (without the leading '/', unescaped) must match the whole pattern.</summary>
     public void Map(string method, string pattern, Func<Call, Reply> handle) =>
@@ -93,7 +102,7 @@ public sealed class Server : IDisposable
                 var match = pattern.Match(path);
                 if (method == request.HttpMethod && match.Success)
                 {
-                    reply = handle(new Call(match, request.QueryString, body.ToArray(), request.ContentType));
+                    reply = handle(new Call(match, request.QueryString, body.ToArray(), request.ContentType) { Headers = request.Headers });
                     break;
                 }
             }
@@ -105,6 +114,10 @@ public sealed class Server : IDisposable
 
         var response = context.Response;
         response.StatusCode = reply.Status;
+        foreach (var (name, value) in reply.Headers)
+        {
+            response.Headers[name] = value;
+        }
         if (reply.ContentType != null)
         {
             response.ContentType = reply.ContentType;

@@ -2,11 +2,12 @@ using System.Net.Http;
 
 namespace UiPath.Shared.RequestHandling
 {
-    /// <summary>
-    /// The innermost handler of the http calls that carry a robot or orchestrator token
-    /// (BearerTokenHandler, AccessTokenHandler): sends the request over the network.
-    /// </summary>
-    public class RobotHttpHandler : HttpClientHandler
+    /// <summary>The handler the robot's HTTP clients end in: requests are logged (LoggingHttpHandler) and sent by a plain HttpClientHandler.</summary>
+    public sealed class RobotHttpHandler : LoggingHttpHandler
     {
+        public RobotHttpHandler()
+            : base(new HttpClientHandler())
+        {
+        }
     }
 }

@@ -99,9 +99,6 @@ public class CompilerTests
         Assert.False(Directory.Exists(options.OutputFolder));
     }
 
-    private const string CompileStepHeldOut =
-        "ActivityCompiler.csproj holds out Program.Compile.cs until 031 CompilerUtils compiles (UiPath.ActivitiesMetadata, WorkflowInformationHelper)";
-
     private static CompilerOptions CompileProjectOptions() => new()
     {
         LibraryName = "CompileProject",
@@ -123,7 +120,7 @@ public class CompilerTests
         return (reader.GetAssemblyDefinition().Version, types, properties);
     }
 
-    [Fact(Skip = CompileStepHeldOut)]
+    [Fact]
     public void A_project_compiles_into_one_library_with_a_class_per_workflow_and_the_path_mapper()
     {
         var options = CompileProjectOptions();
@@ -138,7 +135,7 @@ public class CompilerTests
         Assert.Superset(new HashSet<string> { "in_Name", "in_Count", "out_Items", "in_Text" }, properties);
     }
 
-    [Fact(Skip = CompileStepHeldOut)]
+    [Fact]
     public void Split_compilation_writes_one_library_per_workflow_stamped_with_the_hash_018_checks()
     {
         var options = CompileProjectOptions();
@@ -153,7 +150,7 @@ public class CompilerTests
         Assert.Equal(Convert.ToHexStringLower(System.Security.Cryptography.SHA256.HashData(xaml)), new AssemblyXamlHashExtractor().GetXamlHashFromAssembly(child));
     }
 
-    [Fact(Skip = CompileStepHeldOut)]
+    [Fact]
     public void A_workflow_whose_argument_type_is_not_loaded_fails_with_the_compile_errors()
     {
         var (exitCode, output) = RunCompiler("studio", "--optionsFile", WriteOptions(SampleOptions()));
@@ -161,7 +158,7 @@ public class CompilerTests
         Assert.Contains("Compile errors", output);
     }
 
-    [Fact(Skip = CompileStepHeldOut)]
+    [Fact]
     public void An_activity_IdRef_that_is_no_identifier_is_refused()
     {
         var options = CompileProjectOptions();

@@ -13,6 +13,8 @@ namespace UiPath.ActivitiesMetadata
         public string DescriptionKey { get; set; }
         public string CategoryKey { get; set; }
         public string IconKey { get; set; }
+        public string ActivityColor { get; set; }
+        public List<string> OrderedCategoryDisplayNameKeys { get; set; }
         public List<PropertyInformation> Properties { get; set; }
     }
 
@@ -26,6 +28,15 @@ namespace UiPath.ActivitiesMetadata
         public bool IsRequired { get; set; }
         public bool IsVisible { get; set; }
         public PropertyCategoryInformation Category { get; set; }
+        public WidgetInformation Widget { get; set; }
+        public string PlaceholderKey { get; set; }
+        public int OrderIndex { get; set; }
+    }
+
+    /// <summary>The editor a property is shown with, for example "TextBox".</summary>
+    public class WidgetInformation
+    {
+        public string Type { get; set; }
     }
 
     public class PropertyCategoryInformation

@@ -131,7 +131,7 @@ internal static class CompilerUtils
                     DisplayNameKey = ca.Argument.DisplayName,
                     Category = new()
                     {
-                        DisplayNameKey = ca.Argument.Category,
+                        Name = ca.Argument.Category,
                     },
                     IsRequired = ca.Argument.IsRequired,
                     IsVisible = true,

@@ -9,7 +9,7 @@ namespace UiPath.ActivityCompiler.Utils
     internal static class VersionUtils
     {
         public static bool TryParse(
-            string versionString,
+            this string versionString,
             out Version version)
         {
             // The first '-' or '+' ends the numeric part: "1.2.3-beta+7" cuts at index 5, leaving

@@ -40,5 +40,30 @@ namespace UiPath.WorkflowProcessor.Common.Utils
                 yield return argument;
             }
         }
+
+        /// <summary>
+        /// The information a loaded workflow carries in itself: its annotation as tooltip and each
+        /// argument with its annotation and whether it is required (031 CompilerUtils uses this when
+        /// the workflow has no information file).
+        /// </summary>
+        public static WorkflowInformation ExtractInformation(System.Activities.ActivityBuilder activityBuilder)
+        {
+            if (activityBuilder == null)
+            {
+                return null;
+            }
+
+            return new WorkflowInformation
+            {
+                Tooltip = System.Activities.Presentation.Annotations.Annotation.GetAnnotationText(activityBuilder),
+                Arguments = activityBuilder.Properties.Select(p => new ArgumentInformation
+                {
+                    Name = p.Name,
+                    DisplayName = p.Name,
+                    Tooltip = System.Activities.Presentation.Annotations.Annotation.GetAnnotationText(p),
+                    IsRequired = p.Attributes.OfType<System.Activities.RequiredArgumentAttribute>().Any(),
+                }).ToList(),
+            };
+        }
     }
 }

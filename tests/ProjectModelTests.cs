@@ -172,13 +172,13 @@ public class ProjectModelTests
     private static string NewFolder(string name) =>
         Path.Combine(Path.GetTempPath(), "project-model-" + Guid.NewGuid().ToString("N"), name);
 
-    private static Task<Project.WorkflowProject> CreateProject(string folder) =>
+    private static Task<Project.WorkflowProject> CreateProject(string folder, TargetFramework targetFramework = TargetFramework.Windows) =>
         new Project.WorkflowProjectRepository().CreateNewJson(new Project.CreateNewJsonArgs
         {
             FolderPath = folder,
             Main = "Main.xaml",
             ExpressionLanguage = Project.ExpressionLanguage.CSharp,
-            TargetFramework = TargetFramework.Windows,
+            TargetFramework = targetFramework,
             OutputType = Project.ProjectData.OutputType.Process
         });
 
@@ -222,7 +222,9 @@ public class ProjectModelTests
     public async Task PackageHoldsTheProjectFiles()
     {
         var folder = NewFolder("Invoices");
-        var project = await CreateProject(folder);
+        // A legacy project packs its files as they are (a Windows one packs what the compiler made).
+        var project = await CreateProject(folder, TargetFramework.Legacy);
+        project.PackageLibFolder = "lib/net45";
         File.Copy(Path.Combine("data", "SampleSequence.xaml"), Path.Combine(folder, "Main.xaml"));
 
         var result = new ProjectPackageManager(new FileSystemService())
@@ -232,8 +234,8 @@ public class ProjectModelTests
         Assert.Equal("Invoices", package.NuspecReader.GetId());
         Assert.Equal("1.0.0", package.NuspecReader.GetVersion().ToNormalizedString());
         Assert.Equal("First release", package.NuspecReader.GetReleaseNotes());
-        Assert.Contains(package.GetFiles(), f => f.EndsWith("/Main.xaml"));
-        Assert.DoesNotContain(package.GetFiles(), f => f.EndsWith("project.json") && f.Contains(".local"));
+        Assert.Contains("lib/net45/Main.xaml", package.GetFiles());
+        Assert.Contains("lib/net45/project.json", package.GetFiles());
     }
 
     [Fact]

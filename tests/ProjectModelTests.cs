@@ -10,6 +10,8 @@ using UiPath.Project.Deploy;
 using UiPath.Shared;
 using UiPath.Studio.CodedWorkflow.Shared;
 using UiPath.Studio.CodedWorkflow.Shared.Models;
+using UiPath.Studio.Workflow.Shared.Utilities;
+using UiPath.WorkflowProcessor.Common.Utils;
 using UiPath.StudioCommon.CustomEntities;
 using UiPath.StudioCommon.Expressions;
 using UiPath.StudioWeb.StudioCommon.Bindings;
@@ -257,5 +259,30 @@ public class ProjectModelTests
         Assert.Equal(new[] { "Process.cs" }, discovery.GetAllCodedWorkflowFiles(folder, asRelativePath: true));
         var source = new CodeSourceFile(Path.Combine(folder, "Process.cs"), CSharpSyntaxTree.ParseText(code).GetRoot());
         Assert.Equal(new[] { "Sub.xaml" }, discovery.GetDependencies(folder, source));
+    }
+
+    [Fact]
+    public async Task WorkflowArgumentsGoIntoTheProjectWithTheirDisplayNames()
+    {
+        var folder = NewFolder("Args");
+        var project = await CreateProject(folder);
+        var main = Path.Combine(folder, "Main.xaml");
+        File.Copy(Path.Combine("data", "SampleSequence.xaml"), main);
+        File.WriteAllText(main + ".json", """{ "Arguments": [ { "Name": "in_Name", "DisplayName": "Name", "Tooltip": "Who to greet" } ] }""");
+
+        var arguments = WorkflowContentExtractor.GetWorkflowArgumentsFast(main)
+            .Select(a => a.SerializableInfo).GetAdditionalInfoFromJson(main + ".json").ToList();
+        Project.WorkflowArgumentsExtensions.SetProjectArguments(project, arguments);
+
+        var input = project.Arguments.Input;
+        Assert.Equal(new[] { "in_Name", "in_Count", "io_Data" }, input.Select(a => a.Name));
+        Assert.Equal(("Name", "Who to greet"), (input[0].DisplayName, input[0].Tooltip));
+        Assert.Null(input[1].DisplayName);
+        Assert.Equal(typeof(int).AssemblyQualifiedName, input[1].Type);
+        Assert.True(input[1].HasDefault);
+        Assert.Equal("3", input[1].DefaultValue);
+        Assert.Equal(new[] { "out_Items", "io_Data" }, project.Arguments.Output.Select(a => a.Name));
+        Project.WorkflowArgumentsExtensions.SetProjectArguments(project, null);
+        Assert.Null(project.Arguments);
     }
 }

@@ -56,5 +56,23 @@ namespace UiPath.Studio.Shared
                 return false;
             }
         }
+
+        /// <summary>
+        /// Deletes the folder with all it holds if it is there; a failure is traced, not thrown. True when the folder is gone.
+        /// </summary>
+        public static bool TryDeleteFolder(this IFileSystem fileSystem, string directory)
+        {
+            try
+            {
+                if (fileSystem.Directory.Exists(directory))
+                    fileSystem.Directory.Delete(directory, recursive: true);
+                return true;
+            }
+            catch (Exception e) when (e is IOException or UnauthorizedAccessException or ArgumentException or NotSupportedException)
+            {
+                System.Diagnostics.Trace.TraceWarning($"Could not delete {directory}: {e.Message}");
+                return false;
+            }
+        }
     }
 }

@@ -33,8 +33,6 @@ namespace UiPath.Shared
 
         IEnumerable<string> EnumerateFiles(string path, string searchPattern, SearchOption searchOption);
 
-        IEnumerable<string> EnumerateDirectories(string path, string searchPattern, SearchOption searchOption);
-
         IEnumerable<string> GetDirectoryFiles(string path, string searchPattern, SearchOption searchOption);
     }
 
@@ -68,8 +66,6 @@ namespace UiPath.Shared
         public IEnumerable<string> EnumerateDirectories(string path, string searchPattern, SearchOption searchOption) => Directory.EnumerateDirectories(path, searchPattern, searchOption);
 
         public IEnumerable<string> EnumerateFiles(string path, string searchPattern, SearchOption searchOption) => Directory.EnumerateFiles(path, searchPattern, searchOption);
-
-        public IEnumerable<string> EnumerateDirectories(string path, string searchPattern, SearchOption searchOption) => Directory.EnumerateDirectories(path, searchPattern, searchOption);
 
         public IEnumerable<string> GetDirectoryFiles(string path, string searchPattern, SearchOption searchOption) => Directory.GetFiles(path, searchPattern, searchOption);
     }

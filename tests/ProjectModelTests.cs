@@ -10,6 +10,8 @@ using UiPath.Project.Deploy;
 using UiPath.Shared;
 using UiPath.Studio.CodedWorkflow.Shared;
 using UiPath.Studio.CodedWorkflow.Shared.Models;
+using UiPath.Studio.Workflow.Shared.Utilities;
+using UiPath.WorkflowProcessor.Common.Utils;
 using UiPath.StudioCommon.CustomEntities;
 using UiPath.StudioCommon.Expressions;
 using UiPath.StudioWeb.StudioCommon.Bindings;
@@ -172,13 +174,13 @@ public class ProjectModelTests
     private static string NewFolder(string name) =>
         Path.Combine(Path.GetTempPath(), "project-model-" + Guid.NewGuid().ToString("N"), name);
 
-    private static Task<Project.WorkflowProject> CreateProject(string folder) =>
+    private static Task<Project.WorkflowProject> CreateProject(string folder, TargetFramework targetFramework = TargetFramework.Windows) =>
         new Project.WorkflowProjectRepository().CreateNewJson(new Project.CreateNewJsonArgs
         {
             FolderPath = folder,
             Main = "Main.xaml",
             ExpressionLanguage = Project.ExpressionLanguage.CSharp,
-            TargetFramework = TargetFramework.Windows,
+            TargetFramework = targetFramework,
             OutputType = Project.ProjectData.OutputType.Process
         });
 
@@ -222,7 +224,9 @@ public class ProjectModelTests
     public async Task PackageHoldsTheProjectFiles()
     {
         var folder = NewFolder("Invoices");
-        var project = await CreateProject(folder);
+        // A legacy project packs its files as they are (a Windows one packs what the compiler made).
+        var project = await CreateProject(folder, TargetFramework.Legacy);
+        project.PackageLibFolder = "lib/net45";
         File.Copy(Path.Combine("data", "SampleSequence.xaml"), Path.Combine(folder, "Main.xaml"));
 
         var result = new ProjectPackageManager(new FileSystemService())
@@ -232,8 +236,8 @@ public class ProjectModelTests
         Assert.Equal("Invoices", package.NuspecReader.GetId());
         Assert.Equal("1.0.0", package.NuspecReader.GetVersion().ToNormalizedString());
         Assert.Equal("First release", package.NuspecReader.GetReleaseNotes());
-        Assert.Contains(package.GetFiles(), f => f.EndsWith("/Main.xaml"));
-        Assert.DoesNotContain(package.GetFiles(), f => f.EndsWith("project.json") && f.Contains(".local"));
+        Assert.Contains("lib/net45/Main.xaml", package.GetFiles());
+        Assert.Contains("lib/net45/project.json", package.GetFiles());
     }
 
     [Fact]
@@ -255,5 +259,30 @@ public class ProjectModelTests
         Assert.Equal(new[] { "Process.cs" }, discovery.GetAllCodedWorkflowFiles(folder, asRelativePath: true));
         var source = new CodeSourceFile(Path.Combine(folder, "Process.cs"), CSharpSyntaxTree.ParseText(code).GetRoot());
         Assert.Equal(new[] { "Sub.xaml" }, discovery.GetDependencies(folder, source));
+    }
+
+    [Fact]
+    public async Task WorkflowArgumentsGoIntoTheProjectWithTheirDisplayNames()
+    {
+        var folder = NewFolder("Args");
+        var project = await CreateProject(folder);
+        var main = Path.Combine(folder, "Main.xaml");
+        File.Copy(Path.Combine("data", "SampleSequence.xaml"), main);
+        File.WriteAllText(main + ".json", """{ "Arguments": [ { "Name": "in_Name", "DisplayName": "Name", "Tooltip": "Who to greet" } ] }""");
+
+        var arguments = WorkflowContentExtractor.GetWorkflowArgumentsFast(main)
+            .Select(a => a.SerializableInfo).GetAdditionalInfoFromJson(main + ".json").ToList();
+        Project.WorkflowArgumentsExtensions.SetProjectArguments(project, arguments);
+
+        var input = project.Arguments.Input;
+        Assert.Equal(new[] { "in_Name", "in_Count", "io_Data" }, input.Select(a => a.Name));
+        Assert.Equal(("Name", "Who to greet"), (input[0].DisplayName, input[0].Tooltip));
+        Assert.Null(input[1].DisplayName);
+        Assert.Equal(typeof(int).AssemblyQualifiedName, input[1].Type);
+        Assert.True(input[1].HasDefault);
+        Assert.Equal("3", input[1].DefaultValue);
+        Assert.Equal(new[] { "out_Items", "io_Data" }, project.Arguments.Output.Select(a => a.Name));
+        Project.WorkflowArgumentsExtensions.SetProjectArguments(project, null);
+        Assert.Null(project.Arguments);
     }
 }

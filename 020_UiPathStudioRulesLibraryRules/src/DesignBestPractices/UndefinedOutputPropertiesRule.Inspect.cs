@@ -33,14 +33,6 @@ internal static partial class UndefinedOutputPropertiesRule
             }
         }
 
-        return messages.Count == 0
-            ? new InspectionResult { HasErrors = false }
-            : new InspectionResult
-            {
-                HasErrors = true,
-                ErrorLevel = ruleInstance.ErrorLevel,
-                RecommendationMessage = ruleInstance.RecommendationMessage,
-                InspectionMessages = messages
-            };
+        return Helpers.ComputeInspectionResult(ruleInstance, messages);
     }
 }

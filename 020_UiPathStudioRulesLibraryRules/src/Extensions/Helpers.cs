@@ -18,4 +18,18 @@ internal static class Helpers
                 RecommendationMessage = ruleInstance.RecommendationMessage,
                 Messages = errorMessages
             };
+
+    /// <summary>
+    /// The same, for a rule whose messages carry their source (activity, variable, argument).
+    /// </summary>
+    internal static InspectionResult ComputeInspectionResult(Rule ruleInstance, List<InspectionMessage> messages) =>
+        messages.Count == 0
+            ? new InspectionResult { HasErrors = false }
+            : new InspectionResult
+            {
+                HasErrors = true,
+                ErrorLevel = ruleInstance.ErrorLevel,
+                RecommendationMessage = ruleInstance.RecommendationMessage,
+                InspectionMessages = messages
+            };
 }

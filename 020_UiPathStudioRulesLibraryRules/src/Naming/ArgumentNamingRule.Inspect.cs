@@ -3,6 +3,7 @@ using System.Text.RegularExpressions;
 using UiPath.Studio.Activities.Api.Analyzer.Rules;
 using UiPath.Studio.Analyzer.Models;
 using UiPath.Studio.RulesLibrary.LocalizationResources;
+using UiPath.Studio.RulesLibrary.Rules.Extensions;
 
 namespace UiPath.Studio.RulesLibrary.Rules.Naming
 {
@@ -33,15 +34,7 @@ namespace UiPath.Studio.RulesLibrary.Rules.Naming
                 }
             }
 
-            return messages.Count == 0
-                ? new InspectionResult { HasErrors = false }
-                : new InspectionResult
-                {
-                    HasErrors = true,
-                    ErrorLevel = ruleInstance.ErrorLevel,
-                    RecommendationMessage = ruleInstance.RecommendationMessage,
-                    InspectionMessages = messages
-                };
+            return Helpers.ComputeInspectionResult(ruleInstance, messages);
         }
     }
 }

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Text.RegularExpressions;
 using UiPath.Studio.Activities.Api.Analyzer.Rules;
 using UiPath.Studio.RulesLibrary.LocalizationResources;
+using UiPath.Studio.RulesLibrary.Rules.Extensions;
 
 namespace UiPath.Studio.RulesLibrary.Rules.Naming;
 
@@ -26,14 +27,6 @@ internal static partial class VariableNamingRule<T>
             }
         }
 
-        return inspectionMessages.Count > 0
-            ? new InspectionResult
-            {
-                ErrorLevel = ruleInstance.ErrorLevel,
-                HasErrors = true,
-                RecommendationMessage = ruleInstance.RecommendationMessage,
-                InspectionMessages = inspectionMessages,
-            }
-            : new InspectionResult { HasErrors = false };
+        return Helpers.ComputeInspectionResult(ruleInstance, inspectionMessages);
     }
 }

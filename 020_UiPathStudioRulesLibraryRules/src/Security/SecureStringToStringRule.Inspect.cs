@@ -17,15 +17,6 @@ internal static partial class SecureStringToStringRule
         Walkthrough(workflowModel.Root, workflowModel.Project.ExpressionLanguage, new HashSet<IActivityModel>(),
             new HashSet<IVariableModel>(), messageList, excludedActivitiesList);
 
-        if (messageList.Count > 0)
-            return new InspectionResult
-            {
-                ErrorLevel = ruleInstance.ErrorLevel,
-                HasErrors = true,
-                RecommendationMessage = ruleInstance.RecommendationMessage,
-                InspectionMessages = messageList
-            };
-
-        return new InspectionResult { HasErrors = false };
+        return Helpers.ComputeInspectionResult(ruleInstance, messageList);
     }
 }

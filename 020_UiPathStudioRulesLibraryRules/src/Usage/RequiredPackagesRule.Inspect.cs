@@ -19,14 +19,6 @@ public static partial class RequiredPackagesRule
             .Select(matcher => new InspectionMessage { Message = string.Format(Strings.ST_USG_027_ErrorFormat, matcher.OriginalPattern) })
             .ToList();
 
-        return messages.Count == 0
-            ? new InspectionResult { HasErrors = false }
-            : new InspectionResult
-            {
-                HasErrors = true,
-                ErrorLevel = ruleInstance.ErrorLevel,
-                RecommendationMessage = ruleInstance.RecommendationMessage,
-                InspectionMessages = messages
-            };
+        return Helpers.ComputeInspectionResult(ruleInstance, messages);
     }
 }

@@ -22,15 +22,7 @@ internal static partial class RestrictedPackagesUsage
             (allowed.Any() && !allowed.Any(matcher => matcher.MatchesPackage(package))));
         var messages = prohibitedReferences.CheckProhibitedPackages().ToList();
 
-        return messages.Count == 0
-            ? new InspectionResult { HasErrors = false }
-            : new InspectionResult
-            {
-                HasErrors = true,
-                ErrorLevel = ruleInstance.ErrorLevel,
-                RecommendationMessage = ruleInstance.RecommendationMessage,
-                InspectionMessages = messages
-            };
+        return Helpers.ComputeInspectionResult(ruleInstance, messages);
     }
 
     private static IEnumerable<string> GetPatterns(Rule ruleInstance, string key) =>

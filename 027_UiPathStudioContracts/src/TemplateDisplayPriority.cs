@@ -3,6 +3,7 @@ namespace UiPath.Studio.Contracts
     public enum TemplateDisplayPriority
     {
         Normal,
-        High
+        High,
+        Last
     }
 }

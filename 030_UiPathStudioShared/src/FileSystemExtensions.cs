@@ -74,5 +74,31 @@ namespace UiPath.Studio.Shared
                 return false;
             }
         }
+
+        /// <summary>
+        /// Copies a folder with its subfolders, leaving out the folders and files the filters pick;
+        /// a file already at the destination is replaced only when overwrite is set.
+        /// </summary>
+        public static void DirectoryCopy(this IFileSystem fileSystem, string source, string destination,
+            Func<IDirectoryInfo, bool> isDirectoryFiltered, Func<IFileInfo, bool> isFileFiltered, bool overwrite)
+        {
+            var directory = fileSystem.DirectoryInfo.New(source);
+            fileSystem.EnforceDirectory(destination);
+
+            foreach (var file in directory.GetFiles())
+            {
+                var target = fileSystem.Path.Combine(destination, file.Name);
+                if (isFileFiltered?.Invoke(file) == true || (!overwrite && fileSystem.File.Exists(target)))
+                    continue;
+                file.CopyTo(target, overwrite);
+            }
+
+            foreach (var subDirectory in directory.GetDirectories())
+            {
+                if (isDirectoryFiltered?.Invoke(subDirectory) == true)
+                    continue;
+                fileSystem.DirectoryCopy(subDirectory.FullName, fileSystem.Path.Combine(destination, subDirectory.Name), isDirectoryFiltered, isFileFiltered, overwrite);
+            }
+        }
     }
 }

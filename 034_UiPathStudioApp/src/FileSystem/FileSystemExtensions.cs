@@ -10,7 +10,7 @@ public static class FileSystemExtensions
 {
     private const int MaxRetriesFileName = 10000;
 
-    public static void ClearFlagRecursively(this DirectoryInfoBase directory, FileAttributes flag)
+    public static void ClearFlagRecursively(this IDirectoryInfo directory, FileAttributes flag)
     {
         directory.Attributes &= ~flag;
 

@@ -4,6 +4,7 @@ using System.Linq;
 using UiPath.Studio.Contracts;
 using UiPath.Studio.Contracts.Project;
 using UiPath.Studio.Contracts.Utils;
+using UiPath.Studio.Plugin.Workflow.Contracts.Project.ProjectItems;
 using UiPath.Studio.Shared.Extensions;
 
 namespace UiPath.Studio.Workflow.Shared.Extensions

@@ -36,7 +36,7 @@ public sealed class CustomProjectTemplate : ProjectTemplate
         TemplateName = project.Name;
         DefaultName = project.Name.StripWhitespaces();
         ProjectDescription = project.Description;
-        PredefinedDependencies = new(project.ReferencedPackages.ToList());
+        PredefinedDependencies = project.ReferencedPackages.ToList();
         Destination = project.LocalDataDirectory;
 
         IsBlank = false;

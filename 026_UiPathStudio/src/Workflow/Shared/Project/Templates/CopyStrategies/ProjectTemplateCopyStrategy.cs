@@ -13,15 +13,15 @@ namespace UiPath.Studio.Workflow.Shared.Project.Templates.CopyStrategies
         {
             fileSystem.DirectoryCopy(projectTemplatePath, temptate.Destination, IsDirectoryFiltered, IsFileFiltered, false);
 
-            fileSystem.DirectoryInfo.FromDirectoryName(temptate.Destination).ClearFlagRecursively(FileAttributes.ReadOnly);
+            fileSystem.DirectoryInfo.New(temptate.Destination).ClearFlagRecursively(FileAttributes.ReadOnly);
         }
         
-        public virtual bool IsFileFiltered(FileInfoBase fileInfo)
+        public virtual bool IsFileFiltered(IFileInfo fileInfo)
         {
             return fileInfo.Name == "project.json";
         }
         
-        public virtual bool IsDirectoryFiltered(DirectoryInfoBase directoryInfo)
+        public virtual bool IsDirectoryFiltered(IDirectoryInfo directoryInfo)
         {
             return directoryInfo.Name == ".local";
         }

@@ -1,3 +1,4 @@
+using StringTemplate = Antlr4.StringTemplate.Template;
 using Microsoft.CodeAnalysis;
 using System.Collections.Concurrent;
 using System.Collections.Generic;

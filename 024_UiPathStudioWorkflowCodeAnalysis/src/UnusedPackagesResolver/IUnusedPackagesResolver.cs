@@ -5,7 +5,6 @@ using System.Threading.Tasks;
 
 using UiPath.Studio.Analyzer.Models;
 using UiPath.Studio.Workflow.CodeAnalysis.UnusedPackagesResolver.Models;
-using UiPath.Studio.Workflow.CodeAnalysis.WorkspaceService.Models;
 using UiPath.Studio.Contracts.CodeAnalysis;
 
 namespace UiPath.Studio.Workflow.CodeAnalysis.UnusedPackagesResolver

@@ -2,10 +2,7 @@ using UiPath.Studio.Contracts;
 using UiPath.Studio.Contracts.ActivitiesGenerator;
 using UiPath.WebService.AssemblyGeneration.ActivitiesGenerator.Generator;
 using UiPath.WebService.AssemblyGeneration.ActivitiesGenerator.Service.Interfaces;
-using UiPath.WebService.AssemblyGeneration.ActivitiesGenerator.Service.Org;
-using UiPath.WebService.AssemblyGeneration.ActivitiesGenerator.Service.Org.Interfaces;
 using UiPath.WebService.AssemblyGeneration.Web.ActivitiesGenerator;
-using UiPath.WebService.AssemblyGeneration.Web.ActivitiesGenerator.Org;
 
 namespace UiPath.WebService.AssemblyGeneration;
 

@@ -209,7 +209,7 @@ public sealed class GenerationResult
 
         if (bytes == null || bytes.Length == 0) return;
 
-        using Stream stream = _fileSystem.FileStream.Create(path, FileMode.Create);
+        using Stream stream = _fileSystem.FileStream.New(path, FileMode.Create);
         stream.Write(bytes, 0, bytes.Length);
         stream.Flush();
     }

@@ -25,5 +25,13 @@ public enum GenerationStatus
    FileAccessDenied,
    ServiceNameInvalid,
    ServiceNameReserved,
-   CustomMessageProvided
+   CustomMessageProvided,
+   // The names the analyzer (038) and the packager (029) use.
+   OK = Ok,
+   Success = Ok,
+   Skipped,
+   GenerationNotPerformed = Skipped,
+   Error,
+   FailWritingFiles,
+   FileSystemFailure = FailWritingFiles
 }

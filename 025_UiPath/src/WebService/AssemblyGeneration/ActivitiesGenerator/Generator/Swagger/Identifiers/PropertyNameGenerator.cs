@@ -1,14 +1,17 @@
 using NJsonSchema;
+using NJsonSchema.CodeGeneration;
 using NJsonSchema.CodeGeneration.CSharp;
 using UiPath.Studio.Shared;
 
 namespace UiPath.WebService.AssemblyGeneration.ActivitiesGenerator.Generator.Swagger.Identifiers
 {
-    public sealed class PropertyNameGenerator : CSharpPropertyNameGenerator
+    public sealed class PropertyNameGenerator : IPropertyNameGenerator
     {
-        public override string Generate(JsonSchemaProperty property)
+        private readonly IPropertyNameGenerator _propertyNameGenerator = new CSharpPropertyNameGenerator();
+
+        public string Generate(JsonSchemaProperty property)
         {
-            return base.Generate(property).ToValidIdentifier();
+            return _propertyNameGenerator.Generate(property).ToValidIdentifier();
         }
     }
 }

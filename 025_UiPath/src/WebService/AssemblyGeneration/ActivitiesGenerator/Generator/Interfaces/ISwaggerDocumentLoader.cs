@@ -1,0 +1,6 @@
+namespace UiPath.WebService.AssemblyGeneration.ActivitiesGenerator.Generator.Interfaces
+{
+    public interface ISwaggerDocumentLoader : IDocumentLoaderService
+    {
+    }
+}

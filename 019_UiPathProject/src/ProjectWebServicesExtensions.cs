@@ -12,7 +12,7 @@ public static class ProjectWebServicesExtensions
         return GetWebAssemblyPath(project.LocalDataDirectory, uniqueReference, name);
     }
 
-    public static string GetWebAssemblyPath(string localDdataDirectory, string uniqueReference, string name)
+    public static string GetWebAssemblyPath(this string localDdataDirectory, string uniqueReference, string name)
     {
         return Path.Combine(GetWebAssemblyDirectory(localDdataDirectory, uniqueReference), name + ".dll");
     }
@@ -22,7 +22,7 @@ public static class ProjectWebServicesExtensions
         return GetWebAssemblyDirectory(project.LocalDataDirectory, uniqueReference);
     }
 
-    public static string GetWebAssemblyDirectory(string localDataDirectory, string uniqueReference)
+    public static string GetWebAssemblyDirectory(this string localDataDirectory, string uniqueReference)
     {
         return Path.Combine(localDataDirectory, "Web", GetShortVersionForUniqueReference(uniqueReference));
     }

@@ -23,10 +23,10 @@ namespace UiPath.Studio.Workflow.CodeAnalysis.Contracts
 
     public struct ArithmeticConditionTokenizerResult
     {
-        public ArithmeticConditionTokenizerResult(IEnumerable<ArithmeticToken> tokens, bool isValid, IEnumerable<string> errorMesages)
+        public ArithmeticConditionTokenizerResult(IEnumerable<ArithmeticToken> tokens, bool success, IEnumerable<string> errorMesages)
         {
             Tokens = tokens;
-            IsValid = isValid;
+            IsValid = success;
             ErrorMesages = errorMesages;
         }
 

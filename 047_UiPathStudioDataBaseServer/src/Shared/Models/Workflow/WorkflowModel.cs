@@ -51,7 +51,7 @@ public sealed class ActivityModel : IActivityModel
 /// A variable, argument or property of an activity, by its name. <see cref="IsLiteral"/> tells a
 /// value written as text from an expression.
 /// </summary>
-public class MemberModel : IArgumentModel, IPropertyModel
+public class MemberModel : IArgumentModel, IPropertyModel, Activity.Interfaces.IMemberModelInternal
 {
     public string Id { get; set; }
     public string Name { get; set; }

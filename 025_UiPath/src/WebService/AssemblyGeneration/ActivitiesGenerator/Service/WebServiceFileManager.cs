@@ -78,7 +78,7 @@ namespace UiPath.WebService.AssemblyGeneration.ActivitiesGenerator.Service
             Stream stream = null;
             try
             {
-                stream = _fileSystem.FileStream.Create(jsonPath, FileMode.Create);
+                stream = _fileSystem.FileStream.New(jsonPath, FileMode.Create);
                 using (var jsonWriter = new StreamWriter(stream))
                 {
                     jsonWriter.Write(JsonProjectParser.SerializeObject(webService));
@@ -145,11 +145,11 @@ namespace UiPath.WebService.AssemblyGeneration.ActivitiesGenerator.Service
             {
                 if (_fileSystem.Directory.Exists(path))
                 {
-                    _fileSystem.DirectoryInfo.FromDirectoryName(path).Delete(recursive: true);
+                    _fileSystem.DirectoryInfo.New(path).Delete(recursive: true);
                 }
                 else if (_fileSystem.File.Exists(path))
                 {
-                    _fileSystem.FileInfo.FromFileName(path).Delete();
+                    _fileSystem.FileInfo.New(path).Delete();
                 }
             }
             catch (Exception ex)

@@ -179,7 +179,7 @@ internal sealed class CloudEntitlementsQuerySession : ICloudEntitlementsQuerySes
         };
 
         var serializedBody = JsonSerializer.Serialize(body);
-        var content = new StringContent(serializedBody, Encoding.UTF8, Constants.JsonMediaType);
+        var content = new StringContent(serializedBody, Encoding.UTF8, Helpers.Constants.JsonMediaType);
         var response = await _cloudApiClient.Value.RequestAsync<EntitlementsQueryResponse>(new Uri(url), HttpMethod.Post, content, ct: ct);
 
         return response?.Entitlements?.Select(pair => new Entitlement(pair.Key, pair.Value?.Entitled) { Content = pair.Value })

@@ -27,28 +27,21 @@ using UiPath.Studio.CodedWorkflow.Shared.Extensions;
 using UiPath.Studio.CodedWorkflow.Shared.Interfaces;
 using UiPath.Studio.CodedWorkflow.Shared.Models;
 using UiPath.Studio.CodedWorkflow.Shared.Utils;
-using UiPath.Studio.Constants;
 using UiPath.Studio.Contracts;
 using UiPath.Studio.Contracts.Interfaces;
 using UiPath.Studio.Contracts.Logs;
-using UiPath.Studio.Contracts.Messages;
 using UiPath.Studio.Contracts.Packaging;
 using UiPath.Studio.Contracts.Project;
 using UiPath.Studio.Contracts.Utils;
-using UiPath.Studio.Ipc.Shared.Utilities;
+using UiPath.Studio.Shared.Utilities;
 using UiPath.Studio.ProjectCompiler.Interfaces;
 using UiPath.Studio.ProjectCompiler.LocalizationResources;
-using UiPath.Studio.ProjectCompiler.Messages;
 using UiPath.Studio.ProjectCompiler.Models;
 using UiPath.Studio.Workflow.Shared.Execution;
 using UiPath.Studio.Workflow.Shared.ProjectCleanup;
-using UiPath.Wcf.Shared.Messages;
 using UiPath.WorkflowProcessor.Common.Interfaces;
 using UiPath.WorkflowProcessor.Common.Preprocessing;
 using UiPath.WorkflowProcessor.Common.Services;
-using UiPath.WorkflowProcessor.Common.Services.Helpers;
-using UiPath.WorkflowProcessor.Common.Utils.JsonOptions;
-using UiPath.WorkflowProcessor.Common.Utils.Progress;
 using LogEventArgs = UiPath.Studio.Contracts.Logs.LogEventArgs;
 
 using ICodedWorkflowFileSystemService = UiPath.Studio.CodedWorkflow.Shared.Interfaces.ICodedWorkflowFileSystemService;
@@ -283,7 +276,7 @@ public sealed class ProjectCompilerService : ProjectCompilerCleanUpService, IPro
 
             bool success = await _loadingFormService.ShowLoadingForm<bool>(
                 strings.CompilingActivities,
-                action: async onProgressChanged =>
+                executeAction: async onProgressChanged =>
                 {
                     void OnCompilationProgressChanged(double? newProgressValue)
                     {
@@ -323,7 +316,7 @@ public sealed class ProjectCompilerService : ProjectCompilerCleanUpService, IPro
 
                     cancelled = cts.IsCancellationRequested && compilationException == null;
                     return exitCode == 0 && compilationException == null;
-                }, cts, showCancelButton: true, disableOkButton: true);
+                }, cts, requiresProgressUpdates: true, isCancellable: true);
 
             if (!success && !cancelled)
             {
@@ -364,7 +357,7 @@ public sealed class ProjectCompilerService : ProjectCompilerCleanUpService, IPro
         {
             outputLogger.Clear(LogEventSource.Compile);
 
-            using var performanceLoggingScope = _performanceLog.TrackInterval(activityName: nameof(ProjectCompilerService) + "." + nameof(CompileInternalAsync), activityNotes: $"workflowsToCompile: {deps.workflowsToCompile?.Count()}, compilableSourceFiles: {deps.compilableSourceFiles?.Count()}");
+            using var performanceLoggingScope = _performanceLog.TrackInterval(methodName: nameof(ProjectCompilerService) + "." + nameof(CompileInternalAsync), activityName: $"workflowsToCompile: {deps.workflowsToCompile?.Count()}, compilableSourceFiles: {deps.compilableSourceFiles?.Count()}");
 
             var arguments = GetArguments(deps, project, settings, originalProject);
 

@@ -8,7 +8,7 @@ using Microsoft.CodeAnalysis.CSharp.Syntax;
 using Microsoft.CodeAnalysis.Simplification;
 using UiPath.Project;
 using UiPath.Studio.CodedWorkflow.Shared.Interfaces;
-using UiPath.WorkflowProcessor.Common.Utils;
+using UiPath.Studio.CodedWorkflow.Shared.Utils;
 
 namespace UiPath.Studio.ProjectCompiler.Utilities
 {
@@ -62,7 +62,7 @@ namespace UiPath.Studio.ProjectCompiler.Utilities
 
             var result = compilationUnit.AddMembers(
                     SyntaxFactory.NamespaceDeclaration(
-                        SyntaxFactory.IdentifierName(GenerateClassUtils.GenerateValidNamespace(_project.Name, projectRelativePath)))
+                        SyntaxFactory.IdentifierName(CodeSourceParseUtil.GenerateValidNamespace(_project.Name, projectRelativePath)))
                         .AddMembers(parentClass, childClass))
             .NormalizeWhitespace();
 
@@ -329,12 +329,12 @@ namespace UiPath.Studio.ProjectCompiler.Utilities
         }
 
         /// <summary>
-        /// The entry method's parameters are passed positionally, in OrderedEntryPointArgNames
+        /// The entry method's parameters are passed positionally, in OrderedEntryPointArgs
         /// order. Each name must equal an argument property name on the child.
         /// </summary>
         private static ArgumentListSyntax GenerateActivityArguments(ICodedWorkflowWithEntryPoint codedWf)
         {
-            var arguments = codedWf.OrderedEntryPointArgNames;
+            var arguments = codedWf.OrderedEntryPointArgs.Select(a => a.Name);
 
             List<SyntaxNodeOrToken> argSyntaxes = new List<SyntaxNodeOrToken>();
 

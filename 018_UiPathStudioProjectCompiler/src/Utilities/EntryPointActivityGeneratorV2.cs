@@ -10,7 +10,7 @@ namespace UiPath.Studio.ProjectCompiler.Utilities
     using Microsoft.CodeAnalysis.Simplification;
     using UiPath.Project;
     using UiPath.Studio.CodedWorkflow.Shared.Interfaces;
-    using UiPath.WorkflowProcessor.Common.Utils;
+    using UiPath.Studio.CodedWorkflow.Shared.Utils;
 
     /// <summary>
     /// Builds one compilation unit with two classes: a public Activity whose Implementation creates
@@ -55,7 +55,7 @@ namespace UiPath.Studio.ProjectCompiler.Utilities
             // One namespace, derived from the project name and the file's relative path, holds
             // both classes, so the parent can refer to the child by its plain name.
             return compilationUnit.AddMembers(
-                SyntaxFactory.NamespaceDeclaration(SyntaxFactory.IdentifierName(GenerateClassUtils.GenerateValidNamespace(_project.Name, relativePath))).AddMembers(
+                SyntaxFactory.NamespaceDeclaration(SyntaxFactory.IdentifierName(CodeSourceParseUtil.GenerateValidNamespace(_project.Name, relativePath))).AddMembers(
                         parentActivityClass,
                         childActivityClass))
                     .NormalizeWhitespace();
@@ -86,7 +86,7 @@ namespace UiPath.Studio.ProjectCompiler.Utilities
         private static MethodDeclarationSyntax PopulateParameters(ICodedWorkflowWithEntryPoint codedWf, MethodDeclarationSyntax executeMethod)
         {
             // Extract local args from AsyncCodeActivityContext
-            foreach (var member in codedWf.OrderedEntryPointArgNames)
+            foreach (var member in codedWf.OrderedEntryPointArgs.Select(a => a.Name))
             {
                 var variableForContextArgument = SyntaxFactory.LocalDeclarationStatement(SyntaxFactory.VariableDeclaration(
                     SyntaxFactory.IdentifierName(SyntaxFactory.Identifier(
@@ -421,14 +421,14 @@ namespace UiPath.Studio.ProjectCompiler.Utilities
 
         private static ArgumentListSyntax GenerateActivityArguments(ICodedWorkflowWithEntryPoint codedWf)
         {
-            var arguments = codedWf.OrderedEntryPointArgNames;
+            var arguments = codedWf.OrderedEntryPointArgs.Select(a => a.Name);
             var nodes = new List<SyntaxNodeOrToken>();
             // Commas go only between arguments, since an argument list, unlike an initializer,
             // must not end with a comma; with no arguments the list is left empty.
             for (var index = 0; index < arguments.Count(); index++)
             {
                 // The "var_" names match the locals declared in PopulateParameters, and the order
-                // comes from OrderedEntryPointArgNames so that the positions line up with the
+                // comes from OrderedEntryPointArgs so that the positions line up with the
                 // entry method's parameters.
                 nodes.Add(SyntaxFactory.Argument(SyntaxFactory.IdentifierName("var_" + arguments.ElementAt(index))));
                 if (index < arguments.Count() - 1)

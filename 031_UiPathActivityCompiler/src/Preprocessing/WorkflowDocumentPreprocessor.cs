@@ -1,4 +1,8 @@
 using System.Xml;
+using Microsoft.CodeAnalysis;
+using Microsoft.CodeAnalysis.CSharp;
+using Microsoft.CodeAnalysis.CSharp.Syntax;
+using UiPath.Studio.CodedWorkflow.Shared.Models;
 using UiPath.ActivityCompiler.Preprocessing;
 using UiPath.ActivityCompiler.Properties;
 using UiPath.WorkflowProcessor.Common.Interfaces;
@@ -56,6 +60,49 @@ namespace UiPath.WorkflowProcessor.Common.Preprocessing
 
             scope?.WriteLine(Resources.WorkflowDocumentPreprocessor_Load_Loading_xaml_completed);
             return workflowDocument;
+        }
+
+        /// <summary>
+        /// The files a code source file needs compiled with it: the workflows its string literals
+        /// name and the code source files declaring the types it names, followed through those
+        /// files in turn. Stops at the first fault and returns what it found until then.
+        /// </summary>
+        public IEnumerable<string> TryGetCodeSourceFileDependencyTree(LoggingScope scope, string codeSourceFilePath,
+            string projectPath, IDictionary<string, CodeSourceFile> codeSourceFiles)
+        {
+            var found = new List<string>();
+            try
+            {
+                var files = codeSourceFiles.Values.ToDictionary(f => Path.GetFullPath(f.FilePath, projectPath), StringComparer.OrdinalIgnoreCase);
+                var declaringFiles = files.Values
+                    .SelectMany(f => f.RootSyntaxNode.DescendantNodes().OfType<BaseTypeDeclarationSyntax>().Select(t => (t.Identifier.Text, f.FilePath)))
+                    .ToLookup(t => t.Text, t => t.FilePath);
+                var seen = new HashSet<string>(StringComparer.OrdinalIgnoreCase) { Path.GetFullPath(codeSourceFilePath, projectPath) };
+                var pending = new Queue<string>(seen);
+                while (pending.TryDequeue(out var path))
+                {
+                    if (!files.TryGetValue(path, out var file)) continue;
+                    var root = file.RootSyntaxNode;
+                    var workflows = root.DescendantTokens().Where(t => t.IsKind(SyntaxKind.StringLiteralToken))
+                        .Select(t => t.ValueText)
+                        .Where(text => text.EndsWith(".xaml", StringComparison.OrdinalIgnoreCase) && File.Exists(Path.GetFullPath(text, projectPath)))
+                        .Select(text => Path.GetFullPath(text, projectPath));
+                    var codeFiles = root.DescendantNodes().OfType<SimpleNameSyntax>().Select(n => n.Identifier.Text).Distinct()
+                        .SelectMany(name => declaringFiles[name]);
+                    foreach (var dependency in workflows.Concat(codeFiles))
+                    {
+                        if (!seen.Add(Path.GetFullPath(dependency, projectPath))) continue;
+                        found.Add(dependency);
+                        pending.Enqueue(Path.GetFullPath(dependency, projectPath));
+                    }
+                }
+            }
+            catch (Exception exception)
+            {
+                scope?.WriteLine(exception.Message);
+            }
+
+            return found;
         }
 
         IWorkflowDocument IWorkflowDocumentPreprocessor.Load(LoggingScope scope, string xamlFilePath) => Load(scope, xamlFilePath);

@@ -21,6 +21,8 @@ namespace UiPath.WorkflowProcessor.Common.Services
         private readonly IOutputLoggerService _outputLogger;
         private readonly Action<double?> _onProgressChanged;
         private bool _isDisposed;
+        private readonly List<string> _messageBackup = new();
+        private ActivitiesLogLevel[] _backupLogLevels = Array.Empty<ActivitiesLogLevel>();
 
         public Process Process { get; private set; }
 
@@ -117,6 +119,9 @@ namespace UiPath.WorkflowProcessor.Common.Services
             // Empty text is dropped, which also skips the Trace output below.
             if (string.IsNullOrEmpty(message)) return;
 
+            if (_backupLogLevels.Contains(loglevel))
+                lock (_messageBackup) _messageBackup.Add(message);
+
             _outputLogger.Log(new LogEventArgs(DateTime.Now, message, loglevel));
 
             // Mirrors the entry to System.Diagnostics.Trace; Off is still sent to the output
@@ -143,6 +148,16 @@ namespace UiPath.WorkflowProcessor.Common.Services
                     // Reached only for a level value outside those listed.
                     throw new ArgumentOutOfRangeException();
             }
+        }
+
+        /// <summary>
+        /// From now on keeps the text of every message of one of these levels, for RetrieveMessageBackup.
+        /// </summary>
+        public void ActivateMessageBackup(ActivitiesLogLevel[] logLevels) => _backupLogLevels = logLevels ?? Array.Empty<ActivitiesLogLevel>();
+
+        public IEnumerable<string> RetrieveMessageBackup()
+        {
+            lock (_messageBackup) return _messageBackup.ToArray();
         }
 
         /// <summary>

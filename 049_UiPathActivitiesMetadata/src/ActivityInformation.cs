@@ -14,6 +14,7 @@ namespace UiPath.ActivitiesMetadata
         public string CategoryKey { get; set; }
         public string IconKey { get; set; }
         public string ActivityColor { get; set; }
+        public string ViewModelType { get; set; }
         public List<string> OrderedCategoryDisplayNameKeys { get; set; }
         public List<PropertyInformation> Properties { get; set; }
     }
@@ -42,5 +43,6 @@ namespace UiPath.ActivitiesMetadata
     public class PropertyCategoryInformation
     {
         public string Name { get; set; }
+        public string DisplayNameKey { get; set; }
     }
 }

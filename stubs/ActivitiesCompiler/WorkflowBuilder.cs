@@ -28,7 +28,7 @@ namespace ActivitiesCompiler
     /// </summary>
     public sealed class Factories
     {
-        public Factories(string namespaceName = null)
+        public Factories(Func<string, string> resolveNamespace = null)
         {
         }
 
@@ -51,6 +51,9 @@ namespace ActivitiesCompiler
             _events = events;
         }
 
+        /// <summary>The workflow as it is edited: its name, arguments and root activity (set by GetCode).</summary>
+        public ActivityBuilder ActivityBuilder { get; private set; }
+
         public CodeItem GetCode()
         {
             var document = XDocument.Load(_path);
@@ -58,9 +61,10 @@ namespace ActivitiesCompiler
                 RaiseObjectDeserialized(element);
 
             var xaml = document.ToString(SaveOptions.DisableFormatting);
-            var properties = ActivityXamlServices.Load(new StringReader(xaml)) is DynamicActivity dynamicActivity
-                ? dynamicActivity.Properties.ToList()
-                : new List<DynamicActivityProperty>();
+            var dynamicActivity = ActivityXamlServices.Load(new StringReader(xaml)) as DynamicActivity;
+            var properties = dynamicActivity?.Properties.ToList() ?? new List<DynamicActivityProperty>();
+            ActivityBuilder = new ActivityBuilder { Name = dynamicActivity?.Name, Implementation = dynamicActivity?.Implementation?.Invoke() };
+            properties.ForEach(ActivityBuilder.Properties.Add);
 
             var (writer, code) = Utils.CodeWriter();
             if (!string.IsNullOrEmpty(_settings.NamespaceName))

@@ -2,7 +2,6 @@ using System;
 using System.Diagnostics.CodeAnalysis;
 using System.Text;
 using UiPath.ActivityCompiler.Constants;
-using UiPath.ActivityCompiler.CompilerV3.Factories;
 using UiPath.ActivityCompiler.Utils;
 
 namespace UiPath.ActivityCompiler.CompilerV3

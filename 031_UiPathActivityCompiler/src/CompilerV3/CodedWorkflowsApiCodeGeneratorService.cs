@@ -1,11 +1,7 @@
 using System;
 using System.Linq;
-using UiPath.ActivityCompiler.CodeGenerator;
 using UiPath.ActivityCompiler.Configuration;
 using UiPath.ActivityCompiler.Logging;
-using UiPath.ActivityCompilerV3;
-using UiPath.ActivityCompilerV3.CodeGeneratorService;
-using UiPath.Studio.CodedWorkflow.Shared.Scripts;
 using UiPath.WorkflowProcessor.Common.Logging;
 
 namespace UiPath.ActivityCompiler.CompilerV3

@@ -3,7 +3,7 @@ using System.Runtime.Loader;
 using UiPath.ActivityCompiler.Utils;
 using UiPath.Packaging.E2ETracing;
 using UiPath.WorkflowProcessor.Common.Interfaces;
-using UiPath.WorkflowProcessor.Common.Utilities;
+using UiPath.Studio.Shared.Utilities;
 
 namespace UiPath.ActivityCompiler.CompilerV3;
 
@@ -67,5 +67,5 @@ internal class ProjectCompilationUnitGeneratorService : GeneratorService, IProje
             {
                 return string.Equals(Path.GetDirectoryName(fileCompilationUnit.AbsoluteFilePath), CompilationOptions.ProjectDirectory, StringComparison.OrdinalIgnoreCase);
             }
-        }, memberName: nameof(GenerateProjectCompilationUnit));
+        }, method: nameof(GenerateProjectCompilationUnit));
 }

@@ -39,7 +39,7 @@ internal abstract class ProjectCompiler : IGenerateLibraryRequest, IProjectCompi
         // the constructor.
         _libraryFactoryAssemblyRepository =
             new Lazy<ILibraryFactoryAssemblyRepository>(() => new LibraryFactoryAssemblyRepository(fixedAssemblies));
-        _compilerAssemblies = new Lazy<IEnumerable<System.Reflection.Assembly>>(GetCompilerAssemblies);
+        _compilerAssemblies = new Lazy<IEnumerable<System.Reflection.Assembly>>(() => GetCompilerAssemblies(_libraryFactoryAssemblyRepository.Value));
         _compilerService = CompilerService.GetCompilerFor("C#");
 
         // Normalised once, so every assembly produced by one compiler gets the same version
@@ -123,17 +123,17 @@ internal abstract class ProjectCompiler : IGenerateLibraryRequest, IProjectCompi
     /// assemblies. It then adds their dependencies, found by partial name, so generated code can
     /// bind against them.
     /// </summary>
-    private IEnumerable<System.Reflection.Assembly> GetCompilerAssemblies()
+    internal static IEnumerable<System.Reflection.Assembly> GetCompilerAssemblies(ILibraryFactoryAssemblyRepository repository)
     {
-        _libraryFactoryAssemblyRepository.Value.TryAdd(System.Reflection.Assembly.Load(new System.Reflection.AssemblyName("System.Runtime")));
-        _libraryFactoryAssemblyRepository.Value.TryAdd(System.Reflection.Assembly.Load(typeof(System.ComponentModel.IComponent).Assembly.GetName()));
-        _libraryFactoryAssemblyRepository.Value.TryAdd(System.Reflection.Assembly.Load(typeof(ActivitiesCompiler.WorkflowBuilder).Assembly.GetName()));
-        _libraryFactoryAssemblyRepository.Value.TryAdd(System.Reflection.Assembly.Load(
+        repository.TryAdd(System.Reflection.Assembly.Load(new System.Reflection.AssemblyName("System.Runtime")));
+        repository.TryAdd(System.Reflection.Assembly.Load(typeof(System.ComponentModel.IComponent).Assembly.GetName()));
+        repository.TryAdd(System.Reflection.Assembly.Load(typeof(ActivitiesCompiler.WorkflowBuilder).Assembly.GetName()));
+        repository.TryAdd(System.Reflection.Assembly.Load(
             typeof(Runtime.GeneratedActivity).Assembly.GetName()));
 
-        var libs = AssemblyUtils.TryLoadAssembliesWithPartialName(AssemblyUtils.GetAssemblyDependencies(_libraryFactoryAssemblyRepository.Value.GetAssemblies()));
+        var libs = AssemblyUtils.TryLoadAssembliesWithPartialName(AssemblyUtils.GetAssemblyDependencies(repository.GetAssemblies()));
         // Concat is lazy and re-enumerates the repository on each pass. CompileSyntaxTrees
         // materialises it with ToArray.
-        return _libraryFactoryAssemblyRepository.Value.Concat(libs);
+        return repository.Concat(libs);
     }
 }

@@ -1,6 +1,5 @@
 using ActivitiesCompiler;
 using UiPath.ActivityCompiler.Logging;
-using UiPath.ActivityCompiler.MSBuild.CodedWorkflows;
 using UiPath.WorkflowProcessor.Common.Logging;
 
 namespace UiPath.ActivityCompiler.CompilerV3

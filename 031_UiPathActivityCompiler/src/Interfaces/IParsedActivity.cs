@@ -7,7 +7,6 @@ using UiPath.ActivitiesMetadata;
 using UiPath.ActivityCompiler.Constants;
 using UiPath.ActivityCompiler.CompilerV2;
 using UiPath.ActivityCompiler.Utils;
-using UiPath.ActivityCompiler.Utils.XmlTransformations;
 
 namespace UiPath.ActivityCompiler.Interfaces
 {

@@ -7,7 +7,6 @@ using UiPath.ActivityCompiler.Constants;
 using UiPath.Studio.ActivitiesInformation.PackageBindings;
 using UiPath.WorkflowProcessor.Common.Interfaces;
 using UiPath.WorkflowProcessor.Common.Logging;
-using UiPath.WorkflowProcessor.Common.Models;
 
 namespace UiPath.ActivityCompiler.Services
 {

@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using UiPath.ActivityCompiler.Configuration;
 using UiPath.ActivityCompiler.Logging;
 using UiPath.WorkflowProcessor.Common.Logging;
 

@@ -14,7 +14,7 @@ namespace UiPath.ActivityCompiler.Utils
         {
             // The first '-' or '+' ends the numeric part: "1.2.3-beta+7" cuts at index 5, leaving
             // "1.2.3".
-            int separatorIndex = versionString.IndexOfAny(new[] { '-', '+' });
+            int separatorIndex = versionString?.IndexOfAny(new[] { '-', '+' }) ?? -1;
             var partToParse = separatorIndex == -1
                 ? versionString
                 : versionString.Substring(0, separatorIndex);

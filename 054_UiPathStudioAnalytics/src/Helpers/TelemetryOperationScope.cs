@@ -7,7 +7,7 @@ namespace UiPath.Studio.Analytics.Helpers
 {
     /// <summary>
     /// Starts an operation when made and sends it when disposed, so the properties set on
-    /// TelemetryOperation in between go with it.
+    /// TelemetryOperation in between go with it. Without a provider nothing is sent.
     /// </summary>
     public sealed class TelemetryOperationScope<T> : IDisposable where T : TelemetryOperation
     {
@@ -16,7 +16,7 @@ namespace UiPath.Studio.Analytics.Helpers
         public TelemetryOperationScope(ITelemetryProviderExtended telemetryProvider, T telemetryOperation)
         {
             TelemetryOperation = telemetryOperation;
-            _operation = telemetryProvider.StartOperation(telemetryOperation);
+            _operation = telemetryProvider?.StartOperation(telemetryOperation);
         }
 
         public T TelemetryOperation { get; }

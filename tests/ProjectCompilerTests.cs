@@ -1,0 +1,96 @@
+using System.IO.Abstractions;
+using System.Reflection.Metadata;
+using System.Reflection.PortableExecutable;
+using UiPath.Project;
+using UiPath.Project.ProjectData;
+using UiPath.Shared;
+using UiPath.Studio.App.Analytics;
+using UiPath.Studio.App.Desktop.NoOpImplementations;
+using UiPath.Studio.ProjectCompiler.Models;
+using UiPath.Studio.ProjectCompiler.Services;
+using UiPath.Studio.ProjectPackager;
+using UiPath.Studio.ProjectPackager.Standalone;
+using UiPath.WorkflowProcessor.Common.Preprocessing;
+using Xunit;
+using static UiPath.Studio.ProjectCompiler.Interfaces.IProjectCompilerService;
+
+namespace UiPath.Tests;
+
+/// <summary>
+/// 018's ProjectCompilerService compiling a project: it writes the options, starts the activity
+/// compiler's command line found beside the library and reads its messages; its compilation cache
+/// then tells which workflows changed since.
+/// </summary>
+public class ProjectCompilerTests
+{
+    private static readonly FileSystem FileSystem = new();
+
+    private static async Task<WorkflowProject> CopyProject()
+    {
+        var folder = Path.Combine(Directory.CreateTempSubdirectory().FullName, "CompileProject");
+        foreach (var file in Directory.GetFiles(Path.Combine(AppContext.BaseDirectory, "data", "CompileProject"), "*", SearchOption.AllDirectories))
+        {
+            var target = Path.Combine(folder, Path.GetRelativePath(Path.Combine(AppContext.BaseDirectory, "data", "CompileProject"), file));
+            Directory.CreateDirectory(Path.GetDirectoryName(target)!);
+            File.Copy(file, target);
+        }
+
+        // Legacy: the compiler is looked for beside the library itself, where the build puts it.
+        var project = await new WorkflowProjectRepository().CreateNewJson(new CreateNewJsonArgs
+        {
+            FolderPath = folder, Main = "Main.xaml", ExpressionLanguage = ExpressionLanguage.VisualBasic,
+            TargetFramework = TargetFramework.Legacy, OutputType = OutputType.Process
+        });
+        project.LocalDataDirectory = Path.Combine(folder, ".local");
+        return project;
+    }
+
+    private static (ProjectCompilerService Service, CompilationCache Cache) CreateService()
+    {
+        var logger = new NoOpOutputLoggerService();
+        var cache = new CompilationCache(FileSystem, new AssemblyXamlHashExtractor(), null);
+        var service = new ProjectCompilerService(FileSystem, logger, null, cache, new NoOpLoadingFormService(),
+            new LoggerUserMessageService(logger), null, null, (path, name) => new WorkflowDocumentPreprocessor(path, name),
+            new PackagerProfile(), () => null, () => null, null, () => null, new PerformanceLogNoOp());
+        return (service, cache);
+    }
+
+    private static ProjectCompilationDependencies Workflows(IWorkflowProject project)
+    {
+        string[] workflows = [Path.Combine(project.ProjectDirectory, "Main.xaml"), Path.Combine(project.ProjectDirectory, "Flows", "Child.xaml")];
+        return new ProjectCompilationDependencies(workflows, workflows, [], [], []);
+    }
+
+    [Fact]
+    public async Task CompileAsync_runs_the_activity_compiler_and_the_project_library_comes_out()
+    {
+        var project = await CopyProject();
+        var output = Directory.CreateTempSubdirectory().FullName;
+
+        var result = await CreateService().Service.CompileAsync(Workflows(project), project, new ProjectCompilerSettings { OutputDirectory = output });
+
+        Assert.True(result.Success, string.Join(Environment.NewLine, result.CompilerErrors ?? []) + result.Exception);
+        using var pe = new PEReader(File.OpenRead(Path.Combine(output, "CompileProject.dll")));
+        var reader = pe.GetMetadataReader();
+        var types = reader.TypeDefinitions.Select(h => reader.GetTypeDefinition(h)).Select(t => $"{reader.GetString(t.Namespace)}.{reader.GetString(t.Name)}").ToList();
+        Assert.Contains("CompileProject.Main", types);
+        Assert.Contains("CompileProject.Flows.Child", types);
+    }
+
+    [Fact]
+    public async Task After_a_split_compilation_only_a_changed_workflow_is_compiled_again()
+    {
+        var project = await CopyProject();
+        var (service, cache) = CreateService();
+        var settings = new ProjectCompilerSettings { OutputDirectory = project.ExecutionInstallDirectory, EnableSplitCompilation = true };
+        var deps = Workflows(project);
+
+        var result = await service.CompileAsync(deps, project, settings);
+        Assert.True(result.Success, string.Join(Environment.NewLine, result.CompilerErrors ?? []) + result.Exception);
+        Assert.Empty(cache.GetWorkflowsForCompilation(project, deps.workflowsToCompile));
+        Assert.True(cache.MapperAssemblyExists(project.Name, project.ExecutionInstallDirectory, deps.mapperEntries));
+
+        File.AppendAllText(deps.workflowsToCompile.Last(), Environment.NewLine);
+        Assert.Equal(new[] { deps.workflowsToCompile.Last() }, cache.GetWorkflowsForCompilation(project, deps.workflowsToCompile));
+    }
+}

@@ -1,11 +1,14 @@
 using System.IO.Abstractions;
 using System.Reflection.Metadata;
 using System.Reflection.PortableExecutable;
+using Microsoft.CodeAnalysis.CSharp;
+using Microsoft.CodeAnalysis.CSharp.Syntax;
 using UiPath.Project;
 using UiPath.Project.ProjectData;
 using UiPath.Shared;
 using UiPath.Studio.App.Analytics;
 using UiPath.Studio.App.Desktop.NoOpImplementations;
+using UiPath.Studio.CodedWorkflow.Shared.Models;
 using UiPath.Studio.ProjectCompiler.Models;
 using UiPath.Studio.ProjectCompiler.Services;
 using UiPath.Studio.ProjectPackager;
@@ -92,5 +95,34 @@ public class ProjectCompilerTests
 
         File.AppendAllText(deps.workflowsToCompile.Last(), Environment.NewLine);
         Assert.Equal(new[] { deps.workflowsToCompile.Last() }, cache.GetWorkflowsForCompilation(project, deps.workflowsToCompile));
+    }
+
+    [Fact]
+    public async Task A_coded_workflow_entry_point_gets_an_activity_wrapper_with_its_arguments()
+    {
+        var project = await CopyProject();
+        var codeFile = Path.Combine(project.ProjectDirectory, "Flows", "Greeter.cs");
+        var code = """
+            using UiPath.CodedWorkflows;
+            namespace CompileProject.Flows
+            {
+                public class Greeter : CodedWorkflow
+                {
+                    [Workflow]
+                    public string Execute(string name, int count) => name;
+                }
+            }
+            """;
+        File.WriteAllText(codeFile, code);
+
+        var written = new EntryPointEnricherService(FileSystem, project, [new CodeSourceFile(codeFile, CSharpSyntaxTree.ParseText(code).GetRoot())])
+            .GenerateEnrichedEntryPoints(EntrypointEnricherMode.V2).Single();
+
+        Assert.Equal(Path.Combine(project.ExecutionInstallDirectory, "Flows", "Greeter+GreeterActivity.cs"), written);
+        var root = CSharpSyntaxTree.ParseText(File.ReadAllText(written)).GetRoot();
+        Assert.Empty(root.GetDiagnostics());
+        var wrapper = root.DescendantNodes().OfType<ClassDeclarationSyntax>().Single(c => c.Identifier.Text == "GreeterActivity");
+        Assert.Equal("CompileProject.Flows", root.DescendantNodes().OfType<BaseNamespaceDeclarationSyntax>().Single().Name.ToString());
+        Assert.Superset(new HashSet<string> { "name", "count" }, wrapper.Members.OfType<PropertyDeclarationSyntax>().Select(p => p.Identifier.Text).ToHashSet());
     }
 }

@@ -16,7 +16,7 @@ namespace UiPath.ActivityCompiler.CompilerV3
             var sourceFiles = SourceFiles.ToList();
             for (var i = 0; i < sourceFiles.Count; i++)
             {
-                var sourceFile = Path.GetFullPath(sourceFiles[i], CompilationOptions.PathToCompile ?? string.Empty);
+                var sourceFile = Path.GetFullPath(sourceFiles[i], CompilationOptions.PathToCompile);
                 LoggingManager.ExecuteCodeGenerator(loggingScope, _ => projectCompilationUnit.CodeItems[sourceFile] = File.ReadAllText(sourceFile),
                     sourceFiles.Count, sourceFiles[i], i);
             }

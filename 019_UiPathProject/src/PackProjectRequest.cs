@@ -6,7 +6,7 @@ namespace UiPath.Project
 {
     public readonly struct NugetFileGroup
     {
-        public NugetFileGroup(string? basePath, string source, string destination, IEnumerable<string>? exclude)
+        public NugetFileGroup(string? basePath, string source, string destination, IEnumerable<string>? exclude = null)
         {
             BasePath = basePath;
             Source = source;

@@ -55,7 +55,7 @@ public class ProjectPackagerRepairService : IProjectPackagerRepairService
                 }
             }
         },
-        name: nameof(GenerateCustomAssembliesAsync));
+        method: nameof(GenerateCustomAssembliesAsync));
 
     public void Cleanup()
     {

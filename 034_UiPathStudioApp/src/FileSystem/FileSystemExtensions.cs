@@ -10,7 +10,7 @@ public static class FileSystemExtensions
 {
     private const int MaxRetriesFileName = 10000;
 
-    public static void ClearFlagRecursively(this DirectoryInfoBase directory, FileAttributes flag)
+    public static void ClearFlagRecursively(this IDirectoryInfo directory, FileAttributes flag)
     {
         directory.Attributes &= ~flag;
 
@@ -24,7 +24,7 @@ public static class FileSystemExtensions
         fileInfo.Attributes &= ~flag;
     }
 
-    public static void DeleteWithReadOnlyContent(this DirectoryInfoBase directory)
+    public static void DeleteWithReadOnlyContent(this IDirectoryInfo directory)
     {
         ClearFlagRecursively(directory, FileAttributes.ReadOnly);
         directory.Delete(true);

@@ -6,7 +6,7 @@ namespace UiPath.Studio.ProjectPackager.Publish.Services;
 
 public static class NugetFileGroupFactory
 {
-    public static NugetFileGroup CreateFromDirectory(DirectoryInfoBase directory)
+    public static NugetFileGroup CreateFromDirectory(IDirectoryInfo directory)
     {
         return new NugetFileGroup(directory.FullName, "**", directory.Name, Array.Empty<string>());
     }

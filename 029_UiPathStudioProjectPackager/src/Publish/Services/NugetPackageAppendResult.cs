@@ -8,5 +8,5 @@ public sealed class NugetPackageAppendResult
 {
     public NugetFileGroup? Group { get; set; }
     public IReadOnlyCollection<string> Tags { get; set; }
-    public DirectoryInfoBase TempUnpackDir { get; set; }
+    public IDirectoryInfo TempUnpackDir { get; set; }
 }

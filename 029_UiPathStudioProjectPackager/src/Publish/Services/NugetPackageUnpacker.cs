@@ -11,7 +11,7 @@ namespace UiPath.Studio.ProjectPackager.Publish.Services
     {
         private readonly IFileSystem _fileSystem;
         private readonly IZipFileService _zipFileService;
-        private DirectoryInfoBase _tempUnzipFolderInfo;
+        private IDirectoryInfo _tempUnzipFolderInfo;
 
         public NugetPackageUnpacker(IFileSystem fileSystem, IZipFileService zipFileService)
         {
@@ -25,7 +25,7 @@ namespace UiPath.Studio.ProjectPackager.Publish.Services
             GC.SuppressFinalize(this);
         }
 
-        public async Task<DirectoryInfoBase> Unpack(string inputFile)
+        public async Task<IDirectoryInfo> Unpack(string inputFile)
         {
             CheckUnpackArguments(inputFile);
 
@@ -33,7 +33,7 @@ namespace UiPath.Studio.ProjectPackager.Publish.Services
             var tempUnzipFolder = _fileSystem.Path.Combine(
                 tempDirectory, "UiPath", "Studio", "Publish", "Append",
                 Guid.NewGuid().ToString());
-            _tempUnzipFolderInfo = _fileSystem.DirectoryInfo.FromDirectoryName(tempUnzipFolder);
+            _tempUnzipFolderInfo = _fileSystem.DirectoryInfo.New(tempUnzipFolder);
             await Task.Run(() =>
             {
                 _zipFileService.ExtractToDirectory(inputFile, tempUnzipFolder);

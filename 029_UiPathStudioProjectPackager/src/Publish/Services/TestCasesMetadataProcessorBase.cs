@@ -178,7 +178,7 @@ namespace UiPath.Studio.ProjectPackager.Publish.Services
             testCasesModel.InvokedWorkflows = testCasesModel.InvokedWorkflows.DistinctBy(wf => wf.Name).ToList();
         }
 
-        protected void AddInvokedWorkflow(TestCasesModelBase testCasesModel, WorkflowType workflowType, IReadOnlyCollection<WorkflowArgInfo> workflowArgInfos, string workflowRelativePath, Guid? workflowId)
+        protected void AddInvokedWorkflow(TestCasesModelBase testCasesModel, WorkflowType workflowType, IReadOnlyCollection<WorkflowArgInfo> workflowArgInfos, string workflowRelativePath, Guid? workflowId = null)
         {
             testCasesModel.InvokedWorkflows.Add(new InvokedWorkflow
             {

@@ -1,0 +1,70 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading.Tasks;
+using UiPath.ActivityPreprocessor;
+using UiPath.ActivityPreprocessor.Interfaces;
+using UiPath.ActivityPreprocessor.Logging;
+using DocumentTemplateMergeRequestFactory = UiPath.ActivityPreprocessor.Options.DocumentTemplateMergeRequestFactory;
+using UiPath.Project;
+using UiPath.Studio.CodedWorkflow.Shared.Models;
+using UiPath.Studio.Contracts;
+using UiPath.Studio.Contracts.Interfaces;
+using UiPath.Studio.Workflow.Shared.ExecutionTemplates;
+using UiPath.WorkflowProcessor.Common.Interfaces;
+
+namespace UiPath.Studio.ProjectPreprocessor.Services
+{
+    /// <summary>
+    /// Runs the activity preprocessor (part ActivityPreprocessor) in this process: the template merges
+    /// through <see cref="IExecutionTemplateWorkflowGenerator"/>, then the code generation through
+    /// <see cref="ICodeGenerator"/>, behind the loading form.
+    /// </summary>
+    public sealed class ProjectPreprocessorService : IProjectPreprocessorService
+    {
+        private readonly IExecutionTemplateWorkflowGenerator _executionTemplateWorkflowGenerator;
+        private readonly ICodeGenerator _codeGenerator;
+        private readonly IWorkflowDocumentPreprocessor _workflowDocumentPreprocessor;
+
+        public ProjectPreprocessorService(IExecutionTemplateWorkflowGenerator executionTemplateWorkflowGenerator,
+            ICodeGenerator codeGenerator, IWorkflowDocumentPreprocessor workflowDocumentPreprocessor)
+        {
+            _executionTemplateWorkflowGenerator = executionTemplateWorkflowGenerator;
+            _codeGenerator = codeGenerator;
+            _workflowDocumentPreprocessor = workflowDocumentPreprocessor;
+        }
+
+        public async Task RunAsync(IEnumerable<ExecutionTemplateMergeRequest> executionTemplateMergeRequests,
+            IEnumerable<CodeGenerationRequest> codeGenerationRequests,
+            IWorkflowProject project,
+            IEnumerable<string> referencedAssemblies,
+            ILoadingFormService loadingFormService,
+            IUserMessageService userMessageService)
+        {
+            var mergeRequests = executionTemplateMergeRequests?.ToList() ?? new List<ExecutionTemplateMergeRequest>();
+            var codeRequests = codeGenerationRequests?.ToList() ?? new List<CodeGenerationRequest>();
+            if (mergeRequests.Count == 0 && codeRequests.Count == 0)
+            {
+                return;
+            }
+
+            await loadingFormService.ShowLoadingForm(project.Name, async _ =>
+            {
+                if (mergeRequests.Count > 0)
+                {
+                    LoggingManager.ExecuteMain(scope =>
+                    {
+                        var factory = new DocumentTemplateMergeRequestFactory(project.ExpressionLanguage, _workflowDocumentPreprocessor, scope);
+                        _executionTemplateWorkflowGenerator.Generate(scope, project.ProjectDirectory, mergeRequests.Select(factory.Create).ToList());
+                    });
+                }
+
+                if (codeRequests.Count > 0)
+                {
+                    await _codeGenerator.GenerateAsync(codeRequests, project.Name, project.ProjectDirectory);
+                }
+
+                return true;
+            }, requiresProgressUpdates: false);
+        }
+    }
+}

@@ -38,5 +38,7 @@ namespace UiPath.Project
         Debug,
         Design,
         Base,
+        Local,
+        Caching,
     }
 }

@@ -37,5 +37,8 @@ namespace UiPath.Studio.Contracts
         /// <param name="newName">The new desired name of the Item.</param>
         /// <returns>Wether the item was renamed succesfully. This is false if the user cancels the operation.</returns>
         System.Threading.Tasks.Task<bool> Rename(string newName);
+
+        /// <summary>Whether the item is a test case of the project; an item that says nothing is not.</summary>
+        bool IsTestCase => false;
     }
 }

@@ -1,3 +1,4 @@
+using UiPath.Studio.CodedWorkflow.Shared;
 using UiPath.Studio.CodedWorkflow.Shared.Models;
 using UiPath.Studio.CodedWorkflow.Shared.Services;
 using UiPath.Studio.ProjectPackager.Services;

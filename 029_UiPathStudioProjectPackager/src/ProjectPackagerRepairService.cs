@@ -9,7 +9,7 @@ namespace UiPath.Studio.ProjectPackager;
 using Contracts;
 using Project;
 using Publish;
-using LocalizationResources = Studio.ProjectPackager.LocalizationResources.strings;
+using Strings = Studio.ProjectPackager.LocalizationResources.strings;
 
 public class ProjectPackagerRepairService : IProjectPackagerRepairService
 {
@@ -35,7 +35,7 @@ public class ProjectPackagerRepairService : IProjectPackagerRepairService
             {
                 using var cts = new CancellationTokenSource();
                 if (await _loadingFormService.ShowLoadingForm(
-                        LocalizationResources.Repairing_Services,
+                        Strings.Repairing_Services,
                         async (ProgressChangedDelegate onProgressChanged) =>
                         {
                             var generatedAssemblies =
@@ -44,14 +44,14 @@ public class ProjectPackagerRepairService : IProjectPackagerRepairService
                                     {
                                         onProgressChanged(
                                             (double)(100 * ++noServicedRepaired / noAssemblyGenerationServices),
-                                            string.Format(LocalizationResources.Repairing_Service_Status, elm));
+                                            string.Format(Strings.Repairing_Service_Status, elm));
                                     }), cts.Token);
                             _generatedAssembliesRepairService.CopyAssembliesToRoot(projectModel, generatedAssemblies);
                             return cts.IsCancellationRequested;
                         },
-                        cts))
+                        cts, true))
                 {
-                    throw new RecoverableException(LocalizationResources.RepairingFailed, LocalizationResources.ErrorMessageBox_Title);
+                    throw new RecoverableException(Strings.RepairingFailed, Strings.ErrorMessageBox_Title);
                 }
             }
         },

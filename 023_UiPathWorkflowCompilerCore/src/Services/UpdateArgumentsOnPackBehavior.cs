@@ -1,5 +1,7 @@
 using System.IO.Abstractions;
 using UiPath.Project;
+using UiPath.Shared;
+using UiPath.Shared.Extensions;
 using UiPath.Studio.ActivitiesInformation;
 using UiPath.Studio.Contracts.Utils;
 using UiPath.Studio.Workflow.Shared.Contracts;

@@ -297,7 +297,7 @@ namespace UiPath.Studio.ProjectPackager.Publish.Services
 
             switch (project.ExpressionLanguage)
             {
-                case ExpressionLanguage.VB:
+                case ExpressionLanguage.VisualBasic:
                     languageTags = PackageTags.VBTags;
                     break;
                 case ExpressionLanguage.CSharp:
@@ -305,7 +305,7 @@ namespace UiPath.Studio.ProjectPackager.Publish.Services
                     break;
             }
 
-            _ = languageTags?.ForEach(
+            languageTags?.ForEach(
                 tag =>
                 {
                     _settings.AddTag(tag);

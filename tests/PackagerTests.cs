@@ -142,4 +142,48 @@ public sealed class PackagerTests : IDisposable
         Assert.Equal(1, result.ExitCode);
         Assert.Empty(Directory.EnumerateFiles(feed, "*", SearchOption.AllDirectories));
     }
+
+    // The append step of template packing (NugetPackageAppendSession over NugetPackageUnpacker): an
+    // existing package is unpacked to a temporary folder, its contentFiles become one file group and
+    // its tags are read back; disposing the session removes the folder.
+    [Fact]
+    public async Task Append_session_takes_the_content_files_and_tags_of_an_existing_package()
+    {
+        var builder = new PackageBuilder { Id = "Sample.Template", Version = NuGetVersion.Parse("1.0.0"), Description = "template" };
+        builder.Authors.Add("tests");
+        builder.Tags.Add("UiPathTemplate");
+        builder.Tags.Add("Sample");
+        var content = Path.Combine(_folder, "Main.xaml");
+        File.WriteAllText(content, "<Activity />");
+        builder.Files.Add(new PhysicalPackageFile { SourcePath = content, TargetPath = "contentFiles/any/any/Main.xaml" });
+        var package = Path.Combine(_folder, "Sample.Template.1.0.0.nupkg");
+        using (var stream = File.Create(package))
+        {
+            builder.Save(stream);
+        }
+
+        string unpacked;
+        using (var session = new NugetPackageAppendSession(package, new System.IO.Abstractions.FileSystem(),
+                   new UiPath.Studio.App.Wrappers.ZipFileService(), path => new UiPath.Studio.ProjectPackager.Wrappers.PackageArchiveReaderWrapper(path)))
+        {
+            var result = await session.Execute();
+
+            unpacked = result.TempUnpackDir.FullName;
+            Assert.Equal(Path.Combine(unpacked, "contentFiles"), result.Group.Value.BasePath);
+            Assert.Equal("contentFiles", result.Group.Value.Destination);
+            Assert.True(File.Exists(Path.Combine(unpacked, "contentFiles", "any", "any", "Main.xaml")));
+            Assert.Equal(new[] { "UiPathTemplate", "Sample" }, result.Tags);
+        }
+
+        Assert.False(Directory.Exists(unpacked));
+    }
+
+    [Fact]
+    public async Task Append_session_of_a_missing_package_fails_with_a_recoverable_error()
+    {
+        using var session = new NugetPackageAppendSession(Path.Combine(_folder, "missing.nupkg"), new System.IO.Abstractions.FileSystem(),
+            new UiPath.Studio.App.Wrappers.ZipFileService(), path => new UiPath.Studio.ProjectPackager.Wrappers.PackageArchiveReaderWrapper(path));
+
+        await Assert.ThrowsAsync<UiPath.Studio.Contracts.RecoverableException>(() => session.Execute());
+    }
 }

@@ -31,7 +31,7 @@ public sealed class UpdateArgumentsOnPackBehavior
         project.EntryPoints?.ForEach(entryPoint => entryPoint.SetArguments(null));
     }
 
-    public async Task UpdateEntryPointsArguments(IWorkflowProject project, IEnumerable<string>? assemblyPaths)
+    public async Task UpdateEntryPointsArguments(IWorkflowProject project, IEnumerable<string>? assemblyPaths = null)
     {
         if (project?.EntryPoints == null)
             return;

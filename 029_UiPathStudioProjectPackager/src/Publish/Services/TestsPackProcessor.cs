@@ -14,8 +14,6 @@ using UiPath.Project.ProjectData;
 using UiPath.Project.ProjectData.Metadata;
 using UiPath.Shared;
 using UiPath.Shared.Extensions;
-using UiPath.Shared.Validation.Publish;
-using UiPath.Studio.App.ActivitiesGeneration;
 using UiPath.Studio.CodedWorkflow.Shared;
 using UiPath.Studio.CodedWorkflow.Shared.Enums;
 using UiPath.Studio.CodedWorkflow.Shared.Interfaces;
@@ -26,10 +24,8 @@ using UiPath.Studio.Contracts.Logs;
 using UiPath.Studio.Contracts.Project;
 using UiPath.Studio.Contracts.Profile;
 using UiPath.Studio.Contracts.Publish;
-using UiPath.Studio.Contracts.Activities.FileManagement;
 using UiPath.Studio.Contracts.Entities;
 using UiPath.Studio.Contracts.Interfaces;
-using UiPath.Studio.Ipc.Shared.Models;
 using UiPath.Studio.Platform.PackageInfo;
 using UiPath.Studio.ProjectPackager.Publish.Models;
 using UiPath.Studio.ProjectPackager.Coverage;
@@ -41,9 +37,7 @@ using UiPath.Studio.Workflow.Shared.DataVariation.Interfaces;
 using UiPath.Studio.Workflow.Shared.DataVariation.Models;
 using UiPath.Studio.Workflow.Shared.DataVariation.Workflow;
 using UiPath.Studio.Workflow.Shared.DynamicTestData.Exceptions;
-using UiPath.Studio.Workflow.Shared.EntityGeneration.Models;
 using UiPath.Studio.Workflow.Shared.ExecutionTemplates;
-using UiPath.Studio.Workflow.Shared.ObjectBrowser.ObjectRepositoryGeneration;
 using UiPath.Studio.ProjectPackager.Publish.Services.Interfaces;
 using UiPath.Studio.ProjectPackager.Performance;
 using WorkflowLocalizationResources = UiPath.Studio.Workflow.Shared.LocalizationResources;
@@ -299,8 +293,8 @@ public sealed class TestsPackProcessor : ProcessPackProcessor
             {
                 return dataVariationType switch
                 {
-                    DataVariationType.DataQueue => JsonParser.DeserializeObject<TestDataQueueVariationModel>(_fileSystem.File.ReadAllText(dataVariationFileAbsolutPath), TypeNameHandling.None)?.TestCaseId ?? Guid.Empty,
-                    DataVariationType.Entities => JsonParser.DeserializeObject<EntitiesVariationModel>(
+                    DataVariationType.TestDataQueue => JsonParser.DeserializeObject<TestDataQueueVariationModel>(_fileSystem.File.ReadAllText(dataVariationFileAbsolutPath), TypeNameHandling.None)?.TestCaseId ?? Guid.Empty,
+                    DataVariationType.Entity => JsonParser.DeserializeObject<EntitiesVariationModel>(
                         _fileSystem.File.ReadAllText(dataVariationFileAbsolutPath), TypeNameHandling.None)?.TestCaseId ?? Guid.Empty,
                     _ => Guid.Empty
                 };
@@ -518,7 +512,7 @@ public sealed class TestsPackProcessor : ProcessPackProcessor
         {
             codeGenReqs.Add(new CodeGenerationRequest
             {
-                Type = CodeGenerationType.ObjectRepository,
+                Type = CodeGenerationType.ObjectRepositoryGeneratorType,
                 OutputPath = objectsPath,
                 ProjectDirectory = _project.ProjectDirectory
             });
@@ -531,7 +525,7 @@ public sealed class TestsPackProcessor : ProcessPackProcessor
         {
             codeGenReqs.Add(new CodeGenerationRequest
             {
-                Type = CodeGenerationType.CodedWorkflowServices,
+                Type = CodeGenerationType.CodedWorkflowsServicesFile,
                 OutputPath = codedServicesPath,
                 ProjectDirectory = _project.ProjectDirectory,
                 Options = new()

@@ -8,8 +8,8 @@ public interface IActivityModel : IVariableContainer, IExpressionContainer
     IReadOnlyList<IActivityModel> Children { get; }
     IReadOnlyCollection<IArgumentModel> Arguments { get; }
     IReadOnlyCollection<IPropertyModel> Properties { get; }
-    /// <summary>Properties the designer keeps for itself (for example the view state), by name.</summary>
-    IReadOnlyDictionary<string, string> InternalProperties { get; }
+    /// <summary>Properties the designer keeps for itself (for example the view state's IdRef).</summary>
+    IReadOnlyCollection<IPropertyModel> InternalProperties { get; }
     IActivityContext Context { get; }
     string AnnotationText { get; }
     /// <summary>The workflow's root activity, or an activity that only holds others (a sequence's body, a branch).</summary>

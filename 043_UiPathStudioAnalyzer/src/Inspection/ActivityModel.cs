@@ -11,7 +11,7 @@ public class ActivityModel : WorkflowElementModel, IActivityModel
     public IReadOnlyCollection<IVariableModel> Variables { get; set; } = [];
     public IReadOnlyCollection<IArgumentModel> Arguments { get; set; } = [];
     public IReadOnlyCollection<IPropertyModel> Properties { get; set; } = [];
-    public IReadOnlyDictionary<string, string> InternalProperties { get; set; } = new Dictionary<string, string>();
+    public IReadOnlyCollection<IPropertyModel> InternalProperties { get; set; } = [];
     public IActivityContext Context { get; set; } = new ActivityContextModel();
     public string AnnotationText { get; set; }
     public bool IsRootOrActivityContainer { get; set; }

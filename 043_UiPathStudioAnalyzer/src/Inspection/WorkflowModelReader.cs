@@ -65,6 +65,7 @@ public static class WorkflowModelReader
         model.Variables = GetVariables(activity).Select(v => ToVariable(v, model)).ToList();
         model.Arguments = GetArguments(activity).Select(a => ToArgument(a.Name, a.Argument, model)).ToList();
         model.Properties = GetProperties(activity, model);
+        model.InternalProperties = GetInternalProperties(activity, model);
         var inScope = scope.Concat(model.Variables).ToList();
         model.Context = new ActivityContextModel { Variables = inScope, WorkflowArguments = workflowArguments, Project = project };
 
@@ -179,6 +180,12 @@ public static class WorkflowModelReader
             }))
             .ToList();
     }
+
+    /// <summary>The designer's IdRef of the activity (sap2010:WorkflowViewState.IdRef), where the file gives one.</summary>
+    private static IReadOnlyCollection<IPropertyModel> GetInternalProperties(Activity activity, ActivityModel owner) =>
+        System.Activities.Presentation.ViewState.WorkflowViewState.GetIdRef(activity) is { } idRef
+            ? [new PropertyModel { DisplayName = "IdRef", DefinedExpression = idRef, Type = typeof(string).AssemblyQualifiedName, ImmediateParent = owner }]
+            : [];
 
     private static string MemberName(string key) => key.Substring(key.LastIndexOf('.') + 1);
 

@@ -28,8 +28,11 @@ public interface IClient
 /// <summary>An exception thrown by the remote side, as it travels over the pipe.</summary>
 public sealed record Error(string Message, string StackTrace, string Type, Error InnerError)
 {
-    public static Error FromException(Exception exception) => exception == null ? null :
-        new(exception.Message, exception.StackTrace, exception.GetType().FullName, FromException(exception.InnerException));
+    public Error(Exception exception) : this(exception.Message, exception.StackTrace, exception.GetType().FullName, FromException(exception.InnerException))
+    {
+    }
+
+    public static Error FromException(Exception exception) => exception == null ? null : new(exception);
 
     public override string ToString() => $"{Type}: {Message}{(InnerError == null ? "" : " ---> " + InnerError)}";
 }

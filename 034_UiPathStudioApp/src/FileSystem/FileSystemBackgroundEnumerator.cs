@@ -44,7 +44,7 @@ public sealed class FileSystemBackgroundEnumerator : IFileSystemBackgroundEnumer
 
     public void FireRefresh() => FireRefreshInternal();
     
-    public IReadOnlyCollection<DirectoryInfoBase> GetDirectories(string directory)
+    public IReadOnlyCollection<IDirectoryInfo> GetDirectories(string directory)
         => _currentSnapshot?.GetDirectories(directory) ?? GetDirectoriesSync(directory);
     
     public IReadOnlyCollection<string> GetDirectories()
@@ -52,7 +52,7 @@ public sealed class FileSystemBackgroundEnumerator : IFileSystemBackgroundEnumer
             .Where(dir => dir != _rootDirectory)
             .ToList();
     
-    public IReadOnlyCollection<FileInfoBase> GetFiles(string directory)
+    public IReadOnlyCollection<IFileInfo> GetFiles(string directory)
         => _currentSnapshot?.GetFiles(directory) ?? GetFilesSync(directory);
 
     public IReadOnlyCollection<string> GetAllCachedVisibleFilesPaths()
@@ -66,7 +66,7 @@ public sealed class FileSystemBackgroundEnumerator : IFileSystemBackgroundEnumer
         await Task;
     }
 
-    private static void AddFiles(DirectoryInfoBase directory, FileSystemSnapshot newSnapshot, string dirPath)
+    private static void AddFiles(IDirectoryInfo directory, FileSystemSnapshot newSnapshot, string dirPath)
     {
         try
         {
@@ -82,10 +82,10 @@ public sealed class FileSystemBackgroundEnumerator : IFileSystemBackgroundEnumer
         }
     }
 
-    private static DirectoryInfoBase[] AddFolders(
-        DirectoryInfoBase directory, FileSystemSnapshot newSnapshot, string dirPath)
+    private static IDirectoryInfo[] AddFolders(
+        IDirectoryInfo directory, FileSystemSnapshot newSnapshot, string dirPath)
     {
-        var subDirs = Array.Empty<DirectoryInfoBase>();
+        var subDirs = Array.Empty<IDirectoryInfo>();
         try
         {
             subDirs = directory.GetDirectories()
@@ -102,7 +102,7 @@ public sealed class FileSystemBackgroundEnumerator : IFileSystemBackgroundEnumer
         return subDirs;
     }
 
-    private static bool? IsHidden(DirectoryInfoBase directory)
+    private static bool? IsHidden(IDirectoryInfo directory)
     {
         try
         {
@@ -120,7 +120,7 @@ public sealed class FileSystemBackgroundEnumerator : IFileSystemBackgroundEnumer
         return null;
     }
 
-    private static bool TryGetFullPath(DirectoryInfoBase directory, out string dirPath)
+    private static bool TryGetFullPath(IDirectoryInfo directory, out string dirPath)
     {
         dirPath = null;
         try
@@ -139,11 +139,11 @@ public sealed class FileSystemBackgroundEnumerator : IFileSystemBackgroundEnumer
     {
         var newSnapshot = new FileSystemSnapshot();
 
-        var root = _fileSystem.DirectoryInfo.FromDirectoryName(_rootDirectory);
+        var root = _fileSystem.DirectoryInfo.New(_rootDirectory);
         var numOfThreads = _rootDirectory.IsNetworkPath() ? 16 : 1;
         
         // blocking collection will ensure only the specified number of threads are reading at the same time
-        var workQueue = new BlockingCollection<DirectoryInfoBase>(new ConcurrentQueue<DirectoryInfoBase>());
+        var workQueue = new BlockingCollection<IDirectoryInfo>(new ConcurrentQueue<IDirectoryInfo>());
         var pendingWork = 1;
         workQueue.Add(root);
         
@@ -265,11 +265,11 @@ public sealed class FileSystemBackgroundEnumerator : IFileSystemBackgroundEnumer
         await (FilesChanged?.InvokeAsync(this, args) ?? Task.CompletedTask);
     }
     
-    private DirectoryInfoBase[] GetDirectoriesSync(string directory)
-        => _fileSystem.DirectoryInfo.FromDirectoryName(directory).GetDirectories();
+    private IDirectoryInfo[] GetDirectoriesSync(string directory)
+        => _fileSystem.DirectoryInfo.New(directory).GetDirectories();
     
-    private FileInfoBase[] GetFilesSync(string directory)
-        => _fileSystem.DirectoryInfo.FromDirectoryName(directory).GetFiles();
+    private IFileInfo[] GetFilesSync(string directory)
+        => _fileSystem.DirectoryInfo.New(directory).GetFiles();
 
     void Dispose(bool disposing)
     {

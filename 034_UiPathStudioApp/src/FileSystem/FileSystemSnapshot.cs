@@ -5,10 +5,10 @@ namespace UiPath.Studio.App.FileSystem;
 
 public sealed class FileSystemSnapshot
 {
-    private readonly ConcurrentDictionary<string, IReadOnlyCollection<DirectoryInfoBase>> _dirMap = new ();
-    private readonly ConcurrentDictionary<string, IReadOnlyCollection<FileInfoBase>> _filesMap = new ();
+    private readonly ConcurrentDictionary<string, IReadOnlyCollection<IDirectoryInfo>> _dirMap = new ();
+    private readonly ConcurrentDictionary<string, IReadOnlyCollection<IFileInfo>> _filesMap = new ();
     
-    internal IReadOnlyCollection<DirectoryInfoBase> GetDirectories(string directory)
+    internal IReadOnlyCollection<IDirectoryInfo> GetDirectories(string directory)
     {
         _dirMap.TryGetValue(directory, out var directories);
         return directories;
@@ -16,15 +16,15 @@ public sealed class FileSystemSnapshot
 
     internal IReadOnlyCollection<string> GetDirectoriesMapAsFlatList() => _dirMap.Keys.ToList();
     
-    internal IReadOnlyCollection<FileInfoBase> GetFiles(string directory)
+    internal IReadOnlyCollection<IFileInfo> GetFiles(string directory)
     {
         _filesMap.TryGetValue(directory, out var files);
         return files;
     }
     
-    internal void SetDirectories(string dirPath, DirectoryInfoBase[] subDirs) => _dirMap[dirPath] = subDirs;
+    internal void SetDirectories(string dirPath, IDirectoryInfo[] subDirs) => _dirMap[dirPath] = subDirs;
 
-    internal void SetFiles(string dirPath, FileInfoBase[] files) => _filesMap[dirPath] = files;
+    internal void SetFiles(string dirPath, IFileInfo[] files) => _filesMap[dirPath] = files;
     
     internal string[] GetAllFiles()
     {

@@ -7,7 +7,6 @@ using System.Text;
 using System.Threading.Tasks;
 using UiPath.Studio.Contracts;
 using UiPath.Studio.Contracts.FileSystem;
-using UiPath.Studio.Contracts.Utilities;
 using UiPath.Studio.Shared.Utilities;
 using UiPath.Studio.Workflow.Shared.Project;
 
@@ -137,8 +136,8 @@ namespace UiPath.Studio.App.Project
 
         private string GetEditDeniedReason(string filePath)
         {
-            var fileInfo = _fileSystem.FileInfo.FromFileName(filePath);
-            var editingStatusResult = _fileSystem.IsEditingAllowed(fileInfo).FirstOrDefault(r => !r.IsEditingAllowed);
+            var fileInfo = _fileSystem.FileInfo.New(filePath);
+            var editingStatusResult = _fileSystem.IsEditingAllowed((FileSystemInfoBase)fileInfo).FirstOrDefault(r => !r.IsEditingAllowed);
             return editingStatusResult?.Reason;
         }
 
@@ -159,7 +158,7 @@ namespace UiPath.Studio.App.Project
 
         private FileSignature CreateSignature(string filePath, FileContentHash hash)
         {
-            var fileInfo = _fileSystem.FileInfo.FromFileName(filePath);
+            var fileInfo = _fileSystem.FileInfo.New(filePath);
             return new FileSignature(hash, fileInfo.LastWriteTimeUtc);
         }
 

@@ -40,7 +40,7 @@ public interface IFileSystemBackgroundEnumerator : IDisposable
     ///     Get all directories inside the specified directory
     /// </summary>
     /// <param name="directory">If directory is not specified the most recently enumerated directory is used.</param>
-    IReadOnlyCollection<DirectoryInfoBase> GetDirectories(string directory);
+    IReadOnlyCollection<IDirectoryInfo> GetDirectories(string directory);
 
     /// <summary>
     ///     Returns all directories
@@ -50,7 +50,7 @@ public interface IFileSystemBackgroundEnumerator : IDisposable
     /// <summary>
     ///     Gets all the files in the specified directory that should be visible in project explorer
     /// </summary>
-    IReadOnlyCollection<FileInfoBase> GetFiles(string directory);
+    IReadOnlyCollection<IFileInfo> GetFiles(string directory);
 
     /// <summary>
     ///     Gets all the files in the specified directory that should be visible in project explorer from cache

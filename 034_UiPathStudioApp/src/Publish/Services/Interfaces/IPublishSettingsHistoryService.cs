@@ -1,0 +1,5 @@
+namespace UiPath.Studio.App.Publish.Services.Interfaces;
+
+public interface IPublishSettingsHistoryService : IPublishPropertiesHistoryService, IPackagePropertiesHistoryService
+{
+}

@@ -13,6 +13,7 @@ using UiPath.Robot.Activities.Api;
 using UiPath.Studio.OnlineServices.Models;
 using UiPath.Studio.OnlineServices.Services;
 using UiPath.Studio.OnlineServices.Services.Interfaces;
+using UiPath.Studio.OnlineServices.Services.Proteus;
 using Xunit;
 
 namespace UiPath.Tests;
@@ -168,6 +169,17 @@ public sealed class Part006Tests : IDisposable
         public Task<bool> ChangeTenantAsync(Tenant newTenant) => Task.FromResult(false);
     }
 
+    /// <summary>The app's version (the library is built without a file version, which ApplicationVersionInfo reads).</summary>
+    private sealed class AppVersion : UiPath.Studio.Contracts.IApplicationVersionInfo
+    {
+        public Version CurrentVersion => new(24, 10);
+        public string Copyright => "";
+        public string CurrentVersionWithPreReleaseTags => "24.10";
+        public bool IsPreRelease => false;
+        public DateTime BuildDate => DateTime.Today;
+        public bool IsInternalBuild => false;
+    }
+
     private static (CloudServicesServer.Server Cloud, CloudServicesServer.User User, OnlineServicesConnectionSettings Settings) Cloud()
     {
         var cloud = new CloudServicesServer.Server(FreePort());
@@ -215,6 +227,30 @@ public sealed class Part006Tests : IDisposable
 
         Assert.Null(await licence.QueryLicenseInfo());
         Assert.Null(licence.CachedValue);
+    }
+
+    [Fact]
+    public async Task FeatureFlags_from_the_registered_services_are_read_from_the_tenant_server_with_its_port()
+    {
+        var (cloud, _, settings) = Cloud();
+        using var _ = cloud;
+        settings.OrganizationId = "acme";
+        cloud.FeatureFlags["Studio.NewDesigner"] = true;
+        cloud.FeatureFlags["Studio.Theme"] = "dark";
+        using var serviceLocator = UiPath.Studio.App.ServiceLocator.ServiceLocator.New();
+        serviceLocator.RegisterInstance<IConnectionSettingsService>(new Connected(settings));
+        serviceLocator.RegisterInstance<IAccessTokenProvider>(new Tokens("alice-token"));
+        serviceLocator.RegisterType<IRestApi, RestApi>();
+        serviceLocator.RegisterInstance<UiPath.Studio.Contracts.IApplicationVersionInfo>(new AppVersion());
+        UiPath.Studio.OnlineServices.ServiceRegistry.RegisterCommon(serviceLocator);
+        var flags = serviceLocator.ResolveType<ICloudProteusFlagsService>();
+
+        flags.Update();
+        await flags.WaitActiveUpdate(default);
+
+        Assert.Equal(true, flags.GetValue("Studio.NewDesigner").Value);
+        Assert.Equal("dark", flags.GetValue("Studio.Theme").Value);
+        Assert.Equal(2, flags.GetAllFlags().Count);
     }
 
     [Fact]

@@ -6,6 +6,8 @@
 //   GET {org}/{tenant}/odata/Users/...GetCurrentUser         the signed-in user
 //   GET {org}/{tenant}/odata/Users/...GetCurrentPermissions  that user's permissions
 //   {org}/lease_/... and {org}/license_/...                  the licence server: it always refuses
+//   GET {org}/featureflags_/api/v2/clientprovider/{app}       the flags in FeatureFlags, for a request
+//                                                            whose context (base64 JSON) names that app
 // Callers are known by their bearer token (AddUser); an unknown or missing token is answered 401.
 using System.Collections.Concurrent;
 using System.Net;
@@ -23,6 +25,7 @@ public sealed class Server : IDisposable
     private readonly HttpListener _listener = new();
     private readonly List<(string Method, Regex Path, Func<Match, User, (int, JsonNode)> Handle)> _routes = new();
     private readonly ConcurrentDictionary<string, User> _users = new();
+    private readonly ThreadLocal<JsonNode> _context = new();
 
     public Server(int port)
     {
@@ -49,10 +52,14 @@ public sealed class Server : IDisposable
             ["Permissions"] = new JsonArray(u.Permissions.Select(p => (JsonNode)p).ToArray())
         })));
         Map("GET", $"{Org}/(lease|license)_/.*", (m, u) => Refuse());
+        Map("GET", $"{Org}/featureflags_/api/v2/clientprovider/(?<app>[^/]+)", (m, u) => Own(m, u, () => Flags(m.Groups["app"].Value)));
         Map("POST", $"{Org}/(lease|license)_/.*", (m, u) => Refuse());
     }
 
     public string BaseAddress { get; }
+
+    /// <summary>The feature flags the flags service hands out, by key (bool, string, int or double values).</summary>
+    public ConcurrentDictionary<string, object> FeatureFlags { get; } = new();
 
     /// <summary>The API versions the tenants' settings answer says the server supports.</summary>
     public string ApiSupportedVersions { get; set; } = "20.10";
@@ -84,10 +91,35 @@ public sealed class Server : IDisposable
             ? handle()
             : Error(403, "not a member of this organization or tenant");
 
+    // The flags answer for the app the request's context names (Serve reads the context parameter as sent: base64 keeps its '+').
+    private (int, JsonNode) Flags(string app)
+    {
+        if (_context.Value?["AppName"]?.GetValue<string>() != app)
+            return Error(400, "the context does not name this app");
+        return (200, new JsonArray(FeatureFlags.Select(f => (JsonNode)new JsonObject
+        {
+            ["key"] = f.Key,
+            ["kind"] = f.Value switch { bool => "Bool", int => "Int", double => "Float", _ => "String" },
+            ["value"] = System.Text.Json.JsonSerializer.SerializeToNode(f.Value)
+        }).ToArray()));
+    }
+
     // The licence server of this stand-in grants nothing: every licence and entitlement query is refused.
     private static (int, JsonNode) Refuse() => Error(403, "licensing is not available");
 
     private static (int, JsonNode) Error(int status, string message) => (status, new JsonObject { ["message"] = message });
+
+    private static JsonNode ReadContext(string context)
+    {
+        try
+        {
+            return context == null ? null : JsonNode.Parse(Convert.FromBase64String(context));
+        }
+        catch (Exception e) when (e is FormatException or System.Text.Json.JsonException)
+        {
+            return null;
+        }
+    }
 
     private async Task Loop()
     {
@@ -119,6 +151,7 @@ public sealed class Server : IDisposable
         {
             var path = Uri.UnescapeDataString(request.Url!.AbsolutePath.TrimStart('/'));
             request.InputStream.CopyTo(Stream.Null);
+            _context.Value = ReadContext(request.Url.Query.TrimStart('?').Split('&').Where(p => p.StartsWith("context=", StringComparison.Ordinal)).Select(p => Uri.UnescapeDataString(p["context=".Length..])).FirstOrDefault());
             reply = Error(404, $"no route for {request.HttpMethod} /{path}");
             foreach (var (method, pattern, handle) in _routes)
             {

@@ -28,11 +28,8 @@ public interface IClient
 /// <summary>An exception thrown by the remote side, as it travels over the pipe.</summary>
 public sealed record Error(string Message, string StackTrace, string Type, Error InnerError)
 {
-    public Error(Exception exception) : this(exception.Message, exception.StackTrace, exception.GetType().FullName, FromException(exception.InnerException))
-    {
-    }
-
-    public static Error FromException(Exception exception) => exception == null ? null : new(exception);
+    public static Error FromException(Exception exception) => exception == null ? null :
+        new(exception.Message, exception.StackTrace, exception.GetType().FullName, FromException(exception.InnerException));
 
     public override string ToString() => $"{Type}: {Message}{(InnerError == null ? "" : " ---> " + InnerError)}";
 }

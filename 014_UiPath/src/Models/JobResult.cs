@@ -107,7 +107,7 @@ namespace UiPath.Models
             }
             else
             {
-                Exception = ex == null ? null : new Error(ex);
+                Exception = Error.FromException(ex);
                 _serializedException = JsonParser.SerializeObject(ex);
             }
         }

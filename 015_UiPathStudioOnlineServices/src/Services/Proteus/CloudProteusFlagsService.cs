@@ -56,7 +56,7 @@ internal sealed class CloudProteusFlagsService : ICloudProteusFlagsService
     }
 
     /// <summary>
-    /// Builds service url by using appSettings.json UpdaterUrl. Only hostname will be used if UpdaterUrl contains an agent url.
+    /// Builds service url by using appSettings.json UpdaterUrl. Only scheme, hostname and port will be used if UpdaterUrl contains an agent url.
     /// Studio cannot connect to agent services behind ECO.
     /// </summary>
     /// <param name="settings">Connection settings</param>
@@ -64,7 +64,7 @@ internal sealed class CloudProteusFlagsService : ICloudProteusFlagsService
     {
         var u = new Uri(settings.ServerUrl);
 
-        var uriBuilder = new UriBuilder(u.Scheme, u.Host);
+        var uriBuilder = new UriBuilder(u.Scheme, u.Host, u.Port);
 
         var contextParam = ComputeProteusContextParameter(settings, uriBuilder.Uri.ToString());
 

@@ -29,6 +29,16 @@ public class Connection
     public string ElementInstanceId { get; set; }
 
     public Connector Connector { get; set; }
+
+    /// <summary>The folder the connection lives in (coded workflows name connections after it).</summary>
+    public ConnectionFolder Folder { get; set; }
+}
+
+public class ConnectionFolder
+{
+    public string Path { get; set; }
+
+    public bool PersonalWorkspace { get; set; }
 }
 
 public class ConnectionStatus

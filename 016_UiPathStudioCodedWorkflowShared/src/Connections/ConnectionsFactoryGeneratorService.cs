@@ -26,6 +26,7 @@ using UiPath.Shared;
 using UiPath.Studio.CodedWorkflow.Shared.Services;
 using UiPath.Studio.CodedWorkflow.Shared.Utils;
 using UiPath.ConnectionClient.Contracts;
+using Resources = UiPath.Studio.CodedWorkflow.Shared.LocalizationResources.Resources;
 
 namespace UiPath.Studio.CodedWorkflow.Shared.Connections
 {

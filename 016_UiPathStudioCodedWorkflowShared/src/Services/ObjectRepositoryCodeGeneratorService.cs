@@ -13,13 +13,8 @@ using UiPath.Studio.CodedWorkflow.Shared.Interfaces;
 using UiPath.Studio.CodedWorkflow.Shared.Models;
 using UiPath.Studio.CodedWorkflow.Shared.Utils;
 using UiPath.Studio.ObjectBrowser.Core.Interfaces;
-using UiPath.Studio.ObjectBrowser.Shared;
-using UiPath.Studio.ObjectBrowser.Shared.Models;
-using UiPath.Studio.ObjectBrowser.Shared.Services;
 using UiPath.Studio.ObjectBrowser.Workflow.Services;
 using UiPath.Studio.Plugin.Workflow.Contracts.ObjectBrowser.Models;
-using UiPath.Studio.Plugin.Workflow.Contracts.ObjectBrowser.ObjectDefinitions;
-using UiPath.Studio.Plugin.Workflow.Contracts.ObjectBrowser.Services;
 
 namespace UiPath.Studio.CodedWorkflow.Shared.Services;
 

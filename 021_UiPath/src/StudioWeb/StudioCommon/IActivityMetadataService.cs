@@ -2,6 +2,7 @@ namespace UiPath.StudioWeb.StudioCommon;
 
 using System.Reflection;
 using UiPath.ActivitiesMetadata;
+using UiPath.Studio.ActivitiesInformation;
 
 /// <summary>
 /// Keep and compute the metadata for an activity. Adds metadata to the activity type.

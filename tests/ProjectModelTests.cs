@@ -9,6 +9,8 @@ using NuGet.Packaging;
 using UiPath.Project.Deploy;
 using UiPath.Shared;
 using UiPath.Studio.CodedWorkflow.Shared;
+using UiPath.Studio.CodedWorkflow.Shared.Enums;
+using UiPath.Studio.CodedWorkflow.Shared.Interfaces;
 using UiPath.Studio.CodedWorkflow.Shared.Models;
 using UiPath.Studio.Workflow.Shared.Utilities;
 using UiPath.WorkflowProcessor.Common.Utils;
@@ -284,5 +286,69 @@ public class ProjectModelTests
         Assert.Equal(new[] { "out_Items", "io_Data" }, project.Arguments.Output.Select(a => a.Name));
         Project.WorkflowArgumentsExtensions.SetProjectArguments(project, null);
         Assert.Null(project.Arguments);
+    }
+
+    private static ICodeGeneratorServiceRepository CodeGenerators()
+    {
+        var serviceLocator = Studio.App.ServiceLocator.ServiceLocator.New();
+        serviceLocator.RegisterType<System.IO.Abstractions.IFileSystem, System.IO.Abstractions.FileSystem>();
+        ServiceRegistry.Register(serviceLocator, isStandalone: true);
+        return serviceLocator.ResolveType<ICodeGeneratorServiceRepository>();
+    }
+
+    private static void AddObject(string folder, string json)
+    {
+        Directory.CreateDirectory(folder);
+        File.WriteAllText(Path.Combine(folder, ".metadata"), json);
+    }
+
+    private static string ObjectRepositoryProject()
+    {
+        var folder = NewFolder("Shop");
+        var app = Path.Combine(folder, ".objects", "app");
+        AddObject(app, """{ "Reference": "app-1", "Name": "Web Shop", "Type": "App" }""");
+        AddObject(Path.Combine(app, "v1"), """{ "Reference": "ver-1", "Name": "1.0.0", "Type": "AppVersion" }""");
+        AddObject(Path.Combine(app, "v1", "login"), """{ "Reference": "scr-1", "Name": "Login", "Type": "Screen" }""");
+        AddObject(Path.Combine(app, "v1", "login", "user"), """{ "Reference": "el-1", "Name": "User name", "Type": "Element" }""");
+        File.WriteAllText(Path.Combine(folder, "Process.cs"), "public class Process { }");
+        return folder;
+    }
+
+    [Fact]
+    public async Task ObjectRepositoryBecomesDescriptorClassesPerApplicationScreenAndElement()
+    {
+        var folder = ObjectRepositoryProject();
+
+        var response = await CodeGenerators().GenerateCodeAsync(CodeGenerationType.ObjectRepositoryGeneratorType, new GenerateCodeOptions(folder, "Shop"));
+
+        Assert.True(response.Success, response.FailedReason);
+        Assert.Empty(CSharpSyntaxTree.ParseText(response.Code).GetDiagnostics());
+        Assert.Contains("public static class Web_Shop", response.Code);
+        Assert.Contains("public static _Implementation._Web_Shop.__Login Login { get; private set; }", response.Code);
+        Assert.Contains("User_name = new _Implementation._Web_Shop._Login.__User_name(this, null);", response.Code);
+        Assert.Contains("Reference = \"el-1\"", response.Code);
+        Assert.Equal(response.Code, File.ReadAllText(Path.Combine(folder, ".local", ".codedworkflows", "ObjectRepository.cs")));
+    }
+
+    [Fact]
+    public async Task RenamedObjectsAreReportedBeforeTheRepositoryCodeChanges()
+    {
+        var folder = ObjectRepositoryProject();
+        var generator = CodeGenerators().GetGenerator<IObjectRepositoryCodeGeneratorService>();
+        var changes = new List<Dictionary<string, string>>();
+        generator.BeforeObjectRepositoryChanged += (_, renamed) => { changes.Add(renamed); return Task.CompletedTask; };
+        var options = new GenerateCodeOptions(folder, "Shop") { WriteToPath = false };
+
+        await generator.GenerateCodeAsync(options);
+        AddObject(Path.Combine(folder, ".objects", "app", "v1", "login", "user"), """{ "Reference": "el-1", "Name": "1st field", "Type": "Element" }""");
+        AddObject(Path.Combine(folder, ".objects", "other"), """{ "Reference": "app-2", "Name": "No Versions", "Type": "App" }""");
+        var code = (await generator.GenerateCodeAsync(options)).Code;
+
+        Assert.Equal(new Dictionary<string, string> { ["el-1"] = "1st field" }, Assert.Single(changes));
+        Assert.Contains("public class ___1st_field : IElementDescriptor", code);
+        Assert.DoesNotContain("No_Versions", code);
+        Assert.Equal("Shop.ObjectRepository.Descriptors.Web_Shop.Login._1st_field",
+            generator.GetObjectReferenceSyntax([new("app-1", "Web Shop", "App", null, null, null), new("ver-1", "1.0.0", "AppVersion", null, null, null),
+                new("scr-1", "Login", "Screen", null, null, null), new("el-1", "1st field", "Element", null, null, null)], "Shop"));
     }
 }

@@ -38,11 +38,10 @@ public class ProjectCompilerTests
             File.Copy(file, target);
         }
 
-        // Legacy: the compiler is looked for beside the library itself, where the build puts it.
         var project = await new WorkflowProjectRepository().CreateNewJson(new CreateNewJsonArgs
         {
             FolderPath = folder, Main = "Main.xaml", ExpressionLanguage = ExpressionLanguage.VisualBasic,
-            TargetFramework = TargetFramework.Legacy, OutputType = OutputType.Process
+            TargetFramework = TargetFramework.Windows, OutputType = OutputType.Process
         });
         project.LocalDataDirectory = Path.Combine(folder, ".local");
         return project;

@@ -124,4 +124,24 @@ public class ProjectCompilerTests
         Assert.Equal("CompileProject.Flows", root.DescendantNodes().OfType<BaseNamespaceDeclarationSyntax>().Single().Name.ToString());
         Assert.Superset(new HashSet<string> { "name", "count" }, wrapper.Members.OfType<PropertyDeclarationSyntax>().Select(p => p.Identifier.Text).ToHashSet());
     }
+
+    [Fact]
+    public async Task A_coded_workflow_brings_the_workflows_it_runs_and_the_code_it_uses_into_the_compilation()
+    {
+        var project = await CopyProject();
+        var files = new Dictionary<string, string>
+        {
+            ["Greeter.cs"] = "public class Greeter : CodedWorkflow { [Workflow] public void Execute() => new Helper().Run(); }",
+            ["Helper.cs"] = "public class Helper : CodedWorkflow { public void Run() => RunWorkflow(\"Flows/Child.xaml\"); }",
+            ["Unused.cs"] = "public class Unused : CodedWorkflow { public void Run() => RunWorkflow(\"Main.xaml\"); }",
+        };
+        var codeSourceFiles = files.ToDictionary(f => Path.Combine(project.ProjectDirectory, f.Key),
+            f => new CodeSourceFile(Path.Combine(project.ProjectDirectory, f.Key), CSharpSyntaxTree.ParseText(f.Value).GetRoot()));
+
+        var references = await CreateService().Service.TryCalculateCompilationDependencies(project.Name, project.ProjectDirectory,
+            [Path.Combine(project.ProjectDirectory, "Greeter.cs")], codeSourceFiles);
+
+        Assert.False(references.IsEntireProject);
+        Assert.Equal([Path.Combine(project.ProjectDirectory, "Flows", "Child.xaml")], references.Workflows);
+    }
 }

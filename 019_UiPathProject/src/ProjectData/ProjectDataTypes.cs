@@ -14,7 +14,8 @@ namespace UiPath.Project.ProjectData
     {
         Process,
         Library,
-        Tests
+        Tests,
+        LegacyProcess
     }
 
     public enum ProjectProfile

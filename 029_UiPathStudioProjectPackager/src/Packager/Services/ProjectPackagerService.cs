@@ -38,6 +38,7 @@ using UiPath.Studio.Workflow.Shared.Project.ProjectTypes;
 using UiPath.Studio.Workflow.Shared.Utilities;
 using UiPath.WorkflowCompiler.Core.Services;
 using FileSystemExtensions = UiPath.Studio.Shared.FileSystemExtensions;
+using UiPathUtils = UiPath.NuGet.UiPathUtils;
 
 namespace UiPath.Studio.ProjectPackager.Packager.Services;
 
@@ -248,7 +249,7 @@ public sealed class ProjectPackagerService : IStudioProjectPackagerService, IPro
             }
             catch (Exception e)
             {
-                _userMessageService.ShowError(ex: e);
+                _userMessageService.ShowError(exception: e);
                 return new PackResult { Exception = e };
             }
             finally
@@ -382,7 +383,7 @@ public sealed class ProjectPackagerService : IStudioProjectPackagerService, IPro
             if (publishSettings is not ProjectPublishSettings projectPublishSettings)
                 return null;
 
-            _outputLoggerService.Log(new LogEventArgs(strings.ProjectPackagerService_SignAssemblies_Log)
+            _outputLoggerService.Log(new LogEventArgs(strings.ProjectPackagerService_SignAssemblies_Log, UiPath.Models.LogLevel.Info)
                 .WithSource(LogEventSource.UiPathPackager));
 
             progress?.Report(new PackingProgress

@@ -186,4 +186,45 @@ public sealed class PackagerTests : IDisposable
 
         await Assert.ThrowsAsync<UiPath.Studio.Contracts.RecoverableException>(() => session.Execute());
     }
+
+    // The restore job (ProjectPackagerService.RestoreProject) on a copy of tests/data/SampleProcess,
+    // whose one dependency comes from a folder feed; the machine's configured feeds are left out.
+    private async Task<(bool Restored, string Destination)> Restore(string dependencyVersion)
+    {
+        var feed = Directory.CreateDirectory(Path.Combine(_folder, "restore-feed")).FullName;
+        File.Move(MakePackage("Sample.Dependency", dependencyVersion), Path.Combine(feed, $"Sample.Dependency.{dependencyVersion}.nupkg"));
+        var project = Directory.CreateDirectory(Path.Combine(_folder, "SampleProcess")).FullName;
+        foreach (var file in Directory.GetFiles(Path.Combine(AppContext.BaseDirectory, "data", "SampleProcess")))
+        {
+            File.Copy(file, Path.Combine(project, Path.GetFileName(file)));
+        }
+        var destination = Path.Combine(_folder, "restored");
+        var packager = new UiPath.Studio.ProjectPackager.Packager.Services.ProjectPackagerService(null, null,
+            new System.IO.Abstractions.FileSystem(), new UiPath.Project.WorkflowProjectRepository(), null, null, null, null, null, null,
+            new UiPath.NuGet.PackageManager(), null, null, null);
+        var context = new UiPath.Studio.Workflow.Shared.Utilities.PackageRestoreContext(
+            new UiPath.Studio.Workflow.Shared.Utilities.PackageSourceInfo[] { feed }, includeConfiguredSources: false);
+
+        var restored = await packager.RestoreProject(
+            new UiPath.Studio.ProjectPackager.Packager.Services.RestoreCommandArgs(project, destination, context), CancellationToken.None);
+        return (restored, destination);
+    }
+
+    [Fact]
+    public async Task Restore_puts_the_dependency_of_the_sample_project_in_the_destination()
+    {
+        var (restored, destination) = await Restore("1.0.0");
+
+        Assert.True(restored);
+        Assert.Equal(new[] { "sample.dependency.1.0.0.nupkg" }, Directory.GetFiles(destination).Select(f => Path.GetFileName(f).ToLowerInvariant()));
+    }
+
+    [Fact]
+    public async Task Restore_of_a_dependency_no_feed_holds_fails_and_fills_no_destination()
+    {
+        var (restored, destination) = await Restore("2.0.0");
+
+        Assert.False(restored);
+        Assert.False(Directory.Exists(destination));
+    }
 }

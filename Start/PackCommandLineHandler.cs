@@ -53,6 +53,8 @@ public sealed class PackCommandLineHandler : BaseCommandLineHandler<PackArgument
         return Directory.Exists(path) ? Path.Combine(path, "project.json") : path;
     }
 
+    /// <summary>The given sources alone; the machine's configured feeds only when none are given.</summary>
     internal static PackageRestoreContext RestoreContext(IEnumerable<string> sources) =>
-        new(sources?.Select(s => new PackageSourceInfo(Directory.Exists(s) ? Path.GetFullPath(s) : s, null)).ToList());
+        new(sources?.Select(s => new PackageSourceInfo(Directory.Exists(s) ? Path.GetFullPath(s) : s, null)).ToList(),
+            includeConfiguredSources: sources?.Any() != true);
 }

@@ -31,7 +31,7 @@ namespace UiPath.Studio.JitAssemblyCompiler;
 /// <summary>
 /// Registry for dependency injection with the Studio Project
 /// </summary>
-public static class ServiceRegistry
+public static partial class ServiceRegistry
 {
     /// <summary>
     /// Registry for services that require the Studio Project (this might change in the future)

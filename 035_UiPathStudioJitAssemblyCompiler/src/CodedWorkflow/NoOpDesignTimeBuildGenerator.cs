@@ -20,4 +20,10 @@ public class NoOpDesignTimeBuildGenerator : IDesignTimeBuildGenerator, IJitAssem
 
     public IEnumerable<string> GetAssembliesPaths(IWorkflowProject project)
         => Enumerable.Empty<string>();
+
+    public ValueTask<IEnumerable<string>> GetOrCreateDesignTimeBuild(IWorkflowProject project, IProgress<string> progress, CancellationToken ct = default)
+        => ValueTask.FromResult(Enumerable.Empty<string>());
+
+    public ValueTask<IReadOnlyList<UiPath.Studio.Contracts.ErrorSource>> GetDiagnosticsAsync(IWorkflowProject project, IReadOnlyCollection<string> csFilePaths, CancellationToken ct = default)
+        => ValueTask.FromResult<IReadOnlyList<UiPath.Studio.Contracts.ErrorSource>>(Array.Empty<UiPath.Studio.Contracts.ErrorSource>());
 }

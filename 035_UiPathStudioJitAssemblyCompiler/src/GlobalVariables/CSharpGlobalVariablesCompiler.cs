@@ -1,3 +1,4 @@
+using StringTemplate = Antlr4.StringTemplate.Template;
 using System;
 using System.Collections.Generic;
 using System.IO.Abstractions;

@@ -1,11 +1,10 @@
+using StringTemplate = Antlr4.StringTemplate.Template;
 using System;
 using System.Collections.Generic;
 using System.IO.Abstractions;
 using System.Linq;
 using System.Reflection;
 using System.Text;
-using UiPath.Studio.Activities.Api.Presentation;
-using UiPath.Studio.Analytics.Contracts.Events;
 using UiPath.Studio.Analytics.Contracts;
 using UiPath.Studio.JitAssemblyCompiler.AssemblyManagement.Interfaces;
 using UiPath.Studio.JitAssemblyCompiler.GlobalVariables.Interfaces;
@@ -13,9 +12,6 @@ using UiPath.Studio.Shared.Assemblies;
 using UiPath.Studio.Shared.Converters;
 using UiPath.Shared;
 using UiPath.Studio.Shared.Utilities;
-using UiPath.Studio.Core.Entities.ViewModels.CodedWorkflows;
-using UiPath.Exceptions;
-using UiPath.Studio.Constants;
 
 using UiPath.Project;
 using Microsoft.CodeAnalysis.VisualBasic;

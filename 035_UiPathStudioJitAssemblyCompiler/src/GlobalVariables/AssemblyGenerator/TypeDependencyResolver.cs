@@ -7,8 +7,6 @@ using Microsoft.CodeAnalysis;
 using Microsoft.CodeAnalysis.CSharp;
 using Microsoft.CodeAnalysis.VisualBasic;
 using UiPath.Shared;
-using UiPath.Shared.Activities;
-using UiPath.Studio.Constants;
 using UiPath.Studio.Contracts;
 using UiPath.Studio.Contracts.Wrappers;
 using UiPath.Studio.JitAssemblyCompiler.GlobalVariables.Interfaces;

@@ -12,11 +12,11 @@ namespace UiPath.Studio.JitAssemblyCompiler.GlobalVariables.Interfaces;
 
 public interface IGlobalVariablesGenerator
 {
-    (string FullPath, IEnumerable<GlobalVariableDefinition> Value) GetProjectGlobalVariables(string projectDirectory);
+    (string AssemblyPath, IEnumerable<GlobalVariableDefinition> Variables) GetProjectGlobalVariables(string projectDirectory);
 
-    Task<(Assembly Value, Dictionary<string, System.Type>)> GenerateGlobalVariablesAssembly(string projectDirectory,
+    Task<(Assembly GeneratedAssembly, Dictionary<string, System.Type> varTypes)> GenerateGlobalVariablesAssembly(string projectDirectory,
         ExpressionLanguage expressionLanguage);
 
-    Task<(Assembly Value, Dictionary<string, System.Type>)> GenerateGlobalVariablesAssembly(string projectDirectory,
+    Task<(Assembly GeneratedAssembly, Dictionary<string, System.Type> varTypes)> GenerateGlobalVariablesAssembly(string projectDirectory,
         ExpressionLanguage expressionLanguage, IEnumerable<GlobalVariableDefinition> variables);
 }

@@ -25,7 +25,7 @@ namespace UiPath.Studio.Contracts.Project
 
     public static class ProjectWrapperDataExtensions
     {
-        public static bool HasGlobalVariablesSupport(OutputType outputType, TargetFramework targetFramework)
+        public static bool HasGlobalVariablesSupport(this OutputType outputType, TargetFramework targetFramework)
         {
             return outputType != OutputType.Library && targetFramework != TargetFramework.Legacy;
         }

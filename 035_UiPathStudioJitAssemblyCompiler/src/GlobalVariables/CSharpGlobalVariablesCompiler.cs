@@ -208,7 +208,7 @@ namespace GlobalConstantsNamespace
             var references = GetMetadataReferences(dependencies);
             var options = new CSharpCompilationOptions(OutputKind.DynamicallyLinkedLibrary,
                 optimizationLevel: OptimizationLevel.Release,
-                metadataReferenceResolver: LoadContext.ExternalMetadataReferenceResolver.Default);
+                metadataReferenceResolver: UiPath.Studio.CodedWorkflow.Shared.Services.LoadContext.ExternalMetadataReferenceResolver.Default);
             return CSharpCompilation.Create(assemblyName, syntaxTrees, references).WithOptions(options);
         }
     }

@@ -118,7 +118,7 @@ namespace UiPath.Studio.JitAssemblyCompiler.GlobalVariables
                 null,
                 default(System.Collections.Immutable.ImmutableArray<System.Byte>),
                 default(System.Boolean?),
-                default(Platform),
+                default(Microsoft.CodeAnalysis.Platform),
                 ReportDiagnostic.Default,
                 null,
                 true,

@@ -8,8 +8,12 @@ using UiPath.Activities.Contracts.CodeAnalysis;
 
 namespace UiPath.Studio.Workflow.CodeAnalysis
 {
-    public sealed class VisualBasicExpressionTokenizer : IExpressionTokenizer
+    public sealed class VisualBasicExpressionTokenizer : ExpressionTokenizerBase
     {
+        public VisualBasicExpressionTokenizer() : base(StringComparer.OrdinalIgnoreCase)
+        {
+        }
+
         /// <summary>
         /// The expression parsed as the value of a declaration, so it parses as an expression.
         /// </summary>
@@ -19,42 +23,20 @@ namespace UiPath.Studio.Workflow.CodeAnalysis
             return tree.GetRoot().DescendantNodes().OfType<EqualsValueSyntax>().First();
         }
 
-        public IReadOnlyList<FlatExpressionToken> GetIdentifierAndLiteralList(string expression, IEnumerable<string> ignoredIdentifiers = null)
+        protected override SyntaxNode ParseExpression(string expression) => GetFirstEquality(expression).Value;
+
+        protected override TokenType GetTokenType(SyntaxToken token) => token.Kind() switch
         {
-            if (string.IsNullOrWhiteSpace(expression))
-            {
-                return Array.Empty<FlatExpressionToken>();
-            }
+            SyntaxKind.IdentifierToken => TokenType.Identifier,
+            SyntaxKind.StringLiteralToken or SyntaxKind.IntegerLiteralToken or SyntaxKind.FloatingLiteralToken
+                or SyntaxKind.DecimalLiteralToken or SyntaxKind.CharacterLiteralToken or SyntaxKind.DateLiteralToken
+                or SyntaxKind.TrueKeyword or SyntaxKind.FalseKeyword or SyntaxKind.NothingKeyword => TokenType.Literal,
+            _ => TokenType.Unknown
+        };
 
-            var ignored = new HashSet<string>(ignoredIdentifiers ?? Enumerable.Empty<string>(), StringComparer.OrdinalIgnoreCase);
-            var tokens = new List<FlatExpressionToken>();
-            foreach (var token in GetFirstEquality(expression).Value.DescendantTokens())
-            {
-                var type = token.Kind() switch
-                {
-                    SyntaxKind.IdentifierToken => TokenType.Identifier,
-                    SyntaxKind.StringLiteralToken or SyntaxKind.IntegerLiteralToken or SyntaxKind.FloatingLiteralToken
-                        or SyntaxKind.DecimalLiteralToken or SyntaxKind.CharacterLiteralToken or SyntaxKind.DateLiteralToken
-                        or SyntaxKind.TrueKeyword or SyntaxKind.FalseKeyword or SyntaxKind.NothingKeyword => TokenType.Literal,
-                    _ => TokenType.Unknown
-                };
-                if (type == TokenType.Unknown || type == TokenType.Identifier && ignored.Contains(token.ValueText))
-                {
-                    continue;
-                }
+        protected override bool IsArgumentList(SyntaxNode node) => node is ArgumentListSyntax;
 
-                tokens.Add(new FlatExpressionToken
-                {
-                    Type = type,
-                    StringRepresentation = type == TokenType.Identifier ? token.ValueText : token.Text,
-                    DepthLevel = token.Parent?.AncestorsAndSelf().OfType<ArgumentListSyntax>().Count() ?? 0
-                });
-            }
-
-            return tokens;
-        }
-
-        public IReadOnlyList<string> GetCollectionInitializersList(string expression)
+        public override IReadOnlyList<string> GetCollectionInitializersList(string expression)
         {
             if (string.IsNullOrWhiteSpace(expression))
             {

@@ -1,3 +1,4 @@
+using StringTemplate = Antlr4.StringTemplate.Template;
 using System;
 using System.Collections.Generic;
 using System.IO.Abstractions;
@@ -207,7 +208,7 @@ namespace GlobalConstantsNamespace
             var references = GetMetadataReferences(dependencies);
             var options = new CSharpCompilationOptions(OutputKind.DynamicallyLinkedLibrary,
                 optimizationLevel: OptimizationLevel.Release,
-                metadataReferenceResolver: LoadContext.ExternalMetadataReferenceResolver.Default);
+                metadataReferenceResolver: UiPath.Studio.CodedWorkflow.Shared.Services.LoadContext.ExternalMetadataReferenceResolver.Default);
             return CSharpCompilation.Create(assemblyName, syntaxTrees, references).WithOptions(options);
         }
     }

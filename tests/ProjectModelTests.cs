@@ -351,4 +351,70 @@ public class ProjectModelTests
             generator.GetObjectReferenceSyntax([new("app-1", "Web Shop", "App", null, null, null), new("ver-1", "1.0.0", "AppVersion", null, null, null),
                 new("scr-1", "Login", "Screen", null, null, null), new("el-1", "1st field", "Element", null, null, null)], "Shop"));
     }
+
+    [Fact]
+    public void SettingsAreReadPerConfigurationSkippingUnreadableFiles()
+    {
+        var folder = NewFolder("Settings");
+        var release = Path.Combine(folder, ".settings", "Release");
+        Directory.CreateDirectory(release);
+        File.WriteAllText(Path.Combine(release, "Web.json"), """{ "Url": "\"https://shop\"", "Retries": "3" }""");
+        File.WriteAllText(Path.Combine(release, "Mail.json"), """{ "Sender": "\"bot\"" }""");
+        File.WriteAllText(Path.Combine(release, "Broken.json"), "{ not json");
+        var reader = new Project.ProjectSettings.SettingsReader(new FileSystemService());
+
+        reader.Load(folder);
+
+        var values = reader.GetConfiguration(Project.ProjectConfiguration.Release);
+        Assert.Equal("\"https://shop\"", values.GetValue("Url"));
+        Assert.Equal(new[] { "Mail.json", "Web.json" }, values.EnumerateFiles().Select(f => f.FileName));
+        Assert.Equal(new[] { "Retries", "Url" }, values.EnumerateFiles().Last().GetValues().Keys.Order());
+        Assert.Empty(reader.GetConfiguration(Project.ProjectConfiguration.Debug).EnumerateFiles());
+        Assert.False(reader.CanLoad(folder, Project.ProjectConfiguration.Debug));
+    }
+
+    [Fact]
+    public async Task WorkflowRunnerGetsATypedMethodPerWorkflow()
+    {
+        var folder = NewFolder("Runner");
+        Directory.CreateDirectory(folder);
+        File.WriteAllText(Path.Combine(folder, "project.json"), """{ "name": "Runner", "schemaVersion": "4.0", "main": "Main.xaml", "expressionLanguage": "CSharp" }""");
+        File.Copy(Path.Combine("data", "SampleSequence.xaml"), Path.Combine(folder, "Main.xaml"));
+        File.WriteAllText(Path.Combine(folder, "Process.cs"), "public class Process { }");
+
+        var response = await CodeGenerators().GenerateCodeAsync(CodeGenerationType.ExtensionRunWorkflowFile, new GenerateCodeOptions(folder, "Runner"));
+
+        Assert.True(response.Success, response.FailedReason);
+        Assert.Contains("public (System.Collections.Generic.List<string> out_Items, ", response.Code);
+        Assert.Contains(" Main(string in_Name, int in_Count, ", response.Code);
+        Assert.Contains("RunWorkflow(@\"Main.xaml\", new Dictionary<string, object> { { \"in_Name\", in_Name }, { \"in_Count\", in_Count }", response.Code);
+        Assert.True(File.Exists(Path.Combine(folder, ".local", ".codedworkflows", "WorkflowRunnerService.cs")));
+    }
+
+    [Fact]
+    public void DesignTimeBuildSeesDeclarationsOnly()
+    {
+        var folder = NewFolder("Design");
+        Directory.CreateDirectory(folder);
+        var file = Path.Combine(folder, "Process.cs");
+        File.WriteAllText(file, "public class Process { public int Execute() { return 1; } }");
+        var serviceLocator = Studio.App.ServiceLocator.ServiceLocator.New();
+        serviceLocator.RegisterType<System.IO.Abstractions.IFileSystem, System.IO.Abstractions.FileSystem>();
+        ServiceRegistry.Register(serviceLocator, isStandalone: true);
+        var builder = serviceLocator.ResolveType<Studio.CodedWorkflow.Shared.Services.Jit.IDesignTimeCodeBuilderService>();
+
+        var process = builder.GetSyntaxTrees(folder, "Design").syntaxTrees.Single(t => t.Path == file).SyntaxTree.ToString();
+        Assert.Contains("throw new System.NotImplementedException()", process);
+        Assert.DoesNotContain("return 1", process);
+
+        int? Rebuilt(string code)
+        {
+            File.WriteAllText(file, code);
+            builder.MarkDirty(folder, file);
+            return builder.GetSyntaxTrees(folder, "Design").cacheVersion;
+        }
+        var hash = Rebuilt("public class Process { public int Execute() { return 2; } }");
+        Assert.Equal(hash, Rebuilt("public class Process { public int Execute() { return 3; } }"));
+        Assert.NotEqual(hash, Rebuilt("public class Process { public string Execute() { return null; } }"));
+    }
 }

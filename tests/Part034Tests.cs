@@ -395,4 +395,45 @@ public class Part034Tests
         Assert.Equal("Edge", shown.Single().Parameters[DriverExtensionsMessage.ParameterName_BrowserName]);
         Assert.Contains("reply {\"result\":\"OK\"}", File.ReadAllLines(Path.Combine(common, "SetupExtensions.log")));
     }
+
+    [Fact]
+    public async Task File_system_enumerator_lists_visible_files_and_reports_new_and_deleted_ones()
+    {
+        var root = Directory.CreateTempSubdirectory().FullName;
+        Directory.CreateDirectory(Path.Combine(root, "sub"));
+        Directory.CreateDirectory(Path.Combine(root, ".git"));
+        foreach (var file in new[] { "Main.xaml", "~Main.xaml", "sub/Code.cs", ".git/config" })
+            File.WriteAllText(Path.Combine(root, file), "");
+        using var enumerator = new UiPath.Studio.App.FileSystem.FileSystemBackgroundEnumerator(new FileSystem());
+        enumerator.Setup(root);
+        await enumerator.Refresh();
+        Assert.Equal(new[] { Path.Combine(root, "Main.xaml"), Path.Combine(root, "sub", "Code.cs") }, enumerator.GetAllCachedVisibleFilesPaths().Order());
+
+        UiPath.Studio.App.FileSystem.FilesChangedEventArgs changed = null;
+        enumerator.FilesChanged += (_, args) => Task.FromResult(changed = args);
+        File.WriteAllText(Path.Combine(root, "sub", "New.xaml"), "");
+        File.Delete(Path.Combine(root, "Main.xaml"));
+        await enumerator.Refresh();
+        Assert.Equal(new[] { Path.Combine(root, "sub", "New.xaml") }, changed.NewFiles);
+        Assert.Equal(new[] { Path.Combine(root, "Main.xaml") }, changed.DeletedFiles);
+    }
+
+    [Fact]
+    public void Help_urls_carry_the_documentation_language_and_version()
+    {
+        var culture = System.Globalization.CultureInfo.CurrentUICulture;
+        System.Globalization.CultureInfo.CurrentUICulture = new System.Globalization.CultureInfo("fr-FR");
+        try
+        {
+            var urls = new UiPath.Studio.App.URL.DevelopmentUrlService(new AppLauncherService(new FileSystem(), new ProcessService(p => new ProcessWrapper(p))));
+            Assert.Equal("https://docs.uipath.com/fr/studio/standalone/2024.10/user-guide/st-nmg-001", urls.GetRulesHelpUrl(new Version(24, 10), "ST-NMG-001"));
+            Assert.Equal("https://docs.uipath.com/fr/studiox/standalone/2023.4/user-guide/stx-dbp-020", urls.GetRulesHelpUrl(new Version(23, 4), "STX-DBP-020"));
+            Assert.Null(urls.GetRulesHelpUrl(new Version(24, 10), "MY-RULE-1"));
+            Assert.Equal("https://docs.uipath.com/activities/lang-fr/docs/click-image", urls.GetActivityHelpUrl("Click Image"));
+        }
+        finally
+        {
+            System.Globalization.CultureInfo.CurrentUICulture = culture;
+        }
+    }
 }

@@ -1,5 +1,7 @@
 using System.IO.Abstractions;
 using UiPath.Project;
+using UiPath.Shared;
+using UiPath.Shared.Extensions;
 using UiPath.Studio.ActivitiesInformation;
 using UiPath.Studio.Contracts.Utils;
 using UiPath.Studio.Workflow.Shared.Contracts;
@@ -29,7 +31,7 @@ public sealed class UpdateArgumentsOnPackBehavior
         project.EntryPoints?.ForEach(entryPoint => entryPoint.SetArguments(null));
     }
 
-    public async Task UpdateEntryPointsArguments(IWorkflowProject project, IEnumerable<string>? assemblyPaths)
+    public async Task UpdateEntryPointsArguments(IWorkflowProject project, IEnumerable<string>? assemblyPaths = null)
     {
         if (project?.EntryPoints == null)
             return;

@@ -268,6 +268,22 @@ public sealed class Part006Tests : IDisposable
     }
 
     [Fact]
+    public async Task RobotStudioOperations_report_the_robot_online_once_connected_and_never_licensed()
+    {
+        await using var robot = new RobotServiceServer.RobotService();
+        robot.Start();
+        var studio = StudioOperationsProxyFactory.Create();
+        var cloud = new CloudOperationsService(studio);
+
+        Assert.False(await cloud.IsCloudConnected());
+        Assert.True((await studio.GetRobotInfo(new StudioAgentMessage())).Offline);
+
+        Assert.True(await SettingsProxyFactory.Create().ConnectToServer(new ConnectToServerParameters("http://127.0.0.1:5125/acme/DefaultTenant", "machine-key")));
+        Assert.True(await cloud.IsCloudConnected());
+        await Assert.ThrowsAsync<RemoteException>(() => studio.GetRobotInfo(new StudioAgentMessage()));
+    }
+
+    [Fact]
     public async Task RobotUserOperations_sign_in_and_hand_the_cloud_clients_the_user_token()
     {
         var (cloud, _, _) = Cloud();

@@ -1,5 +1,6 @@
 // Stand-in for the robot's user service as the proxies of part 014 reach it: the robot's settings
-// (ISettingsOperations) and the user's sign-in (IUserOperations), served on the current user's
+// (ISettingsOperations), the user's sign-in (IUserOperations) and the robot's state for Studio
+// (IStudioOperations: offline until connected, never licensed), served on the current user's
 // robot pipe with the robot's own server helper (Communication.CreateIpcServer). It holds the
 // user host's instance mutex, so clients find the service running and start no program. The
 // orchestration server it connects to and the cloud resources and tokens it hands out are set by
@@ -11,7 +12,7 @@ using UiPath.Service.Api;
 
 namespace RobotServiceServer;
 
-public sealed class RobotService : ISettingsOperations, IUserOperations, IAsyncDisposable
+public sealed class RobotService : ISettingsOperations, IUserOperations, IStudioOperations, IAsyncDisposable
 {
     private readonly SingleAppInstance _instance = new(RobotDeployment.RobotUserHostInstanceName);
     private readonly ConcurrentDictionary<IClient, bool> _subscribers = new();
@@ -30,6 +31,7 @@ public sealed class RobotService : ISettingsOperations, IUserOperations, IAsyncD
         {
             { typeof(ISettingsOperations), this },
             { typeof(IUserOperations), this },
+            { typeof(IStudioOperations), this },
         });
         _server.Start();
     }
@@ -119,6 +121,28 @@ public sealed class RobotService : ISettingsOperations, IUserOperations, IAsyncD
     public Task<UiPath.Proxy.UserProxySettings> GetProxyBasicAuthenticationInfo() => throw new NotSupportedException("not part of this stand-in");
     public Task<bool> SetProxyBasicAuthenticationInfo(UiPath.Proxy.UserProxySettings parameters) => throw new NotSupportedException("not part of this stand-in");
     public Task<OrchestratorAuthInfo> GetOrchestratorAuthInfo(CancellationToken ct = default) => throw new NotSupportedException("not part of this stand-in");
+
+    // Studio operations: the robot as Studio sees it. Offline until connected to a server; this robot
+    // holds no licence, so its info then carries the licence error that GetRobotInfo raises.
+    public Task<RobotInfo> GetRobotInfoCore(StudioAgentMessage message, CancellationToken ct = default) =>
+        Task.FromResult(_orchestratorUrl == null ? new RobotInfo { Offline = true } : new RobotInfo
+        {
+            RobotType = RobotType.Development,
+            LicenseException = new Error("this robot holds no licence", null, typeof(UnauthorizedAccessException).FullName, null)
+        });
+
+    public Task<string> GetRobotVersion() => Task.FromResult(typeof(RobotService).Assembly.GetName().Version!.ToString());
+    public Task<string> GetResourceUrl(GetResourceUrlStudioArgs args, CancellationToken ct = default) => GetResourceUrl(new GetResourceUrlArgs(args.Scope), ct);
+    public Task<string> GetAccessToken(GetAccessTokenStudioArgs args, CancellationToken ct = default) => GetAccessToken(new GetAccessTokenArgs { Scope = args.Scope }, ct);
+    public Task<RunJobResult> RunJob(RunJobArgs args) => throw new NotSupportedException("jobs are not part of this stand-in");
+    public Task StopJob(Guid jobId) => throw new NotSupportedException("jobs are not part of this stand-in");
+    public Task RemovePersistenceFile(Guid persistenceId) => throw new NotSupportedException("jobs are not part of this stand-in");
+    public Task<IReadOnlyCollection<NuGetFeed>> GetFeeds(StudioAgentMessage args) => throw new NotSupportedException("not part of this stand-in");
+    public Task<SignalRConnectionSettings> GetSignalRConnectionSettings(StudioAgentMessage args, CancellationToken ct = default) => throw new NotSupportedException("not part of this stand-in");
+    public Task<PublishedProcess> GetProcessForCommandLine(GetProcessForCommandLineArgs args) => throw new NotSupportedException("not part of this stand-in");
+    public Task<bool> InstallProcessFromCommandLine(InstallProcessFromCommandLineArgs args) => throw new NotSupportedException("not part of this stand-in");
+    public Task<bool> ConnectToAttendedService() => throw new NotSupportedException("not part of this stand-in");
+    public Task<CleanNuGetCacheResult> CleanNuGetCache(int period, bool allowUnsafe = false, CancellationToken ct = default, Message message = null) => throw new NotSupportedException("not part of this stand-in");
 
     private UserInfoWrapper CurrentUser() => _user is { } user ? new UserInfoWrapper(UserInfoState.Signedin, user) : new UserInfoWrapper(UserInfoState.SignedOut);
 

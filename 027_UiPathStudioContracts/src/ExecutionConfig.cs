@@ -1,4 +1,4 @@
-using UiPath.Service.Api.Service.Models.FlowControl;
+using UiPath.Executor.Debugger.Api.Models.FlowControl;
 using System;
 using System.Threading.Tasks;
 

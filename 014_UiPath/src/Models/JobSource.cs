@@ -10,5 +10,6 @@ public enum JobSource
     StudioPro,
     Orchestrator,
     Apps,
-    RobotNetAPI
+    RobotNetAPI,
+    StudioBusiness
 }

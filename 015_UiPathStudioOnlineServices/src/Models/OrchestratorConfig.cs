@@ -1,5 +1,4 @@
 using System.Runtime.Serialization;
-using UiPath.Studio.Contracts.Resources;
 
 namespace UiPath.Studio.OnlineServices.Models;
 

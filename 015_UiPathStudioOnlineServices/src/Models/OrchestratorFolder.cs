@@ -1,5 +1,4 @@
 using UiPath.Studio.Contracts.Publish;
-using UiPath.Studio.Contracts.Resources;
 
 namespace UiPath.Studio.OnlineServices.Models;
 

@@ -15,7 +15,7 @@ namespace UiPath.Studio.Contracts.Project
         public static string GetIconKey(OutputType projectType, ExpressionLanguage expressionLanguage) =>
             projectType switch
             {
-                OutputType.Workflow => expressionLanguage == ExpressionLanguage.VisualBasic
+                OutputType.Process => expressionLanguage == ExpressionLanguage.VisualBasic
                     ? CustomVBProjectTemplateIconKey
                     : CustomCSharpProjectTemplateIconKey,
                 OutputType.Library => expressionLanguage == ExpressionLanguage.VisualBasic

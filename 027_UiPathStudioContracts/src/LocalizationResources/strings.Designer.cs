@@ -73,6 +73,33 @@ namespace UiPath.Studio.Contracts.LocalizationResources {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to {0}{1}{2}.
+        /// </summary>
+        public static string DisplayName_FormatString {
+            get {
+                return ResourceManager.GetString("DisplayName_FormatString", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to *.
+        /// </summary>
+        public static string IsDirty_String {
+            get {
+                return ResourceManager.GetString("IsDirty_String", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to  (Read-Only).
+        /// </summary>
+        public static string ReadOnly_String {
+            get {
+                return ResourceManager.GetString("ReadOnly_String", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to Open containing folder.
         /// </summary>
         public static string Entities_Attachment {

@@ -78,6 +78,10 @@ namespace UiPath.Studio.Shared.DashboardControls
             set => SetIfChanged(value, ref _mask);
         }
 
+        public Func<Task<bool>> CommitContextAsync { get; set; }
+
+        public int Priority { get; set; }
+
         public bool IsEnabled
         {
             get => _isEnabled;

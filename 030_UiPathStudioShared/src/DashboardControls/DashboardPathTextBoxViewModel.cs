@@ -84,6 +84,10 @@ namespace UiPath.Studio.Shared.DashboardControls
             set => SetIfChanged(value, ref _dialogTitle);
         }
 
+        public Func<Task<bool>> CommitContextAsync { get; set; }
+
+        public int Priority { get; set; }
+
         public bool IsEnabled
         {
             get => _isEnabled;

@@ -22,6 +22,10 @@ namespace UiPath.Studio.Shared.DashboardControls
         {
         }
 
+        public Func<Task<bool>> CommitContextAsync { get; set; }
+
+        public int Priority { get; set; }
+
         public bool IsEnabled
         {
             get => _isEnabled;

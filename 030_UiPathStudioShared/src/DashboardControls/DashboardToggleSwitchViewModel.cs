@@ -53,6 +53,10 @@ namespace UiPath.Studio.Shared.DashboardControls
             set => SetIfChanged(value, ref _isVisible);
         }
 
+        public Func<Task<bool>> CommitContextAsync { get; set; }
+
+        public int Priority { get; set; }
+
         public bool IsEnabled
         {
             get => _isEnabled;

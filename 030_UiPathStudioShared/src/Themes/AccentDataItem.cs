@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Media;
 using ActiproSoftware.Windows.Themes;
-using UiPath.Studio.Shared.Settings.Local;
 
 namespace UiPath.Studio.Shared.Themes
 {

@@ -24,7 +24,7 @@ public static class FileSystemExtensions
         fileInfo.Attributes &= ~flag;
     }
 
-    public static void DeleteWithReadOnlyContent(this DirectoryInfoBase directory)
+    public static void DeleteWithReadOnlyContent(this IDirectoryInfo directory)
     {
         ClearFlagRecursively(directory, FileAttributes.ReadOnly);
         directory.Delete(true);

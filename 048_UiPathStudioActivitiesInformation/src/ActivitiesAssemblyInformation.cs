@@ -16,5 +16,11 @@ namespace UiPath.Studio.ActivitiesInformation
         public string DesignerRegistrationType { get; set; }
 
         public ActivityPackageBindings BindingDefinition { get; set; }
+
+        /// <summary>Name of the resource manager of the activities' texts (older metadata, one name).</summary>
+        public string ResourceManagerName { get; set; }
+
+        /// <summary>Names of the resource managers of the activities' texts; when absent, ResourceManagerName is read.</summary>
+        public string[] ResourceManagerNames { get; set; }
     }
 }

@@ -38,11 +38,6 @@ namespace UiPath.Studio.Activities.Api.Analyzer.Rules
         public IInspectionObject Dependency { get; set; }
     }
 
-    /// <summary>An entry of collected metadata.</summary>
-    public interface IMetadataEntry
-    {
-    }
-
     /// <summary>A value of a used application, as written or as an expression.</summary>
     public class UseAplicationResource
     {

@@ -1,6 +1,5 @@
 using UiPath.Studio.Analytics;
 using System.Linq;
-using UiPath.Studio.Analytics.BusinessObjects;
 
 namespace UiPath.Studio.Workflow.Shared.Analytics;
 

@@ -5,7 +5,6 @@ using UiPath.Activities.Contracts;
 using UiPath.Project;
 using UiPath.Project.ProjectData.Metadata;
 using UiPath.Shared.Extensions;
-using UiPath.Studio.Analytics.Constants;
 using UiPath.Studio.Activities.Api;
 using UiPath.Studio.Contracts;
 using UiPath.Studio.Contracts.Packaging;

@@ -10,13 +10,13 @@ namespace UiPath.Studio.Workflow.Shared.DataVariation
         /// <summary>
         /// Test version for temporary feed
         /// </summary>
-        private static readonly NuGet.Versioning.SemanticVersion MinVersionForTestDataQueuesAlpha = new NuGet.Versioning.SemanticVersion(22, 6, 0, "alpha");
+        private static readonly global::NuGet.Versioning.SemanticVersion MinVersionForTestDataQueuesAlpha = new global::NuGet.Versioning.SemanticVersion(22, 6, 0, "alpha");
 
-        private static readonly NuGet.Versioning.SemanticVersion MinVersionForTestDataQueues = new NuGet.Versioning.SemanticVersion(22, 7, 0);
+        private static readonly global::NuGet.Versioning.SemanticVersion MinVersionForTestDataQueues = new global::NuGet.Versioning.SemanticVersion(22, 7, 0);
 
-        private static readonly NuGet.Versioning.SemanticVersion MinVersionForEntities = new NuGet.Versioning.SemanticVersion(22, 4, 0);
+        private static readonly global::NuGet.Versioning.SemanticVersion MinVersionForEntities = new global::NuGet.Versioning.SemanticVersion(22, 4, 0);
 
-        private static readonly NuGet.Versioning.SemanticVersion MinVersionForAutoGenerate = new NuGet.Versioning.SemanticVersion(22, 8, 2, "preview");
+        private static readonly global::NuGet.Versioning.SemanticVersion MinVersionForAutoGenerate = new global::NuGet.Versioning.SemanticVersion(22, 8, 2, "preview");
 
         public static Package MinimumRequirementPackageTestDataQueue => new Package(TestingActivitiesPackageName, MinVersionForTestDataQueues.ToString());
         public static Package MinimumRequirementPackageTestDataQueueAlpha => new Package(TestingActivitiesPackageName, MinVersionForTestDataQueuesAlpha.ToString());

@@ -3,7 +3,6 @@ using System.Data;
 using System.Threading.Tasks;
 using UiPath.Project;
 using UiPath.Studio.Contracts;
-using UiPath.Studio.Plugin.Workflow.Contracts.Testing.DataVariation;
 using UiPath.Studio.Plugin.Workflow.Contracts.WorkflowHandling;
 using UiPath.Studio.Plugin.Workflow.Contracts.Project.ProjectItems;
 using UiPath.Studio.Plugin.Workflow.Testing.DataVariation;

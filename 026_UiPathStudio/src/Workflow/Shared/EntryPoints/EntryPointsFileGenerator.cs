@@ -9,7 +9,6 @@ using UiPath.Project;
 using UiPath.Project.ProjectData;
 using UiPath.Shared;
 using UiPath.StudioCommon.Expressions;
-using UiPath.StudioCommon.SapIntegration;
 using UiPath.StudioWeb.StudioCommon.EntryPoints;
 using UiPath.StudioWeb.StudioCommon.SapIntegration;
 using ExpressionLanguage = UiPath.Project.ExpressionLanguage;

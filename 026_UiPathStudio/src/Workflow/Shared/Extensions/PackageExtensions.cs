@@ -6,7 +6,6 @@
 using NuGet.Versioning;
 
 using UiPath.NuGet;
-using UiPath.NuGet.Protocol;
 using UiPath.Project.ProjectData;
 using UiPath.Studio.Contracts;
 using UiPath.Studio.Contracts.Packaging;

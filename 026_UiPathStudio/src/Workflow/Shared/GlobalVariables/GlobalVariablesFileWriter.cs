@@ -3,8 +3,8 @@ using System.Collections.Generic;
 using System.IO.Abstractions;
 using System.Threading.Tasks;
 using UiPath.Shared;
-using UiPath.Studio.Project.Contracts.FileSystemIpc;
 using UiPath.Studio.Shared;
+using UiPath.Studio.Contracts.FileSystem;
 
 namespace UiPath.Studio.Workflow.Shared.GlobalVariables
 {

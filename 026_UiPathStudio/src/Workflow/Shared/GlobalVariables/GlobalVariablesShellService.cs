@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.IO.Abstractions;
 using UiPath.Shared;
 using UiPath.Studio.Contracts;
-using UiPath.Studio.Plugin.Workflow.Contracts.GlobalVariables;
 using UiPath.Studio.Workflow.Shared.Extensions;
 
 namespace UiPath.Studio.Workflow.Shared.GlobalVariables

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UiPath.Studio.Contracts;
-using UiPath.Studio.Plugin.Workflow.Contracts.JitCustomTypes;
 
 namespace UiPath.Studio.Workflow.Shared.JitCustomTypes
 {

@@ -13,3 +13,11 @@ public interface IWorkflowGeneratorRepositoryService
     bool HasSetup(DataVariationType dataVariationType);
     IDataWorkflowGenerator Get(DataVariationType dataVariationType);
 }
+
+public interface IEntitiesDataWorkflowGenerator : IDataWorkflowGenerator
+{
+}
+
+public interface ITestDataQueueWorkflowGenerator : IDataWorkflowGenerator
+{
+}

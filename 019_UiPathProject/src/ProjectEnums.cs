@@ -13,7 +13,11 @@ namespace UiPath.Project
         [LocalizedDescription(nameof(LocalizationResources.strings.ProjectVersion_Semantic), typeof(LocalizationResources.strings))]
         Semantic,
         [LocalizedDescription(nameof(LocalizationResources.strings.ProjectVersion_SemanticWithTimestamp), typeof(LocalizationResources.strings))]
-        SemanticWithTimestamp
+        SemanticWithTimestamp,
+        /// <summary>
+        /// The patch number goes up by one on each publish (test projects).
+        /// </summary>
+        AutoPatch
     }
 
     public enum ProjectVersionUpdateType

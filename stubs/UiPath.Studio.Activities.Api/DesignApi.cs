@@ -19,4 +19,9 @@ namespace UiPath.Studio.Activities.Api
     {
         void Initialize(IAnalyzerConfigurationService workflowAnalyzerConfigService);
     }
+
+    /// <summary>An activity package's factory of activity instances; the IDE finds its implementations by reflection.</summary>
+    public interface IActivityFactory
+    {
+    }
 }

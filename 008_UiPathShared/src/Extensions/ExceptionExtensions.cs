@@ -18,6 +18,17 @@ namespace UiPath.Shared
         }
 
         /// <summary>
+        /// As Trace, written as a warning: for a failure the caller goes on past.
+        /// </summary>
+        public static string TraceAsWarning(this Exception exception, string label = null)
+        {
+            var prefix = string.IsNullOrWhiteSpace(label) ? string.Empty : label + ": ";
+            var message = $"{prefix}{exception}, HResult {exception.HResult}";
+            System.Diagnostics.Trace.TraceWarning(message);
+            return message;
+        }
+
+        /// <summary>
         /// As Trace, followed by the stack of the caller: for an exception that was made but never
         /// thrown, which carries no stack trace of its own.
         /// </summary>

@@ -5,8 +5,8 @@ using System.Threading.Tasks;
 namespace UiPath.Studio.Contracts.Metadata
 {
   public enum AnalyzerMetadataType {
-    Generic,
-    UseApplication
+    None,
+    Application
   }
 
   public interface IMetadataService

@@ -35,7 +35,8 @@ namespace UiPath.Studio.Workflow.Shared.EntryPoints
 
         public async Task<string> GenerateContent(ICollection<EntryPoint> entryPoints, ExpressionLanguage expressionLanguage)
         {
-            var literalConverter = StringLiteralConverterFactory.ForLanguage(expressionLanguage);
+            var language = (UiPath.StudioCommon.Expressions.ExpressionLanguage)expressionLanguage;
+            var literalConverter = StringLiteralConverterFactory.ForLanguage(language);
 
             var uiAutomation = new UiPathAutomation(
                 entryPoints.OrderBy(e => e.FilePath).Select(e =>
@@ -43,7 +44,7 @@ namespace UiPath.Studio.Workflow.Shared.EntryPoints
                         e.FilePath,
                         "process",
                         CreateArgumentsFromWorkflow(e, literalConverter))).ToList(),
-                expressionLanguage);
+                language);
 
             return JsonSerializer.Serialize(
                 EntryPointsSchemaGenerator.GenerateSchema(uiAutomation),

@@ -95,7 +95,7 @@ namespace UiPath.Studio.ProjectCleanup
         {
             return new[]
             {
-                typeof(IWorkflowRuntime).Assembly, typeof(Project).Assembly
+                typeof(IWorkflowRuntime).Assembly, typeof(UiPath.Constants.Project).Assembly
             };
         }
 

@@ -58,7 +58,7 @@ namespace UiPath.Studio.Workflow.Shared.EntryPoints
             foreach (var workflowArgument in entryPoint.Output)
             {
                 argumentByName.Add(workflowArgument.Name, new UiPathAutomationArgument(workflowArgument.Name,
-                    workflowArgument.Type.GetTypeSafe(), System.Activities.ArgumentDirection.Out, false, argumentTooltip: workflowArgument.Tooltip));
+                    workflowArgument.Type.GetTypeSafe(), System.Activities.ArgumentDirection.Out, false, Description: workflowArgument.Tooltip));
             }
 
             foreach (var inputArgument in entryPoint.Input)
@@ -74,12 +74,12 @@ namespace UiPath.Studio.Workflow.Shared.EntryPoints
                 if (argumentByName.ContainsKey(inputArgument.Name))
                 {
                     var newArgument = new UiPathAutomationArgument(
-                        argumentName: inputArgument.Name,
-                        designType: inputArgument.Type.GetTypeSafe(),
-                        direction: System.Activities.ArgumentDirection.InOut,
-                        required: inputArgument.Required,
-                        defaultValue: defaultValue,
-                        argumentTooltip: inputArgument.Tooltip);
+                        Name: inputArgument.Name,
+                        Type: inputArgument.Type.GetTypeSafe(),
+                        Direction: System.Activities.ArgumentDirection.InOut,
+                        Required: inputArgument.Required,
+                        DefaultValueExpression: defaultValue,
+                        Description: inputArgument.Tooltip);
 
                     argumentByName[inputArgument.Name] = newArgument;
                 }
@@ -93,7 +93,7 @@ namespace UiPath.Studio.Workflow.Shared.EntryPoints
                             System.Activities.ArgumentDirection.In, 
                             inputArgument.Required, 
                             defaultValue,
-                            argumentTooltip: inputArgument.Tooltip));
+                            Description: inputArgument.Tooltip));
                 }
             }
 

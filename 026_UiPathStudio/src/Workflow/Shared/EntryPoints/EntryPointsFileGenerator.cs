@@ -9,7 +9,6 @@ using UiPath.Project;
 using UiPath.Project.ProjectData;
 using UiPath.Shared;
 using UiPath.StudioCommon.Expressions;
-using UiPath.StudioCommon.SapIntegration;
 using UiPath.StudioWeb.StudioCommon.EntryPoints;
 using UiPath.StudioWeb.StudioCommon.SapIntegration;
 using ExpressionLanguage = UiPath.Project.ExpressionLanguage;
@@ -36,7 +35,8 @@ namespace UiPath.Studio.Workflow.Shared.EntryPoints
 
         public async Task<string> GenerateContent(ICollection<EntryPoint> entryPoints, ExpressionLanguage expressionLanguage)
         {
-            var literalConverter = StringLiteralConverterFactory.ForLanguage(expressionLanguage);
+            var language = (UiPath.StudioCommon.Expressions.ExpressionLanguage)expressionLanguage;
+            var literalConverter = StringLiteralConverterFactory.ForLanguage(language);
 
             var uiAutomation = new UiPathAutomation(
                 entryPoints.OrderBy(e => e.FilePath).Select(e =>
@@ -44,7 +44,7 @@ namespace UiPath.Studio.Workflow.Shared.EntryPoints
                         e.FilePath,
                         "process",
                         CreateArgumentsFromWorkflow(e, literalConverter))).ToList(),
-                expressionLanguage);
+                language);
 
             return JsonSerializer.Serialize(
                 EntryPointsSchemaGenerator.GenerateSchema(uiAutomation),
@@ -58,7 +58,7 @@ namespace UiPath.Studio.Workflow.Shared.EntryPoints
             foreach (var workflowArgument in entryPoint.Output)
             {
                 argumentByName.Add(workflowArgument.Name, new UiPathAutomationArgument(workflowArgument.Name,
-                    workflowArgument.Type.GetTypeSafe(), System.Activities.ArgumentDirection.Out, false, argumentTooltip: workflowArgument.Tooltip));
+                    workflowArgument.Type.GetTypeSafe(), System.Activities.ArgumentDirection.Out, false, Description: workflowArgument.Tooltip));
             }
 
             foreach (var inputArgument in entryPoint.Input)
@@ -74,12 +74,12 @@ namespace UiPath.Studio.Workflow.Shared.EntryPoints
                 if (argumentByName.ContainsKey(inputArgument.Name))
                 {
                     var newArgument = new UiPathAutomationArgument(
-                        argumentName: inputArgument.Name,
-                        designType: inputArgument.Type.GetTypeSafe(),
-                        direction: System.Activities.ArgumentDirection.InOut,
-                        required: inputArgument.Required,
-                        defaultValue: defaultValue,
-                        argumentTooltip: inputArgument.Tooltip);
+                        Name: inputArgument.Name,
+                        Type: inputArgument.Type.GetTypeSafe(),
+                        Direction: System.Activities.ArgumentDirection.InOut,
+                        Required: inputArgument.Required,
+                        DefaultValueExpression: defaultValue,
+                        Description: inputArgument.Tooltip);
 
                     argumentByName[inputArgument.Name] = newArgument;
                 }
@@ -93,7 +93,7 @@ namespace UiPath.Studio.Workflow.Shared.EntryPoints
                             System.Activities.ArgumentDirection.In, 
                             inputArgument.Required, 
                             defaultValue,
-                            argumentTooltip: inputArgument.Tooltip));
+                            Description: inputArgument.Tooltip));
                 }
             }
 

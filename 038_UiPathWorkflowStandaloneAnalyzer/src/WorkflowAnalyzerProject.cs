@@ -79,7 +79,7 @@ internal sealed partial class WorkflowAnalyzerProject : IWorkflowAnalyzerProject
             // the outer "RestoreService.Restore" trace.
             using (Packaging.E2ETracing.SuppressTracing.Suppress("LoadProject"))
             {
-                return await _projectRestoreService.Restore(workflowProject, packageRestoreContext);
+                return await _projectRestoreService.Restore(workflowProject, packageRestoreContext, CancellationToken.None);
             }
         });
             
@@ -202,7 +202,7 @@ internal sealed partial class WorkflowAnalyzerProject : IWorkflowAnalyzerProject
     {
         // Only .xaml files become work items; the extension test ignores case.
         var workItems = workflowProject
-            .GetProjectFiles(_fileSystem)
+            .GetProjectFiles(new FileSystemServiceAdapter(_fileSystem))
             .Where(p => _fileSystem.Path.GetExtension(p).Equals(".xaml", StringComparison.OrdinalIgnoreCase))
             .Select(fi => new WorkItem { Path = fi }).ToArray();
 
@@ -249,7 +249,7 @@ internal sealed partial class WorkflowAnalyzerProject : IWorkflowAnalyzerProject
         var ignoredFiles = workflowProject.DesignOptions?.ProcessOptions.IgnoredFiles ?? [];
         if (workflowProject.DesignOptions?.LibraryOptions.PrivateWorkflows is {} privateWorkflows)
         {
-            ignoredFiles.AddRange(privateWorkflows);
+            ignoredFiles.UnionWith(privateWorkflows);
         }
 
         if (ignoredFiles is not null)

@@ -48,6 +48,24 @@ namespace UiPath.Studio.Workflow.Shared.LocalizationResources {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to Column {0}.
+        /// </summary>
+        public static string CodeReferenceResult_FormatColLocation {
+            get {
+                return ResourceManager.GetString("CodeReferenceResult_FormatColLocation", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Line {0}.
+        /// </summary>
+        public static string CodeReferenceResult_FormatLineLocation {
+            get {
+                return ResourceManager.GetString("CodeReferenceResult_FormatLineLocation", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to Entry point functions should not return unnamed value tuples..
         /// </summary>
         public static string CodedWorkflow_EntryPoints_ShouldNotReturn_UnnamedTuples {

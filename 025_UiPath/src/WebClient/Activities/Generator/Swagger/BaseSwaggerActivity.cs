@@ -11,15 +11,14 @@ namespace UiPath.WebClient.Activities.Generator.Swagger
     using UiPath.WebClient.Activities.Generator.Code;
 
     /// <summary>
-    /// An activity that calls one method of a generated Swagger client and writes what it returns
-    /// to <see cref="Response"/>.
+    /// What both Swagger activities share: the service address, the request, and the client made for them.
     /// </summary>
-    public abstract class BaseSwaggerActivity<TRequest, TResponse, TClient> : AsyncTaskCodeActivity
+    public abstract class SwaggerActivityBase<TRequest, TClient> : AsyncTaskCodeActivity
         where TRequest : IRequest, new()
     {
         private readonly string _endpoint;
 
-        protected BaseSwaggerActivity(string endpoint)
+        protected SwaggerActivityBase(string endpoint)
         {
             _endpoint = endpoint;
         }
@@ -32,12 +31,7 @@ namespace UiPath.WebClient.Activities.Generator.Swagger
         [Browsable(false)]
         public TRequest Request { get; set; } = new TRequest();
 
-        [Category("Output")]
-        public OutArgument<TResponse> Response { get; set; }
-
         internal abstract TClient CreateSwaggerClient(string baseUrl, HttpClient httpClient);
-
-        internal abstract Task<TResponse> InvokeClientMethodAsync(TClient client, TRequest request, AsyncCodeActivityContext context, CancellationToken ct);
 
         protected override void CacheMetadata(CodeActivityMetadata metadata)
         {
@@ -45,12 +39,34 @@ namespace UiPath.WebClient.Activities.Generator.Swagger
             Request?.CacheMetadata(metadata);
         }
 
-        protected override async Task<Action<AsyncCodeActivityContext>> ExecuteAsync(AsyncCodeActivityContext context, CancellationToken cancellationToken)
+        /// <summary>The client on the address set in <see cref="EndPoint"/>, or the document's when empty.</summary>
+        protected TClient CreateClient(AsyncCodeActivityContext context, HttpClient httpClient)
         {
             var baseUrl = EndPoint?.Get(context);
+            return CreateSwaggerClient(string.IsNullOrEmpty(baseUrl) ? _endpoint : baseUrl, httpClient);
+        }
+    }
+
+    /// <summary>
+    /// An activity that calls one method of a generated Swagger client and writes what it returns
+    /// to <see cref="Response"/>.
+    /// </summary>
+    public abstract class BaseSwaggerActivity<TRequest, TResponse, TClient> : SwaggerActivityBase<TRequest, TClient>
+        where TRequest : IRequest, new()
+    {
+        protected BaseSwaggerActivity(string endpoint) : base(endpoint)
+        {
+        }
+
+        [Category("Output")]
+        public OutArgument<TResponse> Response { get; set; }
+
+        internal abstract Task<TResponse> InvokeClientMethodAsync(TClient client, TRequest request, AsyncCodeActivityContext context, CancellationToken ct);
+
+        protected override async Task<Action<AsyncCodeActivityContext>> ExecuteAsync(AsyncCodeActivityContext context, CancellationToken cancellationToken)
+        {
             using var httpClient = new HttpClient();
-            var client = CreateSwaggerClient(string.IsNullOrEmpty(baseUrl) ? _endpoint : baseUrl, httpClient);
-            var response = await InvokeClientMethodAsync(client, Request, context, cancellationToken);
+            var response = await InvokeClientMethodAsync(CreateClient(context, httpClient), Request, context, cancellationToken);
             return ctx => Response?.Set(ctx, response);
         }
     }
@@ -58,40 +74,19 @@ namespace UiPath.WebClient.Activities.Generator.Swagger
     /// <summary>
     /// An activity that calls a method of a generated Swagger client that returns nothing.
     /// </summary>
-    public abstract class BaseSwaggerActivity<TRequest, TClient> : AsyncTaskCodeActivity
+    public abstract class BaseSwaggerActivity<TRequest, TClient> : SwaggerActivityBase<TRequest, TClient>
         where TRequest : IRequest, new()
     {
-        private readonly string _endpoint;
-
-        protected BaseSwaggerActivity(string endpoint)
+        protected BaseSwaggerActivity(string endpoint) : base(endpoint)
         {
-            _endpoint = endpoint;
         }
-
-        [Category("Client")]
-        [Description("The address of the service; the one of the document when empty.")]
-        public InArgument<string> EndPoint { get; set; }
-
-        [Category("Input")]
-        [Browsable(false)]
-        public TRequest Request { get; set; } = new TRequest();
-
-        internal abstract TClient CreateSwaggerClient(string baseUrl, HttpClient httpClient);
 
         internal abstract Task InvokeClientMethodAsync(TClient client, TRequest request, AsyncCodeActivityContext context, CancellationToken ct);
 
-        protected override void CacheMetadata(CodeActivityMetadata metadata)
-        {
-            base.CacheMetadata(metadata);
-            Request?.CacheMetadata(metadata);
-        }
-
         protected override async Task<Action<AsyncCodeActivityContext>> ExecuteAsync(AsyncCodeActivityContext context, CancellationToken cancellationToken)
         {
-            var baseUrl = EndPoint?.Get(context);
             using var httpClient = new HttpClient();
-            var client = CreateSwaggerClient(string.IsNullOrEmpty(baseUrl) ? _endpoint : baseUrl, httpClient);
-            await InvokeClientMethodAsync(client, Request, context, cancellationToken);
+            await InvokeClientMethodAsync(CreateClient(context, httpClient), Request, context, cancellationToken);
             return null;
         }
     }

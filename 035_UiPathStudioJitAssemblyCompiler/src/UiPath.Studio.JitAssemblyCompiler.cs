@@ -1,4 +1,6 @@
 using System;
+using UiPath.DriverExtensions.Services;
+using UiPath.DriverExtensions.Services.Interfaces;
 using UiPath.Project;
 using UiPath.Shared;
 using UiPath.Studio.App.ServiceLocator;

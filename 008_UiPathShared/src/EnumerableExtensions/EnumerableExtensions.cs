@@ -30,6 +30,20 @@ namespace UiPath.Shared.EnumerableExtensions
             return removed;
         }
 
+        /// <summary>
+        /// Removes the entries that match from a dictionary; returns how many went.
+        /// </summary>
+        public static int RemoveAll<TKey, TValue>(this IDictionary<TKey, TValue> dictionary, Predicate<KeyValuePair<TKey, TValue>> match)
+        {
+            var removed = 0;
+            foreach (var entry in new List<KeyValuePair<TKey, TValue>>(dictionary))
+            {
+                if (match(entry) && dictionary.Remove(entry.Key))
+                    removed++;
+            }
+            return removed;
+        }
+
         public static void AddRange<T>(this ICollection<T> collection, IEnumerable<T> items)
         {
             foreach (var item in items)

@@ -3,9 +3,6 @@ using System.Activities.ViewModels.Interfaces;
 using System.Activities.ViewModels.Services.References;
 using System.Collections.Generic;
 using UiPath.StudioCommon.CustomEntities;
-using UiPath.Services.Entities.Models;
-using UiPath.StudioCommon.BundleOptions;
-using UiPath.Studio.JitAssemblyCompiler.Extensions;
 using System.Reflection;
 using Nito.Disposables.Internals;
 

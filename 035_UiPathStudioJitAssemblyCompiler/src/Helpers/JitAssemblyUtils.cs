@@ -12,7 +12,6 @@ using System.ComponentModel.DataAnnotations.Schema;
 using System.ComponentModel;
 using System.Reflection;
 using System.IO;
-using static UiPath.Studio.JitAssemblyCompiler.Extensions.AssemblyExtensions;
 using Nito.Disposables.Internals;
 
 namespace UiPath.Studio.JitAssemblyCompiler.Helpers;

@@ -103,7 +103,7 @@ internal sealed class JitAssemblyStoreService : IJitAssemblyStoreService
                                                             EntitiesKey = compilerCommand.EntityAssemblyKey
                                                         };
 
-                        return args.Validate();
+                        return args.Validate<CustomTypeGenerateArgs>();
                     });
     }
 

@@ -251,7 +251,7 @@ internal class CustomTypesGenerator : ICustomTypesGenerator, IJitAssemblyProvide
 
         return references.ToDictionary(
             (r) => r.GetCachedShortName(),
-            (r) => MetadataReference.CreateFromFile(r.Location));
+            (r) => (MetadataReference)MetadataReference.CreateFromFile(r.Location));
     }
 
     private static CustomEntityCompilerResult Validate(CustomEntityCompilerResult result)

@@ -4,7 +4,6 @@ using System;
 using System.Activities.ViewModels.Interfaces;
 using System.Data;
 using System.Linq;
-using UiPath.StudioCommon.CustomEntities.Interfaces;
 using UiPath.StudioCommon.CustomEntities;
 using Microsoft.CodeAnalysis;
 using UiPath.Packaging.E2ETracing;

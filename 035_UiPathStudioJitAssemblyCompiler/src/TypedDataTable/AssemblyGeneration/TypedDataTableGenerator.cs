@@ -17,7 +17,6 @@ using UiPath.Project;
 using UiPath.Project.ProjectData;
 using UiPath.Shared.Extensions;
 using UiPath.StudioCommon.CustomEntities;
-using UiPath.StudioCommon.CustomEntities.Interfaces;
 using UiPath.Studio.JitAssemblyCompiler.AssemblyGeneration;
 using UiPath.Studio.JitAssemblyCompiler.AssemblyGeneration.Interfaces;
 using UiPath.Studio.JitAssemblyCompiler.CustomTypes;

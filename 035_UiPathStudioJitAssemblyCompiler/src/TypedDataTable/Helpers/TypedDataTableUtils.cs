@@ -37,17 +37,17 @@ namespace UiPath.Studio.JitAssemblyCompiler.TypedDataTable.Helpers
 
         public static Scriban.Template LoadLazyTypedDataTableTemplate()
         {
-            return Scriban.Template.Parse(Templates.TypedDataTable);
+            return Scriban.Template.Parse(UiPath.StudioCommon.CustomEntities.Templates.TypedDataTable);
         }
 
         public static Scriban.Template LoadLazyTypedDataRowTemplate()
         {
-            return Scriban.Template.Parse(Templates.TypedDataRow);
+            return Scriban.Template.Parse(UiPath.StudioCommon.CustomEntities.Templates.TypedDataRow);
         }
 
         public static Scriban.Template LoadLazyTypedDataTableAndRowWithExtensionsTemplate()
         {
-            return Scriban.Template.Parse(Templates.TypedDataTableAndRowWithExtensions);
+            return Scriban.Template.Parse(UiPath.StudioCommon.CustomEntities.Templates.TypedDataTableAndRowWithExtensions);
         }
 
     }

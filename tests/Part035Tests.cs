@@ -1,7 +1,7 @@
 using System.IO.Abstractions;
 using UiPath.Project;
 using UiPath.Studio.AssemblyCompiler.Services;
-using UiPath.Studio.JitAssemblyCompiler.AssemblyGeneration;
+using UiPath.Studio.JitAssemblyCompiler;
 using UiPath.Studio.JitAssemblyCompiler.AssemblyGeneration.Interfaces;
 using Xunit;
 
@@ -37,7 +37,7 @@ public class Part035Tests
             OutputType = UiPath.Project.ProjectData.OutputType.Process
         });
         var generated = Path.Combine(root, "Generated.dll");
-        var providers = new AssemblyProviderCollection();
+        var providers = new AssemblyProviderCollection(null, null, null, null, null, null);
         providers.AddProvider(new Provider(generated));
         var service = new GeneratedAssembliesRepairService(new FileSystem(), providers);
 

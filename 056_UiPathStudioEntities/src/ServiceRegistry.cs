@@ -1,5 +1,6 @@
 using UiPath.Studio.App.ServiceLocator;
 using UiPath.Studio.Contracts;
+using UiPath.Studio.Contracts.Entities;
 using UiPath.Studio.Entities.Services;
 
 namespace UiPath.Studio.Entities

@@ -1,4 +1,5 @@
 using UiPath.Project;
+using UiPath.Studio.Contracts.Entities;
 using UiPath.Studio.Entities.Services;
 using UiPath.Studio.JitAssemblyCompiler.AssemblyGeneration.Interfaces;
 

@@ -2,6 +2,7 @@ using UiPath.Project;
 using UiPath.Project.ProjectData;
 using UiPath.Studio.Contracts;
 using UiPath.Studio.Contracts.Project;
+using UiPath.Studio.Plugin.Workflow.Shared.Project.Interfaces;
 
 namespace UiPath.Studio.JitAssemblyCompiler.GlobalVariables;
 
@@ -12,6 +13,6 @@ public static class ProjectExtensions
         && project.TargetFramework != UiPath.Shared.TargetFramework.Unknown;
     
     public static bool SupportsGlobalVariables(this IWorkflowProject project) =>
-        project?.DesignOptions.OutputType != OutputType.Activity 
+        project?.DesignOptions.OutputType != OutputType.Library
         && project.TargetFramework is not UiPath.Shared.TargetFramework.Unknown;
 }

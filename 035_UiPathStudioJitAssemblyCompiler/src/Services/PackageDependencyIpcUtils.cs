@@ -30,7 +30,7 @@ internal class PackageDependencyIpcUtils
     {
         var rootDependencies = _workflowProjectModel.Root?
             .GetChildren()
-            .Where(p => p.ProjectItemType == ProjectItemType.Package)
+            .Where(p => p.ProjectItemType == ProjectItemType.ReferenceCollection)
             .SelectMany(c => c.GetChildren())
         ?? [];
         return GetDependenciesRecursive(rootDependencies, new(_workflowProjectModel)).AsReadOnly();

@@ -19,12 +19,6 @@ namespace UiPath.Studio.Entities.Services
         IEnumerable<string> CopyAssemblyReferencesToProjectRoot(IProject project);
     }
 
-    /// <summary>The entities assemblies a project has on disk.</summary>
-    public interface ILocalEntitiesService
-    {
-        IEnumerable<string> GetAssemblies(IWorkflowProject project);
-    }
-
     /// <summary>Brings the assemblies of a project's entities stores up to date (JIT assembly generation).</summary>
     public interface IEntitiesRepairService
     {

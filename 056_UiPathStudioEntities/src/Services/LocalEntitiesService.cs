@@ -3,6 +3,7 @@ using UiPath.Project;
 using UiPath.Project.ProjectData;
 using UiPath.Shared;
 using UiPath.Studio.Contracts;
+using UiPath.Studio.Contracts.Entities;
 using UiPath.Studio.Shared;
 
 namespace UiPath.Studio.Entities.Services
@@ -28,7 +29,7 @@ namespace UiPath.Studio.Entities.Services
         public Task RepairAllAsync(IWorkflowProject project, CancellationToken ct = default)
             => Repair(project?.ProjectDirectory, project?.EntitiesStores);
 
-        public IEnumerable<string> GetAssemblies(IWorkflowProject project)
+        public IReadOnlyCollection<string> GetAssemblies(IWorkflowProject project)
             => (project?.EntitiesStores ?? []).Select(s => GetAssemblyPath(project.ProjectDirectory, s)).Where(_fileSystem.File.Exists).ToArray();
 
         public string CopyAssemblyToProjectRoot(IProject project, ProjectEntitiesStoreData store)

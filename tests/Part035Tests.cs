@@ -1,8 +1,14 @@
+using System.Data;
 using System.IO.Abstractions;
 using UiPath.Project;
 using UiPath.Studio.AssemblyCompiler.Services;
 using UiPath.Studio.JitAssemblyCompiler;
 using UiPath.Studio.JitAssemblyCompiler.AssemblyGeneration.Interfaces;
+using UiPath.Studio.JitAssemblyCompiler.Helpers;
+using UiPath.Studio.JitAssemblyCompiler.JitAssemblyManager.Interfaces;
+using UiPath.Studio.JitAssemblyCompiler.TypedDataTable.AssemblyGeneration.Interfaces;
+using UiPath.Studio.JitAssemblyCompiler.TypedDataTable.Models;
+using UiPath.Studio.App.ServiceLocator;
 using Xunit;
 
 namespace UiPath.Tests;
@@ -51,5 +57,58 @@ public class Part035Tests
         service.Cleanup();
         Assert.False(File.Exists(copy));
         Assert.True(File.Exists(generated));
+    }
+
+    /// <summary>The typed DataTable services as ServiceRegistry registers them, over the real file system.</summary>
+    private static Studio.Contracts.IServiceLocator JitServices()
+    {
+        var locator = ServiceLocator.New();
+        locator.RegisterInstance<IFileSystem>(new FileSystem());
+        UiPath.Studio.JitAssemblyCompiler.ServiceRegistry.RegisterBeforeProject(locator);
+        return locator;
+    }
+
+    private static UseTypedDataTableForActivityRequest OrdersRequest() => new()
+    {
+        Columns = [new DataColumn("Order Id", typeof(int)), new DataColumn("Customer", typeof(string))],
+        ReferencedAssemblies = JitAssemblyUtils.GetTypedDataTableDefaultAssemblyReferences(),
+    };
+
+    [Fact]
+    public async Task A_typed_DataTable_is_generated_loaded_and_found_again_when_the_project_opens()
+    {
+        var project = Directory.CreateTempSubdirectory("part035").FullName;
+        var generated = await JitServices().ResolveType<ITypedDataTableGenerator>()
+            .InstallTypedDataTableAsync(project, typeof(DataTable), "orders", "h1", OrdersRequest(), null);
+
+        var table = (DataTable)Activator.CreateInstance(generated.Assembly.GetExportedTypes().Single(t => typeof(DataTable).IsAssignableFrom(t)));
+        var row = table.NewRow();
+        row.GetType().GetProperty("Order_Id").SetValue(row, 7);
+        row.GetType().GetProperty("Customer").SetValue(row, "Ann");
+        table.Rows.Add(row);
+        Assert.Equal(7, table.Rows[0]["Order Id"]);
+        Assert.Equal("Ann", table.Rows[0]["Customer"]);
+
+        // A new session finds the stored assembly through the project's schema and loads it from disk.
+        var reopened = JitServices();
+        await reopened.ResolveType<ITypedDataTableGenerator>().InstallTypedDataTablesAsync(project);
+        Assert.Equal([generated.AssemblyName], reopened.ResolveType<IJitAssemblyRepository>().GetJitAssemblies().Select(a => a.AssemblyName));
+    }
+
+    [Fact]
+    public async Task A_typed_DataTable_whose_assembly_is_gone_is_generated_again_from_the_schema()
+    {
+        var project = Directory.CreateTempSubdirectory("part035").FullName;
+        var generated = await JitServices().ResolveType<ITypedDataTableGenerator>()
+            .InstallTypedDataTableAsync(project, typeof(DataTable), "orders", "h1", OrdersRequest(), null);
+        Directory.Delete(Path.GetDirectoryName(generated.AssemblyPath), true);
+
+        var reopened = JitServices();
+        await reopened.ResolveType<ITypedDataTableGenerator>().InstallTypedDataTablesAsync(project);
+
+        var again = Assert.Single(reopened.ResolveType<IJitAssemblyRepository>().GetJitAssemblies());
+        Assert.Equal(generated.AssemblyName, again.AssemblyName);
+        Assert.True(File.Exists(again.AssemblyPath));
+        Assert.NotNull(again.Assembly.GetExportedTypes().Single(t => t.Name.StartsWith("TypedDataRow")).GetProperty("Customer"));
     }
 }

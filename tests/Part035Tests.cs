@@ -1,14 +1,18 @@
+using System.Activities.DesignViewModels;
 using System.Data;
 using System.IO.Abstractions;
 using UiPath.Project;
 using UiPath.Studio.AssemblyCompiler.Services;
 using UiPath.Studio.JitAssemblyCompiler;
 using UiPath.Studio.JitAssemblyCompiler.AssemblyGeneration.Interfaces;
+using UiPath.Studio.JitAssemblyCompiler.CustomTypes;
+using UiPath.Studio.JitAssemblyCompiler.CustomTypes.AssemblyGeneration.Interfaces;
 using UiPath.Studio.JitAssemblyCompiler.Helpers;
 using UiPath.Studio.JitAssemblyCompiler.JitAssemblyManager.Interfaces;
 using UiPath.Studio.JitAssemblyCompiler.TypedDataTable.AssemblyGeneration.Interfaces;
 using UiPath.Studio.JitAssemblyCompiler.TypedDataTable.Models;
 using UiPath.Studio.App.ServiceLocator;
+using UiPath.StudioCommon.CustomEntities;
 using Xunit;
 
 namespace UiPath.Tests;
@@ -110,5 +114,48 @@ public class Part035Tests
         Assert.Equal(generated.AssemblyName, again.AssemblyName);
         Assert.True(File.Exists(again.AssemblyPath));
         Assert.NotNull(again.Assembly.GetExportedTypes().Single(t => t.Name.StartsWith("TypedDataRow")).GetProperty("Customer"));
+    }
+
+    /// <summary>A bundle "Shop" with one entity, Customer { string Name }, under a new assembly name.</summary>
+    private static CustomTypeGenerateArgs CustomerArgs(string hash)
+    {
+        var bundle = new EntitiesBundle([new EntityType { Name = "Customer", Properties = [new EntityProperty { Name = "Name", Type = (EntityTypeReference)typeof(string) }] }]);
+        return new CustomTypeGenerateArgs
+        {
+            CustomTypeName = "Customer",
+            BundleOptions = new BundleOptions { BundleName = "Shop", Hash = hash, CreateBundle = () => Task.FromResult(bundle) },
+            EntitiesKey = new EntityAssemblyKey { Name = "Shop", Hash = hash, AssemblyName = EntityAssemblyKey.CreateAssemblyName("Shop") },
+            ReferencedAssemblies = JitAssemblyUtils.GetCustomTypesDefaultAssemblyReferences(),
+        };
+    }
+
+    [Fact]
+    public async Task A_custom_type_is_generated_and_found_again_when_the_project_opens()
+    {
+        var project = Directory.CreateTempSubdirectory("part035").FullName;
+        var generated = await JitServices().ResolveType<ICustomTypesGenerator>().InstallCustomTypeAsync(CustomerArgs("v1"), project, false);
+        Assert.NotNull(generated.Assembly.GetExportedTypes().Single(t => t.Name == "Customer").GetProperty("Name"));
+
+        var reopened = JitServices();
+        await reopened.ResolveType<ICustomTypesGenerator>().InstallCustomTypesAsync(project);
+        Assert.Equal([generated.AssemblyName], reopened.ResolveType<IJitAssemblyRepository>().GetJitAssemblies().Select(a => a.AssemblyName));
+    }
+
+    [Fact]
+    public async Task A_regenerated_bundle_replaces_its_assembly_in_the_schema_and_in_the_workflows()
+    {
+        var project = Directory.CreateTempSubdirectory("part035").FullName;
+        var services = JitServices();
+        var generator = services.ResolveType<ICustomTypesGenerator>();
+        var first = await generator.InstallCustomTypeAsync(CustomerArgs("v1"), project, false);
+        var main = Path.Combine(project, "Main.xaml");
+        File.WriteAllText(main, $"<Activity xmlns:shop=\"clr-namespace:Shop.Bundle;assembly={first.AssemblyName}\" />");
+
+        var second = await generator.InstallCustomTypeAsync(CustomerArgs("v2"), project, true);
+
+        Assert.NotEqual(first.AssemblyName, second.AssemblyName);
+        Assert.Equal($"<Activity xmlns:shop=\"clr-namespace:Shop.Bundle;assembly={second.AssemblyName}\" />", File.ReadAllText(main));
+        var command = Assert.Single(services.ResolveType<IJitAssemblyRepository>().GetJitAssemblySchema(project).JitAssemblyCompilerCommands);
+        Assert.Equal(second.AssemblyName, command.EntityAssemblyKey.AssemblyName);
     }
 }

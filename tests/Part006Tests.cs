@@ -304,4 +304,40 @@ public sealed class Part006Tests : IDisposable
         Assert.False(userOperations.IsUserSignedIn);
         await Assert.ThrowsAsync<RemoteException>(() => userOperations.GetAccessToken(false, "Orchestrator"));
     }
+
+    [Fact]
+    public async Task ConnectionSettings_from_the_registered_services_follow_the_robot_and_keep_its_licence_error()
+    {
+        await using var robot = new RobotServiceServer.RobotService();
+        robot.Start();
+        using var serviceLocator = UiPath.Studio.App.ServiceLocator.ServiceLocator.New();
+        serviceLocator.RegisterInstance<ISettingsOperations>(SettingsProxyFactory.Create());
+        serviceLocator.RegisterInstance<IStudioOperations>(StudioOperationsProxyFactory.Create());
+        serviceLocator.RegisterType<IRestApi, RestApi>();
+        serviceLocator.RegisterInstance<UiPath.Studio.Contracts.IApplicationVersionInfo>(new AppVersion());
+        UiPath.Studio.OnlineServices.ServiceRegistry.Register(serviceLocator);
+        var connection = serviceLocator.ResolveType<IConnectionSettingsService>();
+
+        Assert.Equal(UiPath.Studio.OnlineServices.Models.ConnectionStatus.NoOrchestrator, (await connection.GetCurrentSettings()).Status);
+
+        Assert.True(await SettingsProxyFactory.Create().ConnectToServer(new ConnectToServerParameters("http://127.0.0.1:5125/acme/DefaultTenant", "machine-key")));
+        var settings = (OnlineServicesConnectionSettings)await connection.GetFreshSettings();
+        Assert.Equal(UiPath.Studio.OnlineServices.Models.ConnectionStatus.UnknownError, settings.Status);
+        Assert.IsType<RemoteException>(settings.Error);
+    }
+
+    private static string Jwt(object payload) =>
+        string.Join('.', new[] { new { alg = "none" }, payload }.Select(part => System.Buffers.Text.Base64Url.EncodeToString(System.Text.Json.JsonSerializer.SerializeToUtf8Bytes(part)))) + ".";
+
+    [Fact]
+    public async Task UserInfoJWT_reads_the_user_organization_and_expiry_from_the_token()
+    {
+        var handler = new UiPath.Studio.OnlineServices.UserInfoJWTHandler();
+        var token = Jwt(new { UserId = "u1", OrganizationId = "acme-id", exp = 1900000000 });
+
+        Assert.Equal(new UserInfoJWTPayload("u1", "acme-id"), await handler.GetUserInfo(token));
+        Assert.Equal(DateTimeOffset.FromUnixTimeSeconds(1900000000), await handler.GetTokenExpiration(token));
+        Assert.Null(await handler.GetTokenExpiration(Jwt(new { UserId = "u1" })));
+        await Assert.ThrowsAnyAsync<ArgumentException>(() => handler.GetUserInfo("not a token"));
+    }
 }

@@ -14,6 +14,7 @@ public static class ServiceRegistry
     public static void Register(IServiceLocator serviceLocator)
     {
         serviceLocator.RegisterType<IConnectionSettingsService, ConnectionSettingsService>(RegistrationType.Singleton);
+        serviceLocator.RegisterType<IUserInfoJWTHandler, UserInfoJWTHandler>(RegistrationType.Singleton);
         serviceLocator.RegisterType<IUserOperationsService, IAccessTokenProvider, UserOperationsService>(RegistrationType.Singleton);
         serviceLocator.RegisterType<ICloudServicesRepository, ICloudRefreshService, CloudServicesRepository>(RegistrationType.Singleton);
         serviceLocator.RegisterType<ICloudStatusCallback, IStudioEvents, CloudStatusCallback>(RegistrationType.Singleton);

@@ -71,11 +71,7 @@ public sealed class Server : IDisposable
         return $"{BaseAddress}{user.Organization}/{user.Tenant}";
     }
 
-    public void Start()
-    {
-        _listener.Start();
-        Task.Run(Loop);
-    }
+    public void Start() => StandIns.ListenerLoop.Start(_listener, Serve);
 
     public void Dispose() => _listener.Close();
 
@@ -118,23 +114,6 @@ public sealed class Server : IDisposable
         catch (Exception e) when (e is FormatException or System.Text.Json.JsonException)
         {
             return null;
-        }
-    }
-
-    private async Task Loop()
-    {
-        while (_listener.IsListening)
-        {
-            HttpListenerContext context;
-            try
-            {
-                context = await _listener.GetContextAsync();
-            }
-            catch (Exception) when (!_listener.IsListening)
-            {
-                return;
-            }
-            _ = Task.Run(() => Serve(context));
         }
     }
 

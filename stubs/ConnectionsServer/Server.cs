@@ -73,11 +73,7 @@ public sealed class Server : IDisposable
 
     public void SetState(string connectionId, string state) => _connections[connectionId]["State"] = state;
 
-    public void Start()
-    {
-        _listener.Start();
-        Task.Run(Loop);
-    }
+    public void Start() => StandIns.ListenerLoop.Start(_listener, Serve);
 
     public void Dispose() => _listener.Close();
 
@@ -107,23 +103,6 @@ public sealed class Server : IDisposable
         _connections.TryGetValue(match.Groups["id"].Value, out var connection) ? handle(connection) : Error(404, "ConnectionNotFound", $"no connection {match.Groups["id"].Value}");
 
     private static (int, JsonNode) Error(int status, string code, string message) => (status, new JsonObject { ["Code"] = code, ["Message"] = message });
-
-    private async Task Loop()
-    {
-        while (_listener.IsListening)
-        {
-            HttpListenerContext context;
-            try
-            {
-                context = await _listener.GetContextAsync();
-            }
-            catch (Exception) when (!_listener.IsListening)
-            {
-                return;
-            }
-            _ = Task.Run(() => Serve(context));
-        }
-    }
 
     private void Serve(HttpListenerContext context)
     {

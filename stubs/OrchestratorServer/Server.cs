@@ -58,34 +58,9 @@ public sealed class Server : IDisposable
     public void Map(string method, string pattern, Func<Call, Reply> handle) =>
         _routes.Add((method, new Regex("^" + pattern + "$", RegexOptions.CultureInvariant), handle));
 
-    public void Start()
-    {
-        _listener.Start();
-        Task.Run(Loop);
-    }
+    public void Start() => StandIns.ListenerLoop.Start(_listener, Serve);
 
     public void Dispose() => _listener.Close();
-
-    private async Task Loop()
-    {
-        while (_listener.IsListening)
-        {
-            HttpListenerContext context;
-            try
-            {
-                context = await _listener.GetContextAsync();
-            }
-            catch (Exception) when (!_listener.IsListening)
-            {
-                return;
-            }
-            catch (HttpListenerException)
-            {
-                return;
-            }
-            _ = Task.Run(() => Serve(context));
-        }
-    }
 
     private void Serve(HttpListenerContext context)
     {

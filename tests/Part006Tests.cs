@@ -340,4 +340,33 @@ public sealed class Part006Tests : IDisposable
         Assert.Null(await handler.GetTokenExpiration(Jwt(new { UserId = "u1" })));
         await Assert.ThrowsAnyAsync<ArgumentException>(() => handler.GetUserInfo("not a token"));
     }
+
+    [Fact]
+    public async Task Postman_workspaces_of_the_api_key_load_as_operations_from_the_address_the_setting_names()
+    {
+        using var postman = new PostmanServer.Server(FreePort());
+        postman.Start();
+        postman.Add("PMAK-alice", new("Team", "team", [new("Orders", "the order API", new() { ["host"] = "127.0.0.1" })], [new("Test", new() { ["token"] = "t1" }), new("Empty", new())]));
+        postman.Add("PMAK-alice", new("Drafts", "personal", [], []));
+        postman.Add("PMAK-bob", new("Bob's", "personal", [new("Other", null, null)], []));
+        Environment.SetEnvironmentVariable("UIPATH_POSTMAN_API_URL", postman.BaseAddress.TrimEnd('/'));
+        try
+        {
+            var service = Part025Tests.Service();
+
+            var loaded = await service.LoadDocumentAsync("PMAK-alice", default);
+
+            Assert.True(loaded.IsSuccess);
+            var operation = Assert.Single(loaded.WebServiceInnerObject.Operations);
+            Assert.Equal(("Orders", "Team (team)", "the order API"), (operation.Name, operation.Client, operation.Description));
+            var workspace = Assert.Single(Newtonsoft.Json.JsonConvert.DeserializeObject<List<UiPath.WebService.AssemblyGeneration.ActivitiesGenerator.Generator.Postman.PostmanWorkspace>>(loaded.WebServiceInnerObject.RawDocument));
+            Assert.Equal(["Test"], workspace.Environments.Select(e => e.Name));
+            Assert.Equal("127.0.0.1", Assert.Single(workspace.Collections.Single().Variables).Value);
+            Assert.False((await service.LoadDocumentAsync("PMAK-nobody", default)).IsSuccess);
+        }
+        finally
+        {
+            Environment.SetEnvironmentVariable("UIPATH_POSTMAN_API_URL", null);
+        }
+    }
 }

@@ -20,7 +20,7 @@ public class Part025Tests
          "responses":{"200":{"description":"ok","content":{"application/json":{"schema":{"type":"string"}}}}}}}}}
         """;
 
-    private static IActivitiesGeneratorService Service()
+    internal static IActivitiesGeneratorService Service()
     {
         var locator = UiPath.Studio.App.ServiceLocator.ServiceLocator.New();
         locator.RegisterInstance<IFileSystem>(new FileSystem());

@@ -5,10 +5,11 @@ namespace UiPath.WebService.AssemblyGeneration.ActivitiesGenerator.Generator.Pos
 
     public class PostmanHttpClientFactory : IPostmanHttpClientFactory
     {
-        private static readonly string _mainApiUrl = "https://api.getpostman.com";
-        private static readonly string _workspacesUrl = _mainApiUrl + "/workspaces";
-        private static readonly string _collectionsUrl = _mainApiUrl + "/collections";
-        private static readonly string _environmentsUrl = _mainApiUrl + "/environments";
+        // UIPATH_POSTMAN_API_URL points the client at another address (the tests: a stand-in on 127.0.0.1).
+        private static string _mainApiUrl => Environment.GetEnvironmentVariable("UIPATH_POSTMAN_API_URL") ?? "https://api.getpostman.com";
+        private static string _workspacesUrl => _mainApiUrl + "/workspaces";
+        private static string _collectionsUrl => _mainApiUrl + "/collections";
+        private static string _environmentsUrl => _mainApiUrl + "/environments";
 
         private static readonly string _headerApiKeyId = "X-Api-Key";
 

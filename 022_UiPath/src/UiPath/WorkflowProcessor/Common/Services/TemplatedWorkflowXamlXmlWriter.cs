@@ -20,6 +20,13 @@ internal sealed class TemplatedWorkflowXamlXmlWriter : XamlXmlWriter
     private readonly HashSet<string> _namespacesPrefixes;
     private readonly HashSet<string> _ignorableNamespacesPrefixes;
 
+    public TemplatedWorkflowXamlXmlWriter(TextWriter textWriter, XamlSchemaContext schemaContext)
+        : base(textWriter, schemaContext)
+    {
+        _namespacesPrefixes = new HashSet<string>();
+        _ignorableNamespacesPrefixes = new HashSet<string>();
+    }
+
     public override void WriteNamespace(NamespaceDeclaration namespaceDeclaration)
     {
         // Only namespaces declared on the root element are tracked. Declarations on nested objects

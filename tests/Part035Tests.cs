@@ -7,6 +7,9 @@ using UiPath.Studio.JitAssemblyCompiler;
 using UiPath.Studio.JitAssemblyCompiler.AssemblyGeneration.Interfaces;
 using UiPath.Studio.JitAssemblyCompiler.CustomTypes;
 using UiPath.Studio.JitAssemblyCompiler.CustomTypes.AssemblyGeneration.Interfaces;
+using UiPath.Studio.JitAssemblyCompiler.AssemblyManagement.Interfaces;
+using UiPath.Studio.JitAssemblyCompiler.GlobalVariables.Interfaces;
+using UiPath.Studio.WebServiceRepair.Services;
 using UiPath.Studio.JitAssemblyCompiler.Helpers;
 using UiPath.Studio.JitAssemblyCompiler.JitAssemblyManager.Interfaces;
 using UiPath.Studio.JitAssemblyCompiler.TypedDataTable.AssemblyGeneration.Interfaces;
@@ -157,5 +160,27 @@ public class Part035Tests
         Assert.Equal($"<Activity xmlns:shop=\"clr-namespace:Shop.Bundle;assembly={second.AssemblyName}\" />", File.ReadAllText(main));
         var command = Assert.Single(services.ResolveType<IJitAssemblyRepository>().GetJitAssemblySchema(project).JitAssemblyCompilerCommands);
         Assert.Equal(second.AssemblyName, command.EntityAssemblyKey.AssemblyName);
+    }
+
+    [Fact]
+    public async Task Global_variables_and_constants_are_compiled_from_the_project_file_with_their_values()
+    {
+        var project = Directory.CreateTempSubdirectory("part035").FullName;
+        Directory.CreateDirectory(Path.Combine(project, ".project"));
+        File.WriteAllText(Path.Combine(project, ".project", "globalVariables.json"), """
+            [{ "Name": "Greeting", "TypeFullyQualifiedName": "System.String", "Expression": "\"Hello\"" },
+             { "Name": "Limit", "Constant": true, "TypeFullyQualifiedName": "System.Int32", "Expression": "3", "IsLiteral": true }]
+            """);
+        // What the standalone tools' registries add for the generator (038, 029).
+        var locator = ServiceLocator.New();
+        locator.RegisterInstance<IFileSystem>(new FileSystem());
+        locator.RegisterType<ICollectibleAssemblyRepository, NoOpCollectibleAssemblyRepository>();
+        locator.RegisterType<Studio.Contracts.Wrappers.IAppDomain, Studio.App.Wrappers.AppDomainWrapper>();
+        UiPath.Studio.JitAssemblyCompiler.ServiceRegistry.Register(locator);
+
+        var (assembly, _) = await locator.ResolveType<IGlobalVariablesGenerator>().GenerateGlobalVariablesAssembly(project, ExpressionLanguage.CSharp);
+
+        Assert.Equal("Hello", assembly.GetType("GlobalVariablesNamespace.GlobalVariables").GetProperty("Greeting").GetValue(null));
+        Assert.Equal(3, assembly.GetType("GlobalConstantsNamespace.GlobalConstants").GetProperty("Limit").GetValue(null));
     }
 }

@@ -36,7 +36,7 @@ namespace GlobalVariablesNamespace
 
 		<properties>
 
-        internal static bool SetIfChanged<T>(T value, ref T newValue)
+        internal static bool SetIfChanged\<T>(T value, ref T newValue)
         {
             if (value == null && newValue == null)
             {
@@ -58,7 +58,7 @@ namespace GlobalVariablesNamespace
             return false;
         }
 
-        internal static void SubscribeToPropertyChanged(Action<string, object> callback)
+        internal static void SubscribeToPropertyChanged(Action\<string, object> callback)
         {
             PropertyChanged += (name, value) => { callback(name, value); };
         }

@@ -14,4 +14,8 @@ public interface IProjectModel : IInspectionObject
     IReadOnlyCollection<IWorkflowModel> SkippedWorkflows { get; }
     IReadOnlyCollection<ICodeSourceFileModel> CodeSourceFiles { get; }
     IReadOnlyCollection<IDependency> Dependencies { get; }
+    /// <summary>
+    /// Null where no object browser looked at the project.
+    /// </summary>
+    IObjectBrowserSummary ObjectBrowserSummary { get; }
 }

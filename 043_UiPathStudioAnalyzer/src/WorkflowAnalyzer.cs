@@ -17,6 +17,7 @@ using UiPath.Studio.Activities.Api.Analyzer.Rules;
 using UiPath.Studio.Analyzer.Inspection;
 using UiPath.Studio.Analyzer.Models;
 using UiPath.Studio.Analyzer.Rules.Configuration;
+using UiPath.Ipc;
 using UiPath.Studio.Ipc.Shared;
 
 namespace UiPath.Studio.Analyzer;
@@ -41,7 +42,7 @@ public sealed class WorkflowAnalyzer : IWorkflowAnalyzer
         _callback = callback;
     }
 
-    public Task Handshake(HandshakeArgs args) => Task.CompletedTask;
+    public Task Handshake(Message<HandshakeArgs> message) => Task.CompletedTask;
 
     public Task SetAdditionalRuleFolder(string additionalRuleFolder, string fileFilter = default)
     {

@@ -1,4 +1,5 @@
 using System.Threading.Tasks;
+using UiPath.Ipc;
 
 namespace UiPath.Studio.Ipc.Shared;
 
@@ -10,9 +11,10 @@ public sealed class HandshakeArgs
 }
 
 /// <summary>
-/// A service that a client greets once connected, before its first call.
+/// A service that a client greets once connected, before its first call; the message carries the
+/// client, whose callback the service answers on.
 /// </summary>
 public interface IIpcHandshake
 {
-    Task Handshake(HandshakeArgs args);
+    Task Handshake(Message<HandshakeArgs> message);
 }

@@ -18,6 +18,14 @@ public class Message
     public TimeSpan? RequestTimeout { get; set; }
 }
 
+/// <summary>A message that carries one value to the service.</summary>
+public class Message<TPayload> : Message
+{
+    public Message(TPayload payload) => Payload = payload;
+
+    public TPayload Payload { get; }
+}
+
 /// <summary>The remote peer of a connection, as seen by a service.</summary>
 public interface IClient
 {

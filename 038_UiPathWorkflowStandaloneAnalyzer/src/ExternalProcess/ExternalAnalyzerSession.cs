@@ -32,7 +32,7 @@ internal sealed class ExternalAnalyzerSession : IAnalyzerFactory
     public async Task<IWorkflowAnalyzer> CreateWorkflowAnalyzer()
     {
         _workflowAnalyzer = await _proxyFactory.CreateProxy();
-        await _workflowAnalyzer.Handshake(new HandshakeArgs());
+        await _workflowAnalyzer.Handshake(new(new HandshakeArgs()));
         return _workflowAnalyzer;
     }
 

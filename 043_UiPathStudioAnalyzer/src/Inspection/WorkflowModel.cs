@@ -46,6 +46,7 @@ public sealed class ProjectModel : IProjectModel
     public IReadOnlyCollection<IWorkflowModel> SkippedWorkflows { get; set; } = [];
     public IReadOnlyCollection<ICodeSourceFileModel> CodeSourceFiles { get; set; } = [];
     public IReadOnlyCollection<IDependency> Dependencies { get; set; } = [];
+    public IObjectBrowserSummary ObjectBrowserSummary { get; set; }
 }
 
 public sealed class PackageReferenceModel : IPackageReference

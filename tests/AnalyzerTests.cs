@@ -18,51 +18,8 @@ namespace UiPath.Tests;
 /// </summary>
 public class AnalyzerTests
 {
-    private static string Sample(string name) => Path.Combine(AppContext.BaseDirectory, "data", "analyzer", name);
-
-    private sealed class Callback : IWorkflowAnalyzerCallback
-    {
-        public List<AnalyzerMessage> Messages { get; } = new();
-        public Task<bool> SendMessage(AnalyzerMessage message) => SendMessages([message]);
-        public Task<bool> SendMetadataMessage(AnalyzerMetadataMessage metadataMessage) => Task.FromResult(true);
-        public Task JobCompleted(WorkItem item) => Task.CompletedTask;
-        public Task<bool> SendMetadataMessages(AnalyzerMetadataMessage[] metadataMessages) => Task.FromResult(true);
-        public Task WorkCompleted(bool isValid) => Task.CompletedTask;
-
-        public Task<bool> SendMessages(AnalyzerMessage[] analyzerMessages)
-        {
-            Messages.AddRange(analyzerMessages);
-            return Task.FromResult(true);
-        }
-    }
-
-    /// <summary>The work item of a sample project; the clean one also names its Automation Hub idea (ST-USG-034).</summary>
-    private static ProjectWorkItem WorkItem(string directory) => new()
-    {
-        AutomationHubIdeaUrl = Path.GetFileName(directory) == "CleanProject" ? "https://127.0.0.1/ideas/1" : null,
-        Directory = directory,
-        Path = Path.Combine(directory, "project.json"),
-        DisplayName = Path.GetFileName(directory),
-        EntryPoint = Path.Combine(directory, "Main.xaml"),
-        ExpressionLanguage = "VisualBasic",
-        ProjectOutputType = "Process",
-        ProjectProfileType = "Development",
-        Files = Directory.GetFiles(directory, "*.xaml").Select(f => new WorkItem { Path = f }).ToArray()
-    };
-
-    private static async Task<string[]> Analyze(string project, string rulesConfigFile = null, GovernanceRulesConfig governance = null)
-    {
-        var callback = new Callback();
-        var analyzer = new WorkflowAnalyzer(new RuleLoader(), callback);
-        if (rulesConfigFile != null)
-        {
-            await analyzer.SetCustomRuleConfigFilePath(rulesConfigFile);
-        }
-        await analyzer.SetRulesFilters(governance, AnalyzerService.GetApplicableRuleFilters("Development"));
-        await analyzer.LoadAssembliesAndConfiguration([], "Development", false);
-        await analyzer.AnalyzeProject(WorkItem(Sample(project)));
-        return callback.Messages.Select(m => m.ErrorCode).Distinct().ToArray();
-    }
+    private static async Task<string[]> Analyze(string project, string rulesConfigFile = null) =>
+        (await AnalyzerSample.Analyze(project, rulesConfigFile)).Select(m => m.ErrorCode).Distinct().ToArray();
 
     [Fact]
     public async Task BadProjectBreaksItsRules()
@@ -84,7 +41,7 @@ public class AnalyzerTests
     [Fact]
     public async Task RulesConfigFileSwitchesARuleOff()
     {
-        var codes = await Analyze("BadProject", Path.Combine(Sample("BadProject"), "NamingOff.json"));
+        var codes = await Analyze("BadProject", Path.Combine(AnalyzerSample.Directory("BadProject"), "NamingOff.json"));
 
         Assert.DoesNotContain("ST-NMG-001", codes);
         Assert.Contains("ST-MRD-008", codes);
@@ -108,27 +65,19 @@ public class AnalyzerTests
         var governance = JsonConvert.DeserializeObject<GovernanceRulesConfig>(
             """{ "Rules": [ { "RuleId": "ST-MRD-008", "IsEnabled": true, "ErrorLevel": "Error" } ] }""");
 
-        var callback = new Callback();
-        var analyzer = new WorkflowAnalyzer(new RuleLoader(), callback);
-        await analyzer.SetRulesFilters(governance, AnalyzerService.GetApplicableRuleFilters("Development"));
-        await analyzer.LoadAssembliesAndConfiguration([], "Development", false);
-        await analyzer.AnalyzeProject(WorkItem(Sample("BadProject")));
+        var messages = await AnalyzerSample.Analyze("BadProject", governance: governance);
 
-        Assert.All(callback.Messages, m => Assert.Equal("ST-MRD-008", m.ErrorCode));
-        Assert.All(callback.Messages, m => Assert.Equal(TraceLevel.Error, m.ErrorSeverity));
-        Assert.NotEmpty(callback.Messages);
+        Assert.All(messages, m => Assert.Equal("ST-MRD-008", m.ErrorCode));
+        Assert.All(messages, m => Assert.Equal(TraceLevel.Error, m.ErrorSeverity));
+        Assert.NotEmpty(messages);
     }
 
     [Fact]
     public async Task BusinessProfileRunsOnlyBusinessRules()
     {
-        var callback = new Callback();
-        var analyzer = new WorkflowAnalyzer(new RuleLoader(), callback);
-        await analyzer.SetRulesFilters(null, AnalyzerService.GetApplicableRuleFilters("Business"));
-        await analyzer.LoadAssembliesAndConfiguration([], "Business", false);
-        await analyzer.AnalyzeProject(WorkItem(Sample("BadProject")));
+        var messages = await AnalyzerSample.Analyze("BadProject", profile: "Business");
 
-        Assert.DoesNotContain(callback.Messages, m => m.ErrorCode == "ST-MRD-008");
+        Assert.DoesNotContain(messages, m => m.ErrorCode == "ST-MRD-008");
     }
 
     [Fact]

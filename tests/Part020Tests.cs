@@ -1,7 +1,3 @@
-using UiPath.Analyzer.Shared;
-using UiPath.Analyzer.Shared.Args;
-using UiPath.Analyzer.Shared.Service;
-using UiPath.Studio.Analyzer;
 using Xunit;
 
 namespace UiPath.Tests;
@@ -12,49 +8,17 @@ namespace UiPath.Tests;
 /// </summary>
 public class Part020Tests
 {
-    private sealed class Callback : IWorkflowAnalyzerCallback
-    {
-        public List<AnalyzerMessage> Messages { get; } = new();
-        public Task<bool> SendMessage(AnalyzerMessage message) => SendMessages([message]);
-        public Task<bool> SendMetadataMessage(AnalyzerMetadataMessage metadataMessage) => Task.FromResult(true);
-        public Task JobCompleted(WorkItem item) => Task.CompletedTask;
-        public Task<bool> SendMetadataMessages(AnalyzerMetadataMessage[] metadataMessages) => Task.FromResult(true);
-        public Task WorkCompleted(bool isValid) => Task.CompletedTask;
-
-        public Task<bool> SendMessages(AnalyzerMessage[] analyzerMessages)
-        {
-            Messages.AddRange(analyzerMessages);
-            return Task.FromResult(true);
-        }
-    }
-
     /// <summary>The descriptions of one rule's messages on BadProject, with the project's packages and a rules config.</summary>
     private static async Task<string[]> Messages(string ruleId, string rulesConfig = null, params (string Name, string Version)[] packages)
     {
-        var directory = Path.Combine(AppContext.BaseDirectory, "data", "analyzer", "BadProject");
-        var callback = new Callback();
-        var analyzer = new WorkflowAnalyzer(new RuleLoader(), callback);
+        string file = null;
         if (rulesConfig != null)
         {
-            var file = Path.GetTempFileName();
+            file = Path.GetTempFileName();
             File.WriteAllText(file, rulesConfig);
-            await analyzer.SetCustomRuleConfigFilePath(file);
         }
-        await analyzer.SetRulesFilters(null, AnalyzerService.GetApplicableRuleFilters("Development"));
-        await analyzer.LoadAssembliesAndConfiguration([], "Development", false);
-        await analyzer.AnalyzeProject(new ProjectWorkItem
-        {
-            Directory = directory,
-            Path = Path.Combine(directory, "project.json"),
-            DisplayName = "BadProject",
-            EntryPoint = Path.Combine(directory, "Main.xaml"),
-            ExpressionLanguage = "VisualBasic",
-            ProjectOutputType = "Process",
-            ProjectProfileType = "Development",
-            Files = [new WorkItem { Path = Path.Combine(directory, "Main.xaml") }],
-            PackageReferences = packages.Select(p => new PackageReference { Name = p.Name, Version = p.Version }).ToArray()
-        });
-        return callback.Messages.Where(m => m.ErrorCode == ruleId).Select(m => m.Description).ToArray();
+        var messages = await AnalyzerSample.Analyze("BadProject", file, packages: packages);
+        return messages.Where(m => m.ErrorCode == ruleId).Select(m => m.Description).ToArray();
     }
 
     private static string Parameters(string ruleId, params (string Name, string Value)[] parameters) =>

@@ -1,3 +1,4 @@
+using UiPath.Studio.AssemblyCompiler.Services;
 using UiPath.Studio.AssemblyCompilerHost.Services;
 using UiPath.Studio.Contracts;
 using UiPath.Studio.JitAssemblyCompiler.AssemblyGeneration.Interfaces;

@@ -76,7 +76,7 @@ namespace UiPath.ActivityPreprocessor
                 {
                     var connectionsOptions = new GenerateConnectionsOptions
                     {
-                        IsConnectionsFlagEnabled = request.Type == CodeGenerationType.Services && request.Options?["IsConnectionsFlagEnabled"] == true.ToString()
+                        IsConnectionsFlagEnabled = request.Type == CodeGenerationType.CodedWorkflowsServicesFile && request.Options?["IsConnectionsFlagEnabled"] == true.ToString()
                     };
 
                     await _codeGeneratorServiceRepository.GenerateCodeAsync(

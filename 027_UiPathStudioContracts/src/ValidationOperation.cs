@@ -36,6 +36,6 @@ namespace UiPath.Studio.Contracts
         /// <summary>
         /// Operation is triggered on test cases publish.
         /// </summary>
-        PublishTests
+        PublishTestCases
     }
 }

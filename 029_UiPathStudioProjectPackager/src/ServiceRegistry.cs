@@ -53,6 +53,7 @@ using UiPath.Studio.ProjectPackager.Publish.Services;
 using UiPath.Studio.ProjectPackager.Publish.Services.Filters;
 using UiPath.Studio.ProjectPackager.Publish.Services.Interfaces;
 using UiPath.Studio.ProjectPackager.Publish.Services.Interfaces.Filters;
+using UiPath.Studio.ProjectPackager.Services;
 using UiPath.Studio.ProjectPackager.Standalone;
 using UiPath.Studio.ProjectPackager.Wrappers;
 using UiPath.Studio.ProjectPreprocessor;
@@ -210,7 +211,9 @@ namespace UiPath.Studio.ProjectPackager
 
         private static void RegisterStandaloneTriggersServices(IServiceLocator serviceLocator)
         {
-            serviceLocator.RegisterType<ILocalTriggersPublishConfigurator, StandaloneTriggersPublishConfigurator>();
+            // The standalone and shell triggers configurators call a triggers API (indexed trigger models,
+            // CreateTransform) that part 009 does not hold; projects are packed without local-triggers processing.
+            serviceLocator.RegisterType<ILocalTriggersPublishConfigurator, NoOpLocalTriggersPublishConfigurator>();
             serviceLocator.RegisterType<ITriggerTransform, TriggerTransform>();
             serviceLocator.RegisterType<IWorkflowStreamProvider, IStandaloneWorkflowStreamProvider, StandaloneWorkflowStreamProvider>();
             serviceLocator.RegisterType<IDuplicateTriggerIdService, DuplicateTriggerIdService>();
@@ -231,14 +234,14 @@ namespace UiPath.Studio.ProjectPackager
 
             if (ProfileKeys.IsConsole(profile))
             {
-                serviceLocator.RegisterType<ILocalTriggersPublishConfigurator, StandaloneTriggersPublishConfigurator>();
+                serviceLocator.RegisterType<ILocalTriggersPublishConfigurator, NoOpLocalTriggersPublishConfigurator>();
                 RegisterStandaloneBindingsServices(serviceLocator);
                 RegisterStandaloneTriggersServices(serviceLocator);
                 UiPath.Studio.Platform.PackageInfo.Configuration.ServiceRegistry.Register(serviceLocator);
             }
             else
             {
-                serviceLocator.RegisterType<ILocalTriggersPublishConfigurator, LocalTriggersPublishConfigurator>();
+                serviceLocator.RegisterType<ILocalTriggersPublishConfigurator, NoOpLocalTriggersPublishConfigurator>();
             }
         }
 

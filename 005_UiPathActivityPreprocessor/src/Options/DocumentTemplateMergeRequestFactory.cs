@@ -10,6 +10,7 @@ using UiPath.Project.ProjectData.Metadata;
 using UiPath.Studio.Workflow.Shared.ExecutionTemplates;
 using UiPath.WorkflowProcessor.Common.Interfaces;
 using UiPath.WorkflowProcessor.Common.Logging;
+using UiPath.WorkflowProcessor.Common.Preprocessing;
 
 namespace UiPath.ActivityPreprocessor.Options;
 

@@ -15,7 +15,8 @@ namespace UiPath.Project.ProjectData
         Process,
         Library,
         Tests,
-        LegacyProcess
+        LegacyProcess,
+        TestAutomationProcess
     }
 
     public enum ProjectProfile

@@ -4,7 +4,7 @@ namespace UiPath.Studio.Contracts.Logs
 {
   public enum LogEventSource
   {
-    General, Debug, Compile, Tests, UiPathPackager
+    General, Debug, Compile, Tests, UiPathPackager, Studio
   }
 
   public interface ILogger

@@ -30,12 +30,12 @@ namespace UiPath.WorkflowProcessor.Common.Preprocessing
             _projectName = projectName;
         }
 
-        public WorkflowDocument Load(LoggingScope scope, string xamlFilePath)
+        public WorkflowDocument Load(ILoggingScope scope, string xamlFilePath, bool preserveWhitespace = true)
         {
             var absolutePath = Path.GetFullPath(xamlFilePath, _projectPath);
             scope?.WriteLine(string.Format(Resources.WorkflowDocumentPreprocessor_Load_Loading_xaml, absolutePath));
 
-            var document = new XmlDocument { PreserveWhitespace = true };
+            var document = new XmlDocument { PreserveWhitespace = preserveWhitespace };
             document.Load(absolutePath);
             var root = document.DocumentElement!;
             var relativePath = Path.GetRelativePath(_projectPath, absolutePath);
@@ -105,7 +105,8 @@ namespace UiPath.WorkflowProcessor.Common.Preprocessing
             return found;
         }
 
-        IWorkflowDocument IWorkflowDocumentPreprocessor.Load(LoggingScope scope, string xamlFilePath) => Load(scope, xamlFilePath);
+        IWorkflowDocument IWorkflowDocumentPreprocessor.Load(ILoggingScope scope, string xamlFilePath, bool preserveWhitespace) =>
+            Load(scope, xamlFilePath, preserveWhitespace);
 
         /// <summary>For example Type "InArgument(x:String)" gives Kind "InArgument" and XamlType "x:String".</summary>
         private static WorkflowArgument ToArgument(XmlElement property)

@@ -1,4 +1,5 @@
 using System.Net;
+using UiPath.Service.Api;
 
 namespace UiPath.Platform.NetCore.JobAttachments.Contracts;
 
@@ -14,4 +15,7 @@ public class OrchestratorHttpException : Exception
     public HttpStatusCode StatusCode { get; init; }
 
     public string ResponseBody { get; set; }
+
+    /// <summary>The server's own error code in a failed answer (for example 1004, an entitlement refused).</summary>
+    public ServerErrorCode ServerErrorCode { get; init; }
 }

@@ -10,7 +10,7 @@ using UiPath.Studio.CodedWorkflow.Shared.Models;
 using UiPath.Studio.Contracts;
 using UiPath.Studio.Contracts.Interfaces;
 using UiPath.Studio.Workflow.Shared.ExecutionTemplates;
-using UiPath.WorkflowProcessor.Common.Interfaces;
+using UiPath.WorkflowProcessor.Common.Preprocessing;
 
 namespace UiPath.Studio.ProjectPreprocessor.Services
 {
@@ -23,14 +23,14 @@ namespace UiPath.Studio.ProjectPreprocessor.Services
     {
         private readonly IExecutionTemplateWorkflowGenerator _executionTemplateWorkflowGenerator;
         private readonly ICodeGenerator _codeGenerator;
-        private readonly IWorkflowDocumentPreprocessor _workflowDocumentPreprocessor;
+        private readonly WorkflowDocumentPreprocessor.Factory _workflowDocumentPreprocessorFactory;
 
         public ProjectPreprocessorService(IExecutionTemplateWorkflowGenerator executionTemplateWorkflowGenerator,
-            ICodeGenerator codeGenerator, IWorkflowDocumentPreprocessor workflowDocumentPreprocessor)
+            ICodeGenerator codeGenerator, WorkflowDocumentPreprocessor.Factory workflowDocumentPreprocessorFactory)
         {
             _executionTemplateWorkflowGenerator = executionTemplateWorkflowGenerator;
             _codeGenerator = codeGenerator;
-            _workflowDocumentPreprocessor = workflowDocumentPreprocessor;
+            _workflowDocumentPreprocessorFactory = workflowDocumentPreprocessorFactory;
         }
 
         public async Task RunAsync(IEnumerable<ExecutionTemplateMergeRequest> executionTemplateMergeRequests,
@@ -53,7 +53,8 @@ namespace UiPath.Studio.ProjectPreprocessor.Services
                 {
                     LoggingManager.ExecuteMain(scope =>
                     {
-                        var factory = new DocumentTemplateMergeRequestFactory(project.ExpressionLanguage, _workflowDocumentPreprocessor, scope);
+                        var factory = new DocumentTemplateMergeRequestFactory(project.ExpressionLanguage,
+                            _workflowDocumentPreprocessorFactory(project.ProjectDirectory, project.Name), scope);
                         _executionTemplateWorkflowGenerator.Generate(scope, project.ProjectDirectory, mergeRequests.Select(factory.Create).ToList());
                     });
                 }

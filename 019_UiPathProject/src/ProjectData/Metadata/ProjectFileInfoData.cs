@@ -39,7 +39,8 @@ namespace UiPath.Project.ProjectData.Metadata
         StateMachine,
         GlobalHandler,
         TestCase,
-        ExecutionTemplate
+        ExecutionTemplate,
+        CodedTestCase
     }
 
     public enum TestCaseType

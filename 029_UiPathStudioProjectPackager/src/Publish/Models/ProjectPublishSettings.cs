@@ -69,5 +69,20 @@ namespace UiPath.Studio.ProjectPackager.Publish.Models
         public List<NugetFileGroup> NugetFileGroupsRuntime { get; set; }
 
         public object ObjectPublisher { get; set; }
+
+        /// <summary>The folder of files that replace the project's own in a template package (set when the publish is confirmed).</summary>
+        public string UpdatedFilesFolder { get; set; }
+
+        /// <summary>The directory of the project a library is extracted from (<see cref="InitiatedBy"/> "ExtractAsLibrary").</summary>
+        public string OriginalProjectDirectoryPath { get; set; }
+
+        /// <summary>Whether the publish runs 'Remove Unused Dependencies' (where the profile flag allows it).</summary>
+        public bool RemoveUnusedDependencies { get; set; }
+
+        /// <summary>
+        /// Content the package takes besides the project's files, for example an
+        /// <see cref="ExistingPackageAdditionalContent"/> whose files a template package merges in.
+        /// </summary>
+        public List<object> AdditionalContent { get; set; } = new();
     }
 }

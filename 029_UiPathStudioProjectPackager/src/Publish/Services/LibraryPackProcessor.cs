@@ -10,11 +10,8 @@ using UiPath.Models;
 using UiPath.Packaging.E2ETracing;
 using UiPath.Project;
 using UiPath.Project.ProjectData;
-using UiPath.Project.ProjectData.Entities;
 using UiPath.Project.ProjectData.Metadata;
-using UiPath.Services.Contracts;
 using UiPath.Shared;
-using UiPath.Shared.Activities.Services.Project;
 using UiPath.Shared.Extensions;
 using UiPath.Studio.Analyzer;
 using UiPath.Studio.Analyzer.Models;
@@ -22,7 +19,6 @@ using UiPath.Studio.App.FileSystem;
 using UiPath.Studio.App.Services;
 using UiPath.Studio.Contracts;
 using UiPath.Studio.Contracts.ActivitiesGenerator;
-using UiPath.Studio.Contracts.Extensions;
 using UiPath.Studio.Contracts.Logs;
 using UiPath.Studio.Contracts.Packaging;
 using UiPath.Studio.Contracts.Project;
@@ -32,20 +28,12 @@ using UiPath.Studio.ProjectPackager.Publish.Models;
 using UiPath.Studio.Plugin.Workflow.Shared.Project.Interfaces;
 using UiPath.Studio.ProjectPackager.LocalizationResources;
 using UiPath.Studio.ProjectPackager.Publish.Services.Interfaces.Filters;
-using UiPath.Studio.Services.Contracts;
-using UiPath.Studio.Shared.AnalyzerCallBack;
-using UiPath.Studio.Shared.Folder;
-using UiPath.Studio.Shared.Jobs;
 using UiPath.Studio.Shared.Utilities;
-using UiPath.Studio.Workflow.Shared.DriveManager;
 using UiPath.Studio.Workflow.Shared.ExecutionTemplates;
 using UiPath.Studio.Workflow.Shared.Utilities;
-using UiPath.Triggers.Shared.Services;
-using UiPath.WebApi.Utils.Entities;
 using UiPath.WebService.AssemblyGeneration;
 using UiPath.WebService.AssemblyGeneration.Web;
 using UiPath.WorkflowCompiler.Core.Services;
-using UiPath.WorkflowCompiler.Shared;
 
 namespace UiPath.Studio.ProjectPackager.Publish.Services;
 
@@ -212,7 +200,7 @@ public sealed class LibraryPackProcessor : ProjectPackProcessor
                 includedTemplates.Add(template);
                 if (template is TestCaseTemplateFileInfo testCaseTemplate && !testCaseTemplate.DataVariationFilePath.IsNullOrWhiteSpace())
                 {
-                    _outputLoggerService.Log(new LogEventArgs(DateTime.Now, string.Format(strings.LibraryPublish_TestCaseTemplate_WarningMessage, template.FileName), LogLevel.Information));
+                    _outputLoggerService.Log(new Studio.Contracts.Logs.LogEventArgs(DateTime.Now, string.Format(strings.LibraryPublish_TestCaseTemplate_WarningMessage, template.FileName), LogLevel.Information));
                 }
             }
         }

@@ -13,7 +13,7 @@ using UiPath.Studio.ProjectPackager.Publish.Models;
 using UiPath.Studio.ProjectPackager.LocalizationResources;
 using UiPath.Studio.Contracts.Publish;
 using UiPath.Studio.Contracts.Project;
-using UiPath.Studio.Plugin.Workflow.Contracts.Testing.DataVariation.Interfaces;
+using UiPath.Studio.Workflow.Shared.DataVariation.Interfaces;
 
 namespace UiPath.Studio.ProjectPackager.Publish.Services
 {
@@ -47,7 +47,7 @@ namespace UiPath.Studio.ProjectPackager.Publish.Services
 					.Where(x =>
 					{
 						var type = _dataVariationMetadataReader.GetDataVariationType(x.DataVariationFilePath);
-						return type == Plugin.Workflow.Contracts.DataVariation.Models.DataVariationType.File || type == Plugin.Workflow.Contracts.DataVariation.Models.DataVariationType.Remote;
+						return type == UiPath.Studio.Workflow.Shared.DataVariation.Models.DataVariationType.File || type == UiPath.Studio.Workflow.Shared.DataVariation.Models.DataVariationType.Remote;
 					});
 				if (dataVariationFiles.Any())
 				{
@@ -58,7 +58,7 @@ namespace UiPath.Studio.ProjectPackager.Publish.Services
 					if (!tuple.Item2)
 					{
 						var messageResult = _messageService
-							.NewMessage(MessagePriority.Medium, strings.PublishOrchestratorCompatibilityWarn)
+							.NewMessage(MessagePriority.Warning, strings.PublishOrchestratorCompatibilityWarn)
 							.QueryUser(new UserQuery { Options = QueryOptions.YesNo, Answer = QueryAnswer.No })
 							.Show();
 					

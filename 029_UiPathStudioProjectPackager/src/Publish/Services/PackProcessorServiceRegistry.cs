@@ -1,5 +1,4 @@
 using UiPath.Studio.Contracts;
-using UiPath.Studio.JitAssemblyCompiler.ForwardedServices.CommandLine;
 
 namespace UiPath.Studio.ProjectPackager.Publish.Services
 {

@@ -8,16 +8,14 @@ using System.Linq;
 using System.Text.Json;
 using System.Threading.Tasks;
 using UiPath.Packaging.E2ETracing;
+using UiPath.Platform.NetCore.JobAttachments.Contracts;
 using UiPath.Project;
 using UiPath.Project.ProjectData;
-using UiPath.Project.ProjectSchema.ProjectData;
 using UiPath.Shared;
 using UiPath.Shared.Extensions;
-using UiPath.Shared.Orchestrator.Models;
 using UiPath.Signing.Contracts;
 using UiPath.Studio.ActivitiesInformation.PackageBindings.CompilerBindings;
 using UiPath.Studio.Analytics;
-using UiPath.Studio.Analytics.BusinessObjects;
 using UiPath.Studio.Analytics.Contracts;
 using UiPath.Studio.Analytics.Helpers;
 using UiPath.Studio.Analytics.Operations;
@@ -25,6 +23,7 @@ using UiPath.Studio.App.Dispose;
 using UiPath.Studio.App.Project;
 using UiPath.Studio.App.Publish;
 using UiPath.Studio.App.Publish.Services.Interfaces;
+using UiPath.Studio.CodedWorkflow.Shared;
 using UiPath.Studio.CodedWorkflow.Shared.Interfaces;
 using UiPath.Studio.CodedWorkflow.Shared.Models;
 using UiPath.Studio.CodedWorkflow.Shared.Services;
@@ -36,13 +35,11 @@ using UiPath.Studio.Contracts.Profile;
 using UiPath.Studio.Contracts.Project;
 using UiPath.Studio.Contracts.Publish;
 using UiPath.Studio.DataBaseServer.Services.Interfaces;
-using UiPath.Studio.Ipc.Shared.Utilities;
 using UiPath.Studio.JitAssemblyCompiler.Interfaces;
 using UiPath.Studio.OnlineServices.Models;
 using UiPath.Studio.OnlineServices.Services;
 using UiPath.Studio.ProjectPackager.Publish.Models;
-using UiPath.Studio.Plugin.Workflow.Contracts.Publish.ProjectPublishSettingsService;
-using UiPath.Studio.Plugin.Workflow.Contracts.Publish.ProjectPublishSettingsService.Interfaces;
+using UiPath.Studio.Plugin.Workflow.Contracts.Publish.Interfaces;
 using UiPath.Studio.ProjectCompiler.Interfaces;
 using UiPath.Studio.ProjectCompiler.Models;
 using UiPath.Studio.ProjectPackager.Analytics;
@@ -51,9 +48,6 @@ using UiPath.Studio.ProjectPackager.Packager.Models;
 using UiPath.Studio.ProjectPackager.Packager.Services.Interfaces;
 using UiPath.Studio.ProjectPackager.Publish.Services.Interfaces;
 using UiPath.Studio.ProjectPreprocessor;
-using UiPath.Studio.ProjectPreprocessor.Models;
-using UiPath.Studio.ProjectPreprocessor.Models.RefactorWorkspace;
-using UiPath.Studio.Workflow.Common;
 using UiPath.Studio.Workflow.Shared.Analytics;
 using UiPath.Studio.Workflow.Shared.ProjectCleanup;
 using UiPath.Studio.Workflow.Shared.Project.Interfaces;
@@ -288,7 +282,7 @@ public sealed partial class PublishService : IBuildablePublishService, IPublishS
           if (!beforeShowArgs.Handled)
           {
             this._performanceLog.Pause();
-            this._messageBoxService?.NewMessage(MessagePriority.Low, publishResult.PublishMessage).WithTitle(strings.InfoMessageBox_Title).WithDetails(details).WithCopyToClipboard().Show();
+            this._messageBoxService?.NewMessage(MessagePriority.Info, publishResult.PublishMessage).WithTitle(strings.InfoMessageBox_Title).WithDetails(details).WithCopyToClipboard().Show();
             this._performanceLog.Resume();
             return;
           }
@@ -435,7 +429,7 @@ public sealed partial class PublishService : IBuildablePublishService, IPublishS
         if (this._dbServerFactory?.QueryService != null)
           return;
         string targetBinDirectory = projectModel?.TargetFramework.GetTargetBinDirectory(this._fileSystem, this._fileSystem.Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location));
-        string exeOrPortableCommandLinePath = UiPath.Studio.Ipc.Shared.Utilities.CommandLineUtils.GetExeOrPortableCommandLinePath(this._fileSystem, targetBinDirectory, "UiPath.Studio.DataBaseServer.exe");
+        string exeOrPortableCommandLinePath = UiPath.Studio.Shared.Utilities.CommandLineUtils.GetExeOrPortableCommandLinePath(this._fileSystem, targetBinDirectory, "UiPath.Studio.DataBaseServer.exe");
         List<string> domainAssemblies = projectModel?.ReferencedAssemblies.ToList<string>();
         if (this._packageInfoService != null)
         {
@@ -897,7 +891,7 @@ public sealed partial class PublishService : IBuildablePublishService, IPublishS
             if (beforeShowArgs.Handled)
               return;
             this._performanceLog.Pause();
-            this._messageBoxService?.NewMessage(MessagePriority.Low, publishResult.PublishMessage).WithTitle(strings.InfoMessageBox_Title).WithDetails(details).WithCopyToClipboard().Show();
+            this._messageBoxService?.NewMessage(MessagePriority.Info, publishResult.PublishMessage).WithTitle(strings.InfoMessageBox_Title).WithDetails(details).WithCopyToClipboard().Show();
             this._performanceLog.Resume();
             return;
           }
@@ -968,7 +962,7 @@ public sealed partial class PublishService : IBuildablePublishService, IPublishS
       {
         if (this._packageBindingsGeneratorService.Value == null)
           return 0;
-        Dictionary<string, IReadOnlyCollection<Binding>> bindings = await this._packageBindingsGeneratorService.Value.QueryBindingsDiscardingDuplicateConnections(projectModel?.GetAllWorkflowFiles() ?? Array.Empty<string>());
+        var bindings = await this._packageBindingsGeneratorService.Value.QueryBindingsDiscardingDuplicateConnections(projectModel?.GetAllWorkflowFiles() ?? Array.Empty<string>());
         return bindings != null ? bindings.Count : 0;
       }
       catch (Exception ex)

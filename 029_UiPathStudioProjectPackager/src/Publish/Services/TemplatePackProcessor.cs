@@ -5,7 +5,6 @@ using System.Linq;
 using System.Threading.Tasks;
 using NuGet.Versioning;
 using UiPath.Project;
-using UiPath.Project.NugetManager;
 using UiPath.Project.ProjectData;
 using UiPath.Shared.EnumerableExtensions;
 using UiPath.Shared.Extensions;
@@ -17,7 +16,6 @@ using UiPath.Studio.Shared;
 using UiPath.Studio.Workflow.Shared.Project.Templates;
 using UiPath.NuGet;
 using UiPath.Shared;
-using PackageReference = UiPath.Project.ProjectData.PackageReference;
 
 namespace UiPath.Studio.ProjectPackager.Publish.Services
 {
@@ -160,7 +158,7 @@ namespace UiPath.Studio.ProjectPackager.Publish.Services
             try
             {
                 var combine = _fileSystem.Path.Combine(projectDirectory, path.TrimEnd('*', '/'));
-                var info = _fileSystem.DirectoryInfo.FromDirectoryName(combine);
+                var info = _fileSystem.DirectoryInfo.New(combine);
                 if (info.Exists)
                 {
                     return IsHidden(info);
@@ -172,7 +170,7 @@ namespace UiPath.Studio.ProjectPackager.Publish.Services
             return true;
         }
 
-        private static bool IsHidden(FileSystemInfoBase info)
+        private static bool IsHidden(IFileSystemInfo info)
             => info.Attributes.HasFlag(System.IO.FileAttributes.Hidden);
 
         public override void Cleanup()

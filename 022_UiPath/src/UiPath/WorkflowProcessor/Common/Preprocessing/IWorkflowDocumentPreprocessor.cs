@@ -6,8 +6,8 @@ namespace UiPath.WorkflowProcessor.Common.Preprocessing
     /// <summary>
     /// Contract for loading a XAML workflow file into a workflow document.
     /// </summary>
-    internal interface IWorkflowDocumentPreprocessor
+    public interface IWorkflowDocumentPreprocessor
     {
-        IWorkflowDocument Load(LoggingScope scope, string xamlFilePath);
+        IWorkflowDocument Load(ILoggingScope scope, string xamlFilePath, bool preserveWhitespace);
     }
 }

@@ -7,5 +7,6 @@ public enum DataVariationType
     TestDataQueue,
     Entity,
     AutoGenerate,
-    Autopilot
+    Autopilot,
+    Remote
 }

@@ -22,7 +22,7 @@ namespace UiPath.Shared
             return JsonConvert.SerializeObject(value, GetSettings(TypeNameHandling.None));
         }
 
-        public static T DeserializeObject<T>(string json, TypeNameHandling typeNameHandling = TypeNameHandling.Auto)
+        public static T DeserializeObject<T>(this string json, TypeNameHandling typeNameHandling = TypeNameHandling.Auto)
         {
             return JsonConvert.DeserializeObject<T>(json, GetSettings(typeNameHandling));
         }

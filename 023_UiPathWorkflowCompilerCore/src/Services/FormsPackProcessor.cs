@@ -20,7 +20,7 @@ internal sealed class FormsPackProcessor : IFormsPackProcessor
         _fileSystem = fileSystem;
     }
 
-    public async Task ExecuteAsync(IWorkflowProject project, IEnumerable<(string Name, string Version)> allPackages, IPackageTags? settings, string? runtimeBaseDirectory = null, string? runtimeInfoOutputDirectory = null)
+    public async Task ExecuteAsync(IWorkflowProject project, IEnumerable<(string, string)> allPackages, IPackageTags? settings, string? runtimeBaseDirectory = null, string? runtimeInfoOutputDirectory = null)
     {
         _formsRepository.AddProjectFolder(project, allPackages, _fileSystem);
         var runtimeInfo = _runtimeInfoGenerator.Generate(_formsRepository, runtimeBaseDirectory ?? project.ProjectDirectory);

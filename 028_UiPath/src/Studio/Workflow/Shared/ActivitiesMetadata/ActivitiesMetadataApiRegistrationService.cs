@@ -6,6 +6,7 @@ using UiPath.Shared;
 using System.Collections.Generic;
 using UiPath.Studio.Shared.Assemblies;
 using UiPath.Studio.Activities.Api;
+using UiPath.Studio.ActivitiesInformation;
 
 namespace UiPath.Studio.Workflow.Shared.ActivitiesMetadata
 {

@@ -1,0 +1,91 @@
+using System.Activities;
+using System.Activities.Statements;
+using System.IO.Abstractions;
+using System.Xml.Linq;
+using UiPath.Studio.App.ServiceLocator;
+using UiPath.Studio.Contracts.Publish;
+using UiPath.Studio.Contracts;
+using UiPath.Studio.Workflow.Shared.DynamicTestData;
+using UiPath.Studio.Workflow.Shared.Extensions;
+using UiPath.WorkflowCompiler.Core.Services;
+using Xunit;
+
+namespace UiPath.Tests;
+
+/// <summary>026 test-data setup workflows and child activities, 023 forms step of a pack.</summary>
+public sealed class Part026Tests
+{
+    private static Project.IWorkflowProject OpenProject(string dependencies)
+    {
+        var folder = Path.Combine(Path.GetTempPath(), "part026-" + Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(folder);
+        return new Project.WorkflowProjectRepository().OpenProjectFromText(
+            $$"""{ "name": "Tests", "schemaVersion": "4.0", "main": "Main.xaml", "targetFramework": "Windows", "expressionLanguage": "CSharp", "dependencies": { {{dependencies}} } }""",
+            Path.Combine(folder, "project.json"));
+    }
+
+    [Fact]
+    public void TestDataQueueSetupWorkflowIsWrittenFromTheVariationFile()
+    {
+        var project = OpenProject("\"UiPath.Testing.Activities\": \"[22.7.0]\"");
+        File.WriteAllText(Path.Combine(project.ProjectDirectory, "Invoices.json"),
+            """{ "TestDataQueueName": "Invoice Items", "FolderPath": "Shared", "Filters": "{ \"Start\": 5, \"Limit\": 10 }", "QueueItemsStatus": "All" }""");
+        var setup = Path.Combine(project.ProjectDirectory, ".setup", "SetupInvoices.xaml");
+
+        Assert.True(new TestDataQueueWorkflowGenerator(new FileSystem()).GenerateDataWorkflow(setup, "Invoices.json", project));
+
+        var xaml = XDocument.Load(setup).Root!;
+        XNamespace x = "http://schemas.microsoft.com/winfx/2006/xaml";
+        Assert.Equal("SetupInvoice Items", (string)xaml.Attribute(x + "Class"));
+        Assert.Equal("invoice_Items", (string)xaml.Descendants(x + "Property").Single().Attribute("Name"));
+        var values = xaml.Descendants().Where(e => e.Name.LocalName == "Variable").ToDictionary(
+            e => (string)e.Attribute("Name")!, e => (string?)e.Attribute("Default") ?? e.Value.Trim());
+        Assert.Equal(("Invoice Items", "Shared", "5", "10"), (values["QueueName"], values["FolderPath"], values["Skip"], values["Top"]));
+    }
+
+    [Fact]
+    public void EntitySetupWorkflowNeedsTheTestingActivities()
+    {
+        var project = OpenProject("\"UiPath.Testing.Activities\": \"[22.3.0]\"");
+
+        Assert.Throws<RecoverableException>(() =>
+            new EntitiesDataWorkflowGenerator(new FileSystem()).GenerateDataWorkflow(Path.Combine(project.ProjectDirectory, "S.xaml"), "E.json", project));
+        Assert.False(File.Exists(Path.Combine(project.ProjectDirectory, "S.xaml")));
+    }
+
+    [Fact]
+    public void TryCatchChildrenComeAsTryThenHandlersThenFinally()
+    {
+        var tryBody = new Sequence();
+        var handler = new Sequence();
+        var last = new Sequence();
+        var activity = new TryCatch
+        {
+            Try = tryBody,
+            Catches = { new Catch<Exception> { Action = new ActivityAction<Exception> { Handler = handler } } },
+            Finally = last,
+        };
+
+        Assert.Equal(new Activity[] { tryBody, handler, last }, activity.GetDirectChildren());
+    }
+
+    [Fact]
+    public async Task PackRegistryMakesTheFormsStepAndAProjectWithoutFormsGetsNoTag()
+    {
+        var locator = ServiceLocator.New();
+        locator.RegisterInstance<IFileSystem>(new FileSystem());
+        UiPath.WorkflowCompiler.Core.ServiceRegistry.Register(locator);
+        var tags = new Tags();
+
+        await locator.ResolveType<IFormsPackProcessor>().ExecuteAsync(OpenProject(""), [("UiPath.System.Activities", "/no/such/folder")], tags);
+
+        Assert.Empty(tags.Added);
+    }
+
+    private sealed class Tags : IPackageTags
+    {
+        public List<string> Added { get; } = [];
+
+        public void AddTag(string forms) => Added.Add(forms);
+    }
+}

@@ -16,7 +16,6 @@ using System.Linq;
 using System.Reflection;
 using System.Xaml;
 using UiPath.ActivityPreprocessor.Exceptions;
-using UiPath.ActivityPreprocessor.Loader;
 using UiPath.ActivityPreprocessor.Properties;
 using UiPath.ActivityPreprocessor.Utils;
 using UiPath.Project;

@@ -23,6 +23,7 @@ using UiPath.Shared.Extensions;
 using UiPath.Studio.CodedWorkflow.Shared.Extensions;
 using UiPath.Studio.CodedWorkflow.Shared.Utils;
 using UiPath.Studio.Workflow.CodeAnalysis.Utilities;
+using UiPath.Studio.Workflow.Shared.Utilities;
 using UiPath.WorkflowProcessor.Common.Comparers;
 using UiPath.WorkflowProcessor.Common.Extensions;
 using UiPath.WorkflowProcessor.Common.Loader;

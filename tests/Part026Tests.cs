@@ -2,6 +2,8 @@ using System.Activities;
 using System.Activities.Statements;
 using System.IO.Abstractions;
 using System.Xml.Linq;
+using UiPath.Project;
+using UiPath.Shared;
 using UiPath.Studio.App.ServiceLocator;
 using UiPath.Studio.Contracts.Publish;
 using UiPath.Studio.Contracts;
@@ -12,7 +14,7 @@ using Xunit;
 
 namespace UiPath.Tests;
 
-/// <summary>026 test-data setup workflows and child activities, 023 forms step of a pack.</summary>
+/// <summary>026 test-data setup workflows and child activities, 023 forms step of a pack, 005 execution templates.</summary>
 public sealed class Part026Tests
 {
     private static Project.IWorkflowProject OpenProject(string dependencies)
@@ -80,6 +82,18 @@ public sealed class Part026Tests
         await locator.ResolveType<IFormsPackProcessor>().ExecuteAsync(OpenProject(""), [("UiPath.System.Activities", "/no/such/folder")], tags);
 
         Assert.Empty(tags.Added);
+    }
+
+    [Theory]
+    [InlineData(TargetFramework.Windows, ExpressionLanguage.CSharp)]
+    [InlineData(TargetFramework.Legacy, ExpressionLanguage.VisualBasic)]
+    public void ApiExecutionTemplateLoadsItsBaseAndNeedsTheSystemActivities(TargetFramework framework, ExpressionLanguage language)
+    {
+        ActivityPreprocessor.Utils.GlobalSettings.TargetFramework = framework;
+
+        var error = Assert.ThrowsAny<Exception>(() =>
+            ActivityPreprocessor.WorkflowBuilder.CompiledTemplateBuilder.CreateCompiledExecutionTemplate("t.nupkg;My.Templates;My.Templates.Main", language));
+        Assert.Equal(("MissingDependenciesException", true), (error.GetType().Name, error.Message.Contains("UiPath.System.Activities")));
     }
 
     private sealed class Tags : IPackageTags

@@ -14,7 +14,7 @@ namespace UiPath.Studio.Shared.Extensions
             {
                 if (ioException.HResult == NETWORK_PATH_NOT_FOUND_ERROR)
                 {
-                    throw new RecoverableException(LocalizationResources.strings.PathNotFoundError, inner: ex);
+                    throw new RecoverableException(LocalizationResources.strings.PathNotFoundError, exception: ex);
                 }
             }
         }

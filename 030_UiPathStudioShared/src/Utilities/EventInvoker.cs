@@ -77,12 +77,12 @@ namespace UiPath.Studio.Shared.Utilities
         public static void SafeInvokeOnDispatcher(this EventHandler eventHandler, object sender, IDispatcherService dispatcherService)
         {
             // dispatcherService must not be null. A null event is allowed and does nothing.
-            dispatcherService.InvokeIfRequired(() => SafeInvoke(eventHandler, sender));
+            dispatcherService.Invoke(() => SafeInvoke(eventHandler, sender));
         }
         
         public static void SafeInvokeOnDispatcher<TArgs>(this EventHandler<TArgs> eventHandler, object sender, TArgs args, IDispatcherService dispatcherService) where TArgs : EventArgs
         {
-            dispatcherService.InvokeIfRequired(() => SafeInvoke(eventHandler, sender, args));
+            dispatcherService.Invoke(() => SafeInvoke(eventHandler, sender, args));
         }
     }
 }

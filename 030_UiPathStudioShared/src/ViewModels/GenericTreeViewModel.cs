@@ -12,7 +12,7 @@ using UiPath.Studio.Shared.Interfaces;
 using UiPath.Studio.Shared.MVVM;
 using UiPath.Studio.Shared.MVVM.Commands;
 using UiPath.Studio.Shared.MVVM.Commands.Interfaces;
-using UiPath.Studio.Shared.Utilities.StringSearch;
+using UiPath.Studio.App.Search;
 
 namespace UiPath.Studio.Shared.ViewModels
 {
@@ -391,7 +391,7 @@ namespace UiPath.Studio.Shared.ViewModels
 
         protected virtual bool FilterBySearchString(TreeNodeViewModel<TModel> node) =>
                 node.DisplayName.StripWhitespaces().IndexOf(_searchStringWithoutSpaces, StringComparison.InvariantCultureIgnoreCase) > -1
-                || FuzzySearch.IsFuzzyEqual(node.DisplayName, _searchString, out _, SearchOptions.IgnoreCase, 0.89, 0.8);
+                || FuzzySearch.IsFuzzyEqual(node.DisplayName, _searchString, out _, SearchOptions.Default, 0.89, 0.8);
 
         /// <summary>
         /// Raises CanExecuteChanged on the tree commands.

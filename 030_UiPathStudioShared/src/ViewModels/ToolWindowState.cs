@@ -7,7 +7,7 @@ namespace UiPath.Studio.Shared.ViewModels
     {
         private static readonly Size DefaultMinimumSize = new Size(120d, 120d);
 
-        public ToolLocation Location { get; set; } = ToolLocation.Hidden;
+        public ToolLocation Location { get; set; } = ToolLocation.None;
         public bool IsMinimized { get; set; }
         public int InnerPosition { get; set; }
         public Size? DockedSize { get; set; }

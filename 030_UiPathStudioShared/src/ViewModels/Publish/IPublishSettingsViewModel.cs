@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Security;
 using System.Windows.Input;
+using UiPath.Studio.Shared.Publish.Models;
 
 namespace UiPath.Studio.Shared.ViewModels.Publish
 {

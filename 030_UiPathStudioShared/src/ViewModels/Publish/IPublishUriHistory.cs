@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using UiPath.Studio.Shared.Publish.Models;
 
 namespace UiPath.Studio.Shared.ViewModels.Publish
 {

@@ -4,18 +4,10 @@ namespace PostmanServer;
 
 public static class Program
 {
-    public static int Main(string[] args)
+    public static int Main(string[] args) => StandIns.ListenerLoop.Run(args, "PostmanServer", port =>
     {
-        if (args.Length != 1 || !int.TryParse(args[0], out var port))
-        {
-            Console.Error.WriteLine("usage: PostmanServer <port>");
-            return 2;
-        }
-
-        using var server = new Server(port);
+        var server = new Server(port);
         server.Start();
-        Console.WriteLine($"listening on {server.BaseAddress}");
-        while (Console.In.ReadLine() != null) { }
-        return 0;
-    }
+        return (server, $"listening on {server.BaseAddress}");
+    });
 }

@@ -1,5 +1,5 @@
 // Shared by the HTTP stand-in servers (stubs/*Server link this file): the accept loop of their
-// HttpListener on 127.0.0.1. Each server keeps its own routes and answers.
+// HttpListener on 127.0.0.1, and their command line. Each server keeps its own routes and answers.
 using System.Net;
 
 namespace StandIns;
@@ -30,5 +30,23 @@ internal static class ListenerLoop
                 _ = Task.Run(() => serve(context));
             }
         });
+    }
+
+    /// <summary>A server's program: "name port" starts the server on that port, which serves until standard input closes.</summary>
+    public static int Run(string[] args, string name, Func<int, (IDisposable Server, string Listening)> start)
+    {
+        if (args.Length != 1 || !int.TryParse(args[0], out var port))
+        {
+            Console.Error.WriteLine($"usage: {name} <port>");
+            return 2;
+        }
+
+        var (server, listening) = start(port);
+        using (server)
+        {
+            Console.WriteLine(listening);
+            while (Console.In.ReadLine() != null) { }
+        }
+        return 0;
     }
 }

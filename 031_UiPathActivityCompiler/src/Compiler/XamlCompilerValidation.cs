@@ -11,7 +11,7 @@ using UiPath.ActivityCompiler.Exceptions;
 using UiPath.ActivityCompiler.Preprocessing;
 using UiPath.ActivityCompiler.Properties;
 
-using UiPath.Studio.App.Assemblies;
+using UiPath.Shared;
 using UiPath.WorkflowProcessor.Common.Exceptions;
 
 using TextExpressionCompiler = System.Activities.XamlIntegration.TextExpressionCompiler;

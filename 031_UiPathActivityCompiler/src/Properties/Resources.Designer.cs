@@ -496,5 +496,17 @@ namespace UiPath.ActivityCompiler.Properties {
                 return ResourceManager.GetString("XamlTypeResolver", resourceCulture);
             }
         }
+        
+        public static string Unable_to_create_activity_builder_for_document {
+            get {
+                return ResourceManager.GetString("Unable_to_create_activity_builder_for_document", resourceCulture);
+            }
+        }
+        
+        public static string XamlCompilerValidation_Workflow {
+            get {
+                return ResourceManager.GetString("XamlCompilerValidation_Workflow", resourceCulture);
+            }
+        }
     }
 }

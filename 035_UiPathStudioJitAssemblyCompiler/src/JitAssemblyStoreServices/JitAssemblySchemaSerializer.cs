@@ -13,10 +13,9 @@ namespace UiPath.Studio.JitAssemblyCompiler.JitAssemblyStoreServices;
 internal sealed class JitAssemblySchemaSerializer : IJitAssemblySchemaWriter
 {
     private const string JitAssemblySchemaFileName = "JitCustomTypesSchema.json";
-    private static readonly JsonSerializerSettings SerializerSettings = new() { TypeNameHandling = TypeNameHandling.None, Formatting = Formatting.Indented };
+    private static readonly JsonSerializerSettings SerializerSettings = new() { Formatting = Formatting.Indented };
 
     private readonly IFileSystem _fileSystem;
-    private readonly object _gate = new();
 
     public JitAssemblySchemaSerializer(IFileSystem fileSystem)
     {
@@ -35,31 +34,28 @@ internal sealed class JitAssemblySchemaSerializer : IJitAssemblySchemaWriter
     }
 
     /// <summary>
-    /// Adds the command to the schema. A command of the same entity (key name) that is there already
-    /// stays, unless overwrite is set: then the new command takes its place.
+    /// Adds the command to the schema in place of the commands of the same entity (key name). A
+    /// command of the same assembly that is there already stays, unless overwrite is set.
     /// </summary>
     /// <returns>The assembly names the schema held for that entity before.</returns>
     public IReadOnlyList<string> AppendCommandToSchema(string projectDirectory, JitAssemblyCompilerCommand compilerCommand, bool overwrite = false)
     {
-        lock (_gate)
+        var schema = GetJitAssemblySchema(projectDirectory);
+        var present = schema.JitAssemblyCompilerCommands
+            .Where(command => command.EntityAssemblyKey?.Name == compilerCommand.EntityAssemblyKey?.Name)
+            .ToList();
+        if (!overwrite && present.Any(command => command.EntityAssemblyKey.AssemblyName == compilerCommand.EntityAssemblyKey?.AssemblyName))
         {
-            var schema = GetJitAssemblySchema(projectDirectory);
-            var present = schema.JitAssemblyCompilerCommands
-                .Where(command => command.EntityAssemblyKey?.Name == compilerCommand.EntityAssemblyKey?.Name)
-                .ToList();
-            if (present.Count > 0 && !overwrite)
-            {
-                return present.Select(command => command.EntityAssemblyKey.AssemblyName).ToList();
-            }
-
-            schema.JitAssemblyCompilerCommands.RemoveAll(present.Contains);
-            schema.JitAssemblyCompilerCommands.Add(compilerCommand);
-            schema.BundleHash = JitAssemblyUtils.GetSignature(schema.JitAssemblyCompilerCommands.Select(command => command.EntityAssemblyKey.AssemblyName));
-
-            var schemaPath = JitAssemblyUtils.GetJitResourceVersionedPath(projectDirectory, JitAssemblySchemaFileName);
-            _fileSystem.Directory.CreateDirectory(_fileSystem.Path.GetDirectoryName(schemaPath));
-            _fileSystem.File.WriteAllText(schemaPath, JsonConvert.SerializeObject(schema, SerializerSettings));
             return present.Select(command => command.EntityAssemblyKey.AssemblyName).ToList();
         }
+
+        schema.JitAssemblyCompilerCommands.RemoveAll(present.Contains);
+        schema.JitAssemblyCompilerCommands.Add(compilerCommand);
+        schema.BundleHash = JitAssemblyUtils.GetSignature(schema.JitAssemblyCompilerCommands.Select(command => command.EntityAssemblyKey.AssemblyName));
+
+        var schemaPath = JitAssemblyUtils.GetJitResourceVersionedPath(projectDirectory, JitAssemblySchemaFileName);
+        _fileSystem.Directory.CreateDirectory(_fileSystem.Path.GetDirectoryName(schemaPath));
+        _fileSystem.File.WriteAllText(schemaPath, JsonConvert.SerializeObject(schema, SerializerSettings));
+        return present.Select(command => command.EntityAssemblyKey.AssemblyName).ToList();
     }
 }

@@ -30,6 +30,7 @@ public static partial class Program
         ConsoleWrapper.Register(serviceLocator);
         serviceLocator.RegisterType<IEnvironment, EnvironmentWrapper>();
         App.CommandLine.ServiceRegistry.Register(serviceLocator);
+        serviceLocator.ResolveType<ICommandLineService>().Register(new AnalyzeCommandLineHandler());
         RegisterPackagerVerbs(serviceLocator);
         return serviceLocator;
     }

@@ -6,6 +6,8 @@ using UiPath.Analyzer.Shared.Governance.Models;
 using UiPath.Analyzer.Shared.Service;
 using UiPath.Analyzer.Shared.Governance.Services;
 using UiPath.Studio.Analyzer;
+using UiPath.Studio.App.CommandLine;
+using UiPath.Studio.Contracts;
 using UiPath.Studio.Governance.Services;
 using UiPath.Workflow.StandaloneAnalyzer;
 using Xunit;
@@ -20,6 +22,45 @@ public class AnalyzerTests
 {
     private static async Task<string[]> Analyze(string project, string rulesConfigFile = null) =>
         (await AnalyzerSample.Analyze(project, rulesConfigFile)).Select(m => m.ErrorCode).Distinct().ToArray();
+
+    /// <summary>The start's analyze verb (standalone analyzer of part 038) on a sample project.</summary>
+    private static Task<ICommandLineExecuteResult> AnalyzeVerb(string project, params string[] options)
+    {
+        // The tests' standard input is not the command line's #json input.
+        Environment.SetEnvironmentVariable(CommandLineExecutionContext.ENV_VAR_DISABLE_REDIRECTED_INPUT, "1");
+        return Studio.CommandLine.Program.CreateServiceLocator().ResolveType<ICommandLineService>()
+            .TryExecute(["analyze", Path.Combine(AnalyzerSample.Directory(project), "project.json"), .. options]);
+    }
+
+    [Fact]
+    public async Task AnalyzeVerbPrintsTheRulesABadProjectBreaks()
+    {
+        var result = await AnalyzeVerb("BadProject");
+
+        Assert.Equal(0, result.ExitCode);
+        foreach (var code in new[] { "ST-NMG-001", "ST-NMG-008", "ST-MRD-008", "ST-PRR-004", "ST-USG-009" })
+        {
+            Assert.Contains(code, result.Message);
+        }
+    }
+
+    [Fact]
+    public async Task AnalyzeVerbPrintsNothingForACleanProject()
+    {
+        var result = await AnalyzeVerb("CleanProject");
+
+        Assert.Equal(0, result.ExitCode);
+        Assert.True(string.IsNullOrEmpty(result.Message), result.Message);
+    }
+
+    [Fact]
+    public async Task AnalyzeVerbWithARulesConfigDropsTheRuleItSwitchesOff()
+    {
+        var result = await AnalyzeVerb("BadProject", "-c", Path.Combine(AnalyzerSample.Directory("BadProject"), "NamingOff.json"));
+
+        Assert.DoesNotContain("ST-NMG-001", result.Message);
+        Assert.Contains("Warning ST-MRD-008", result.Message);
+    }
 
     [Fact]
     public async Task BadProjectBreaksItsRules()

@@ -281,6 +281,7 @@ internal sealed partial class WorkflowAnalyzerProject : IWorkflowAnalyzerProject
             ProjectProfileType = workflowProject.DesignOptions.ProjectProfile.ToString(),
             RequiresUserInteraction = workflowProject.RuntimeOptions.RequiresUserInteraction,
             DisplayName = workflowProject.Name,
+            AutomationHubIdeaUrl = workflowProject.AutomationHubIdeaUrl,
             ObjectBrowserContext = objectBrowserContextSafe,
             SupportsPersistence = workflowProject.RuntimeOptions.SupportsPersistence,
             HasModernBehavior = (workflowProject.DesignOptions?.ModernBehavior).GetValueOrDefault(),

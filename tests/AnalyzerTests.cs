@@ -18,18 +18,34 @@ namespace UiPath.Tests;
 /// The analysis engine on the sample projects of tests/data/analyzer: the rules of the rules
 /// library, their default configuration, the rules configuration file and the governance filter.
 /// </summary>
+[CollectionDefinition(nameof(AnalyzerTests), DisableParallelization = true)]
+public class AnalyzerTestsCollection
+{
+}
+
+/// <remarks>Run alone (the analyze verb changes the process's current folder while it runs).</remarks>
+[Collection(nameof(AnalyzerTests))]
 public class AnalyzerTests
 {
     private static async Task<string[]> Analyze(string project, string rulesConfigFile = null) =>
         (await AnalyzerSample.Analyze(project, rulesConfigFile)).Select(m => m.ErrorCode).Distinct().ToArray();
 
     /// <summary>The start's analyze verb (standalone analyzer of part 038) on a sample project.</summary>
-    private static Task<ICommandLineExecuteResult> AnalyzeVerb(string project, params string[] options)
+    private static async Task<ICommandLineExecuteResult> AnalyzeVerb(string project, params string[] options)
     {
         // The tests' standard input is not the command line's #json input.
         Environment.SetEnvironmentVariable(CommandLineExecutionContext.ENV_VAR_DISABLE_REDIRECTED_INPUT, "1");
-        return Studio.CommandLine.Program.CreateServiceLocator().ResolveType<ICommandLineService>()
-            .TryExecute(["analyze", Path.Combine(AnalyzerSample.Directory(project), "project.json"), .. options]);
+        // The analyzer makes the project folder the process's current folder; the other tests read relative paths.
+        var currentDirectory = Directory.GetCurrentDirectory();
+        try
+        {
+            return await Studio.CommandLine.Program.CreateServiceLocator().ResolveType<ICommandLineService>()
+                .TryExecute(["analyze", Path.Combine(AnalyzerSample.Directory(project), "project.json"), .. options]);
+        }
+        finally
+        {
+            Directory.SetCurrentDirectory(currentDirectory);
+        }
     }
 
     [Fact]

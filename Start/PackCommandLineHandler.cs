@@ -19,6 +19,9 @@ public sealed class PackArguments
 
     [Option('s', "source", HelpText = "Package sources (folders or feed URLs) the dependencies are restored from.")]
     public IEnumerable<string> Sources { get; set; }
+
+    [Option('a', "author", HelpText = "The package's author (by default the user running the pack).")]
+    public string Author { get; set; }
 }
 
 /// <summary>The pack verb: <see cref="IProjectPackagerService.PackProjectExternal"/> on a project folder.</summary>
@@ -36,7 +39,7 @@ public sealed class PackCommandLineHandler : BaseCommandLineHandler<PackArgument
     {
         var projectJson = ProjectJson(args.ProjectPath);
         var result = await _packager().PackProjectExternal(projectJson, UpdateProjectVersionEnum.PersistAndRestore,
-            new PublishSettings(), packageRestoreContext: RestoreContext(args.Sources),
+            new PublishSettings { Author = args.Author ?? Environment.UserName }, packageRestoreContext: RestoreContext(args.Sources),
             destinationFolder: Path.GetFullPath(args.Output));
         if (!result.Succeeded)
         {

@@ -110,7 +110,7 @@ public sealed class PackagerTests : IDisposable
         Assert.Empty(Directory.EnumerateFiles(feed, "*", SearchOption.AllDirectories));
     }
 
-    // The publish verb, run through the start's command line as `publish -f <nupkg> -u <feed>` is.
+    // The start's verbs, run through its command line as `publish -f <nupkg> -u <feed>` is.
     private static Task<UiPath.Studio.Contracts.ICommandLineExecuteResult> RunVerb(params string[] args)
     {
         Environment.SetEnvironmentVariable(UiPath.Studio.App.CommandLine.CommandLineExecutionContext.ENV_VAR_DISABLE_REDIRECTED_INPUT, "1");
@@ -187,9 +187,9 @@ public sealed class PackagerTests : IDisposable
         await Assert.ThrowsAsync<UiPath.Studio.Contracts.RecoverableException>(() => session.Execute());
     }
 
-    // The restore job (ProjectPackagerService.RestoreProject) on a copy of tests/data/SampleProcess,
-    // whose one dependency comes from a folder feed; the machine's configured feeds are left out.
-    private async Task<(bool Restored, string Destination)> Restore(string dependencyVersion)
+    // A copy of tests/data/SampleProcess (a sequence workflow with arguments) whose one dependency,
+    // Sample.Dependency, comes from a folder feed; the machine's configured feeds are left out.
+    private (string Project, string Feed) SampleProject(string dependencyVersion)
     {
         var feed = Directory.CreateDirectory(Path.Combine(_folder, "restore-feed")).FullName;
         File.Move(MakePackage("Sample.Dependency", dependencyVersion), Path.Combine(feed, $"Sample.Dependency.{dependencyVersion}.nupkg"));
@@ -198,33 +198,62 @@ public sealed class PackagerTests : IDisposable
         {
             File.Copy(file, Path.Combine(project, Path.GetFileName(file)));
         }
-        var destination = Path.Combine(_folder, "restored");
-        var packager = new UiPath.Studio.ProjectPackager.Packager.Services.ProjectPackagerService(null, null,
-            new System.IO.Abstractions.FileSystem(), new UiPath.Project.WorkflowProjectRepository(), null, null, null, null, null, null,
-            new UiPath.NuGet.PackageManager(), null, null, null);
-        var context = new UiPath.Studio.Workflow.Shared.Utilities.PackageRestoreContext(
-            new UiPath.Studio.Workflow.Shared.Utilities.PackageSourceInfo[] { feed }, includeConfiguredSources: false);
+        return (project, feed);
+    }
 
-        var restored = await packager.RestoreProject(
-            new UiPath.Studio.ProjectPackager.Packager.Services.RestoreCommandArgs(project, destination, context), CancellationToken.None);
-        return (restored, destination);
+    // The restore verb (ProjectPackagerService.RestoreProject) on the sample project.
+    private async Task<(int ExitCode, string Destination)> Restore(string dependencyVersion)
+    {
+        var (project, feed) = SampleProject(dependencyVersion);
+        var destination = Path.Combine(_folder, "restored");
+
+        var result = await RunVerb("restore", "-p", project, "-d", destination, "-s", feed);
+        return (result.ExitCode, destination);
+    }
+
+    // The pack verb (ProjectPackagerService.PackProjectExternal) on the sample project: the workflows
+    // compiled by the activity compiler's command line, the descriptor files beside the sources.
+    [Fact]
+    public async Task Pack_verb_packs_the_sample_process_with_its_compiled_workflow_and_descriptor_files()
+    {
+        var (project, feed) = SampleProject("1.0.0");
+        var output = Path.Combine(_folder, "out");
+
+        var currentDirectory = Environment.CurrentDirectory;
+        var result = await RunVerb("pack", "-p", project, "-o", output, "-s", feed, "-a", "tests");
+        Environment.CurrentDirectory = currentDirectory; // the pack works from the project's folder
+
+        Assert.Equal(0, result.ExitCode);
+        Assert.Equal(Path.Combine(output, "SampleProcess.1.0.0.nupkg"), result.Message);
+        using var package = new PackageArchiveReader(result.Message);
+        var files = package.GetFiles().ToList();
+        Assert.Contains("lib/net6.0/SampleProcess.dll", files);
+        Assert.Contains("content/Main.xaml", files);
+        Assert.Contains("content/entry-points.json", files);
+        Assert.Contains("content/package-descriptor.json", files);
+        var entryPoint = JsonNode.Parse(package.GetStream("content/entry-points.json"))["entryPoints"].AsArray().Single();
+        Assert.Equal("Main.xaml", (string)entryPoint["filePath"]);
+        Assert.Equal(new[] { "in_Name", "in_Count" }, entryPoint["input"]["properties"].AsObject().Select(p => p.Key));
+        Assert.Equal("Sample.Dependency", package.NuspecReader.GetDependencyGroups().Single().Packages.Single().Id);
+        // The project file the pack saves back keeps its dependencies' ids as written.
+        Assert.Contains("\"Sample.Dependency\"", File.ReadAllText(Path.Combine(project, "project.json")));
     }
 
     [Fact]
     public async Task Restore_puts_the_dependency_of_the_sample_project_in_the_destination()
     {
-        var (restored, destination) = await Restore("1.0.0");
+        var (exitCode, destination) = await Restore("1.0.0");
 
-        Assert.True(restored);
+        Assert.Equal(0, exitCode);
         Assert.Equal(new[] { "sample.dependency.1.0.0.nupkg" }, Directory.GetFiles(destination).Select(f => Path.GetFileName(f).ToLowerInvariant()));
     }
 
     [Fact]
     public async Task Restore_of_a_dependency_no_feed_holds_fails_and_fills_no_destination()
     {
-        var (restored, destination) = await Restore("2.0.0");
+        var (exitCode, destination) = await Restore("2.0.0");
 
-        Assert.False(restored);
+        Assert.Equal(1, exitCode);
         Assert.False(Directory.Exists(destination));
     }
 }

@@ -4,8 +4,8 @@ using Newtonsoft.Json.Serialization;
 namespace UiPath.Shared
 {
     /// <summary>
-    /// Reads and writes project.json and the files kept beside it: camelCase names, indented, no
-    /// type names.
+    /// Reads and writes project.json and the files kept beside it: camelCase names (dictionary keys,
+    /// such as the dependencies' package ids, as written), indented, no type names.
     /// </summary>
     public static class JsonProjectParser
     {
@@ -15,7 +15,7 @@ namespace UiPath.Shared
 
         internal static JsonSerializerSettings Settings() => new JsonSerializerSettings
         {
-            ContractResolver = new CamelCasePropertyNamesContractResolver(),
+            ContractResolver = new DefaultContractResolver { NamingStrategy = new CamelCaseNamingStrategy() },
             Formatting = Formatting.Indented,
             TypeNameHandling = TypeNameHandling.None,
             ReferenceLoopHandling = ReferenceLoopHandling.Ignore,

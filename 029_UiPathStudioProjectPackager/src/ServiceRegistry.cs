@@ -277,6 +277,7 @@ namespace UiPath.Studio.ProjectPackager
             serviceLocator.RegisterType<IAssemblySigningProvider, AssemblySigningService>();
             serviceLocator.RegisterType<IProjectPackagerService, IStudioProjectPackagerService,ProjectPackagerService>();
             serviceLocator.RegisterType<IProjectPreprocessorService, ProjectPreprocessorService>();
+            UiPath.ActivityPreprocessor.ServiceRegistry.RegisterCommon(serviceLocator);
 
             serviceLocator.RegisterType<IWorkflowProjectRepository, WorkflowProjectRepository>();
             serviceLocator.RegisterType<IWorkflowDocumentPreprocessor, WorkflowDocumentPreprocessor>(RegistrationType.Transient);

@@ -83,6 +83,9 @@ public class PackageBindingsMetadataRepairService(IFileSystem _fileSystem) : IPa
     private IEnumerable<ActivityPackageBindings> GetBindingsMetadata(string[] assembliesPaths)
     {
         var assemblyNameToBindings = new ConcurrentBag<ActivityPackageBindings>();
+        // A project without assemblies (its packages bring content only) has no bindings; the partitioner takes no empty range.
+        if (assembliesPaths.Length == 0)
+            return assemblyNameToBindings;
 
         var partitioner = Partitioner.Create(0, assembliesPaths.Length, 2);
         Parallel.ForEach(partitioner, range =>

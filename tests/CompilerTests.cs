@@ -37,7 +37,7 @@ public class CompilerTests
     private static CompilerOptions SampleOptions() => new()
     {
         LibraryName = "SampleProcess",
-        ProjectDirectory = Path.Combine(AppContext.BaseDirectory, "data", "SampleProcess"),
+        ProjectDirectory = Path.Combine(AppContext.BaseDirectory, "data", "UnresolvedType"),
         OutputFolder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName()),
         MapperEntries = ["Main.xaml"],
         WorkflowsToCompile = ["Main.xaml"],

@@ -12,8 +12,10 @@ using static UiPath.Models.NuGetFeed;
 
 namespace UiPath.Tests;
 
-// The packager's publish job (part 029): packages pushed by its NuGet uploader to a folder feed and
-// to the NuGet feed of the orchestration-server stand-in (stubs/OrchestratorServer) on 127.0.0.1.
+// The packager's jobs (part 029): pack and restore of a sample project, and packages pushed by its NuGet
+// uploader to a folder feed and to the NuGet feed of the orchestration-server stand-in
+// (stubs/OrchestratorServer) on 127.0.0.1.
+[Collection(nameof(PackagerTests))]
 public sealed class PackagerTests : IDisposable
 {
     private readonly string _folder = Directory.CreateTempSubdirectory("packager-tests").FullName;
@@ -256,4 +258,11 @@ public sealed class PackagerTests : IDisposable
         Assert.Equal(1, exitCode);
         Assert.False(Directory.Exists(destination));
     }
+}
+
+// The pack works from the project's folder (the process's current directory): no other test runs
+// beside these.
+[CollectionDefinition(nameof(PackagerTests), DisableParallelization = true)]
+public sealed class PackagerTestsCollection
+{
 }

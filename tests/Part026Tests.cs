@@ -14,7 +14,7 @@ using Xunit;
 
 namespace UiPath.Tests;
 
-/// <summary>026 test-data setup workflows and child activities, 023 forms step of a pack, 005 execution templates.</summary>
+/// <summary>026 test-data setup workflows and child activities, 023 forms step of a pack, 005 execution templates, 028 activities metadata.</summary>
 public sealed class Part026Tests
 {
     private static Project.IWorkflowProject OpenProject(string dependencies)
@@ -94,6 +94,32 @@ public sealed class Part026Tests
         var error = Assert.ThrowsAny<Exception>(() =>
             ActivityPreprocessor.WorkflowBuilder.CompiledTemplateBuilder.CreateCompiledExecutionTemplate("t.nupkg;My.Templates;My.Templates.Main", language));
         Assert.Equal(("MissingDependenciesException", true), (error.GetType().Name, error.Message.Contains("UiPath.System.Activities")));
+    }
+
+    [Fact]
+    public void ActivitiesMetadataServiceKeepsTheBindingsOfANewAssemblyWithoutActivities()
+    {
+        var service = new Studio.Plugin.Workflow.Project.Services.ActivitiesMetadataService(
+            new Studio.Workflow.Shared.ActivitiesMetadata.ActivitiesMetadataReader(), new Studio.App.Analytics.PerformanceLogNoOp());
+        var context = new Studio.Workflow.ActivitiesMetadata.ActivitiesMetadataContext();
+        context.AddAssemblies([new LoadedAssembly(typeof(Part026Tests).Assembly)]);
+
+        service.Initialize(context, initializeActivitiesFactories: false, loadResources: false);
+
+        Assert.Single(service.GetBindingsMetadata());
+    }
+
+    /// <summary>An assembly as the designer host hands it in (loaded once, for running and for reflection).</summary>
+    private sealed class LoadedAssembly(System.Reflection.Assembly assembly) : Studio.Shared.Assemblies.IAssemblyInfo
+    {
+        public System.Reflection.Assembly Assembly => assembly;
+        public System.Reflection.Assembly ReflectionAssembly => assembly;
+        public string Name => assembly.GetName().Name!;
+        public string FullName => assembly.FullName!;
+        public string Path => assembly.Location;
+        public IEnumerable<Type> ExportedTypes => assembly.ExportedTypes;
+        public IEnumerable<Type> ReflectionExportedTypes => assembly.ExportedTypes;
+        public Type GetReflectionType(Type type) => type;
     }
 
     private sealed class Tags : IPackageTags

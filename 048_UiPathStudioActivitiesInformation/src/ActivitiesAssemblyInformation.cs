@@ -10,7 +10,7 @@ namespace UiPath.Studio.ActivitiesInformation
     /// </summary>
     public class ActivitiesAssemblyInformation
     {
-        public List<ActivityInformation> Activities { get; set; }
+        public List<ActivityInformation> Activities { get; set; } = new();
 
         /// <summary>Full name of the type that registers the activities' design api.</summary>
         public string DesignerRegistrationType { get; set; }

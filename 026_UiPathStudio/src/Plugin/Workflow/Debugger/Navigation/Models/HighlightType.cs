@@ -1,5 +1,3 @@
-using UiPath.Studio.Plugin.Workflow.Contracts.Services;
-
 namespace UiPath.Studio.Plugin.Workflow.Debugger.Navigation.Models
 {
     /// <summary>

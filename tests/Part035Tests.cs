@@ -1,8 +1,21 @@
+using System.Activities.DesignViewModels;
+using System.Data;
 using System.IO.Abstractions;
 using UiPath.Project;
 using UiPath.Studio.AssemblyCompiler.Services;
 using UiPath.Studio.JitAssemblyCompiler;
 using UiPath.Studio.JitAssemblyCompiler.AssemblyGeneration.Interfaces;
+using UiPath.Studio.JitAssemblyCompiler.CustomTypes;
+using UiPath.Studio.JitAssemblyCompiler.CustomTypes.AssemblyGeneration.Interfaces;
+using UiPath.Studio.JitAssemblyCompiler.AssemblyManagement.Interfaces;
+using UiPath.Studio.JitAssemblyCompiler.GlobalVariables.Interfaces;
+using UiPath.Studio.WebServiceRepair.Services;
+using UiPath.Studio.JitAssemblyCompiler.Helpers;
+using UiPath.Studio.JitAssemblyCompiler.JitAssemblyManager.Interfaces;
+using UiPath.Studio.JitAssemblyCompiler.TypedDataTable.AssemblyGeneration.Interfaces;
+using UiPath.Studio.JitAssemblyCompiler.TypedDataTable.Models;
+using UiPath.Studio.App.ServiceLocator;
+using UiPath.StudioCommon.CustomEntities;
 using Xunit;
 
 namespace UiPath.Tests;
@@ -51,5 +64,123 @@ public class Part035Tests
         service.Cleanup();
         Assert.False(File.Exists(copy));
         Assert.True(File.Exists(generated));
+    }
+
+    /// <summary>The typed DataTable services as ServiceRegistry registers them, over the real file system.</summary>
+    private static Studio.Contracts.IServiceLocator JitServices()
+    {
+        var locator = ServiceLocator.New();
+        locator.RegisterInstance<IFileSystem>(new FileSystem());
+        UiPath.Studio.JitAssemblyCompiler.ServiceRegistry.RegisterBeforeProject(locator);
+        return locator;
+    }
+
+    private static UseTypedDataTableForActivityRequest OrdersRequest() => new()
+    {
+        Columns = [new DataColumn("Order Id", typeof(int)), new DataColumn("Customer", typeof(string))],
+        ReferencedAssemblies = JitAssemblyUtils.GetTypedDataTableDefaultAssemblyReferences(),
+    };
+
+    [Fact]
+    public async Task A_typed_DataTable_is_generated_loaded_and_found_again_when_the_project_opens()
+    {
+        var project = Directory.CreateTempSubdirectory("part035").FullName;
+        var generated = await JitServices().ResolveType<ITypedDataTableGenerator>()
+            .InstallTypedDataTableAsync(project, typeof(DataTable), "orders", "h1", OrdersRequest(), null);
+
+        var table = (DataTable)Activator.CreateInstance(generated.Assembly.GetExportedTypes().Single(t => typeof(DataTable).IsAssignableFrom(t)));
+        var row = table.NewRow();
+        row.GetType().GetProperty("Order_Id").SetValue(row, 7);
+        row.GetType().GetProperty("Customer").SetValue(row, "Ann");
+        table.Rows.Add(row);
+        Assert.Equal(7, table.Rows[0]["Order Id"]);
+        Assert.Equal("Ann", table.Rows[0]["Customer"]);
+
+        // A new session finds the stored assembly through the project's schema and loads it from disk.
+        var reopened = JitServices();
+        await reopened.ResolveType<ITypedDataTableGenerator>().InstallTypedDataTablesAsync(project);
+        Assert.Equal([generated.AssemblyName], reopened.ResolveType<IJitAssemblyRepository>().GetJitAssemblies().Select(a => a.AssemblyName));
+    }
+
+    [Fact]
+    public async Task A_typed_DataTable_whose_assembly_is_gone_is_generated_again_from_the_schema()
+    {
+        var project = Directory.CreateTempSubdirectory("part035").FullName;
+        var generated = await JitServices().ResolveType<ITypedDataTableGenerator>()
+            .InstallTypedDataTableAsync(project, typeof(DataTable), "orders", "h1", OrdersRequest(), null);
+        Directory.Delete(Path.GetDirectoryName(generated.AssemblyPath), true);
+
+        var reopened = JitServices();
+        await reopened.ResolveType<ITypedDataTableGenerator>().InstallTypedDataTablesAsync(project);
+
+        var again = Assert.Single(reopened.ResolveType<IJitAssemblyRepository>().GetJitAssemblies());
+        Assert.Equal(generated.AssemblyName, again.AssemblyName);
+        Assert.True(File.Exists(again.AssemblyPath));
+        Assert.NotNull(again.Assembly.GetExportedTypes().Single(t => t.Name.StartsWith("TypedDataRow")).GetProperty("Customer"));
+    }
+
+    /// <summary>A bundle "Shop" with one entity, Customer { string Name }, under a new assembly name.</summary>
+    private static CustomTypeGenerateArgs CustomerArgs(string hash)
+    {
+        var bundle = new EntitiesBundle([new EntityType { Name = "Customer", Properties = [new EntityProperty { Name = "Name", Type = (EntityTypeReference)typeof(string) }] }]);
+        return new CustomTypeGenerateArgs
+        {
+            CustomTypeName = "Customer",
+            BundleOptions = new BundleOptions { BundleName = "Shop", Hash = hash, CreateBundle = () => Task.FromResult(bundle) },
+            EntitiesKey = new EntityAssemblyKey { Name = "Shop", Hash = hash, AssemblyName = EntityAssemblyKey.CreateAssemblyName("Shop") },
+            ReferencedAssemblies = JitAssemblyUtils.GetCustomTypesDefaultAssemblyReferences(),
+        };
+    }
+
+    [Fact]
+    public async Task A_custom_type_is_generated_and_found_again_when_the_project_opens()
+    {
+        var project = Directory.CreateTempSubdirectory("part035").FullName;
+        var generated = await JitServices().ResolveType<ICustomTypesGenerator>().InstallCustomTypeAsync(CustomerArgs("v1"), project, false);
+        Assert.NotNull(generated.Assembly.GetExportedTypes().Single(t => t.Name == "Customer").GetProperty("Name"));
+
+        var reopened = JitServices();
+        await reopened.ResolveType<ICustomTypesGenerator>().InstallCustomTypesAsync(project);
+        Assert.Equal([generated.AssemblyName], reopened.ResolveType<IJitAssemblyRepository>().GetJitAssemblies().Select(a => a.AssemblyName));
+    }
+
+    [Fact]
+    public async Task A_regenerated_bundle_replaces_its_assembly_in_the_schema_and_in_the_workflows()
+    {
+        var project = Directory.CreateTempSubdirectory("part035").FullName;
+        var services = JitServices();
+        var generator = services.ResolveType<ICustomTypesGenerator>();
+        var first = await generator.InstallCustomTypeAsync(CustomerArgs("v1"), project, false);
+        var main = Path.Combine(project, "Main.xaml");
+        File.WriteAllText(main, $"<Activity xmlns:shop=\"clr-namespace:Shop.Bundle;assembly={first.AssemblyName}\" />");
+
+        var second = await generator.InstallCustomTypeAsync(CustomerArgs("v2"), project, true);
+
+        Assert.NotEqual(first.AssemblyName, second.AssemblyName);
+        Assert.Equal($"<Activity xmlns:shop=\"clr-namespace:Shop.Bundle;assembly={second.AssemblyName}\" />", File.ReadAllText(main));
+        var command = Assert.Single(services.ResolveType<IJitAssemblyRepository>().GetJitAssemblySchema(project).JitAssemblyCompilerCommands);
+        Assert.Equal(second.AssemblyName, command.EntityAssemblyKey.AssemblyName);
+    }
+
+    [Fact]
+    public async Task Global_variables_and_constants_are_compiled_from_the_project_file_with_their_values()
+    {
+        var project = Directory.CreateTempSubdirectory("part035").FullName;
+        Directory.CreateDirectory(Path.Combine(project, ".project"));
+        File.WriteAllText(Path.Combine(project, ".project", "globalVariables.json"), """
+            [{ "Name": "Greeting", "TypeFullyQualifiedName": "System.String", "Expression": "\"Hello\"" },
+             { "Name": "Limit", "Constant": true, "TypeFullyQualifiedName": "System.Int32", "Expression": "3", "IsLiteral": true }]
+            """);
+        // What the standalone tools' registries add for the generator (038, 029).
+        var locator = ServiceLocator.New();
+        locator.RegisterInstance<IFileSystem>(new FileSystem());
+        locator.RegisterType<ICollectibleAssemblyRepository, NoOpCollectibleAssemblyRepository>();
+        locator.RegisterType<Studio.Contracts.Wrappers.IAppDomain, Studio.App.Wrappers.AppDomainWrapper>();
+        UiPath.Studio.JitAssemblyCompiler.ServiceRegistry.Register(locator);
+
+        var (assembly, _) = await locator.ResolveType<IGlobalVariablesGenerator>().GenerateGlobalVariablesAssembly(project, ExpressionLanguage.CSharp);
+
+        Assert.Equal("Hello", assembly.GetType("GlobalVariablesNamespace.GlobalVariables").GetProperty("Greeting").GetValue(null));
+        Assert.Equal(3, assembly.GetType("GlobalConstantsNamespace.GlobalConstants").GetProperty("Limit").GetValue(null));
     }
 }

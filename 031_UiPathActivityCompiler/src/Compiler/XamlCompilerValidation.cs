@@ -63,23 +63,6 @@ namespace UiPath.ActivityCompiler.Compiler
         }
 
         /// <summary>
-        /// Two references are equal when their simple assembly names match, so versions and keys
-        /// are ignored. References with null names are all equal and hash to 0.
-        /// </summary>
-        private class AssemblyReferenceComparer : IEqualityComparer<AssemblyReference>
-        {
-            public bool Equals(AssemblyReference x, AssemblyReference y)
-            {
-                return x?.AssemblyName?.Name == y?.AssemblyName?.Name;
-            }
-
-            public int GetHashCode(AssemblyReference obj)
-            {
-                return obj.AssemblyName?.Name?.GetHashCode() ?? 0;
-            }
-        }
-
-        /// <summary>
         /// This replaces the activity's namespaces and references with only those of the given
         /// types. An empty type set leaves the activity unchanged.
         /// </summary>
@@ -88,7 +71,7 @@ namespace UiPath.ActivityCompiler.Compiler
             if(!types.Any()) return dynamicActivity;
 
             ISet<string> allNamespaces = new HashSet<string>();
-            ISet<AssemblyReference> allAssemblyReferences = new HashSet<AssemblyReference>(new AssemblyReferenceComparer());
+            ISet<AssemblyReference> allAssemblyReferences = new HashSet<AssemblyReference>(WorkflowProcessor.Common.Comparers.AssemblyReferenceComparer.Instance);
             
             foreach(Type type in types)
             {

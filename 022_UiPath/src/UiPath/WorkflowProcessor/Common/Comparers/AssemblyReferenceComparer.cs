@@ -5,7 +5,8 @@ namespace UiPath.WorkflowProcessor.Common.Comparers;
 
 /// <summary>
 /// Two assembly references are equal when their assemblies have the same simple name, whether the
-/// reference holds the loaded assembly or only its name; versions and keys are ignored.
+/// reference holds the loaded assembly or only its name; versions and keys are ignored. References
+/// with no name are all equal and hash to 0.
 /// </summary>
 public sealed class AssemblyReferenceComparer : IEqualityComparer<AssemblyReference>
 {

@@ -143,13 +143,7 @@ public sealed class Server : IDisposable
             }
         }
 
-        var body = Encoding.UTF8.GetBytes(reply.Body?.ToJsonString() ?? "");
-        var response = context.Response;
-        response.StatusCode = reply.Status;
-        response.Headers["api-supported-versions"] = ApiSupportedVersions;
-        response.ContentType = "application/json";
-        response.ContentLength64 = body.Length;
-        response.OutputStream.Write(body);
-        response.Close();
+        context.Response.Headers["api-supported-versions"] = ApiSupportedVersions;
+        StandIns.ListenerLoop.WriteJson(context.Response, reply.Status, reply.Body);
     }
 }

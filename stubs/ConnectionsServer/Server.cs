@@ -6,7 +6,6 @@
 // AcceptedTokens holds, else it answers 401; unknown ids answer 404 with an error code.
 using System.Collections.Concurrent;
 using System.Net;
-using System.Text;
 using System.Text.Json.Nodes;
 using System.Text.RegularExpressions;
 
@@ -130,12 +129,6 @@ public sealed class Server : IDisposable
             }
         }
 
-        var body = Encoding.UTF8.GetBytes(reply.Body?.ToJsonString() ?? "");
-        var response = context.Response;
-        response.StatusCode = reply.Status;
-        response.ContentType = "application/json";
-        response.ContentLength64 = body.Length;
-        response.OutputStream.Write(body);
-        response.Close();
+        StandIns.ListenerLoop.WriteJson(context.Response, reply.Status, reply.Body);
     }
 }

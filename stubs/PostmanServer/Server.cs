@@ -8,7 +8,6 @@
 // uid of another key's workspace 404.
 using System.Collections.Concurrent;
 using System.Net;
-using System.Text;
 using System.Text.Json.Nodes;
 using System.Text.RegularExpressions;
 
@@ -122,12 +121,6 @@ public sealed class Server : IDisposable
             }
         }
 
-        var body = Encoding.UTF8.GetBytes(reply.Body?.ToJsonString() ?? "");
-        var response = context.Response;
-        response.StatusCode = reply.Status;
-        response.ContentType = "application/json";
-        response.ContentLength64 = body.Length;
-        response.OutputStream.Write(body);
-        response.Close();
+        StandIns.ListenerLoop.WriteJson(context.Response, reply.Status, reply.Body);
     }
 }

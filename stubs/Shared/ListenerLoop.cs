@@ -1,6 +1,8 @@
 // Shared by the HTTP stand-in servers (stubs/*Server link this file): the accept loop of their
 // HttpListener on 127.0.0.1, and their command line. Each server keeps its own routes and answers.
 using System.Net;
+using System.Text;
+using System.Text.Json.Nodes;
 
 namespace StandIns;
 
@@ -30,6 +32,17 @@ internal static class ListenerLoop
                 _ = Task.Run(() => serve(context));
             }
         });
+    }
+
+    /// <summary>Answers with the status and the JSON body (empty when there is none), and closes the response.</summary>
+    public static void WriteJson(HttpListenerResponse response, int status, JsonNode body)
+    {
+        var bytes = Encoding.UTF8.GetBytes(body?.ToJsonString() ?? "");
+        response.StatusCode = status;
+        response.ContentType = "application/json";
+        response.ContentLength64 = bytes.Length;
+        response.OutputStream.Write(bytes);
+        response.Close();
     }
 
     /// <summary>A server's program: "name port" starts the server on that port, which serves until standard input closes.</summary>

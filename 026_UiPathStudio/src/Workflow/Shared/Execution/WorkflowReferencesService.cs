@@ -78,5 +78,5 @@ public sealed class WorkflowReferencesService : IWorkflowReferencesService
         return result;
     }
 
-    public delegate IWorkflowReferencesService Factory(Func<IDataBaseQueryService> dataBaseService);
+    public delegate IWorkflowReferencesService Factory(Func<IDataBaseQueryService> dbQueryServiceFunc);
 }

@@ -36,5 +36,7 @@ namespace UiPath.Shared.Workflow
         string ActivityId { get; }
 
         string ActivityIdRef { get; }
+
+        string WorkflowFilePath { get; }
     }
 }

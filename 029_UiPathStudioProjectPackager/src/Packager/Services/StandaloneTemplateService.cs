@@ -9,8 +9,7 @@ using UiPath.Project.ProjectData.Metadata;
 using UiPath.Shared;
 using UiPath.Studio.Contracts;
 using UiPath.Studio.Contracts.Packaging;
-using UiPath.Studio.Plugin.Workflow.Shared.Project.Templates;
-using CustomProjectTemplate = UiPath.Studio.Plugin.Workflow.Shared.Project.Templates.CustomProjectTemplate;
+using UiPath.Studio.Workflow.Shared.Project.Templates;
 using Newtonsoft.Json;
 
 namespace UiPath.Studio.ProjectPackager.Packager.Services;

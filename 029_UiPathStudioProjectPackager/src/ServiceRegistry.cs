@@ -112,6 +112,7 @@ namespace UiPath.Studio.ProjectPackager
             ConsoleWrapper.Register(serviceLocator);
 
             serviceLocator.RegisterType<IProfile, PackagerProfile>();
+            serviceLocator.RegisterType<ITemplateService, StandaloneTemplateService>();
 
             serviceLocator.RegisterType<ICollectibleAssemblyRepository, NoOpCollectibleAssemblyRepository>();
             serviceLocator.RegisterType<IWebServiceFileManager, WebServiceFileManager>();

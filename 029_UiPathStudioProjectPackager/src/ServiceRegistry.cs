@@ -211,9 +211,7 @@ namespace UiPath.Studio.ProjectPackager
 
         private static void RegisterStandaloneTriggersServices(IServiceLocator serviceLocator)
         {
-            // The standalone and shell triggers configurators call a triggers API (indexed trigger models,
-            // CreateTransform) that part 009 does not hold; projects are packed without local-triggers processing.
-            serviceLocator.RegisterType<ILocalTriggersPublishConfigurator, NoOpLocalTriggersPublishConfigurator>();
+            serviceLocator.RegisterType<ILocalTriggersPublishConfigurator, StandaloneTriggersPublishConfigurator>();
             serviceLocator.RegisterType<ITriggerTransform, TriggerTransform>();
             serviceLocator.RegisterType<IWorkflowStreamProvider, IStandaloneWorkflowStreamProvider, StandaloneWorkflowStreamProvider>();
             serviceLocator.RegisterType<IDuplicateTriggerIdService, DuplicateTriggerIdService>();
@@ -234,7 +232,7 @@ namespace UiPath.Studio.ProjectPackager
 
             if (ProfileKeys.IsConsole(profile))
             {
-                serviceLocator.RegisterType<ILocalTriggersPublishConfigurator, NoOpLocalTriggersPublishConfigurator>();
+                serviceLocator.RegisterType<ILocalTriggersPublishConfigurator, StandaloneTriggersPublishConfigurator>();
                 RegisterStandaloneBindingsServices(serviceLocator);
                 RegisterStandaloneTriggersServices(serviceLocator);
                 UiPath.Studio.Platform.PackageInfo.Configuration.ServiceRegistry.Register(serviceLocator);

@@ -47,6 +47,11 @@ namespace UiPath.Studio.Contracts.Project
 
     new HashSet<string> IgnoredFiles { get; }
 
+    /// <summary>
+    /// Gets the folder whose workflows are searched for local triggers.
+    /// </summary>
+    string TriggersFolderPath { get; }
+
     TemplateProjectData TemplateProjectData { get; }
     void SetProjectId(string guid);
 

@@ -1,5 +1,6 @@
 using System.Text;
 using System.Xml.Linq;
+using UiPath.Studio.Shared.Triggers;
 using UiPath.TriggersProcessor.LocalTriggers.Interfaces;
 using UiPath.TriggersProcessor.LocalTriggers.Interfaces.XmlTransform;
 using UiPath.TriggersProcessor.LocalTriggers.Models;
@@ -62,6 +63,59 @@ namespace UiPath.TriggersProcessor.LocalTriggers.Transforms
                 _transformCacheService.Add(transformArgs, new GeneratedWorkflowData { Bytes = Encoding.UTF8.GetBytes(generated.ToString()), ReplaceStartingWorkflow = result.ReplaceStartingWorkflow });
             }
             return result;
+        }
+
+        public Task<List<IndexTriggerModel>> GetIndexTriggerModels(string triggersFolderPath, List<InputWorkflowInfo> workflows)
+        {
+            var models = new List<IndexTriggerModel>();
+            foreach (var wfInfo in workflows.Where(w => string.Equals(Path.GetExtension(w.RelativePath), ".xaml", StringComparison.OrdinalIgnoreCase)))
+            {
+                var wf = new TriggerWorkflowModel(XDocument.Load(Path.Combine(triggersFolderPath, wfInfo.RelativePath)), wfInfo.RelativePath);
+                if (wf.StartTriggersActivity == null && wf.TriggerActivity == null)
+                    continue;
+
+                models.Add(new IndexTriggerModel
+                {
+                    TriggerWorkflowPath = wfInfo.RelativePath,
+                    LastModified = wfInfo.LastModified,
+                    Start = wf.StartTriggersActivity == null ? null : new StartTriggersModel { TriggerType = wf.StartTriggersActivity.XElement.Name.ToString() },
+                    Local = wf.TriggerActivity
+                });
+            }
+
+            return Task.FromResult(models);
+        }
+
+        public async Task<StudioTransformResult> CreateTransform(string triggersFolderPath, string generatedWorkflowPath, string startingWorkflowPath,
+            IWorkflowStreamProvider workflowStreamProvider, List<IndexTriggerModel> triggerModels, bool runLocalTriggersExists, CancellationToken ct)
+        {
+            var startingRelativePath = Path.GetRelativePath(triggersFolderPath, startingWorkflowPath);
+            var transform = new TriggerTransform(_transformCacheService, new TriggerXmlParser(workflowStreamProvider), _triggerXmlGenerator);
+
+            using var output = new MemoryStream();
+            var result = await transform.Transform(new TransformArgs
+            {
+                StartingWorkflow = new InputWorkflowInfo { RelativePath = startingRelativePath, LastModified = File.GetLastWriteTime(startingWorkflowPath) },
+                OtherWorkflows = triggerModels.Where(m => m.TriggerWorkflowPath != startingRelativePath)
+                    .Select(m => new InputWorkflowInfo { RelativePath = m.TriggerWorkflowPath, LastModified = m.LastModified }).ToList(),
+                GeneratedWorkflowOutputStream = output,
+                ProjectName = Path.GetFileName(Path.TrimEndingDirectorySeparator(triggersFolderPath)),
+                RunLocalTriggersExists = runLocalTriggersExists,
+                CancellationToken = ct
+            });
+
+            if (result.Generated)
+            {
+                Directory.CreateDirectory(Path.GetDirectoryName(generatedWorkflowPath));
+                await File.WriteAllBytesAsync(generatedWorkflowPath, output.ToArray(), ct);
+            }
+
+            return new StudioTransformResult
+            {
+                Generated = result.Generated,
+                ReplaceStartingWorkflow = result.ReplaceStartingWorkflow,
+                GeneratedWorkflowAbsolutePath = result.Generated ? generatedWorkflowPath : null
+            };
         }
 
         private async Task<List<TriggerWorkflowModel>> LoadAllWorkflows(TransformArgs transformArgs)

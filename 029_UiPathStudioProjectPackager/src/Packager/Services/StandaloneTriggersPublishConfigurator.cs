@@ -26,6 +26,7 @@ using UiPath.TriggersProcessor.LocalTriggers.Interfaces;
 using UiPath.TriggersProcessor.LocalTriggers.Models;
 using UiPath.WorkflowCompiler.Bindings.Common;
 using Console = System.Console;
+using TransformResult = UiPath.TriggersProcessor.LocalTriggers.Models.TransformResult;
 
 namespace UiPath.Studio.ProjectPackager.Packager.Services;
 
@@ -83,6 +84,9 @@ public class StandaloneTriggersPublishConfigurator : ILocalTriggersPublishConfig
         IWorkflowProjectModel projectModel,
         CancellationToken ct)
     {
+        // The transform reads the workflows through the stream provider, relative to the project.
+        _standaloneWorkflowStreamProvider.Initialize(projectModel.Directory);
+
         // Takes every file under the project directory, recursively, except C# files and files
         // whose project-relative path is listed in IgnoredFiles. When IgnoredFiles is null the
         // pattern `is not true` sees null, so no file is excluded. The query is lazy and runs when

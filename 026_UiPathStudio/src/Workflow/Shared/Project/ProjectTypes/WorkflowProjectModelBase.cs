@@ -218,6 +218,8 @@ public abstract class WorkflowProjectModelBase : IWorkflowProjectModelEvents, IW
     
     public virtual HashSet<string> IgnoredFiles { get; }
 
+    public string TriggersFolderPath => Directory;
+
     public bool IsTemplate => InternalProject.IsTemplate;
 
     public TemplateProjectData TemplateProjectData => InternalProject.TemplateProjectData;

@@ -23,8 +23,8 @@ namespace UiPath.TriggersProcessor.LocalTriggers.XmlTransform
             TriggerActivity = SearchForTriggerActivity();
             if (TriggerActivity != null)
             {
-                var contextualArgument = XDocument.Root?.Element(xNs + XamlLanguage.Members.Name)?.Elements(xNs + XamlLanguage.Property.Name)
-                    .FirstOrDefault(p => p.Attribute(XamlLanguage.Name.Name)?.Value == "TriggerEventArgs");
+                var contextualArgument = XDocument.Root?.Element(xNs + nameof(XamlLanguage.Members))?.Elements(xNs + nameof(XamlLanguage.Property))
+                    .FirstOrDefault(p => p.Attribute(nameof(XamlLanguage.Name))?.Value == "TriggerEventArgs");
                 if (contextualArgument == null)
                 {
                     throw new InvalidWorkflowException($"Workflow {workflowRelativeName} doesn't have a trigger argument. Please re-add your trigger.");

@@ -370,12 +370,12 @@ public class TriggerXmlGenerator : ITriggerXmlGenerator
 
         // Matched by local name only, so the first ActivityAction in any namespace is used.
         var triggerActionX = root.Descendants().First(d => d.Name.LocalName == "ActivityAction");
-        triggerActionX.Attribute(x + XamlLanguage.TypeArguments.Name).Value = other.TriggerEventArgsTypeWithNamespace;
+        triggerActionX.Attribute(x + nameof(XamlLanguage.TypeArguments)).Value = other.TriggerEventArgsTypeWithNamespace;
         triggerActionX.Element(defaultNamespace + "ActivityAction.Argument").Element(defaultNamespace + "DelegateInArgument")
-            .Attribute(x + XamlLanguage.TypeArguments.Name)
+            .Attribute(x + nameof(XamlLanguage.TypeArguments))
             .Value = other.TriggerEventArgsTypeWithNamespace;
         triggerActionX.Element(ui + Constants.InvokeWorkflowFile).Element(ui + Constants.InvokeWorkflowFile + "." + nameof(XamlLanguage.Arguments)).Element(defaultNamespace + "InArgument")
-            .Attribute(x + XamlLanguage.TypeArguments.Name)
+            .Attribute(x + nameof(XamlLanguage.TypeArguments))
             .Value = other.TriggerEventArgsTypeWithNamespace;
 
         // Only C# workflows have the inner CSharpValue looked up and typed as well.
@@ -383,7 +383,7 @@ public class TriggerXmlGenerator : ITriggerXmlGenerator
         {
             triggerActionX.Element(ui + Constants.InvokeWorkflowFile).Element(ui + Constants.InvokeWorkflowFile + "." + nameof(XamlLanguage.Arguments)).Element(defaultNamespace + "InArgument")
                 .Element(defaultNamespace + "CSharpValue")
-                .Attribute(x + XamlLanguage.TypeArguments.Name).Value = other.TriggerEventArgsTypeWithNamespace;
+                .Attribute(x + nameof(XamlLanguage.TypeArguments)).Value = other.TriggerEventArgsTypeWithNamespace;
         }
 
         triggerActionX.Element(ui + Constants.InvokeWorkflowFile).Attribute(Constants.WorkflowFileName).Value = other.WorkflowRelativeName;

@@ -5,6 +5,7 @@ using Microsoft.CodeAnalysis.CSharp.Syntax;
 using UiPath.Studio.CodedWorkflow.Shared.Models;
 using UiPath.ActivityCompiler.Preprocessing;
 using UiPath.ActivityCompiler.Properties;
+using UiPath.Studio.Workflow.Shared.Utilities;
 using UiPath.WorkflowProcessor.Common.Interfaces;
 using UiPath.WorkflowProcessor.Common.Logging;
 
@@ -12,13 +13,11 @@ namespace UiPath.WorkflowProcessor.Common.Preprocessing
 {
     /// <summary>
     /// Loads the workflow files of one project into WorkflowDocuments: the class a workflow compiles
-    /// to is its x:Class (else the file name, in the project's namespace), its category the folder
-    /// it lies in.
+    /// to is named after its file, in the project's namespace followed by its folders (as 029's library
+    /// pack names the compiled types), its category the folder it lies in.
     /// </summary>
     public class WorkflowDocumentPreprocessor : IWorkflowDocumentPreprocessor
     {
-        private const string XamlNamespace = "http://schemas.microsoft.com/winfx/2006/xaml";
-
         public delegate WorkflowDocumentPreprocessor Factory(string projectPath, string projectName);
 
         private readonly string _projectPath;
@@ -39,8 +38,6 @@ namespace UiPath.WorkflowProcessor.Common.Preprocessing
             document.Load(absolutePath);
             var root = document.DocumentElement!;
             var relativePath = Path.GetRelativePath(_projectPath, absolutePath);
-            var xClass = root.GetAttribute("Class", XamlNamespace);
-            var lastDot = xClass.LastIndexOf('.');
 
             var workflowDocument = new WorkflowDocument
             {
@@ -48,8 +45,8 @@ namespace UiPath.WorkflowProcessor.Common.Preprocessing
                 DocumentPath = xamlFilePath,
                 Document = document,
                 RelativePath = relativePath,
-                ClassName = xClass.Length > 0 ? xClass[(lastDot + 1)..] : ToIdentifier(Path.GetFileNameWithoutExtension(absolutePath)),
-                ClassNamespace = lastDot > 0 ? xClass[..lastDot] : ToIdentifier(_projectName),
+                ClassName = GenerateClassUtils.ComputeClassName(relativePath),
+                ClassNamespace = GenerateClassUtils.ComputeNamespace(relativePath, _projectName),
                 Category = Path.GetDirectoryName(relativePath) is { Length: > 0 } folder ? folder : null,
                 DocumentNamespaces = root.Attributes.Cast<XmlAttribute>()
                     .Where(a => a.Prefix == "xmlns" || a.Name == "xmlns")
@@ -120,12 +117,6 @@ namespace UiPath.WorkflowProcessor.Common.Preprocessing
                 XamlType = open > 0 ? type[(open + 1)..type.LastIndexOf(')')] : type,
                 XamlFullType = type,
             };
-        }
-
-        private static string ToIdentifier(string name)
-        {
-            var identifier = new string((name ?? string.Empty).Select(c => char.IsLetterOrDigit(c) ? c : '_').ToArray());
-            return identifier.Length > 0 && char.IsDigit(identifier[0]) ? "_" + identifier : identifier;
         }
     }
 }

@@ -22,6 +22,9 @@ public sealed class PackArguments
 
     [Option('a', "author", HelpText = "The package's author (by default the user running the pack).")]
     public string Author { get; set; }
+
+    [Option('t', "output-type", HelpText = "What to pack the project as (Tests for a test project); by default its own output type.")]
+    public PublishOutputType OutputType { get; set; }
 }
 
 /// <summary>The pack verb: <see cref="IProjectPackagerService.PackProjectExternal"/> on a project folder.</summary>
@@ -39,7 +42,7 @@ public sealed class PackCommandLineHandler : BaseCommandLineHandler<PackArgument
     {
         var projectJson = ProjectJson(args.ProjectPath);
         var result = await _packager().PackProjectExternal(projectJson, UpdateProjectVersionEnum.PersistAndRestore,
-            new PublishSettings { Author = args.Author ?? Environment.UserName }, packageRestoreContext: RestoreContext(args.Sources),
+            new PublishSettings { Author = args.Author ?? Environment.UserName, PublishOutputType = args.OutputType }, packageRestoreContext: RestoreContext(args.Sources),
             destinationFolder: Path.GetFullPath(args.Output));
         if (!result.Succeeded)
         {

@@ -67,6 +67,33 @@ namespace UiPath.Project.LocalizationResources {
         }
 
         /// <summary>
+        ///   Looks up a localized string similar to All.
+        /// </summary>
+        internal static string QueueItemsStatus_All {
+            get {
+                return ResourceManager.GetString("QueueItemsStatus_All", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Only consumed.
+        /// </summary>
+        internal static string QueueItemsStatus_OnlyConsumed {
+            get {
+                return ResourceManager.GetString("QueueItemsStatus_OnlyConsumed", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Only not consumed.
+        /// </summary>
+        internal static string QueueItemsStatus_OnlyNotConsumed {
+            get {
+                return ResourceManager.GetString("QueueItemsStatus_OnlyNotConsumed", resourceCulture);
+            }
+        }
+
+        /// <summary>
         ///   Looks up a localized string similar to Blank Process.
         /// </summary>
         internal static string WorkflowProjectFactory_Default_Description {

@@ -141,7 +141,7 @@ namespace UiPath.Studio.ProjectPackager.LocalizationResources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to TestDataSetup.
+        ///   Looks up a localized string similar to TestDataSetup_{0}.
         /// </summary>
         internal static string Packager_TestDataSetupWorkflowName {
             get {

@@ -246,7 +246,7 @@ namespace UiPath.Studio.ProjectPackager.Publish.Services
 
         private void RemoveTestCasesEntriesFromFileCollection(ProjectPublishSettings projectPublishSettings)
         {
-            if (_project.IsTemplate || projectPublishSettings.PublishOutputType == PublishOutputType.RuntimeWithoutProcessPackageOnly)
+            if (_project.IsTemplate || projectPublishSettings.PublishOutputType is PublishOutputType.RuntimeWithoutProcessPackageOnly or PublishOutputType.Tests)
             {
                 return;
             }

@@ -1,0 +1,142 @@
+using System.Text.Json.Nodes;
+using System.Xml.Linq;
+using NuGet.Frameworks;
+using NuGet.Packaging;
+using NuGet.Versioning;
+using Xunit;
+
+namespace UiPath.Tests;
+
+// The pack of a test project (029 TestsPackProcessor) from the start: tests/data/SampleTests holds a
+// test case over a data variation file, one over a test-data queue, one over an entity and a mock of
+// the workflow under test; its UiPath.Testing.Activities dependency is made here, in a folder feed.
+[Collection(nameof(PackagerTests))]
+public sealed class Part029Tests : IDisposable
+{
+    private readonly string _folder = Directory.CreateTempSubdirectory("part029-tests").FullName;
+
+    public void Dispose() => Directory.Delete(_folder, recursive: true);
+
+    private (string Project, string Feed) SampleTests()
+    {
+        var feed = Directory.CreateDirectory(Path.Combine(_folder, "feed")).FullName;
+        var builder = new PackageBuilder { Id = "UiPath.Testing.Activities", Version = NuGetVersion.Parse("23.10.0"), Description = "testing" };
+        builder.Authors.Add("tests");
+        builder.DependencyGroups.Add(new PackageDependencyGroup(NuGetFramework.AnyFramework, []));
+        var content = Path.Combine(_folder, "readme.txt");
+        File.WriteAllText(content, "testing");
+        builder.Files.Add(new PhysicalPackageFile { SourcePath = content, TargetPath = "content/readme.txt" });
+        using (var stream = File.Create(Path.Combine(feed, "UiPath.Testing.Activities.23.10.0.nupkg")))
+        {
+            builder.Save(stream);
+        }
+
+        var source = Path.Combine(AppContext.BaseDirectory, "data", "SampleTests");
+        var project = Path.Combine(_folder, "SampleTests");
+        foreach (var file in Directory.GetFiles(source, "*", SearchOption.AllDirectories))
+        {
+            var target = Path.Combine(project, Path.GetRelativePath(source, file));
+            Directory.CreateDirectory(Path.GetDirectoryName(target));
+            File.Copy(file, target);
+        }
+        return (project, feed);
+    }
+
+    private async Task<UiPath.Studio.Contracts.ICommandLineExecuteResult> PackTests(string project, string feed)
+    {
+        Environment.SetEnvironmentVariable(UiPath.Studio.App.CommandLine.CommandLineExecutionContext.ENV_VAR_DISABLE_REDIRECTED_INPUT, "1");
+        var currentDirectory = Environment.CurrentDirectory;
+        try
+        {
+            return await UiPath.Studio.CommandLine.Program.CreateServiceLocator()
+                .ResolveType<UiPath.Studio.Contracts.ICommandLineService>()
+                .TryExecute(["pack", "-p", project, "-o", Path.Combine(_folder, "out"), "-s", feed, "-a", "tests", "-t", "Tests"]);
+        }
+        finally
+        {
+            Environment.CurrentDirectory = currentDirectory; // the pack works from the project's folder
+        }
+    }
+
+    private static JsonNode ProjectFile(string project) => JsonNode.Parse(File.ReadAllText(Path.Combine(project, "project.json")));
+
+    private static void WriteProjectFile(string project, JsonNode json) => File.WriteAllText(Path.Combine(project, "project.json"), json.ToJsonString());
+
+    [Fact]
+    public async Task Pack_of_a_test_project_holds_its_test_cases_with_one_setup_workflow_per_queue_or_entity_variation()
+    {
+        var (project, feed) = SampleTests();
+
+        var result = await PackTests(project, feed);
+
+        Assert.Equal(0, result.ExitCode);
+        using var package = new PackageArchiveReader(result.Message);
+        var files = package.GetFiles().ToList();
+        Assert.Contains("lib/net6.0/SampleTests.dll", files);
+        Assert.Contains("content/Mocks/MainMock.xaml", files);
+        Assert.Contains("content/Mocks/mock_config.json", files);
+        Assert.Contains("content/.variations/Names.csv", files);
+        Assert.Contains("content/.variations/config.json", files);
+        var packed = JsonNode.Parse(package.GetStream("content/project.json"));
+        var entryPoints = packed["entryPoints"].AsArray().ToDictionary(e => (string)e["filePath"], e => ((string)e["uniqueId"], (bool?)e["isPrivate"]));
+        Assert.Equal(new Dictionary<string, (string, bool?)>
+        {
+            ["TestCase.xaml"] = ("0624663a-6ed8-44f7-af39-d8c68ed2e535", null),
+            ["QueueTestCase.xaml"] = ("fb16ae3c-5baf-494f-9a71-485c85dcd28b", null),
+            ["EntityTestCase.xaml"] = ("6f981353-7ac8-4c33-bb26-ef2c915f3262", null),
+            // the setup's id is the one its variation file names
+            [".generated/.setup/TestDataSetup_OrdersQueue.xaml"] = ("43892499-fab6-4d52-b982-8638b176ba39", true),
+            [".generated/.setup/TestDataSetup_Customers.xaml"] = ("82503792-9616-4c88-8807-b3372d064241", true),
+        }, entryPoints);
+        var infos = packed["designOptions"]["fileInfoCollection"].AsArray().ToDictionary(i => (string)i["fileName"]);
+        // a file variation has no setup and stays on its test case; the others move to their setup
+        Assert.Equal(".variations/Names.csv", (string)infos["TestCase.xaml"]["dataVariationFilePath"]);
+        Assert.Null(infos["QueueTestCase.xaml"]["dataVariationFilePath"]);
+        Assert.Equal("fb16ae3c-5baf-494f-9a71-485c85dcd28b", (string)infos[".generated/.setup/TestDataSetup_OrdersQueue.xaml"]["dependentTestCaseIds"].AsArray().Single());
+        Assert.Equal("TestDataSetup", (string)infos[".generated/.setup/TestDataSetup_Customers.xaml"]["testCaseType"]);
+        var queueSetup = XDocument.Load(package.GetStream("content/.generated/.setup/TestDataSetup_OrdersQueue.xaml"));
+        Assert.Equal(new[] { "Orders", "Shared", "Only not consumed" },
+            queueSetup.Descendants().Where(e => e.Name.LocalName == "Literal").Select(e => e.Value));
+        // the project on disk keeps its own entries: the generated setups are gone from it and from its folder
+        var saved = ProjectFile(project);
+        Assert.Equal(new[] { "TestCase.xaml", "QueueTestCase.xaml", "EntityTestCase.xaml" },
+            saved["designOptions"]["fileInfoCollection"].AsArray().Select(i => (string)i["fileName"]));
+        Assert.Equal(".variations/OrdersQueue.json", (string)saved["designOptions"]["fileInfoCollection"][1]["dataVariationFilePath"]);
+        Assert.Equal("Main.xaml", (string)saved["entryPoints"].AsArray().Single()["filePath"]);
+        Assert.False(Directory.Exists(Path.Combine(project, ".generated")));
+    }
+
+    [Fact]
+    public async Task Test_cases_sharing_a_queue_variation_get_one_setup_workflow_that_both_depend_on()
+    {
+        var (project, feed) = SampleTests();
+        var json = ProjectFile(project);
+        var entity = json["designOptions"]["fileInfoCollection"].AsArray().Single(i => (string)i["fileName"] == "EntityTestCase.xaml");
+        entity["dataVariationFilePath"] = ".variations/OrdersQueue.json";
+        WriteProjectFile(project, json);
+
+        var result = await PackTests(project, feed);
+
+        Assert.Equal(0, result.ExitCode);
+        using var package = new PackageArchiveReader(result.Message);
+        Assert.Equal(new[] { "content/.generated/.setup/TestDataSetup_OrdersQueue.xaml" },
+            package.GetFiles().Where(f => f.Contains("/.setup/")));
+        var setup = JsonNode.Parse(package.GetStream("content/project.json"))["designOptions"]["fileInfoCollection"].AsArray()
+            .Single(i => (string)i["testCaseType"] == "TestDataSetup");
+        Assert.Equal(new[] { "fb16ae3c-5baf-494f-9a71-485c85dcd28b", "6f981353-7ac8-4c33-bb26-ef2c915f3262" },
+            setup["dependentTestCaseIds"].AsArray().Select(id => (string)id));
+    }
+
+    [Fact]
+    public async Task Pack_of_a_test_case_whose_data_variation_file_is_missing_fails_and_writes_no_package()
+    {
+        var (project, feed) = SampleTests();
+        File.Delete(Path.Combine(project, ".variations", "Customers.json"));
+
+        var result = await PackTests(project, feed);
+
+        Assert.Equal(1, result.ExitCode);
+        Assert.Contains("The data variation files EntityTestCase.xaml are missing.", result.Message);
+        Assert.False(Directory.Exists(Path.Combine(_folder, "out")) && Directory.EnumerateFiles(Path.Combine(_folder, "out")).Any());
+    }
+}

@@ -42,7 +42,7 @@ public sealed class Part029Tests : IDisposable
         return (project, feed);
     }
 
-    private async Task<UiPath.Studio.Contracts.ICommandLineExecuteResult> PackTests(string project, string feed)
+    private async Task<UiPath.Studio.Contracts.ICommandLineExecuteResult> Pack(string project, string feed, bool asTests = true)
     {
         Environment.SetEnvironmentVariable(UiPath.Studio.App.CommandLine.CommandLineExecutionContext.ENV_VAR_DISABLE_REDIRECTED_INPUT, "1");
         var currentDirectory = Environment.CurrentDirectory;
@@ -50,7 +50,7 @@ public sealed class Part029Tests : IDisposable
         {
             return await UiPath.Studio.CommandLine.Program.CreateServiceLocator()
                 .ResolveType<UiPath.Studio.Contracts.ICommandLineService>()
-                .TryExecute(["pack", "-p", project, "-o", Path.Combine(_folder, "out"), "-s", feed, "-a", "tests", "-t", "Tests"]);
+                .TryExecute(["pack", "-p", project, "-o", Path.Combine(_folder, "out"), "-s", feed, "-a", "tests", .. asTests ? new[] { "-t", "Tests" } : []]);
         }
         finally
         {
@@ -67,7 +67,7 @@ public sealed class Part029Tests : IDisposable
     {
         var (project, feed) = SampleTests();
 
-        var result = await PackTests(project, feed);
+        var result = await Pack(project, feed);
 
         Assert.Equal(0, result.ExitCode);
         using var package = new PackageArchiveReader(result.Message);
@@ -115,7 +115,7 @@ public sealed class Part029Tests : IDisposable
         entity["dataVariationFilePath"] = ".variations/OrdersQueue.json";
         WriteProjectFile(project, json);
 
-        var result = await PackTests(project, feed);
+        var result = await Pack(project, feed);
 
         Assert.Equal(0, result.ExitCode);
         using var package = new PackageArchiveReader(result.Message);
@@ -133,10 +133,30 @@ public sealed class Part029Tests : IDisposable
         var (project, feed) = SampleTests();
         File.Delete(Path.Combine(project, ".variations", "Customers.json"));
 
-        var result = await PackTests(project, feed);
+        var result = await Pack(project, feed);
 
         Assert.Equal(1, result.ExitCode);
         Assert.Contains("The data variation files EntityTestCase.xaml are missing.", result.Message);
         Assert.False(Directory.Exists(Path.Combine(_folder, "out")) && Directory.EnumerateFiles(Path.Combine(_folder, "out")).Any());
+    }
+
+    // A process with test cases packed as a process (029 ProcessPackProcessor over ExcludedFilesFilterService and
+    // 026 MockingSettingsReader): the test cases, the mocks with their settings and the data variations stay out.
+    [Fact]
+    public async Task Pack_of_a_process_that_holds_test_cases_leaves_tests_mocks_and_variations_out()
+    {
+        var (project, feed) = SampleTests();
+        var json = ProjectFile(project);
+        json["designOptions"]["outputType"] = "Process";
+        WriteProjectFile(project, json);
+
+        var result = await Pack(project, feed, asTests: false);
+
+        Assert.Equal(0, result.ExitCode);
+        using var package = new PackageArchiveReader(result.Message);
+        var content = package.GetFiles().Where(f => f.StartsWith("content/") && !f.StartsWith("content/.project/")).ToList();
+        Assert.Equal(new[] { "content/Main.xaml", "content/bindings_v2.json", "content/entry-points.json", "content/operate.json",
+            "content/package-descriptor.json", "content/project.json", "content/project.uiproj" }, content.Order(StringComparer.Ordinal));
+        Assert.Empty(JsonNode.Parse(package.GetStream("content/project.json"))["designOptions"]["fileInfoCollection"].AsArray());
     }
 }

@@ -128,6 +128,23 @@ public sealed class Part029Tests : IDisposable
     }
 
     [Fact]
+    public async Task A_draft_test_case_is_no_entry_point_and_gets_no_setup_workflow()
+    {
+        var (project, feed) = SampleTests();
+        var json = ProjectFile(project);
+        json["designOptions"]["fileInfoCollection"].AsArray().Single(i => (string)i["fileName"] == "EntityTestCase.xaml")["editingStatus"] = "Draft";
+        WriteProjectFile(project, json);
+
+        var result = await Pack(project, feed);
+
+        Assert.Equal(0, result.ExitCode);
+        using var package = new PackageArchiveReader(result.Message);
+        Assert.Equal(new[] { "TestCase.xaml", "QueueTestCase.xaml", ".generated/.setup/TestDataSetup_OrdersQueue.xaml" },
+            JsonNode.Parse(package.GetStream("content/project.json"))["entryPoints"].AsArray().Select(e => (string)e["filePath"]));
+        Assert.DoesNotContain("content/.generated/.setup/TestDataSetup_Customers.xaml", package.GetFiles());
+    }
+
+    [Fact]
     public async Task Pack_of_a_test_case_whose_data_variation_file_is_missing_fails_and_writes_no_package()
     {
         var (project, feed) = SampleTests();

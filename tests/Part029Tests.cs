@@ -17,16 +17,16 @@ public sealed class Part029Tests : IDisposable
 
     public void Dispose() => Directory.Delete(_folder, recursive: true);
 
-    private (string Project, string Feed) SampleTests()
+    private (string Project, string Feed) SampleTests(string testingVersion = "23.10.0")
     {
         var feed = Directory.CreateDirectory(Path.Combine(_folder, "feed")).FullName;
-        var builder = new PackageBuilder { Id = "UiPath.Testing.Activities", Version = NuGetVersion.Parse("23.10.0"), Description = "testing" };
+        var builder = new PackageBuilder { Id = "UiPath.Testing.Activities", Version = NuGetVersion.Parse(testingVersion), Description = "testing" };
         builder.Authors.Add("tests");
         builder.DependencyGroups.Add(new PackageDependencyGroup(NuGetFramework.AnyFramework, []));
         var content = Path.Combine(_folder, "readme.txt");
         File.WriteAllText(content, "testing");
         builder.Files.Add(new PhysicalPackageFile { SourcePath = content, TargetPath = "content/readme.txt" });
-        using (var stream = File.Create(Path.Combine(feed, "UiPath.Testing.Activities.23.10.0.nupkg")))
+        using (var stream = File.Create(Path.Combine(feed, $"UiPath.Testing.Activities.{testingVersion}.nupkg")))
         {
             builder.Save(stream);
         }
@@ -39,6 +39,8 @@ public sealed class Part029Tests : IDisposable
             Directory.CreateDirectory(Path.GetDirectoryName(target));
             File.Copy(file, target);
         }
+        var projectFile = Path.Combine(project, "project.json");
+        File.WriteAllText(projectFile, File.ReadAllText(projectFile).Replace("[23.10.0]", $"[{testingVersion}]"));
         return (project, feed);
     }
 
@@ -77,7 +79,10 @@ public sealed class Part029Tests : IDisposable
         Assert.Contains("content/Mocks/mock_config.json", files);
         Assert.Contains("content/.variations/Names.csv", files);
         Assert.Contains("content/.variations/config.json", files);
+        Assert.Contains("content/CoverageMergeHelperWorkflow.xaml", files);
+        Assert.DoesNotContain("content/PerformanceTestingBootloaderWorkflow.cs", files);
         var packed = JsonNode.Parse(package.GetStream("content/project.json"));
+        Assert.Equal("CoverageMergeHelperWorkflow.xaml", (string)packed["coverageMergeWorkflowPath"]);
         var entryPoints = packed["entryPoints"].AsArray().ToDictionary(e => (string)e["filePath"], e => ((string)e["uniqueId"], (bool?)e["isPrivate"]));
         Assert.Equal(new Dictionary<string, (string, bool?)>
         {
@@ -104,6 +109,25 @@ public sealed class Part029Tests : IDisposable
         Assert.Equal(".variations/OrdersQueue.json", (string)saved["designOptions"]["fileInfoCollection"][1]["dataVariationFilePath"]);
         Assert.Equal("Main.xaml", (string)saved["entryPoints"].AsArray().Single()["filePath"]);
         Assert.False(Directory.Exists(Path.Combine(project, ".generated")));
+    }
+
+    // From UiPath.Testing.Activities 24.10.2 on, a test pack carries the performance-testing bootloader
+    // (029 PerformanceTestingWorkflowFactory) and its tag; below it, the coverage-merge workflow alone.
+    [Fact]
+    public async Task Pack_on_the_newer_testing_activities_adds_the_performance_testing_bootloader_and_its_tag()
+    {
+        var (project, feed) = SampleTests("24.10.2");
+
+        var result = await Pack(project, feed);
+
+        Assert.Equal(0, result.ExitCode);
+        using var package = new PackageArchiveReader(result.Message);
+        Assert.Contains("UiPathStudioPerformanceTesting", package.NuspecReader.GetTags().Split(' '));
+        var packed = JsonNode.Parse(package.GetStream("content/project.json"));
+        Assert.Equal("PerformanceTestingBootloaderWorkflow.cs", (string)packed["performanceTestingBootloaderPath"]);
+        var bootloader = new StreamReader(package.GetStream("content/PerformanceTestingBootloaderWorkflow.cs")).ReadToEnd();
+        Assert.Contains("public class SampleTests : UiPath.CodedWorkflows.CodedWorkflow", bootloader);
+        Assert.False(File.Exists(Path.Combine(project, "PerformanceTestingBootloaderWorkflow.cs")));
     }
 
     [Fact]

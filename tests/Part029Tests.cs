@@ -178,6 +178,7 @@ public sealed class Part029Tests : IDisposable
 
         Assert.Equal(1, result.ExitCode);
         Assert.Contains("The data variation files EntityTestCase.xaml are missing.", result.Message);
+        Assert.Equal("Main.xaml", (string)ProjectFile(project)["entryPoints"].AsArray().Single()["filePath"]);
         Assert.False(Directory.Exists(Path.Combine(_folder, "out")) && Directory.EnumerateFiles(Path.Combine(_folder, "out")).Any());
     }
 

@@ -48,9 +48,9 @@ public sealed class DocumentTemplateMergeRequestFactory
             documentMergeRequest.Workflow = _workflowDocumentPreprocessor.Load(_loggingScope, s.WorkflowPath, true);
         }
 
-        // Only Api and Web templates are loaded as documents. Every other type keeps only
-        // TemplatePath and leaves Template null.
-        if (s.Type is ExecutionTemplateType.Api or ExecutionTemplateType.Web)
+        // Every template but Api is loaded as a document. An Api template is a compiled type named
+        // by TemplatePath, so it leaves Template null.
+        if (s.Type is not ExecutionTemplateType.Api)
         {
             if (s.TemplatePath != null)
             {

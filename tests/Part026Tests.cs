@@ -97,6 +97,26 @@ public sealed class Part026Tests
     }
 
     [Fact]
+    public void ATestCaseTemplateWithoutATypeIsLoadedAsADocumentForTheBuilder()
+    {
+        var folder = Directory.CreateTempSubdirectory("part026-").FullName;
+        File.Copy(Path.Combine(AppContext.BaseDirectory, "data", "SampleSequence.xaml"), Path.Combine(folder, "Template.xaml"));
+        File.Copy(Path.Combine(AppContext.BaseDirectory, "data", "SampleSequence.xaml"), Path.Combine(folder, "TestCase.xaml"));
+        var factory = new ActivityPreprocessor.Options.DocumentTemplateMergeRequestFactory(ExpressionLanguage.CSharp,
+            new WorkflowProcessor.Common.Preprocessing.WorkflowDocumentPreprocessor(folder, "Tests"), null);
+
+        // 019 reads a test case with a template path and no type as Local
+        var request = factory.Create(new Studio.Workflow.Shared.ExecutionTemplates.ExecutionTemplateMergeRequest
+        {
+            Type = Project.ProjectData.Metadata.ExecutionTemplateType.Local,
+            TemplatePath = Path.Combine(folder, "Template.xaml"),
+            WorkflowPath = Path.Combine(folder, "TestCase.xaml"),
+        });
+
+        Assert.Equal("Template.xaml", request.Template.RelativePath);
+    }
+
+    [Fact]
     public void ActivitiesMetadataServiceKeepsTheBindingsOfANewAssemblyWithoutActivities()
     {
         var service = new Studio.Plugin.Workflow.Project.Services.ActivitiesMetadataService(

@@ -1,15 +1,20 @@
 using System.IO.Abstractions;
 using System.Text.Json.Nodes;
+using System.Reflection.Metadata;
+using System.Reflection.PortableExecutable;
+using Microsoft.CodeAnalysis.CSharp;
 using NuGet.Frameworks;
 using NuGet.Packaging;
 using NuGet.Versioning;
 using UiPath.Analyzer.Shared;
+using UiPath.Project;
 using UiPath.Shared;
 using UiPath.Studio.CodedWorkflow.Shared.Models;
 using UiPath.Studio.Contracts;
 using UiPath.Studio.Contracts.Publish;
 using UiPath.Studio.DataBaseServer.Services;
 using UiPath.Studio.ProjectCompiler.Interfaces;
+using UiPath.Studio.ProjectCompiler.Models;
 using UiPath.Studio.ProjectPackager.Packager.Models;
 using UiPath.Studio.ProjectPackager.Packager.Services;
 using UiPath.Studio.ProjectPackager.Publish.Services.Interfaces;
@@ -149,6 +154,32 @@ public sealed class PackJobsTests : IDisposable
         var runner = File.ReadAllText(Path.Combine(generated, "WorkflowRunnerService.cs"));
         Assert.Contains("public System.String Greeter(System.String name, System.Int32 times", runner);
         Assert.Contains("Main(string in_Name, int in_Count", runner);
+    }
+
+    // 018 ProjectCompilerService -> the activity compiler's 031 CodedWorkflows compiler: a Windows project's
+    // coded workflows, with the services code its pack generated, are compiled into "<Project>.Core".
+    // (The pack itself refuses a Windows project on Linux: 026 ProjectCompatibilityValidator.)
+    [Fact]
+    public async Task Compile_of_a_windows_process_puts_its_coded_workflows_in_the_core_library()
+    {
+        var project = Project("PackJobs.Plain");
+        var greeter = Path.Combine(project, "Greeter.cs");
+        File.WriteAllText(greeter, Greeter);
+        var locator = Packager();
+        (await Pack(project, Feed("PackJobs.Plain", []), locator)).Dispose();
+        File.WriteAllText(Path.Combine(project, "project.json"), File.ReadAllText(Path.Combine(project, "project.json")).Replace("\"Portable\"", "\"Windows\""));
+        var windows = new WorkflowProjectRepository().OpenProjectFromPath(Path.Combine(project, "project.json"));
+        var output = Path.Combine(_folder, "bin");
+        string[] main = [Path.Combine(project, "Main.xaml")];
+
+        var result = await locator.ResolveType<IProjectCompilerService>().CompileAsync(new IProjectCompilerService.ProjectCompilationDependencies(main, main,
+            [new CodeSourceFile(greeter, CSharpSyntaxTree.ParseText(Greeter).GetRoot())], [Path.Combine(AppContext.BaseDirectory, "UiPath.CodedWorkflows.dll")], []),
+            windows, new ProjectCompilerSettings { OutputDirectory = output });
+
+        Assert.True(result.Success, string.Join(Environment.NewLine, result.CompilerErrors ?? []) + result.Exception);
+        using var pe = new PEReader(File.OpenRead(Path.Combine(output, "SampleProcess.Core.dll")));
+        var reader = pe.GetMetadataReader();
+        Assert.Contains("SampleProcess.Greeter", reader.TypeDefinitions.Select(h => reader.GetTypeDefinition(h)).Select(t => $"{reader.GetString(t.Namespace)}.{reader.GetString(t.Name)}"));
     }
 
     // 026 AnalyzerResultsPacker: the results of an analysis run in the same process go into the package,

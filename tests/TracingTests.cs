@@ -13,6 +13,8 @@ using Xunit;
 
 namespace UiPath.Tests;
 
+// Not beside other tests: they start stand-in servers on free ports, which this class also takes.
+[Collection(nameof(PackagerTests))]
 public class TracingTests
 {
     private static IActivityTracerHost StartTracer(List<Activity> exported) =>

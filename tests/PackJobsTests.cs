@@ -1,9 +1,6 @@
 using System.IO.Abstractions;
 using System.Text.Json.Nodes;
-using System.Reflection.Metadata;
-using System.Reflection.PortableExecutable;
 using Microsoft.CodeAnalysis.CSharp;
-using NuGet.Frameworks;
 using NuGet.Packaging;
 using NuGet.Versioning;
 using UiPath.Analyzer.Shared;
@@ -52,30 +49,15 @@ public sealed class PackJobsTests : IDisposable
     /// <summary>A package in the feed folder, with the given dependencies and content files.</summary>
     private string Feed(string id, string[] dependencies, params (string Name, string Text)[] content)
     {
-        var feed = Directory.CreateDirectory(Path.Combine(_folder, "feed")).FullName;
-        var builder = new PackageBuilder { Id = id, Version = NuGetVersion.Parse("1.0.0"), Description = id };
-        builder.Authors.Add("tests");
-        builder.DependencyGroups.Add(new PackageDependencyGroup(NuGetFramework.AnyFramework,
-            dependencies.Select(d => new global::NuGet.Packaging.Core.PackageDependency(d, VersionRange.Parse("1.0.0")))));
-        foreach (var (name, text) in content.Append((id + ".txt", id)))
-        {
-            var file = Path.Combine(_folder, Guid.NewGuid() + name);
-            File.WriteAllText(file, text);
-            builder.Files.Add(new PhysicalPackageFile { SourcePath = file, TargetPath = "content/" + name });
-        }
-        using var stream = File.Create(Path.Combine(feed, $"{id}.1.0.0.nupkg"));
-        builder.Save(stream);
+        var feed = Path.Combine(_folder, "feed");
+        PackSample.MakePackage(feed, id, "1.0.0", dependencies, content);
         return feed;
     }
 
     /// <summary>A copy of the sample process depending on the given package, with the given project.json edit.</summary>
     private string Project(string dependency, Action<JsonNode> edit = null)
     {
-        var project = Directory.CreateDirectory(Path.Combine(_folder, "SampleProcess")).FullName;
-        foreach (var file in Directory.GetFiles(Path.Combine(AppContext.BaseDirectory, "data", "SampleProcess")))
-        {
-            File.Copy(file, Path.Combine(project, Path.GetFileName(file)));
-        }
+        var project = PackSample.CopyData("SampleProcess", _folder);
         var json = JsonNode.Parse(File.ReadAllText(Path.Combine(project, "project.json")));
         json["dependencies"] = new JsonObject { [dependency] = "[1.0.0]" };
         edit?.Invoke(json);
@@ -177,9 +159,7 @@ public sealed class PackJobsTests : IDisposable
             windows, new ProjectCompilerSettings { OutputDirectory = output });
 
         Assert.True(result.Success, string.Join(Environment.NewLine, result.CompilerErrors ?? []) + result.Exception);
-        using var pe = new PEReader(File.OpenRead(Path.Combine(output, "SampleProcess.Core.dll")));
-        var reader = pe.GetMetadataReader();
-        Assert.Contains("SampleProcess.Greeter", reader.TypeDefinitions.Select(h => reader.GetTypeDefinition(h)).Select(t => $"{reader.GetString(t.Namespace)}.{reader.GetString(t.Name)}"));
+        Assert.Contains("SampleProcess.Greeter", PackSample.TypeNames(Path.Combine(output, "SampleProcess.Core.dll")));
     }
 
     // 026 AnalyzerResultsPacker: the results of an analysis run in the same process go into the package,

@@ -38,21 +38,7 @@ public sealed class PackagerTests : IDisposable
     }
 
     /// <summary>The sample project's dependency, made here rather than kept as a binary: one content file.</summary>
-    private string MakePackage(string id, string version)
-    {
-        var builder = new PackageBuilder { Id = id, Version = NuGetVersion.Parse(version), Description = id };
-        builder.Authors.Add("tests");
-        builder.DependencyGroups.Add(new PackageDependencyGroup(NuGetFramework.AnyFramework, Array.Empty<global::NuGet.Packaging.Core.PackageDependency>()));
-        var content = Path.Combine(_folder, id + ".txt");
-        File.WriteAllText(content, id);
-        builder.Files.Add(new PhysicalPackageFile { SourcePath = content, TargetPath = "content/" + id + ".txt" });
-        var path = Path.Combine(_folder, $"{id}.{version}.nupkg");
-        using (var stream = File.Create(path))
-        {
-            builder.Save(stream);
-        }
-        return path;
-    }
+    private string MakePackage(string id, string version) => PackSample.MakePackage(_folder, id, version);
 
     private static Task<UiPath.Studio.App.Publish.PublishPackagesResult> Push(string package, string feed) =>
         new NuGetPackageUploader().UploadAsync(Request(package, feed), 60);
@@ -113,12 +99,7 @@ public sealed class PackagerTests : IDisposable
     }
 
     // The start's verbs, run through its command line as `publish -f <nupkg> -u <feed>` is.
-    private static Task<UiPath.Studio.Contracts.ICommandLineExecuteResult> RunVerb(params string[] args)
-    {
-        Environment.SetEnvironmentVariable(UiPath.Studio.App.CommandLine.CommandLineExecutionContext.ENV_VAR_DISABLE_REDIRECTED_INPUT, "1");
-        return UiPath.Studio.CommandLine.Program.CreateServiceLocator()
-            .ResolveType<UiPath.Studio.Contracts.ICommandLineService>().TryExecute(args);
-    }
+    private static Task<UiPath.Studio.Contracts.ICommandLineExecuteResult> RunVerb(params string[] args) => PackSample.RunVerb(args);
 
     [Fact]
     public async Task Publish_verb_lands_the_package_in_the_stand_in_feed()
@@ -195,12 +176,7 @@ public sealed class PackagerTests : IDisposable
     {
         var feed = Directory.CreateDirectory(Path.Combine(_folder, "restore-feed")).FullName;
         File.Move(MakePackage("Sample.Dependency", dependencyVersion), Path.Combine(feed, $"Sample.Dependency.{dependencyVersion}.nupkg"));
-        var project = Directory.CreateDirectory(Path.Combine(_folder, "SampleProcess")).FullName;
-        foreach (var file in Directory.GetFiles(Path.Combine(AppContext.BaseDirectory, "data", "SampleProcess")))
-        {
-            File.Copy(file, Path.Combine(project, Path.GetFileName(file)));
-        }
-        return (project, feed);
+        return (PackSample.CopyData("SampleProcess", _folder), feed);
     }
 
     // The restore verb (ProjectPackagerService.RestoreProject) on the sample project.

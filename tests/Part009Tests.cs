@@ -1,6 +1,4 @@
 using System.IO.Abstractions;
-using System.Reflection.Metadata;
-using System.Reflection.PortableExecutable;
 using System.Xml.Linq;
 using NuGet.Packaging;
 using UiPath.Studio.Plugin.Workflow.LocalTriggers.Transforms;
@@ -34,21 +32,10 @@ public sealed class Part009Tests : IDisposable
     [Fact]
     public async Task Pack_compiles_the_generated_triggers_workflow_into_the_package()
     {
-        var project = Path.Combine(_folder, "TriggersProcess");
-        foreach (var file in Directory.GetFiles(Path.Combine(Data, "TriggersProcess"), "*", SearchOption.AllDirectories))
-        {
-            var target = Path.Combine(project, Path.GetRelativePath(Path.Combine(Data, "TriggersProcess"), file));
-            Directory.CreateDirectory(Path.GetDirectoryName(target));
-            File.Copy(file, target);
-        }
+        var project = PackSample.CopyData("TriggersProcess", _folder);
         var feed = Directory.CreateDirectory(Path.Combine(_folder, "feed")).FullName;
 
-        Environment.SetEnvironmentVariable(UiPath.Studio.App.CommandLine.CommandLineExecutionContext.ENV_VAR_DISABLE_REDIRECTED_INPUT, "1");
-        var currentDirectory = Environment.CurrentDirectory;
-        var result = await UiPath.Studio.CommandLine.Program.CreateServiceLocator()
-            .ResolveType<UiPath.Studio.Contracts.ICommandLineService>()
-            .TryExecute(["pack", "-p", project, "-o", Path.Combine(_folder, "out"), "-s", feed, "-a", "tests"]);
-        Environment.CurrentDirectory = currentDirectory;
+        var result = await PackSample.RunVerb("pack", "-p", project, "-o", Path.Combine(_folder, "out"), "-s", feed, "-a", "tests");
 
         Assert.Equal(0, result.ExitCode);
         var generated = XDocument.Load(Path.Combine(project, ".local", "generated", "Triggers.Generated.xaml"));
@@ -59,11 +46,9 @@ public sealed class Part009Tests : IDisposable
         using var package = new PackageArchiveReader(result.Message);
         var library = Path.Combine(_folder, "TriggersProcess.dll");
         package.ExtractFile("lib/net6.0/TriggersProcess.dll", library, null);
-        using var pe = new PEReader(File.OpenRead(library));
-        var reader = pe.GetMetadataReader();
-        var types = reader.TypeDefinitions.Select(h => reader.GetString(reader.GetTypeDefinition(h).Name)).ToList();
-        Assert.Contains("Triggers_Generated", types);
-        Assert.Contains("OnFileCreated", types);
+        var types = PackSample.TypeNames(library);
+        Assert.Contains("TriggersProcess._local.generated.Triggers_Generated", types);
+        Assert.Contains("TriggersProcess.Flows.OnFileCreated", types);
     }
 
     [Fact]

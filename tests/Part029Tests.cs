@@ -1,8 +1,6 @@
 using System.Text.Json.Nodes;
 using System.Xml.Linq;
-using NuGet.Frameworks;
 using NuGet.Packaging;
-using NuGet.Versioning;
 using Xunit;
 
 namespace UiPath.Tests;
@@ -19,46 +17,16 @@ public sealed class Part029Tests : IDisposable
 
     private (string Project, string Feed) SampleTests(string testingVersion = "23.10.0")
     {
-        var feed = Directory.CreateDirectory(Path.Combine(_folder, "feed")).FullName;
-        var builder = new PackageBuilder { Id = "UiPath.Testing.Activities", Version = NuGetVersion.Parse(testingVersion), Description = "testing" };
-        builder.Authors.Add("tests");
-        builder.DependencyGroups.Add(new PackageDependencyGroup(NuGetFramework.AnyFramework, []));
-        var content = Path.Combine(_folder, "readme.txt");
-        File.WriteAllText(content, "testing");
-        builder.Files.Add(new PhysicalPackageFile { SourcePath = content, TargetPath = "content/readme.txt" });
-        using (var stream = File.Create(Path.Combine(feed, $"UiPath.Testing.Activities.{testingVersion}.nupkg")))
-        {
-            builder.Save(stream);
-        }
-
-        var source = Path.Combine(AppContext.BaseDirectory, "data", "SampleTests");
-        var project = Path.Combine(_folder, "SampleTests");
-        foreach (var file in Directory.GetFiles(source, "*", SearchOption.AllDirectories))
-        {
-            var target = Path.Combine(project, Path.GetRelativePath(source, file));
-            Directory.CreateDirectory(Path.GetDirectoryName(target));
-            File.Copy(file, target);
-        }
+        var feed = Path.Combine(_folder, "feed");
+        PackSample.MakePackage(feed, "UiPath.Testing.Activities", testingVersion);
+        var project = PackSample.CopyData("SampleTests", _folder);
         var projectFile = Path.Combine(project, "project.json");
         File.WriteAllText(projectFile, File.ReadAllText(projectFile).Replace("[23.10.0]", $"[{testingVersion}]"));
         return (project, feed);
     }
 
-    private async Task<UiPath.Studio.Contracts.ICommandLineExecuteResult> Pack(string project, string feed, bool asTests = true)
-    {
-        Environment.SetEnvironmentVariable(UiPath.Studio.App.CommandLine.CommandLineExecutionContext.ENV_VAR_DISABLE_REDIRECTED_INPUT, "1");
-        var currentDirectory = Environment.CurrentDirectory;
-        try
-        {
-            return await UiPath.Studio.CommandLine.Program.CreateServiceLocator()
-                .ResolveType<UiPath.Studio.Contracts.ICommandLineService>()
-                .TryExecute(["pack", "-p", project, "-o", Path.Combine(_folder, "out"), "-s", feed, "-a", "tests", .. asTests ? new[] { "-t", "Tests" } : []]);
-        }
-        finally
-        {
-            Environment.CurrentDirectory = currentDirectory; // the pack works from the project's folder
-        }
-    }
+    private Task<UiPath.Studio.Contracts.ICommandLineExecuteResult> Pack(string project, string feed, bool asTests = true) =>
+        PackSample.RunVerb(["pack", "-p", project, "-o", Path.Combine(_folder, "out"), "-s", feed, "-a", "tests", .. asTests ? new[] { "-t", "Tests" } : []]);
 
     private static JsonNode ProjectFile(string project) => JsonNode.Parse(File.ReadAllText(Path.Combine(project, "project.json")));
 

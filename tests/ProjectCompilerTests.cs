@@ -1,6 +1,4 @@
 using System.IO.Abstractions;
-using System.Reflection.Metadata;
-using System.Reflection.PortableExecutable;
 using Microsoft.CodeAnalysis.CSharp;
 using Microsoft.CodeAnalysis.CSharp.Syntax;
 using UiPath.Project;
@@ -30,13 +28,7 @@ public class ProjectCompilerTests
 
     private static async Task<WorkflowProject> CopyProject()
     {
-        var folder = Path.Combine(Directory.CreateTempSubdirectory().FullName, "CompileProject");
-        foreach (var file in Directory.GetFiles(Path.Combine(AppContext.BaseDirectory, "data", "CompileProject"), "*", SearchOption.AllDirectories))
-        {
-            var target = Path.Combine(folder, Path.GetRelativePath(Path.Combine(AppContext.BaseDirectory, "data", "CompileProject"), file));
-            Directory.CreateDirectory(Path.GetDirectoryName(target)!);
-            File.Copy(file, target);
-        }
+        var folder = PackSample.CopyData("CompileProject", Directory.CreateTempSubdirectory().FullName);
 
         var project = await new WorkflowProjectRepository().CreateNewJson(new CreateNewJsonArgs
         {
@@ -72,9 +64,7 @@ public class ProjectCompilerTests
         var result = await CreateService().Service.CompileAsync(Workflows(project), project, new ProjectCompilerSettings { OutputDirectory = output });
 
         Assert.True(result.Success, string.Join(Environment.NewLine, result.CompilerErrors ?? []) + result.Exception);
-        using var pe = new PEReader(File.OpenRead(Path.Combine(output, "CompileProject.dll")));
-        var reader = pe.GetMetadataReader();
-        var types = reader.TypeDefinitions.Select(h => reader.GetTypeDefinition(h)).Select(t => $"{reader.GetString(t.Namespace)}.{reader.GetString(t.Name)}").ToList();
+        var types = PackSample.TypeNames(Path.Combine(output, "CompileProject.dll"));
         Assert.Contains("CompileProject.Main", types);
         Assert.Contains("CompileProject.Flows.Child", types);
     }

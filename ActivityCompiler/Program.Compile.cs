@@ -1,6 +1,7 @@
 using UiPath.ActivityCompiler.CompilerV3;
 using UiPath.ActivityCompiler.Logging;
 using ProjectCompilerOptions = UiPath.Studio.ProjectCompiler.Models.CompilerOptions;
+using UiPath.Studio.Contracts.Utils;
 using UiPath.WorkflowProcessor.Common.Interfaces;
 using UiPath.WorkflowProcessor.Common.Logging;
 using UiPath.WorkflowProcessor.Common.Preprocessing;
@@ -22,7 +23,7 @@ internal static partial class Program
         scope.ExecutePreCompile(preCompile => preCompile.ExecuteXamlListBuilder(listScope =>
         {
             var preprocessor = new WorkflowDocumentPreprocessor(compilationOptions.PathToCompile, compilationOptions.LibraryName);
-            projectWorkflows = projectFiles.MapperEntries.Where(file => !file.EndsWith(".cs", StringComparison.OrdinalIgnoreCase)).Select(file => (IWorkflowDocument)preprocessor.Load(listScope, file)).ToList();
+            projectWorkflows = projectFiles.MapperEntries.Where(file => !file.HasCSharpExtension()).Select(file => (IWorkflowDocument)preprocessor.Load(listScope, file)).ToList();
         }));
         var toCompile = projectFiles.WorkflowsToCompile.Select(file => Path.GetFullPath(file, compilationOptions.PathToCompile)).ToHashSet(StringComparer.OrdinalIgnoreCase);
         var workflowsToCompile = projectWorkflows.Where(document => toCompile.Contains(document.DocumentAbsolutePath)).ToList();

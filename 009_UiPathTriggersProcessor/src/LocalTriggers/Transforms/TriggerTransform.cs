@@ -1,5 +1,6 @@
 using System.Text;
 using System.Xml.Linq;
+using UiPath.Studio.Contracts.Utils;
 using UiPath.Studio.Shared.Triggers;
 using UiPath.TriggersProcessor.LocalTriggers.Interfaces;
 using UiPath.TriggersProcessor.LocalTriggers.Interfaces.XmlTransform;
@@ -68,7 +69,7 @@ namespace UiPath.TriggersProcessor.LocalTriggers.Transforms
         public Task<List<IndexTriggerModel>> GetIndexTriggerModels(string triggersFolderPath, List<InputWorkflowInfo> workflows)
         {
             var models = new List<IndexTriggerModel>();
-            foreach (var wfInfo in workflows.Where(w => string.Equals(Path.GetExtension(w.RelativePath), ".xaml", StringComparison.OrdinalIgnoreCase)))
+            foreach (var wfInfo in workflows.Where(w => w.RelativePath.HasWorkflowExtension()))
             {
                 var wf = new TriggerWorkflowModel(XDocument.Load(Path.Combine(triggersFolderPath, wfInfo.RelativePath)), wfInfo.RelativePath);
                 if (wf.StartTriggersActivity == null && wf.TriggerActivity == null)

@@ -79,7 +79,10 @@ public abstract class BaseCommandLineHandler<TCommandArgument> : ICommandLineHan
     /// <inheritdoc/>
     public string GetCommandLineUsage()
     {
-        return CommandLineHelper.FormatCommandLine(Selector, GetExampleArguments());
+        // The parser's command line starts with the verb; a verb group's selector comes before it (see TryExecute).
+        return _verb == Selector
+            ? CommandLineHelper.FormatCommandLine(GetExampleArguments())
+            : CommandLineHelper.FormatCommandLine(Selector, GetExampleArguments());
     }
 
     /// <inheritdoc/>

@@ -28,8 +28,8 @@ namespace UiPath.Studio.Contracts.Utils
 
         public void SetDoneItems(int cnt)
         {
-            var val = Interlocked.Exchange(ref _doneItems, cnt);
-            _currentProgress?.Invoke(val, null);
+            Interlocked.Exchange(ref _doneItems, cnt);
+            _currentProgress?.Invoke((double)(cnt * 100 / _totalItems), null);
         }
     }
 }

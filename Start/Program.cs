@@ -1,5 +1,6 @@
 using UiPath.Packaging.E2ETracing;
 using UiPath.Studio.App.CommandLine;
+using UiPath.Studio.App.Logging;
 using UiPath.Studio.App.Wrappers;
 using UiPath.Studio.Contracts;
 
@@ -9,6 +10,8 @@ public static partial class Program
 {
     public static async Task<int> Main(string[] args)
     {
+        // The program's log (part 034): Studio.NLog.config beside the start, a file named after the start.
+        StudioLogManager.Initialize(typeof(Program).Assembly.GetName().Name);
         // The run's end-to-end tracing scope (part 010).
         await using var tracing = MainE2EScope.Create();
         using var serviceLocator = CreateServiceLocator();

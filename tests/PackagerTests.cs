@@ -227,6 +227,18 @@ public sealed class PackagerTests : IDisposable
     }
 
     [Fact]
+    public async Task Restore_of_a_project_without_dependencies_succeeds_with_an_empty_destination()
+    {
+        var project = PackSample.CopyData("analyzer/CleanProject", _folder);
+        var destination = Path.Combine(_folder, "restored");
+
+        var result = await RunVerb("restore", "-p", project, "-d", destination, "-s", Directory.CreateDirectory(Path.Combine(_folder, "feed")).FullName);
+
+        Assert.Equal(0, result.ExitCode);
+        Assert.Empty(Directory.GetFiles(destination));
+    }
+
+    [Fact]
     public async Task Restore_of_a_dependency_no_feed_holds_fails_and_fills_no_destination()
     {
         var (exitCode, destination) = await Restore("2.0.0");

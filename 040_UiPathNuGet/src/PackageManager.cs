@@ -81,6 +81,7 @@ namespace UiPath.NuGet
                     Require(dependency.Id, dependency.VersionRange ?? VersionRange.All);
             }
 
+            Directory.CreateDirectory(command.DestinationFolder);
             var destination = new VersionFolderPathResolver(command.DestinationFolder);
             var settings = Settings.LoadDefaultSettings(null);
             var extractionContext = new PackageExtractionContext(PackageSaveMode.Defaultv3, XmlDocFileSaveMode.None, ClientPolicyContext.GetClientPolicy(settings, logger), logger);

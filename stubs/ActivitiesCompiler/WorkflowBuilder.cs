@@ -2,7 +2,8 @@
 // file. The class is named by the settings, carries the workflow's arguments as properties and the
 // workflow's XAML (after the read events changed it), from which the runtime base class
 // (UiPath.ActivityCompiler.Runtime.GeneratedActivity) builds the activity tree. The file is read with
-// the System.Activities stand-in, so a workflow that does not load does not compile.
+// the System.Activities stand-in, so a workflow that does not load does not compile, nor one whose
+// expressions do not compile.
 using System.Activities;
 using System.Activities.XamlIntegration;
 using System.Xml.Linq;
@@ -65,6 +66,7 @@ namespace ActivitiesCompiler
             var properties = dynamicActivity?.Properties.ToList() ?? new List<DynamicActivityProperty>();
             ActivityBuilder = new ActivityBuilder { Name = dynamicActivity?.Name, Implementation = dynamicActivity?.Implementation?.Invoke() };
             properties.ForEach(ActivityBuilder.Properties.Add);
+            CompileExpressions(dynamicActivity, document);
 
             var (writer, code) = Utils.CodeWriter();
             if (!string.IsNullOrEmpty(_settings.NamespaceName))
@@ -92,6 +94,21 @@ namespace ActivitiesCompiler
 
             var name = string.IsNullOrEmpty(_settings.NamespaceName) ? _settings.ClassName : $"{_settings.NamespaceName}.{_settings.ClassName}";
             return new CodeItem($"{name}.cs", code.ToString());
+        }
+
+        /// <summary>
+        /// Compiles the workflow's expressions (C# where it holds C# ones, else VB); their errors fail
+        /// the workflow as errors of its code would, each as "&lt;workflow file&gt;: error &lt;number&gt;: &lt;message&gt;".
+        /// </summary>
+        private void CompileExpressions(DynamicActivity dynamicActivity, XDocument document)
+        {
+            if (dynamicActivity == null)
+                return;
+            var language = document.Root.Descendants().Any(e => e.Name.LocalName.StartsWith("CSharp", StringComparison.Ordinal)) ? "C#" : "VB";
+            var errors = new TextExpressionCompiler(new TextExpressionCompilerSettings { Activity = dynamicActivity, Language = language, ForImplementation = true })
+                .Compile().CompilerMessages.Where(m => !m.IsWarning).Select(m => $"{_path}: error {m.Number}: {m.Message}").Distinct().ToList();
+            if (errors.Count > 0)
+                throw new InvalidWorkflowException(string.Join(Environment.NewLine, errors));
         }
 
         private static bool IsObject(XElement element) =>

@@ -1,7 +1,9 @@
 // Shared by the HTTP stand-in servers (stubs/*Server link this file): the accept loop of their
-// HttpListener on 127.0.0.1, and their command line. Each server keeps its own routes and answers.
+// HttpListener on 127.0.0.1, and their command line with the data file they serve. Each server
+// keeps its own routes and answers.
 using System.Net;
 using System.Text;
+using System.Text.Json;
 using System.Text.Json.Nodes;
 
 namespace StandIns;
@@ -45,16 +47,20 @@ internal static class ListenerLoop
         response.Close();
     }
 
-    /// <summary>A server's program: "name port" starts the server on that port, which serves until standard input closes.</summary>
-    public static int Run(string[] args, string name, Func<int, (IDisposable Server, string Listening)> start)
+    /// <summary>
+    /// A server's program: "name port [data file]" starts the server on that port with the data the JSON file holds
+    /// (read as TData, property names in camel case; none without a file), and serves until standard input closes.
+    /// </summary>
+    public static int Run<TData>(string[] args, string name, Func<int, TData, (IDisposable Server, string Listening)> start) where TData : new()
     {
-        if (args.Length != 1 || !int.TryParse(args[0], out var port))
+        if (args.Length is < 1 or > 2 || !int.TryParse(args[0], out var port))
         {
-            Console.Error.WriteLine($"usage: {name} <port>");
+            Console.Error.WriteLine($"usage: {name} <port> [<data file>.json]");
             return 2;
         }
 
-        var (server, listening) = start(port);
+        var data = args.Length == 2 ? JsonSerializer.Deserialize<TData>(File.ReadAllText(args[1]), JsonSerializerOptions.Web) : new TData();
+        var (server, listening) = start(port, data);
         using (server)
         {
             Console.WriteLine(listening);

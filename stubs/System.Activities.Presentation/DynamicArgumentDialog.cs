@@ -10,18 +10,13 @@ namespace System.Activities.Presentation
         public string Title { get; set; }
     }
 
-    public sealed class DynamicArgumentDialog : WorkflowElementDialog
+    /// <summary>
+    /// Shows its arguments in a designer dialog it makes on each call, rather than being one: the type
+    /// itself then loads without WPF (a headless caller may need only its assembly).
+    /// </summary>
+    public static class DynamicArgumentDialog
     {
-        private DynamicArgumentDialog(ModelItem activity, ModelItem data, EditingContext context, DependencyObject owner, DynamicArgumentDesignerOptions options)
-        {
-            ModelItem = activity;
-            Context = context;
-            Owner = owner;
-            Title = options?.Title;
-            DataContext = data;
-        }
-
         public static bool ShowDialog(ModelItem activity, ModelItem data, EditingContext context, DependencyObject owner, DynamicArgumentDesignerOptions options) =>
-            new DynamicArgumentDialog(activity, data, context, owner, options).ShowOkCancel();
+            new WorkflowElementDialog { ModelItem = activity, Context = context, Owner = owner, Title = options?.Title, DataContext = data }.ShowOkCancel();
     }
 }

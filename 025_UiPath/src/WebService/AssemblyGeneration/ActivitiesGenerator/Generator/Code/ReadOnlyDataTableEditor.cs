@@ -1,14 +1,14 @@
-using System.Activities.Presentation.Model;
-using System.Activities.Presentation.PropertyEditing;
-using System.Collections.Generic;
-using System.Data;
-using System.IO;
-using System.Windows;
-using System.Windows.Controls;
-using System.Windows.Markup;
-
 namespace UiPath.WebService.AssemblyGeneration.ActivitiesGenerator.Generator.Code
 {
+    using System.Activities.Presentation.Model;
+    using System.Activities.Presentation.PropertyEditing;
+    using System.Collections.Generic;
+    using System.Data;
+    using System.IO;
+    using System.Windows;
+    using System.Windows.Controls;
+    using System.Windows.Markup;
+
     /// <summary>
     /// Allows alternate view of data in a DataTable by binding to a DataView
     /// </summary>

@@ -28,7 +28,15 @@ namespace UiPath.WebService.AssemblyGeneration.ActivitiesGenerator.Generator.Pos
 
         public string[] ActivitiesReferencedAssemblies => AssembliesReferenceProvider.GetActivitiesReferencedAssemblies(WebServiceType.Postman);
         public IAssembliesReferenceProviderService AssembliesReferenceProvider { get; set; }
-        public string ClientCode { get; }
+        /// <summary>
+        /// The code the generated activities name beside their base class (BaseActivityResource): its
+        /// property editors, with ViewHelpers and NewmanOutputFile, read from this assembly's resources.
+        /// </summary>
+        public string ClientCode => string.Concat(new[] { "ArgumentDictionaryEditor.cs", "ReadOnlyDataTableEditor.cs" }.Select(name =>
+        {
+            using var reader = new System.IO.StreamReader(typeof(PostmanClientInfo).Assembly.GetManifestResourceStream("UiPath.WebService.AssemblyGeneration.ActivitiesGenerator.Generator.Code." + name));
+            return reader.ReadToEnd();
+        }));
         public string[] ClientReferencedAssemblies => AssembliesReferenceProvider.GetClientReferencedAssemblies(WebServiceType.Postman);
         public string ServiceNamespace { get; }
         public bool LinkedResources { get; }

@@ -27,7 +27,7 @@ namespace UiPath.WebService.AssemblyGeneration.Web.ActivitiesGenerator.Service
                 "PresentationCore.dll",
                 "WindowsBase.dll",
                 "Newtonsoft.Json.dll",
-                "UiPath.Shared.dll",
+                typeof(UiPath.Shared.ExceptionMethods).Assembly.GetName().Name + ".dll", // UiPath.Shared (ex.Trace()), wherever it is built
                 "System.Data.Common.dll",
                 "System.Collections.dll",
                 "System.ComponentModel.TypeConverter.dll",

@@ -9,8 +9,8 @@ namespace UiPath.Tests;
 
 /// <summary>
 /// Web-service activities (part 025): the generator service as its registry sets it up, telling
-/// the kind of a document and loading a Swagger document. (Compiling the activities needs the
-/// workflow designer's WPF assemblies, CompilerBuilder.LoadNotReferencedAssembly: Windows only.)
+/// the kind of a document and loading a Swagger document (generating its activities:
+/// tests/WebServiceActivitiesTests.cs).
 /// </summary>
 public class Part025Tests
 {

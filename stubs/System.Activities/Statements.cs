@@ -325,7 +325,10 @@ namespace System.Activities.Statements
         {
         }
 
-        IEnumerable<Activity> IChildActivities.GetChildren()
+        IEnumerable<Activity> IChildActivities.GetChildren() => GetStates().SelectMany(s => s.GetActivities());
+
+        /// <summary>The initial state, the States and those their transitions lead to.</summary>
+        internal IEnumerable<State> GetStates()
         {
             var seen = new HashSet<State>();
             var pending = new Queue<State>(new[] { InitialState }.Concat(States).Where(s => s != null));
@@ -336,17 +339,10 @@ namespace System.Activities.Statements
                 {
                     continue;
                 }
-                yield return state.Entry;
-                yield return state.Exit;
-                foreach (var transition in state.Transitions)
+                yield return state;
+                foreach (var transition in state.Transitions.Where(t => t.To != null))
                 {
-                    yield return transition.Trigger;
-                    yield return transition.Condition;
-                    yield return transition.Action;
-                    if (transition.To != null)
-                    {
-                        pending.Enqueue(transition.To);
-                    }
+                    pending.Enqueue(transition.To);
                 }
             }
         }
@@ -365,6 +361,10 @@ namespace System.Activities.Statements
         public Collection<Variable> Variables { get; } = new Collection<Variable>();
 
         public bool IsFinal { get; set; }
+
+        /// <summary>The activities that see the state's variables: its entry, exit and transitions' (none left out where unset).</summary>
+        internal IEnumerable<Activity> GetActivities() =>
+            new[] { Entry, Exit }.Concat(Transitions.SelectMany(t => new Activity[] { t.Trigger, t.Condition, t.Action }));
     }
 
     public sealed class Transition

@@ -16,13 +16,13 @@ public class ActivityModel : WorkflowElementModel, IActivityModel
     public string AnnotationText { get; set; }
     public bool IsRootOrActivityContainer { get; set; }
 
-    public override IEnumerable<IWorkflowElement> GetChildren() =>
-        Variables.Cast<IWorkflowElement>().Concat(Arguments).Concat(Properties).Concat(Children);
+    /// <summary>The activities it holds; its variables, arguments and properties are no display names of the workflow.</summary>
+    public override IEnumerable<IWorkflowElement> GetChildren() => Children;
 
-    public IEnumerable<IVariableContainer> GetChildVariableContainers() =>
+    public virtual IEnumerable<IVariableContainer> GetChildVariableContainers() =>
         Children.SelectMany(c => new IVariableContainer[] { c }.Concat(c.GetChildVariableContainers()));
 
-    public IEnumerable<IWorkflowElement> GetExpressions() => Arguments.Cast<IWorkflowElement>().Concat(Properties);
+    public virtual IEnumerable<IWorkflowElement> GetExpressions() => Arguments.Cast<IWorkflowElement>().Concat(Properties);
 
     public IEnumerable<IExpressionContainer> GetChildExpressionContainers() => Children;
 }
@@ -39,6 +39,17 @@ public sealed class TryCatchModel : ActivityModel, ITryCatchModel
     public IActivityModel TryBlock { get; set; }
     public IEnumerable<ICatchBlockModel> Catches { get; set; } = [];
     public IActivityModel FinallyBlock { get; set; }
+}
+
+public sealed class SwitchModel : ActivityModel, ISwitchModel
+{
+    public IReadOnlyCollection<ISwitchCaseModel> Cases { get; set; } = [];
+}
+
+public sealed class SwitchCaseModel : ISwitchCaseModel
+{
+    public string CaseExpression { get; set; }
+    public IActivityModel Activity { get; set; }
 }
 
 public sealed class CatchBlockModel : ICatchBlockModel

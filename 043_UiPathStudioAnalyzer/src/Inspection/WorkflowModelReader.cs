@@ -12,8 +12,8 @@ namespace UiPath.Studio.Analyzer.Inspection;
 
 /// <summary>
 /// Reads a workflow file into the inspection model the rules look at: the root activity and its
-/// tree, each activity's variables, arguments and the members in its scope, and the workflow's
-/// arguments and imported namespaces.
+/// tree (with a flowchart's nodes, a state machine's states and a switch's cases), each activity's
+/// variables, arguments and the members in its scope, and the workflow's arguments and imported namespaces.
 /// </summary>
 public static class WorkflowModelReader
 {
@@ -55,6 +55,9 @@ public static class WorkflowModelReader
         {
             If => new IfElseModel(),
             TryCatch => new TryCatchModel(),
+            Flowchart => new FlowchartModel(),
+            StateMachine => new StateMachineModel(),
+            _ when activity.GetType().IsGenericType && activity.GetType().GetGenericTypeDefinition() == typeof(Switch<>) => new SwitchModel(),
             _ => new ActivityModel()
         };
         model.Id = activity.Id;
@@ -69,6 +72,17 @@ public static class WorkflowModelReader
         var inScope = scope.Concat(model.Variables).ToList();
         model.Context = new ActivityContextModel { Variables = inScope, WorkflowArguments = workflowArguments, Project = project };
 
+        var states = activity is StateMachine stateMachine ? ReadStates(stateMachine, model, inScope, workflowArguments, project) : new Dictionary<State, StateModel>();
+        // The activities of a state also see the state's variables.
+        var stateScopes = new Dictionary<Activity, IReadOnlyCollection<IVariableModel>>();
+        foreach (var (state, stateModel) in states)
+        {
+            foreach (var stateActivity in GetStateActivities(state))
+            {
+                stateScopes.TryAdd(stateActivity, stateModel.Context.Variables);
+            }
+        }
+
         var expressions = GetArguments(activity).Select(a => a.Argument.Expression).Where(e => e != null).ToHashSet();
         var children = new Dictionary<Activity, ActivityModel>();
         foreach (var child in WorkflowInspectionServices.GetActivities(activity))
@@ -78,30 +92,157 @@ public static class WorkflowModelReader
                 continue;
             }
 
-            children[child] = ToModel(child, model, inScope, workflowArguments, project, seen);
+            children[child] = ToModel(child, model, stateScopes.GetValueOrDefault(child, inScope), workflowArguments, project, seen);
         }
         model.Children = children.Values.ToList();
+        ActivityModel Child(Activity child) => child == null ? null : children.GetValueOrDefault(child);
 
         switch (model)
         {
             case IfElseModel ifElse when activity is If ifActivity:
                 ifElse.Condition = model.Arguments.FirstOrDefault(a => a.DisplayName == nameof(If.Condition));
-                ifElse.ThenBlock = ifActivity.Then == null ? null : children.GetValueOrDefault(ifActivity.Then);
-                ifElse.ElseBlock = ifActivity.Else == null ? null : children.GetValueOrDefault(ifActivity.Else);
+                ifElse.ThenBlock = Child(ifActivity.Then);
+                ifElse.ElseBlock = Child(ifActivity.Else);
                 break;
             case TryCatchModel tryCatch when activity is TryCatch tryCatchActivity:
-                tryCatch.TryBlock = tryCatchActivity.Try == null ? null : children.GetValueOrDefault(tryCatchActivity.Try);
-                tryCatch.FinallyBlock = tryCatchActivity.Finally == null ? null : children.GetValueOrDefault(tryCatchActivity.Finally);
+                tryCatch.TryBlock = Child(tryCatchActivity.Try);
+                tryCatch.FinallyBlock = Child(tryCatchActivity.Finally);
                 tryCatch.Catches = tryCatchActivity.Catches.Select(c => new CatchBlockModel
                 {
                     ExceptionType = c.ExceptionType?.AssemblyQualifiedName,
-                    Activity = GetHandler(c) is { } handler ? children.GetValueOrDefault(handler) : null
+                    Activity = Child(GetHandler(c))
+                }).ToList();
+                break;
+            case FlowchartModel flowchartModel when activity is Flowchart flowchart:
+                var nodes = ReadFlowNodes(flowchart, flowchartModel, Child);
+                flowchartModel.StartNode = flowchart.StartNode == null ? null : nodes[flowchart.StartNode];
+                flowchartModel.Nodes = nodes.Values.ToList();
+                break;
+            case StateMachineModel stateMachineModel when activity is StateMachine stateMachineActivity:
+                foreach (var (state, stateModel) in states)
+                {
+                    stateModel.Entry = Child(state.Entry);
+                    stateModel.Exit = Child(state.Exit);
+                    stateModel.Transitions = state.Transitions.Select(t => new TransitionModel
+                    {
+                        To = t.To == null ? null : states[t.To],
+                        Condition = ToExpression(nameof(Transition.Condition), t.Condition, stateModel),
+                        Trigger = Child(t.Trigger),
+                        Action = Child(t.Action)
+                    }).ToList();
+                }
+                stateMachineModel.InitialState = stateMachineActivity.InitialState == null ? null : states[stateMachineActivity.InitialState];
+                stateMachineModel.States = states.Values.ToList();
+                break;
+            case SwitchModel switchModel:
+                var cases = GetDictionary(activity, nameof(Switch<object>.Cases));
+                switchModel.Cases = cases.Keys.Cast<object>().Select(key => new SwitchCaseModel
+                {
+                    CaseExpression = Convert.ToString(key, System.Globalization.CultureInfo.InvariantCulture),
+                    Activity = Child(cases[key] as Activity)
                 }).ToList();
                 break;
         }
 
         return model;
     }
+
+    /// <summary>
+    /// The states of a state machine (its initial state, its States and those its transitions lead to),
+    /// each with its variables and the members in its scope.
+    /// </summary>
+    private static Dictionary<State, StateModel> ReadStates(StateMachine stateMachine, ActivityModel owner, IReadOnlyCollection<IVariableModel> scope,
+        IReadOnlyCollection<IArgumentModel> workflowArguments, IProjectSummary project)
+    {
+        var states = new Dictionary<State, StateModel>();
+        var pending = new Queue<State>(new[] { stateMachine.InitialState }.Concat(stateMachine.States).Where(s => s != null));
+        while (pending.TryDequeue(out var state))
+        {
+            if (states.ContainsKey(state))
+            {
+                continue;
+            }
+
+            var stateModel = new StateModel { DisplayName = state.DisplayName, Type = typeof(State).AssemblyQualifiedName, ImmediateParent = owner };
+            stateModel.Variables = state.Variables.Select(v => ToVariable(v, stateModel)).ToList();
+            stateModel.Context = new ActivityContextModel { Variables = scope.Concat(stateModel.Variables).ToList(), WorkflowArguments = workflowArguments, Project = project };
+            states[state] = stateModel;
+            foreach (var transition in state.Transitions.Where(t => t.To != null))
+            {
+                pending.Enqueue(transition.To);
+            }
+        }
+
+        return states;
+    }
+
+    private static IEnumerable<Activity> GetStateActivities(State state) =>
+        new[] { state.Entry, state.Exit }.Concat(state.Transitions.SelectMany(t => new[] { t.Trigger, t.Action })).Where(a => a != null);
+
+    /// <summary>
+    /// The nodes of a flowchart (its start node, its Nodes and those they lead to); a step is named
+    /// after its activity, a decision or a switch has a name and an expression of its own.
+    /// </summary>
+    private static Dictionary<FlowNode, FlowNodeModel> ReadFlowNodes(Flowchart flowchart, FlowchartModel owner, Func<Activity, ActivityModel> child)
+    {
+        var nodes = new Dictionary<FlowNode, FlowNodeModel>();
+        var pending = new Queue<FlowNode>(new[] { flowchart.StartNode }.Concat(flowchart.Nodes).Where(n => n != null));
+        while (pending.TryDequeue(out var node))
+        {
+            if (nodes.ContainsKey(node))
+            {
+                continue;
+            }
+
+            var action = child((node as FlowStep)?.Action);
+            var nodeModel = new FlowNodeModel
+            {
+                Type = node.GetType().AssemblyQualifiedName,
+                DisplayName = action?.DisplayName ?? node.GetType().GetProperty(nameof(FlowDecision.DisplayName))?.GetValue(node) as string,
+                ImmediateParent = owner,
+                ChildActivity = action
+            };
+            var expressionName = node is FlowDecision ? nameof(FlowDecision.Condition) : nameof(FlowSwitch<object>.Expression);
+            nodeModel.Expression = ToExpression(expressionName, node.GetType().GetProperty(expressionName)?.GetValue(node) as Activity, nodeModel);
+            nodes[node] = nodeModel;
+            foreach (var next in GetNextNodes(node))
+            {
+                pending.Enqueue(next);
+            }
+        }
+
+        foreach (var (node, nodeModel) in nodes)
+        {
+            nodeModel.OutConnections = GetNextNodes(node).Select(n => new FlowConnectionModel { Node = nodes[n] }).ToList();
+        }
+
+        return nodes;
+    }
+
+    /// <summary>The nodes a node leads to: a step's next, a decision's true and false, a switch's default and cases.</summary>
+    private static IEnumerable<FlowNode> GetNextNodes(FlowNode node)
+    {
+        IEnumerable<FlowNode> next = node switch
+        {
+            FlowStep step => [step.Next],
+            FlowDecision decision => [decision.True, decision.False],
+            _ => new[] { node.GetType().GetProperty(nameof(FlowSwitch<object>.Default))?.GetValue(node) as FlowNode }
+                .Concat(GetDictionary(node, nameof(FlowSwitch<object>.Cases)).Values.OfType<FlowNode>())
+        };
+        return next.Where(n => n != null);
+    }
+
+    private static IDictionary GetDictionary(object owner, string name) =>
+        owner.GetType().GetProperty(name)?.GetValue(owner) as IDictionary ?? new Hashtable();
+
+    /// <summary>An expression a flow node or transition holds (a decision's condition, a switch's expression).</summary>
+    private static MemberModel ToExpression(string name, Activity expression, IWorkflowElement owner) => expression == null ? null : new MemberModel
+    {
+        DisplayName = name,
+        Type = (expression as ActivityWithResult)?.ResultType?.AssemblyQualifiedName,
+        DefinedExpression = Unbracket(expression.ToString()),
+        ImmediateParent = owner
+    };
 
     private static Activity GetHandler(Catch catchBlock) =>
         (catchBlock.GetType().GetProperty("Action")?.GetValue(catchBlock) as ActivityDelegate)?.Handler;

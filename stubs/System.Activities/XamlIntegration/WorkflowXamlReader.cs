@@ -40,7 +40,7 @@ namespace System.Activities.XamlIntegration
             ["DoWhile"] = "Body", ["ForEach`1"] = "Body", ["ParallelForEach`1"] = "Body", ["FlowStep"] = "Action",
             ["Catch`1"] = "Action", ["ActivityAction"] = "Handler", ["ActivityAction`1"] = "Handler",
             ["ActivityAction`2"] = "Handler", ["ActivityFunc`1"] = "Handler", ["ActivityFunc`2"] = "Handler",
-            ["StateMachine"] = "States", ["Pick"] = "Branches",
+            ["StateMachine"] = "States", ["Pick"] = "Branches", ["Switch`1"] = "Cases", ["FlowSwitch`1"] = "Cases",
         };
 
         private readonly Dictionary<string, object> _names = new Dictionary<string, object>();

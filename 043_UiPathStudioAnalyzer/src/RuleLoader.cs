@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.IO.Abstractions;
 using System.Linq;
 using System.Reflection;
 using Microsoft.CodeAnalysis.Diagnostics;
@@ -13,7 +14,7 @@ using UiPath.Studio.Activities.Api.Analyzer.Rules;
 namespace UiPath.Studio.Analyzer;
 
 /// <summary>
-/// Loads the rules and counters of the rules library, each as its class's Get() builds it with its
+/// Loads the rules and counters of the rules library, each as its class's Get builds it with its
 /// default configuration (a rule written for any variable container is loaded for all of them),
 /// and those that the assemblies of an additional rule folder register.
 /// </summary>
@@ -52,17 +53,26 @@ public sealed class RuleLoader : AnalyzerConfigurationService, IRuleLoader
                 continue;
             }
 
-            var parameters = get.GetParameters();
-            if (parameters.Length > 1 || parameters.Length == 1 && parameters[0].ParameterType != typeof(string))
+            var arguments = get.GetParameters().Select(p => GetArgument(p.ParameterType, profileKey)).ToArray();
+            if (arguments.Contains(null))
             {
                 continue;
             }
 
-            Register(get.Invoke(null, parameters.Length == 0 ? [] : [profileKey]));
+            Register(get.Invoke(null, arguments));
         }
 
         LoadAdditionalRules();
     }
+
+    /// <summary>
+    /// What a rule's Get asks for: the profile, this configuration service or the file system.
+    /// </summary>
+    private object GetArgument(Type type, string profileKey) =>
+        type == typeof(string) ? profileKey
+        : type.IsInstanceOfType(this) ? this
+        : type == typeof(IFileSystem) ? new FileSystem()
+        : null;
 
     /// <summary>
     /// The types of an assembly that load here; types built on the desktop UI do not load without it.

@@ -3,12 +3,17 @@ using UiPath.Analyzer.Shared.Args;
 using UiPath.Analyzer.Shared.Governance.Models;
 using UiPath.Analyzer.Shared.Service;
 using UiPath.Studio.Analyzer;
+using UiPath.Studio.App.CommandLine;
+using UiPath.Studio.Contracts;
+using UiPath.Studio.Workflow.Shared.Interfaces;
+using UiPath.Studio.Workflow.Shared.Services;
+using UiPath.Studio.Workflow.Shared.Validation;
 
 namespace UiPath.Tests;
 
 /// <summary>
-/// The analysis engine run on a sample project of tests/data/analyzer, the messages kept (shared by
-/// AnalyzerTests and Part020Tests).
+/// The analysis engine, or the start's analyze verb, run on a sample project of tests/data/analyzer
+/// (shared by AnalyzerTests, AnalyzerModelTests and Part020Tests).
 /// </summary>
 internal static class AnalyzerSample
 {
@@ -45,11 +50,30 @@ internal static class AnalyzerSample
         PackageReferences = packages.Select(p => new PackageReference { Name = p.Name, Version = p.Version }).ToArray()
     };
 
+    /// <summary>The start's analyze verb (standalone analyzer of part 038) on a sample project.</summary>
+    public static async Task<ICommandLineExecuteResult> AnalyzeVerb(string project, params string[] options)
+    {
+        // The tests' standard input is not the command line's #json input.
+        Environment.SetEnvironmentVariable(CommandLineExecutionContext.ENV_VAR_DISABLE_REDIRECTED_INPUT, "1");
+        // The analyzer makes the project folder the process's current folder; the other tests read relative paths.
+        var currentDirectory = System.IO.Directory.GetCurrentDirectory();
+        try
+        {
+            return await Studio.CommandLine.Program.CreateServiceLocator().ResolveType<ICommandLineService>()
+                .TryExecute(["analyze", Path.Combine(Directory(project), "project.json"), .. options]);
+        }
+        finally
+        {
+            System.IO.Directory.SetCurrentDirectory(currentDirectory);
+        }
+    }
+
     public static async Task<List<AnalyzerMessage>> Analyze(string project, string rulesConfigFile = null, GovernanceRulesConfig governance = null,
         string profile = "Development", params (string Name, string Version)[] packages)
     {
         var callback = new Callback();
-        var analyzer = new WorkflowAnalyzer(new RuleLoader(), callback);
+        var analyzer = new WorkflowAnalyzer(new RuleLoader(), callback,
+            new LightValidationService(new Lazy<IErrorSourceFactoryService>(() => new ErrorSourceFactoryService())));
         if (rulesConfigFile != null)
         {
             await analyzer.SetCustomRuleConfigFilePath(rulesConfigFile);

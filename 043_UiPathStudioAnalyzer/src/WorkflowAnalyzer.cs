@@ -19,6 +19,7 @@ using UiPath.Studio.Analyzer.Models;
 using UiPath.Studio.Analyzer.Rules.Configuration;
 using UiPath.Ipc;
 using UiPath.Studio.Ipc.Shared;
+using UiPath.Studio.Workflow.Shared.Validation;
 
 namespace UiPath.Studio.Analyzer;
 
@@ -31,15 +32,17 @@ public sealed class WorkflowAnalyzer : IWorkflowAnalyzer
 {
     private readonly IRuleLoader _ruleLoader;
     private readonly IWorkflowAnalyzerCallback _callback;
+    private readonly ILightValidationService _lightValidationService;
     private string _customRuleConfigFilePath;
     private GovernanceRulesConfig _governanceRulesConfig;
     private List<string> _ruleFilters = [];
     private CancellationTokenSource _cancellation = new();
 
-    public WorkflowAnalyzer(IRuleLoader ruleLoader, IWorkflowAnalyzerCallback callback)
+    public WorkflowAnalyzer(IRuleLoader ruleLoader, IWorkflowAnalyzerCallback callback, ILightValidationService lightValidationService)
     {
         _ruleLoader = ruleLoader;
         _callback = callback;
+        _lightValidationService = lightValidationService;
     }
 
     public Task Handshake(Message<HandshakeArgs> message) => Task.CompletedTask;
@@ -240,26 +243,39 @@ public sealed class WorkflowAnalyzer : IWorkflowAnalyzer
     public Task<bool> AnalyzeProjectDefinition(ProjectWorkItem projectWorkItem) => Analyze(projectWorkItem, files: false, project: true);
 
     /// <summary>
-    /// Loads each workflow of the project; a file that does not load is reported as an error.
+    /// Loads and validates each workflow of the project; a file that does not load, and each error
+    /// its validation finds, is reported.
     /// </summary>
     public async Task<bool> ValidateProject(ProjectWorkItem projectWorkItem)
     {
         var messages = new List<AnalyzerMessage>();
         foreach (var file in GetFiles(projectWorkItem))
         {
+            var filePath = Path.GetFullPath(file.Path, projectWorkItem.Directory ?? string.Empty);
+            AnalyzerMessage Create(string description, TraceLevel severity) => new()
+            {
+                Description = description,
+                FilePath = filePath,
+                WorkflowDisplayName = Path.GetFileName(file.Path),
+                ErrorSeverity = severity
+            };
+
             try
             {
-                System.Activities.XamlIntegration.ActivityXamlServices.Load(file.Path);
+                if (System.Activities.XamlIntegration.ActivityXamlServices.Load(filePath) is System.Activities.DynamicActivity workflow)
+                {
+                    messages.AddRange(_lightValidationService.GetErrors(workflow, filePath, null).Select(error =>
+                    {
+                        var message = Create(error.Description, error.Severity);
+                        message.ErrorCode = error.Code;
+                        message.ActivityId = error.ErrorDetails?.ActivityId;
+                        return message;
+                    }));
+                }
             }
             catch (Exception ex)
             {
-                messages.Add(new AnalyzerMessage
-                {
-                    Description = ex.Message,
-                    FilePath = Path.GetFullPath(file.Path, projectWorkItem.Directory ?? string.Empty),
-                    WorkflowDisplayName = Path.GetFileName(file.Path),
-                    ErrorSeverity = TraceLevel.Error
-                });
+                messages.Add(Create(ex.Message, TraceLevel.Error));
             }
         }
 

@@ -1,5 +1,8 @@
 // Stand-in for System.Activities.Validation (the workflow runtime's validation): checks that each
-// activity of a workflow has its required arguments and reports what is missing.
+// activity of a workflow has its required arguments and that its expressions compile, and reports
+// what is missing or does not compile.
+using System.Activities.Expressions;
+using System.Activities.XamlIntegration;
 using System.Collections.ObjectModel;
 using System.Reflection;
 
@@ -99,6 +102,7 @@ namespace System.Activities.Validation
             var seen = new HashSet<Activity>();
             var pending = new Stack<Activity>();
             pending.Push(toValidate);
+            string language = null;
             while (pending.Count > 0)
             {
                 settings.CancellationToken.ThrowIfCancellationRequested();
@@ -107,6 +111,7 @@ namespace System.Activities.Validation
                 {
                     continue;
                 }
+                language ??= (activity as ITextExpression)?.Language;
                 if (activity != toValidate || !settings.SkipValidatingRootConfiguration)
                 {
                     CheckRequiredArguments(activity, errors);
@@ -120,7 +125,25 @@ namespace System.Activities.Validation
                     pending.Push(child);
                 }
             }
+            if (language != null)
+            {
+                CheckExpressions(toValidate, language, errors);
+            }
             return new ValidationResults(errors);
+        }
+
+        /// <summary>Compiles the tree's expressions (in the language they are written in) and reports each compile error.</summary>
+        private static void CheckExpressions(Activity root, string language, List<ValidationError> errors)
+        {
+            var compiler = new TextExpressionCompiler(new TextExpressionCompilerSettings { Activity = root, Language = language, ForImplementation = true });
+            foreach (var error in compiler.Compile().CompilerMessages.Where(m => !m.IsWarning))
+            {
+                var source = error.Expression ?? root;
+                var message = error.Expression is ITextExpression expression
+                    ? $"Compiler error(s) encountered processing expression \"{expression.ExpressionText}\". {error.Message}"
+                    : error.Message;
+                errors.Add(new ValidationError(message, false, string.Empty, error) { Source = source, Id = source.Id });
+            }
         }
 
         private static void CheckRequiredArguments(Activity activity, List<ValidationError> errors)

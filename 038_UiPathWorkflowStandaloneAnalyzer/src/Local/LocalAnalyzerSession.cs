@@ -5,6 +5,7 @@ using UiPath.Analyzer.Shared;
 using UiPath.Analyzer.Shared.Interfaces;
 using UiPath.Analyzer.Shared.Service;
 using UiPath.Studio.Analyzer;
+using UiPath.Studio.Workflow.Shared.Validation;
 
 namespace UiPath.Workflow.StandaloneAnalyzer.Local;
 
@@ -16,17 +17,19 @@ internal sealed class LocalAnalyzerSession : IAnalyzerFactory
     private readonly IWorkflowAnalyzerCallback _callback;
     private readonly Func<string> _language;
     private readonly Func<IRuleLoader> _ruleLoaderFactory;
+    private readonly ILightValidationService _lightValidationService;
     private WorkflowAnalyzer _workflowAnalyzer;
 
     public delegate LocalAnalyzerSession Factory(IWorkflowAnalyzerCallback callback, string projectDirectory, string[] assemblies,
         Func<string> language, ILocalAnalyzerContext context);
 
     public LocalAnalyzerSession(IWorkflowAnalyzerCallback callback, string projectDirectory, string[] assemblies,
-        Func<string> language, ILocalAnalyzerContext context, Func<IRuleLoader> ruleLoaderFactory)
+        Func<string> language, ILocalAnalyzerContext context, Func<IRuleLoader> ruleLoaderFactory, ILightValidationService lightValidationService)
     {
         _callback = callback;
         _language = language;
         _ruleLoaderFactory = ruleLoaderFactory;
+        _lightValidationService = lightValidationService;
     }
 
     public Task<IWorkflowAnalyzer> CreateWorkflowAnalyzer()
@@ -38,7 +41,7 @@ internal sealed class LocalAnalyzerSession : IAnalyzerFactory
             CultureInfo.CurrentUICulture = CultureInfo.GetCultureInfo(language);
         }
 
-        _workflowAnalyzer = new WorkflowAnalyzer(_ruleLoaderFactory(), _callback);
+        _workflowAnalyzer = new WorkflowAnalyzer(_ruleLoaderFactory(), _callback, _lightValidationService);
         return Task.FromResult<IWorkflowAnalyzer>(_workflowAnalyzer);
     }
 

@@ -43,6 +43,9 @@ namespace System.Activities.XamlIntegration
 
         public int SourceLineNumber { get; internal set; }
 
+        /// <summary>The expression activity the error is in (none for an error outside every expression).</summary>
+        internal Activity Expression { get; set; }
+
         public int CompareTo(TextExpressionCompilerError other) => other == null ? 1 : SourceLineNumber.CompareTo(other.SourceLineNumber);
 
         public override string ToString() => $"{Number}: {Message} (line {SourceLineNumber})";
@@ -91,8 +94,9 @@ namespace System.Activities.XamlIntegration
         {
             var expressions = CollectExpressions();
             var source = IsVisualBasic ? WriteVisualBasic(expressions) : WriteCSharp(expressions);
+            // The loaded assemblies whose files are still there (not those of a temporary folder since removed).
             var references = AppDomain.CurrentDomain.GetAssemblies()
-                .Where(a => !a.IsDynamic && !string.IsNullOrEmpty(a.Location))
+                .Where(a => !a.IsDynamic && !string.IsNullOrEmpty(a.Location) && File.Exists(a.Location))
                 .Select(a => MetadataReference.CreateFromFile(a.Location));
             Compilation compilation = IsVisualBasic
                 ? Microsoft.CodeAnalysis.VisualBasic.VisualBasicCompilation.Create(
@@ -109,6 +113,7 @@ namespace System.Activities.XamlIntegration
                     Message = d.GetMessage(),
                     Number = d.Id,
                     SourceLineNumber = d.Location.GetLineSpan().StartLinePosition.Line + 1,
+                    Expression = ExpressionAt(d.Location.GetMappedLineSpan(), expressions),
                 })
                 .ToList();
             return new TextExpressionCompilerResults
@@ -117,6 +122,13 @@ namespace System.Activities.XamlIntegration
                 HasSourceInfo = true,
             };
         }
+
+        /// <summary>Each expression's code is mapped to the file "Expression{index}".</summary>
+        private static Activity ExpressionAt(FileLinePositionSpan span, List<ScopedExpression> expressions) =>
+            span.HasMappedPath && span.Path.StartsWith("Expression", StringComparison.Ordinal) &&
+            int.TryParse(span.Path.Substring("Expression".Length), out var index) && index < expressions.Count
+                ? expressions[index].Expression as Activity
+                : null;
 
         private sealed class ScopedExpression
         {
@@ -162,18 +174,21 @@ namespace System.Activities.XamlIntegration
                     Scope = scope.Where(s => System.Text.RegularExpressions.Regex.IsMatch(text, $@"(?<![\w.]){System.Text.RegularExpressions.Regex.Escape(s.Name)}(?!\w)")).ToList(),
                 });
             }
-            var inner = scope;
-            var variables = activity.RuntimeVariables;
-            if (variables.Count > 0)
-            {
-                inner = scope.Where(s => variables.All(v => v.Name != s.Name))
-                    .Concat(variables.Where(v => !string.IsNullOrEmpty(v.Name)).Select(v => (v.Name, v.Type))).ToList();
-            }
+            var inner = Declare(scope, activity.RuntimeVariables);
             var handlers = DelegatesOf(activity).Where(d => d.Handler != null)
                 .GroupBy(d => d.Handler).ToDictionary(g => g.Key, g => g.First());
+            // A state's entry, exit and transitions also see the state's variables.
+            var stateVariables = new Dictionary<Activity, IList<Variable>>();
+            foreach (var state in (activity as Statements.StateMachine)?.GetStates() ?? Enumerable.Empty<Statements.State>())
+            {
+                foreach (var stateActivity in state.GetActivities().Where(a => a != null))
+                {
+                    stateVariables.TryAdd(stateActivity, state.Variables);
+                }
+            }
             foreach (var child in WorkflowInspectionServices.GetActivities(activity))
             {
-                var childScope = inner;
+                var childScope = stateVariables.TryGetValue(child, out var variables) ? Declare(inner, variables) : inner;
                 if (handlers.TryGetValue(child, out var owner))
                 {
                     var arguments = owner.DelegateArguments.Where(a => !string.IsNullOrEmpty(a.Name)).ToList();
@@ -182,6 +197,13 @@ namespace System.Activities.XamlIntegration
                 Visit(child, childScope, found, seen);
             }
         }
+
+        /// <summary>The scope with the variables declared in it (hiding those of the same name around it).</summary>
+        private static List<(string Name, Type Type)> Declare(List<(string Name, Type Type)> scope, IList<Variable> variables) =>
+            variables.Count == 0
+                ? scope
+                : scope.Where(s => variables.All(v => v.Name != s.Name))
+                    .Concat(variables.Where(v => !string.IsNullOrEmpty(v.Name)).Select(v => (v.Name, v.Type))).ToList();
 
         /// <summary>The delegates an activity holds, directly or in the items of its collections (a TryCatch's catches).</summary>
         private static IEnumerable<ActivityDelegate> DelegatesOf(object owner, bool nested = false)

@@ -92,6 +92,8 @@ public sealed class LightValidationService : ILightValidationService
 
     private MetadataUtils CreateMetadataUtils()
     {
-        return new MetadataUtils(new MemoryWatchdog(new DeviceMemoryInfo()), new[] { typeof(XamlObjectWriterException) });
+        // Named, not typeof: System.Xaml comes with the desktop runtime; where that is missing, no XAML writer error can occur.
+        var xamlObjectWriterException = Type.GetType($"System.Xaml.{nameof(XamlObjectWriterException)}, System.Xaml");
+        return new MetadataUtils(new MemoryWatchdog(new DeviceMemoryInfo()), new[] { xamlObjectWriterException }.Where(t => t != null));
     }
 }

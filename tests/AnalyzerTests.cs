@@ -30,23 +30,7 @@ public class AnalyzerTests
     private static async Task<string[]> Analyze(string project, string rulesConfigFile = null) =>
         (await AnalyzerSample.Analyze(project, rulesConfigFile)).Select(m => m.ErrorCode).Distinct().ToArray();
 
-    /// <summary>The start's analyze verb (standalone analyzer of part 038) on a sample project.</summary>
-    private static async Task<ICommandLineExecuteResult> AnalyzeVerb(string project, params string[] options)
-    {
-        // The tests' standard input is not the command line's #json input.
-        Environment.SetEnvironmentVariable(CommandLineExecutionContext.ENV_VAR_DISABLE_REDIRECTED_INPUT, "1");
-        // The analyzer makes the project folder the process's current folder; the other tests read relative paths.
-        var currentDirectory = Directory.GetCurrentDirectory();
-        try
-        {
-            return await Studio.CommandLine.Program.CreateServiceLocator().ResolveType<ICommandLineService>()
-                .TryExecute(["analyze", Path.Combine(AnalyzerSample.Directory(project), "project.json"), .. options]);
-        }
-        finally
-        {
-            Directory.SetCurrentDirectory(currentDirectory);
-        }
-    }
+    private static Task<ICommandLineExecuteResult> AnalyzeVerb(string project, params string[] options) => AnalyzerSample.AnalyzeVerb(project, options);
 
     [Fact]
     public async Task AnalyzeVerbPrintsTheRulesABadProjectBreaks()

@@ -32,6 +32,15 @@ namespace UiPath.Studio.Workflow.Shared.Project.Services
             if (sources.HasFlag(AssemblySource.AllFixed))
                 return GetAssemblies(project, AssemblySource.Nuget | AssemblySource.LocalFixed);
 
+            if (sources.HasFlag(AssemblySource.Dependencies))
+                sources |= AssemblySource.Nuget;
+
+            if (sources.HasFlag(AssemblySource.LocalProjectDependencies))
+                sources |= AssemblySource.Nuget | AssemblySource.LocalFixed;
+
+            if (sources.HasFlag(AssemblySource.Local))
+                sources |= AssemblySource.LocalFixed | AssemblySource.LocalCollectible;
+
             var paths = Array.Empty<string>().AsEnumerable();
 
             if (sources.HasFlag(AssemblySource.Nuget))

@@ -37,7 +37,7 @@ public class PackageBindingsMetadataRepairService(IFileSystem _fileSystem) : IPa
         aggregated.Serialize(stream.BaseStream);
     }
 
-    private ActivityPackageBindings AggregateRegistrations(string[] assembliesPaths)
+    internal static ActivityPackageBindings AggregateRegistrations(string[] assembliesPaths)
     {
         ActivityPackageBindings aggregatedActivityBindings = new()
         {
@@ -59,7 +59,7 @@ public class PackageBindingsMetadataRepairService(IFileSystem _fileSystem) : IPa
         return aggregatedActivityBindings;
     }
 
-    private Assembly GetAssemby(string assemblyPath)
+    private static Assembly GetAssemby(string assemblyPath)
     {
         try
         {
@@ -80,7 +80,7 @@ public class PackageBindingsMetadataRepairService(IFileSystem _fileSystem) : IPa
         }
     }
 
-    private IEnumerable<ActivityPackageBindings> GetBindingsMetadata(string[] assembliesPaths)
+    private static IEnumerable<ActivityPackageBindings> GetBindingsMetadata(string[] assembliesPaths)
     {
         var assemblyNameToBindings = new ConcurrentBag<ActivityPackageBindings>();
         // A project without assemblies (its packages bring content only) has no bindings; the partitioner takes no empty range.

@@ -1,8 +1,12 @@
 using UiPath.Shared;
+using UiPath.Studio.Activities.Api.PackageBindings;
 using UiPath.Studio.App.ServiceLocator;
 using UiPath.Studio.Contracts;
 using UiPath.Studio.DataBaseServer.Services.Interfaces;
 using UiPath.Studio.DataBaseServer.Shared.Services;
+using UiPath.Studio.Plugin.Workflow.Shared.Api;
+using UiPath.StudioWeb.StudioCommon.Bindings.Json;
+using UiPath.WorkflowCompiler.Bindings.Services;
 
 namespace UiPath.Studio.ProjectPackager.Standalone;
 
@@ -25,6 +29,11 @@ internal sealed class LocalDatabaseServiceSession : ILocalDatabaseSession
         UiPath.Studio.DataBaseServer.ServiceRegistry.Register(_dbServiceLocator);
         UiPath.Studio.ObjectBrowser.Workflow.ServiceRegistry.Register(_dbServiceLocator);
         _dbServiceLocator.RegisterInstance<IAssemblyLoader>(_localAssembliesResolver);
+        var packageBindings = _dbServiceLocator.ResolveType<IPackageBindingsApiService>();
+        foreach (var metadata in GetPackageBindingsMetadata(assemblies))
+        {
+            packageBindings.AddPackageBindingMetadata(metadata);
+        }
 
         _initService = _dbInitFactory(() => _dbServiceLocator, () => null);
         _initService.EnableServer = false;
@@ -34,6 +43,26 @@ internal sealed class LocalDatabaseServiceSession : ILocalDatabaseSession
 
         return _initService.Adapter;
     }
+
+    /// <summary>The bindings the activities of the assemblies declare (as the package-bindings repair reads them), one a binding of an activity.</summary>
+    private static IEnumerable<PackageBindingMetadata> GetPackageBindingsMetadata(string[] assemblies) =>
+        PackageBindingsMetadataRepairService.AggregateRegistrations(assemblies ?? []).ActivityBindings
+            .SelectMany(activity => activity.Value.Select(binding => new PackageBindingMetadata
+            {
+                ActivityType = activity.Key,
+                BindingType = binding.Type,
+                Key = ToPropertyMetadata(null, binding.Key),
+                Description = ToPropertyMetadata(null, binding.Description),
+                PropertiesMetadata = ToPropertiesMetadata(binding.Values),
+                Metadata = ToPropertiesMetadata(binding.Arguments)
+            }));
+
+    private static List<PropertyMetadata> ToPropertiesMetadata(ValueDefDictionary values) =>
+        (values ?? []).Select(value => ToPropertyMetadata(value.Key, value.Value)).Where(metadata => metadata != null).ToList();
+
+    /// <summary>A value the activity's property holds; a constant names no property, so it has none.</summary>
+    private static PropertyMetadata ToPropertyMetadata(string contractName, ValueDef value) =>
+        value?.ValueSource == ValueSource.Property ? new PropertyMetadata { ContractName = contractName, PropertyName = value.Value } : null;
 
     /// <inheritdoc />
     public async ValueTask DisposeAsync()

@@ -155,22 +155,12 @@ public static class WorkflowModelReader
         IReadOnlyCollection<IArgumentModel> workflowArguments, IProjectSummary project)
     {
         var states = new Dictionary<State, StateModel>();
-        var pending = new Queue<State>(new[] { stateMachine.InitialState }.Concat(stateMachine.States).Where(s => s != null));
-        while (pending.TryDequeue(out var state))
+        foreach (var state in Reachable(new[] { stateMachine.InitialState }.Concat(stateMachine.States), s => s.Transitions.Select(t => t.To)))
         {
-            if (states.ContainsKey(state))
-            {
-                continue;
-            }
-
             var stateModel = new StateModel { DisplayName = state.DisplayName, Type = typeof(State).AssemblyQualifiedName, ImmediateParent = owner };
             stateModel.Variables = state.Variables.Select(v => ToVariable(v, stateModel)).ToList();
             stateModel.Context = new ActivityContextModel { Variables = scope.Concat(stateModel.Variables).ToList(), WorkflowArguments = workflowArguments, Project = project };
             states[state] = stateModel;
-            foreach (var transition in state.Transitions.Where(t => t.To != null))
-            {
-                pending.Enqueue(transition.To);
-            }
         }
 
         return states;
@@ -186,14 +176,8 @@ public static class WorkflowModelReader
     private static Dictionary<FlowNode, FlowNodeModel> ReadFlowNodes(Flowchart flowchart, FlowchartModel owner, Func<Activity, ActivityModel> child)
     {
         var nodes = new Dictionary<FlowNode, FlowNodeModel>();
-        var pending = new Queue<FlowNode>(new[] { flowchart.StartNode }.Concat(flowchart.Nodes).Where(n => n != null));
-        while (pending.TryDequeue(out var node))
+        foreach (var node in Reachable(new[] { flowchart.StartNode }.Concat(flowchart.Nodes), GetNextNodes))
         {
-            if (nodes.ContainsKey(node))
-            {
-                continue;
-            }
-
             var action = child((node as FlowStep)?.Action);
             var nodeModel = new FlowNodeModel
             {
@@ -205,10 +189,6 @@ public static class WorkflowModelReader
             var expressionName = node is FlowDecision ? nameof(FlowDecision.Condition) : nameof(FlowSwitch<object>.Expression);
             nodeModel.Expression = ToExpression(expressionName, node.GetType().GetProperty(expressionName)?.GetValue(node) as Activity, nodeModel);
             nodes[node] = nodeModel;
-            foreach (var next in GetNextNodes(node))
-            {
-                pending.Enqueue(next);
-            }
         }
 
         foreach (var (node, nodeModel) in nodes)
@@ -217,6 +197,26 @@ public static class WorkflowModelReader
         }
 
         return nodes;
+    }
+
+    /// <summary>The items of a graph from its starting items on, each once, in the order they are reached.</summary>
+    private static IEnumerable<T> Reachable<T>(IEnumerable<T> start, Func<T, IEnumerable<T>> next) where T : class
+    {
+        var seen = new HashSet<T>();
+        var pending = new Queue<T>(start);
+        while (pending.TryDequeue(out var item))
+        {
+            if (item == null || !seen.Add(item))
+            {
+                continue;
+            }
+
+            yield return item;
+            foreach (var nextItem in next(item))
+            {
+                pending.Enqueue(nextItem);
+            }
+        }
     }
 
     /// <summary>The nodes a node leads to: a step's next, a decision's true and false, a switch's default and cases.</summary>

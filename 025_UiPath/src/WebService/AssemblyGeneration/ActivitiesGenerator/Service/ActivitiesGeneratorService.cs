@@ -236,7 +236,7 @@ namespace UiPath.WebService.AssemblyGeneration.ActivitiesGenerator.Service
             return WebServiceType.Swagger;
         }
 
-        private string GetBaseActivityCode(string baseName)
+        internal static string GetBaseActivityCode(string baseName)
         {
             var bases = Assembly.GetCallingAssembly().GetManifestResourceNames()
                 .Where(r => r.EndsWith(baseName))

@@ -30,13 +30,10 @@ namespace UiPath.WebService.AssemblyGeneration.ActivitiesGenerator.Generator.Pos
         public IAssembliesReferenceProviderService AssembliesReferenceProvider { get; set; }
         /// <summary>
         /// The code the generated activities name beside their base class (BaseActivityResource): its
-        /// property editors, with ViewHelpers and NewmanOutputFile, read from this assembly's resources.
+        /// property editors, with ViewHelpers and NewmanOutputFile, read from this assembly's resources
+        /// (by a lambda of this assembly: GetBaseActivityCode reads its calling assembly's).
         /// </summary>
-        public string ClientCode => string.Concat(new[] { "ArgumentDictionaryEditor.cs", "ReadOnlyDataTableEditor.cs" }.Select(name =>
-        {
-            using var reader = new System.IO.StreamReader(typeof(PostmanClientInfo).Assembly.GetManifestResourceStream("UiPath.WebService.AssemblyGeneration.ActivitiesGenerator.Generator.Code." + name));
-            return reader.ReadToEnd();
-        }));
+        public string ClientCode => string.Concat(new[] { "ArgumentDictionaryEditor.cs", "ReadOnlyDataTableEditor.cs" }.Select(name => Service.ActivitiesGeneratorService.GetBaseActivityCode(name)));
         public string[] ClientReferencedAssemblies => AssembliesReferenceProvider.GetClientReferencedAssemblies(WebServiceType.Postman);
         public string ServiceNamespace { get; }
         public bool LinkedResources { get; }

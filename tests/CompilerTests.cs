@@ -15,11 +15,15 @@ namespace UiPath.Tests;
 /// </summary>
 public class CompilerTests
 {
-    private static (int ExitCode, string Output) RunCompiler(params string[] args)
+    private static (int ExitCode, string Output) RunCompiler(params string[] args) => RunProgram("UiPath.ActivityCompiler.CommandLine.dll", args);
+
+    /// <summary>A program of the tests' output run through dotnet (set up further by <paramref name="setUp"/>), with what it writes to standard output.</summary>
+    internal static (int ExitCode, string Output) RunProgram(string program, IEnumerable<string> args, Action<ProcessStartInfo> setUp = null)
     {
         var start = new ProcessStartInfo("dotnet") { RedirectStandardOutput = true, UseShellExecute = false };
-        start.ArgumentList.Add(Path.Combine(AppContext.BaseDirectory, "UiPath.ActivityCompiler.CommandLine.dll"));
+        start.ArgumentList.Add(Path.Combine(AppContext.BaseDirectory, program));
         foreach (var arg in args) start.ArgumentList.Add(arg);
+        setUp?.Invoke(start);
         using var process = Process.Start(start)!;
         var output = process.StandardOutput.ReadToEnd();
         process.WaitForExit();

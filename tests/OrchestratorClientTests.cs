@@ -1,6 +1,5 @@
 using System.IO.Compression;
 using System.Net;
-using System.Net.Sockets;
 using System.Text;
 using Microsoft.Rest;
 using Newtonsoft.Json;
@@ -18,11 +17,7 @@ public sealed class OrchestratorClientTests : IDisposable
 
     public OrchestratorClientTests()
     {
-        var probe = new TcpListener(IPAddress.Loopback, 0);
-        probe.Start();
-        var port = ((IPEndPoint)probe.LocalEndpoint).Port;
-        probe.Stop();
-        _server = new OrchestratorServer.Server(port);
+        _server = new OrchestratorServer.Server(Part006Tests.FreePort());
         _server.Start();
         _http = new HttpClient { BaseAddress = new Uri(_server.BaseAddress) };
     }

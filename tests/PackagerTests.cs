@@ -1,5 +1,3 @@
-using System.Net;
-using System.Net.Sockets;
 using System.Text.Json.Nodes;
 using NuGet.Frameworks;
 using NuGet.Packaging;
@@ -23,11 +21,7 @@ public sealed class PackagerTests : IDisposable
 
     public PackagerTests()
     {
-        var probe = new TcpListener(IPAddress.Loopback, 0);
-        probe.Start();
-        var port = ((IPEndPoint)probe.LocalEndpoint).Port;
-        probe.Stop();
-        _server = new OrchestratorServer.Server(port);
+        _server = new OrchestratorServer.Server(Part006Tests.FreePort());
         _server.Start();
     }
 

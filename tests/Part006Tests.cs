@@ -30,7 +30,8 @@ public sealed class Part006Tests : IDisposable
 
     public void Dispose() => _orchestrator.Dispose();
 
-    private static int FreePort()
+    /// <summary>A port of 127.0.0.1 that nothing listens on now.</summary>
+    internal static int FreePort()
     {
         var probe = new TcpListener(IPAddress.Loopback, 0);
         probe.Start();

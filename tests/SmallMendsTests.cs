@@ -1,4 +1,3 @@
-using System.Diagnostics;
 using UiPath.Studio.App.CommandLine;
 using UiPath.Studio.Contracts.Utils;
 using Xunit;
@@ -8,18 +7,13 @@ namespace UiPath.Tests;
 public class SmallMendsTests
 {
     // The start run as a program in a folder, its home folder (NuGet configuration, log) in another.
-    private static (int ExitCode, string Output) RunStart(string folder, string home, string commandLine)
-    {
-        var start = new ProcessStartInfo("dotnet") { RedirectStandardOutput = true, UseShellExecute = false, WorkingDirectory = folder };
-        start.ArgumentList.Add(Path.Combine(AppContext.BaseDirectory, "UiPath.Studio.CommandLine.dll"));
-        foreach (var arg in commandLine.Split(' ', StringSplitOptions.RemoveEmptyEntries)) start.ArgumentList.Add(arg);
-        start.Environment["HOME"] = home;
-        start.Environment[CommandLineExecutionContext.ENV_VAR_DISABLE_REDIRECTED_INPUT] = "1";
-        using var process = Process.Start(start)!;
-        var output = process.StandardOutput.ReadToEnd();
-        process.WaitForExit();
-        return (process.ExitCode, output);
-    }
+    private static (int ExitCode, string Output) RunStart(string folder, string home, string commandLine) =>
+        CompilerTests.RunProgram("UiPath.Studio.CommandLine.dll", commandLine.Split(' ', StringSplitOptions.RemoveEmptyEntries), start =>
+        {
+            start.WorkingDirectory = folder;
+            start.Environment["HOME"] = home;
+            start.Environment[CommandLineExecutionContext.ENV_VAR_DISABLE_REDIRECTED_INPUT] = "1";
+        });
 
     [Fact]
     public void Each_usage_line_the_start_prints_runs_as_printed()

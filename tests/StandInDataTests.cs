@@ -1,6 +1,4 @@
 using System.Diagnostics;
-using System.Net;
-using System.Net.Sockets;
 using UiPath.Studio.OnlineServices.Models;
 using UiPath.Studio.OnlineServices.Services;
 using Xunit;
@@ -21,13 +19,6 @@ public sealed class StandInDataTests
     private static readonly string Root = FindRoot(new DirectoryInfo(AppContext.BaseDirectory));
 
     private static string FindRoot(DirectoryInfo folder) => Directory.Exists(Path.Combine(folder.FullName, "stubs")) ? folder.FullName : FindRoot(folder.Parent);
-
-    private static string FreePort()
-    {
-        using var probe = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
-        probe.Bind(new IPEndPoint(IPAddress.Loopback, 0));
-        return ((IPEndPoint)probe.LocalEndPoint).Port.ToString();
-    }
 
     /// <summary>A stand-in program of the tests' output started with its sample file; ready once it has written its first line, it stops when its standard input closes.</summary>
     private sealed class StandIn : IDisposable
@@ -53,7 +44,7 @@ public sealed class StandInDataTests
     [Fact]
     public async Task Postman_program_serves_the_workspaces_of_its_sample_file()
     {
-        var port = FreePort();
+        var port = Part006Tests.FreePort().ToString();
         using var postman = new StandIn("PostmanServer", port);
         Environment.SetEnvironmentVariable("UIPATH_POSTMAN_API_URL", $"http://127.0.0.1:{port}");
         try
@@ -72,7 +63,7 @@ public sealed class StandInDataTests
     [Fact]
     public async Task Robot_and_cloud_programs_serve_the_signed_in_user_of_their_sample_files()
     {
-        var port = FreePort();
+        var port = Part006Tests.FreePort().ToString();
         using var cloud = new StandIn("CloudServicesServer", port);
         using var robot = new StandIn("RobotServiceServer");
         var userOperations = new UserOperationsService(() => null, () => null);

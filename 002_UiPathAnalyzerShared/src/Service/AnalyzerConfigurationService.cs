@@ -29,7 +29,7 @@ public abstract class AnalyzerConfigurationService : IAnalyzerConfigurationServi
         if (!_countersMap.TryGetValue(type, out var counters))
         {
             counters = new ConcurrentBag<Counter>();
-            _countersMap.TryAdd(type, counters);
+            counters = _countersMap.GetOrAdd(type, counters);
         }
 
         counters.Add(counter);
@@ -46,7 +46,7 @@ public abstract class AnalyzerConfigurationService : IAnalyzerConfigurationServi
         if (!_metadataMap.TryGetValue(type, out var metadatas))
         {
             metadatas = new ConcurrentBag<Metadata>();
-            _metadataMap.TryAdd(type, metadatas);
+            metadatas = _metadataMap.GetOrAdd(type, metadatas);
         }
 
         metadatas.Add(metadata);
@@ -58,7 +58,7 @@ public abstract class AnalyzerConfigurationService : IAnalyzerConfigurationServi
         if (!_rulesMap.TryGetValue(type, out var rules))
         {
             rules = new ConcurrentBag<Rule>();
-            _rulesMap.TryAdd(type, rules);
+            rules = _rulesMap.GetOrAdd(type, rules);
         }
 
         rules.Add(rule);

@@ -73,6 +73,7 @@ public sealed class AnalyzerService : IAnalyzerService
         catch (Exception e)
         {
             e.Trace();
+            _workflowAnalyzer = null;
         }
 
         return _workflowAnalyzer != null;

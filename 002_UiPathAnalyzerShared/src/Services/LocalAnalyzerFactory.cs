@@ -26,6 +26,7 @@ namespace UiPath.Analyzer.Shared.Services
 
         public async Task<IWorkflowAnalyzer> CreateWorkflowAnalyzer()
         {
+            _analyzerProxyFactory?.Dispose();
             _analyzerProxyFactory = _createFactory(_analyzerServiceLocator);
 
             _analyzerProxyFactory.SetCallback(_analyzerCallback);
@@ -44,12 +45,15 @@ namespace UiPath.Analyzer.Shared.Services
             try
             {
                 await (_analyzerService?.Shutdown() ?? Task.CompletedTask);
-                _analyzerProxyFactory?.Dispose();
             }
             catch (Exception ex)
             {
                 //Since the analyzer process will be killed after we kill the candidate process, this call could fail silently in some cases
                 ex.Trace();
+            }
+            finally
+            {
+                _analyzerProxyFactory?.Dispose();
             }
         }
 

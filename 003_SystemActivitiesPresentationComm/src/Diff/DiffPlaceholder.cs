@@ -20,5 +20,5 @@ public sealed class DiffPlaceholder : IEquatable<DiffPlaceholder>
 
     public override bool Equals(object? obj) => obj is DiffPlaceholder other && Equals(other);
 
-    public override int GetHashCode() => HashCode.Combine(Index, Height, BottomMargin);
+    public override int GetHashCode() => Index.GetHashCode();
 }

@@ -67,11 +67,10 @@ namespace UiPath.ConnectionClient
             }
 
             //Initialize cache
-            _cache = new MemoryCache("generic");
-            // The cache and lock table are static but replaced by every constructor call, so
-            // building a second client discards entries and semaphores shared with any earlier
-            // instance.
-            _callLocks = new ConcurrentDictionary<string, SemaphoreSlim>();
+            LazyInitializer.EnsureInitialized(ref _cache, () => new MemoryCache("generic"));
+            // The cache and lock table are static and created only once, so every client
+            // instance shares the same entries and semaphores.
+            LazyInitializer.EnsureInitialized(ref _callLocks, () => new ConcurrentDictionary<string, SemaphoreSlim>());
         }
 
         /// <summary>
@@ -912,17 +911,17 @@ namespace UiPath.ConnectionClient
                 case PlatformID.Win32NT:
                     // throws InvalidOperationException if weird stuff happens on Windows
                     // that will be caught and handled as a system exception
-                    Process.Start(new ProcessStartInfo { FileName = url, UseShellExecute = true });
+                    Process.Start(new ProcessStartInfo { FileName = url, UseShellExecute = true })?.Dispose();
                     break;
                 case PlatformID.Unix:
                     // throws Win32Exception if not installed on Unix
                     // that will be caught and handled as a system exception
-                    Process.Start("xdg-open", url);
+                    Process.Start("xdg-open", url)?.Dispose();
                     break;
                 case PlatformID.MacOSX:
                     // throws Win32Exception if not installed on Mac
                     // that will be caught and handled as a system exception
-                    Process.Start("open", url);
+                    Process.Start("open", url)?.Dispose();
                     break;
                 // Any other platform, for example Xbox or older Win32 variants, fails before
                 // polling starts.

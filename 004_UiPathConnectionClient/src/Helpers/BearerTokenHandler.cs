@@ -32,7 +32,10 @@ internal class BearerTokenHandler : DelegatingHandler
             return response;
 
         if (response.StatusCode == HttpStatusCode.Unauthorized)
+        {
+            response.Dispose();
             response = await SendAsyncInternal(true).ConfigureAwait(false);
+        }
 
         return response;
 

@@ -37,7 +37,16 @@ public static class CacheHelpers<T>
             if (value is not null)
             {
                 // A null result is never served: the entry is dropped and fetched again.
-                if (await value is { } initialValue)
+                T initialValue = default;
+                try
+                {
+                    initialValue = await value;
+                }
+                catch
+                {
+                    // A faulted entry is treated like a null result: dropped and fetched again.
+                }
+                if (initialValue is not null)
                     return initialValue;
                 cache.Remove(key);
             }
@@ -54,7 +63,7 @@ public static class CacheHelpers<T>
                 // resets the expiry from ExpiresIn. For example, 3600 seconds gives 3300 seconds
                 // from the request start.
                 var refreshedValue = await (value ?? newValue) as Token;
-                if (value is null)
+                if (value is null && refreshedValue is not null)
                 {
                     // replace the expiry with the correct one based on the Token's expiry time (ExpiresIn)
                     // an extra 5 mins of cache protection is added as there might be code requiring the token value right at Expiry time

@@ -55,7 +55,7 @@ internal class HttpConnectionServiceClient : IHttpConnectionServiceClient
 
     public async Task<string> RequestAsync(Uri uri, HttpMethod method, string content, TimeSpan timeout = default, Dictionary<string, string> headers = null, CancellationToken ct = default)
     {
-        var response = await InternalRequestAsync(uri, method, content, timeout, headers, ct).ConfigureAwait(false);
+        using var response = await InternalRequestAsync(uri, method, content, timeout, headers, ct).ConfigureAwait(false);
 
         await response.EnsureConnectionStatusCodeAsync(ct).ConfigureAwait(false);
 

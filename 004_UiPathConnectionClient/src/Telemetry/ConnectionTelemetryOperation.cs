@@ -7,11 +7,11 @@ namespace UiPath.ConnectionClient.Telemetry;
 public class ConnectionTelemetryOperation : BaseTelemetryOperation
     {
         /// <summary>
-        /// ConnectionId is static, so every instance reports the id passed to the most recently
-        /// constructed operation.
+        /// ConnectionId is per instance, so every instance reports the id passed to its own
+        /// constructor.
         /// </summary>
         [TelemetryProperty]
-        public static string ConnectionId { get; set; }
+        public string ConnectionId { get; set; }
 
         public ConnectionTelemetryOperation(
             string connectionId,

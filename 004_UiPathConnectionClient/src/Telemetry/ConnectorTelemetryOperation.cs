@@ -7,11 +7,11 @@ namespace UiPath.ConnectionClient.Telemetry;
 internal class ConnectorTelemetryOperation : BaseTelemetryOperation
     {
         /// <summary>
-        /// Connector is static, so every instance reports the connector passed to the most recently
-        /// constructed operation.
+        /// Connector is per instance, so each operation reports the connector passed to its own
+        /// constructor.
         /// </summary>
         [TelemetryProperty]
-        public static string Connector { get; set; }
+        public string Connector { get; set; }
 
         public ConnectorTelemetryOperation(
             string connector,

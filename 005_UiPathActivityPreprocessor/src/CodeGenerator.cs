@@ -62,6 +62,8 @@ namespace UiPath.ActivityPreprocessor
             // This is hooked before the assembly snapshot and model build, so any load request
             // made during generation can be answered from assemblies already in the domain.
             AppDomain.CurrentDomain.AssemblyResolve += CurrentDomain_AssemblyResolve;
+            try
+            {
             var assemblyProvider = new CodedWorkflowProjectAssemblyProvider(AppDomain.CurrentDomain.GetAssemblies());
             var files = _codedWorkflowFileSystemService.GetAllProjectFiles(projectDirectory, "*.cs").ToArray();
 
@@ -89,7 +91,11 @@ namespace UiPath.ActivityPreprocessor
                     });
                 }
             }
-            AppDomain.CurrentDomain.AssemblyResolve -= CurrentDomain_AssemblyResolve;
+            }
+            finally
+            {
+                AppDomain.CurrentDomain.AssemblyResolve -= CurrentDomain_AssemblyResolve;
+            }
         }
         static Assembly CurrentDomain_AssemblyResolve(object sender, ResolveEventArgs args)
         {

@@ -284,6 +284,9 @@ namespace UiPath.ActivityPreprocessor.WorkflowBuilder
                 {
                     throw new InvalidArgumentException(string.Format(
                         Resources.TemplatedWorkflowBuilder_InvalidArgumentType,
+                        wfArg.Name,
+                        mergeRequest.Workflow.RelativePath,
+                        wfArg.XamlFullType,
                         wfArg.XamlType));
                 }
                 Enumerable.Range(0, numberOfGeneratedArguments).ForEach(i =>
@@ -490,7 +493,10 @@ namespace UiPath.ActivityPreprocessor.WorkflowBuilder
 
             originalProperty.Attributes?.ForEach(a =>
             {
-                generatedWorkflowProperty.Attributes.Add(a);
+                if (!generatedWorkflowProperty.Attributes.Contains(a))
+                {
+                    generatedWorkflowProperty.Attributes.Add(a);
+                }
             });
         }
 

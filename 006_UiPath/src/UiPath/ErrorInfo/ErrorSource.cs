@@ -63,10 +63,9 @@ public record ErrorSource
         // A null formatter, or a formatter that returns null, leaves the code as given.
         var formattedCode = FormatCode?.Invoke(code)
             ?? code;
-        // The resolver is given the raw code, not the formatted one, so titles stay keyed on
-        // unformatted codes whatever FormatCode does. A null resolver or a null result gives the
-        // default title.
-        var title = GetTitle?.Invoke(code)
+        // The resolver is given the formatted code, so titles are keyed on fully qualified
+        // codes. A null resolver or a null result gives the default title.
+        var title = GetTitle?.Invoke(formattedCode)
             ?? "No error title was provided.";
 
         // A null array, including the one New(code) passes, skips formatting. The default title
@@ -79,7 +78,7 @@ public record ErrorSource
             title = string.Format(CultureInfo.CurrentCulture, title, titleArgs);
         }
 
-        // The Error carries the formatted code, while the title was resolved from the original
+        // The Error carries the formatted code, and the title was resolved from that same
         // code.
         return new Error(formattedCode, title);
     }

@@ -32,7 +32,8 @@ public class ApplicationInsightsExporterOptions
                other.MaxTelemetryItemsPerSecond == MaxTelemetryItemsPerSecond &&
                ReferenceEquals(other.Configure, Configure) &&
                other.DeveloperMode == DeveloperMode &&
-               ReferenceEquals(other.CustomProcessor, CustomProcessor);
+               ReferenceEquals(other.CustomProcessor, CustomProcessor) &&
+               other.ExportActivityKindInternalAsDependency == ExportActivityKindInternalAsDependency;
     }
 
     public override int GetHashCode() => (ConnectionString ?? string.Empty).GetHashCode();

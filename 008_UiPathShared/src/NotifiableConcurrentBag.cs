@@ -32,10 +32,10 @@ namespace UiPath.Shared
 
         public void AddRange(IEnumerable<T> items)
         {
-            items.ForEach(item => _items.Add(item));
-            // The sequence is enumerated twice, so a lazy or one-shot source may yield different
-            // or no items here.
-            ItemsAdded.SafeInvoke(this, items.ToArray());
+            var added = items.ToArray();
+            added.ForEach(item => _items.Add(item));
+            // The sequence is enumerated once, so the event reports exactly the items stored.
+            ItemsAdded.SafeInvoke(this, added);
         }
 
         public IEnumerator<T> GetEnumerator()

@@ -10,15 +10,16 @@ namespace UiPath.Shared.Tests
             try
             {
                 await task;
-                throw new Exception($"{task}\r\n\tshould throw\r\n{nameof(OperationCanceledException)}\r\n\tbut did not throw anything.");
             }
             catch (OperationCanceledException)
             {
+                return;
             }
             catch (Exception e)
             {
                 throw new Exception($"{task}\r\n\tshould throw\r\n{nameof(OperationCanceledException)}\r\n\tbut threw\r\n{e.GetType().FullName}.");
             }
+            throw new Exception($"{task}\r\n\tshould throw\r\n{nameof(OperationCanceledException)}\r\n\tbut did not throw anything.");
         }
     }
 }

@@ -33,7 +33,7 @@ namespace UiPath.TriggersProcessor.LocalTriggers.Transforms
                 };
             }
 
-            var startingWorkflow = await _triggerXmlParser.Parse(transformArgs.StartingWorkflow.RelativePath, CancellationToken.None);
+            var startingWorkflow = await _triggerXmlParser.Parse(transformArgs.StartingWorkflow.RelativePath, transformArgs.CancellationToken);
 
             System.Xml.Linq.XDocument generated = null;
             var replaceStartingWorkflow = false;
@@ -124,7 +124,7 @@ namespace UiPath.TriggersProcessor.LocalTriggers.Transforms
             var otherWorkflows = new List<TriggerWorkflowModel>();
             foreach (var wfInfo in transformArgs.OtherWorkflows)
             {
-                var wf = await _triggerXmlParser.Parse(wfInfo.RelativePath, CancellationToken.None);
+                var wf = await _triggerXmlParser.Parse(wfInfo.RelativePath, transformArgs.CancellationToken);
                 otherWorkflows.Add(wf);
             }
 

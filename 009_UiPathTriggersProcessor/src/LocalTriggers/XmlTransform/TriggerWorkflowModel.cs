@@ -58,20 +58,24 @@ namespace UiPath.TriggersProcessor.LocalTriggers.XmlTransform
 
         private ActivityModel SearchForTriggerActivity()
         {
-            var triggerActivity = Activities.Find(a => a.Properties[nameof(SchedulingMode)].Any() && a.Properties["TriggerId"].Any());
-            if (triggerActivity == null) return null;
-            for (var parentElement = triggerActivity.XElement.Parent; parentElement != null; parentElement = parentElement.Parent)
+            foreach (var triggerActivity in Activities.Where(a => a.Properties[nameof(SchedulingMode)].Any() && a.Properties["TriggerId"].Any()))
             {
-                if (parentElement.Name.LocalName == "TriggerScope" ||
-                    parentElement.Name.LocalName == "StateMachine" ||
-                    Constants.IsKnownFlowchartSimpleName(parentElement.Name.LocalName) ||
-                    parentElement.Name.LocalName == "CommentOut")
+                var parentElement = triggerActivity.XElement.Parent;
+                for (; parentElement != null; parentElement = parentElement.Parent)
                 {
-                    return null;
+                    if (parentElement.Name.LocalName == "TriggerScope" ||
+                        parentElement.Name.LocalName == "StateMachine" ||
+                        Constants.IsKnownFlowchartSimpleName(parentElement.Name.LocalName) ||
+                        parentElement.Name.LocalName == "CommentOut")
+                    {
+                        break;
+                    }
                 }
+
+                if (parentElement == null) return triggerActivity;
             }
 
-            return triggerActivity;
+            return null;
         }
     }
 }

@@ -15,7 +15,7 @@ public static class ActivityGCExtenssions
 		try
 		{
 			var pausedNow = GC.GetTotalPauseDuration();
-			var process = Process.GetCurrentProcess();
+			using var process = Process.GetCurrentProcess();
 			activity?.SetTags(new()
 			{
 				{ "gc.heap.size.mb", gcNow.HeapSizeBytes / 1048576 },

@@ -54,7 +54,7 @@ public class LoggerTraceListener : TraceListener
     private bool ShouldLog(LogLevel logLevel)
     {
         return !SuppressTracing.IsSuppressed
-            && logLevel > (_loggingConfig?.MinLogLevel ?? LogLevel.Information);
+            && logLevel >= (_loggingConfig?.MinLogLevel ?? LogLevel.Information);
     }
 
     private bool ShouldLog(TraceEventType eventType)

@@ -204,13 +204,13 @@ public class E2EScopeNetCore : IE2EMainScope
 				_dt1.AsTask(),
 				_lt1.AsTask(),
 				disposeFinalDisposables
-		]), Task.Delay(flushTimeout));
+		]), Task.Delay(flushTimeout)).ConfigureAwait(false);
 	}
 	private async Task DisposeFinalDisposables()
 	{
 		try
 		{
-			await Task.WhenAll(_finalDisposables.Select(fd => fd.DisposeAsync().AsTask()));
+			await Task.WhenAll(_finalDisposables.Select(fd => fd.DisposeAsync().AsTask())).ConfigureAwait(false);
 		}
 		catch
 		{

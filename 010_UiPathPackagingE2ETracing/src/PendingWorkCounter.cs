@@ -37,7 +37,7 @@ public class PendingWorkCounter : IAsyncDisposable
 
             if (_counter == 0 && _tcsDispose != null)
             {
-                _tcsDispose.SetResult();
+                _tcsDispose.TrySetResult();
             }
         }
     }

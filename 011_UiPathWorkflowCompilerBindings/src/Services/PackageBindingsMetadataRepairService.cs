@@ -33,8 +33,8 @@ public class PackageBindingsMetadataRepairService(IFileSystem _fileSystem) : IPa
 
         ActivityPackageBindings aggregated = AggregateRegistrations(assembliesPaths);
 
-        using StreamWriter stream = new(bindingsFile, false);
-        aggregated.Serialize(stream.BaseStream);
+        using Stream stream = _fileSystem.File.Create(bindingsFile);
+        aggregated.Serialize(stream);
     }
 
     internal static ActivityPackageBindings AggregateRegistrations(string[] assembliesPaths)

@@ -54,7 +54,7 @@ namespace UiPath.OpenTelemetry
                 finally
                 {
                     // The array is returned even if the wrapped exporter throws.
-                    ArrayPool<Activity>.Shared.Return(rented);
+                    ArrayPool<Activity>.Shared.Return(rented, clearArray: true);
                 }
             }
 

@@ -16,10 +16,10 @@ namespace UiPath.DriverExtensions
             return new DriverExtensionsService(
                 config.DriverExtensionsConstants, 
                 config.UserInterface, 
-                config.Logger, 
+                config.Logger ?? new WrappedLogger(null), 
                 config.IsSilent, 
                 config.TelemetryClient,
-                new ProcessService(config.Logger), 
+                new ProcessService(config.Logger ?? new WrappedLogger(null)), 
                 new SystemInfoService(), 
                 new FileService(),
                 config.Language);

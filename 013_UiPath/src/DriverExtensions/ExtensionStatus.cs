@@ -55,7 +55,14 @@ namespace UiPath.DriverExtensions
 
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            unchecked
+            {
+                int hash = IsInstalled.GetHashCode();
+                hash = hash * 31 + (InstallCommand?.GetHashCode() ?? 0);
+                hash = hash * 31 + (UninstallCommand?.GetHashCode() ?? 0);
+                hash = hash * 31 + (InstalledVersion?.GetHashCode() ?? 0);
+                return hash;
+            }
         }
 
         public override string ToString()

@@ -7,8 +7,8 @@ namespace UiPath.DriverExtensions
         public string Title { get; set; } = "";
         public string Text { get; set; } = "";
         /// <summary>
-        /// Equality is by Title and Text. The hash code is still per-instance, so equal warnings
-        /// may not match in hash-based collections.
+        /// Equality is by Title and Text. The hash code is derived from Title and Text, so equal warnings
+        /// match in hash-based collections.
         /// </summary>
         public override bool Equals(object obj)
         {
@@ -21,7 +21,10 @@ namespace UiPath.DriverExtensions
         }
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            unchecked
+            {
+                return ((Title?.GetHashCode() ?? 0) * 397) ^ (Text?.GetHashCode() ?? 0);
+            }
         }
         public override string ToString()
         {

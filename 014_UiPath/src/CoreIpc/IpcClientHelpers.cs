@@ -52,13 +52,25 @@ public sealed class CancellationHelper<TId>
 {
     private readonly Dictionary<TId, CancellationTokenSource> _ctsMap = new();
 
-    private CancellationTokenSource Get(TId requestId) => _ctsMap.GetOrCreate(requestId);
+    private CancellationTokenSource Get(TId requestId)
+    {
+        lock (_ctsMap)
+        {
+            return _ctsMap.GetOrCreate(requestId);
+        }
+    }
 
     /// <summary>
     /// Cancel issued before Invoke leaves a cancelled source under that id, so the later Invoke
     /// hands func an already-cancelled token.
     /// </summary>
-    public void Cancel(TId requestId) => Get(requestId).Cancel();
+    public void Cancel(TId requestId)
+    {
+        lock (_ctsMap)
+        {
+            Get(requestId).Cancel();
+        }
+    }
 
     public async Task<TResult> Invoke<TResult>(TId requestId, Func<CancellationToken, Task<TResult>> func)
     {
@@ -69,10 +81,13 @@ public sealed class CancellationHelper<TId>
         }
         finally
         {
-            cts.Dispose();
             // The entry is removed after every Invoke, whether it succeeds or fails, so the same
             // id can be reused later with a fresh source.
-            _ctsMap.Remove(requestId);
+            lock (_ctsMap)
+            {
+                _ctsMap.Remove(requestId);
+                cts.Dispose();
+            }
         }
     }
 }

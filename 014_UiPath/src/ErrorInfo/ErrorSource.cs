@@ -13,7 +13,7 @@ namespace UiPath.ErrorInfo
         public Error New(string                                   code)              => New(code, null);
         public Error New(string                                   code, params object[] titleArgs) {
             var fullCode = FormatCode?.Invoke(code) ?? code;
-            var title      = (GetTitle?.Invoke(code) ?? fullCode);
+            var title      = (GetTitle?.Invoke(fullCode) ?? fullCode);
             if (titleArgs != null) {
                 title = string.Format(title, titleArgs);
             }

@@ -9,9 +9,20 @@ public sealed class CancellationHelper<TId>
 {
     private readonly Dictionary<TId, CancellationTokenSource> _ctsMap = new();
 
-    private CancellationTokenSource Get(TId requestId) =>
-        _ctsMap.GetOrCreate(requestId);
-    public void Cancel(TId requestId) => Get(requestId).Cancel();
+    private CancellationTokenSource Get(TId requestId)
+    {
+        lock (_ctsMap)
+        {
+            return _ctsMap.GetOrCreate(requestId);
+        }
+    }
+    public void Cancel(TId requestId)
+    {
+        lock (_ctsMap)
+        {
+            Get(requestId).Cancel();
+        }
+    }
     public async Task<TResult> Invoke<TResult>(TId requestId, Func<CancellationToken, Task<TResult>> func)
     {
         var cts = Get(requestId);
@@ -21,8 +32,11 @@ public sealed class CancellationHelper<TId>
         }
         finally
         {
-            cts.Dispose();
-            _ctsMap.Remove(requestId);
+            lock (_ctsMap)
+            {
+                _ctsMap.Remove(requestId);
+                cts.Dispose();
+            }
         }
     }
 }

@@ -58,6 +58,7 @@ namespace UiPath.Models
             if (output == null)
             {
                 _serializedOutput = null;
+                _simpleSerializedOutput = null;
             }
             else
             {

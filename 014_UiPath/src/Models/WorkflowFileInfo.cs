@@ -34,13 +34,13 @@ public sealed class WorkflowFileInfo
     }
 
     [JsonIgnore]
-    public bool IsXaml => Extension == ".xaml";
+    public bool IsXaml => string.Equals(Extension, ".xaml", StringComparison.OrdinalIgnoreCase);
 
     [JsonIgnore]
-    public bool IsJson => Extension == ".json";
+    public bool IsJson => string.Equals(Extension, ".json", StringComparison.OrdinalIgnoreCase);
 
     [JsonIgnore]
-    public bool IsCSharp => Extension == ".cs";
+    public bool IsCSharp => string.Equals(Extension, ".cs", StringComparison.OrdinalIgnoreCase);
 
     [JsonIgnore]
     public bool IsWorkflow => IsXaml || IsCSharp;

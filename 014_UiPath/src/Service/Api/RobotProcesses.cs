@@ -17,8 +17,8 @@ namespace UiPath.Service.Api
 
         public static void StopUserModeRobot()
         {
-            Process.GetProcessesByName("UiPath.Assistant").ForEach(p => p.Kill());
-            Process.GetProcessesByName("UiPath.ChildSession.Service").ForEach(p => p.Kill());
+            Process.GetProcessesByName("UiPath.Assistant").ForEach(p => { using (p) p.Kill(); });
+            Process.GetProcessesByName("UiPath.ChildSession.Service").ForEach(p => { using (p) p.Kill(); });
 
             void SetUserServiceStopEvent() => NamedEventsHelper.SetUserEvent(UserServiceStopKey);
 

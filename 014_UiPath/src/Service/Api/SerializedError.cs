@@ -3,6 +3,7 @@ using System;
 using System.Linq;
 
 using Newtonsoft.Json;
+using Newtonsoft.Json.Serialization;
 
 using UiPath.Activities.Contracts;
 using UiPath.ErrorInfo;
@@ -91,7 +92,11 @@ public sealed class SerializedError
         {
             try
             {
-                return JsonParser.DeserializeObject<Exception>(_serializedException, TypeNameHandling.All);
+                return JsonConvert.DeserializeObject<Exception>(_serializedException, new JsonSerializerSettings
+                {
+                    TypeNameHandling = TypeNameHandling.All,
+                    SerializationBinder = new ExceptionTypesBinder()
+                })!;
             }
             catch (Exception ex)
             {
@@ -100,5 +105,19 @@ public sealed class SerializedError
         }
 
         return ToException();
+    }
+
+    private sealed class ExceptionTypesBinder : DefaultSerializationBinder
+    {
+        private static readonly Type ExceptionDataType = new Exception().Data.GetType();
+
+        public override Type BindToType(string? assemblyName, string typeName)
+        {
+            var type = base.BindToType(assemblyName, typeName);
+            var checkedType = type.IsArray ? type.GetElementType()! : type;
+            return typeof(Exception).IsAssignableFrom(checkedType) || checkedType == ExceptionDataType || checkedType == typeof(FaultedDetails)
+                ? type
+                : throw new JsonSerializationException($"Type {typeName} is not allowed.");
+        }
     }
 }

@@ -26,6 +26,7 @@ namespace UiPath.Service.Api.Windows
             var response = await Send(tokenForRequest);
             if (response.StatusCode == HttpStatusCode.Unauthorized)
             {
+                response.Dispose();
                 string updatedToken = await GetOrRefreshToken(tokenForRequest);
                 response = await Send(updatedToken);
             }

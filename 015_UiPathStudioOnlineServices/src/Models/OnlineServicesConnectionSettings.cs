@@ -146,7 +146,7 @@ namespace UiPath.Studio.OnlineServices.Models
         }
         public bool Equals(IOnlineServicesConnectionSettings other)
         {
-            if (other is null)
+            if (other is null || other.GetType() != GetType())
             {
                 return false;
             }

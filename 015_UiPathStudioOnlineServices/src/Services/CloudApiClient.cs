@@ -81,9 +81,17 @@ public class CloudApiClient : ICloudApiClient
         }
 
         var response = await _httpClient.SendAsync(request, HttpCompletionOption.ResponseHeadersRead, ct);
-        await _statusCodeHandler(response);
+        try
+        {
+            await _statusCodeHandler(response);
 
-        return await response.Content.ReadAsStreamAsync();
+            return await response.Content.ReadAsStreamAsync();
+        }
+        catch
+        {
+            response.Dispose();
+            throw;
+        }
     }
 
     /// <inheritdoc/>

@@ -35,7 +35,7 @@ namespace UiPath.Studio.OnlineServices.Services
             try
             {
                 // Web features and Api version
-                var response = await GetWebFeatures(settings);
+                using var response = await GetWebFeatures(settings);
                 cloudInfo.ApiVersion = GetVersion(response);
                 var featuresSerialized = await response.Content.ReadAsStringAsync();
                 var features = JsonConvert.DeserializeObject<WebFeatures>(featuresSerialized);

@@ -47,7 +47,7 @@ namespace UiPath.Studio.OnlineServices.TypeCache
 		{
 			var keywordArg = string.Empty;
 			if (!string.IsNullOrWhiteSpace(searchOptions.SearchedText) && searchOptions.SearchedText != ".*")
-				keywordArg = $"keyword={searchOptions.SearchedText}&";
+				keywordArg = $"keyword={Uri.EscapeDataString(searchOptions.SearchedText)}&";
 
 			var urlPrefix =
 				$"{baseUrl}/{TypeCacheApiRelativeUrl}/Activities/Search/?{keywordArg}" +
@@ -61,7 +61,7 @@ namespace UiPath.Studio.OnlineServices.TypeCache
 				url += $"&skip={searchOptions.Skip}";
 
 			if (!string.IsNullOrWhiteSpace(searchOptions.TagsSearchedText))
-				url += $"&Tags={searchOptions.TagsSearchedText}";
+				url += $"&Tags={Uri.EscapeDataString(searchOptions.TagsSearchedText)}";
 
 			return url;
 		}

@@ -97,7 +97,15 @@ public class CloudApiClient : ICloudApiClient
     {
         var response = await _httpClient.GetAsync(requestUri);
         // No using here, so the caller owns the returned response and must dispose it.
-        return await _statusCodeHandler(response);
+        try
+        {
+            return await _statusCodeHandler(response);
+        }
+        catch
+        {
+            response.Dispose();
+            throw;
+        }
     }
 
     public void Dispose()

@@ -116,11 +116,17 @@ namespace UiPath.Studio.CodedWorkflow.Shared.Connections
             try
             {
                 var connectionsResult = await connectionClient.Value.ListConnectionsInFoldersAsync(connectionInfo.Connector);
+                var usedNames = new HashSet<string>();
                 foreach (var connectionResult in connectionsResult)
                 {
-                    var connectionName = GetConnectionName(connectionResult);
-                    var connectionDeclaration = CreateConnectionDeclaration(connectionInfo.Type.FullName, GetConnectionName(connectionResult));
-                    var connectionInitialization = CreateConnectionInitialization(connectionInfo.Type.FullName, GetConnectionName(connectionResult), connectionResult.Id);
+                    var baseName = GetConnectionName(connectionResult);
+                    var connectionName = baseName;
+                    for (var i = 2; !usedNames.Add(connectionName); i++)
+                    {
+                        connectionName = baseName + "_" + i;
+                    }
+                    var connectionDeclaration = CreateConnectionDeclaration(connectionInfo.Type.FullName, connectionName);
+                    var connectionInitialization = CreateConnectionInitialization(connectionInfo.Type.FullName, connectionName, connectionResult.Id);
 
                     classDeclaration = classDeclaration.AddMembers(
                         connectionDeclaration
@@ -154,6 +160,7 @@ namespace UiPath.Studio.CodedWorkflow.Shared.Connections
             catch (Exception ex)
             {
                 ex.Trace();
+                _outputLoggerService?.Log(new LogEventArgs(ex.Message, UiPath.Models.LogLevel.Warn));
             }
 
             classDeclaration = classDeclaration.AddMembers(

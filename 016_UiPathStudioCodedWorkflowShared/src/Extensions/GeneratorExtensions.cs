@@ -9,7 +9,7 @@ public static class GeneratorExtensions
 {
     public static bool TryUnwrapTaskArgument(this string typeName, out string wrappedArgument)
     {
-        const string taskRegexPattern = @"(?:(?:System\.Threading\.Tasks\.)?Task)<(?<ResultType>.*?)>$";
+        const string taskRegexPattern = @"^(?:(?:(?:global::)?System\.Threading\.Tasks\.)?Task)<(?<ResultType>.*?)>$";
         wrappedArgument = typeName;
         var match = Regex.Match(typeName, taskRegexPattern);
         if (match.Success)

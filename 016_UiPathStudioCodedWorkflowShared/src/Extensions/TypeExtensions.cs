@@ -41,7 +41,12 @@ namespace UiPath.Studio.CodedWorkflow.Shared.Extensions
             }
             else if (typeInfo.TypeName.EndsWith("[]") || typeInfo.TypeName.Contains("[]?"))
             {
-                return GetArrayTypeNameFromString(value, typeInfo) ?? value;
+                if (typeInfo.TypeName.IndexOf("?[") + 1 == typeInfo.TypeName.IndexOf('['))
+                {
+                    value = GetNullableTypeNameFromString(value) ?? value;
+                }
+                value = GetArrayTypeNameFromString(value, typeInfo) ?? value;
+                return typeInfo.TypeName.EndsWith("?") ? GetNullableTypeNameFromString(value) ?? value : value;
             }
             else if (typeInfo.TypeName.EndsWith("?"))
             {

@@ -36,7 +36,10 @@ namespace UiPath.Studio.CodedWorkflow.Shared.Models
             }
             finally
             {
-                _lock.ReleaseWriterLock();
+                if (_lock.IsWriterLockHeld)
+                {
+                    _lock.ReleaseWriterLock();
+                }
             }
         }
 
@@ -61,7 +64,10 @@ namespace UiPath.Studio.CodedWorkflow.Shared.Models
             }
             finally
             {
-                _lock.ReleaseWriterLock();
+                if (_lock.IsWriterLockHeld)
+                {
+                    _lock.ReleaseWriterLock();
+                }
             }
         }
 
@@ -70,7 +76,7 @@ namespace UiPath.Studio.CodedWorkflow.Shared.Models
             try
             {
                 _lock.AcquireWriterLock(DefaultTimeout);
-                _fileToTypeMap[filePath] = new FileModel(filePath, null, true);
+                _fileToTypeMap[filePath] = new FileModel(filePath, _fileToTypeMap.GetValueOrDefault(filePath)?.TypeNames, true);
                 QueuedFileUpdates.Add(filePath);
             }
             catch
@@ -80,7 +86,10 @@ namespace UiPath.Studio.CodedWorkflow.Shared.Models
             finally
             {
                 OnFileModified.SafeInvoke(this, filePath);
-                _lock.ReleaseWriterLock();
+                if (_lock.IsWriterLockHeld)
+                {
+                    _lock.ReleaseWriterLock();
+                }
             }
         }
 
@@ -99,7 +108,10 @@ namespace UiPath.Studio.CodedWorkflow.Shared.Models
             }
             finally
             {
-                _lock.ReleaseWriterLock();
+                if (_lock.IsWriterLockHeld)
+                {
+                    _lock.ReleaseWriterLock();
+                }
             }
         }
 
@@ -110,14 +122,16 @@ namespace UiPath.Studio.CodedWorkflow.Shared.Models
                 _lock.AcquireWriterLock(DefaultTimeout);
                 var itemTypeDefinitions = TypeDefinitionModelExtensions.GetTypeDeclarations(filePath);
                 var itemsToDelete = new HashSet<string>();
-                if (_fileToTypeMap.TryGetValue(filePath, out var value))
+                var currentTypes = new HashSet<string>();
+                if (_fileToTypeMap.TryGetValue(filePath, out var value) && value.TypeNames != null)
                 {
-                    itemsToDelete = value.TypeNames;
+                    itemsToDelete = new HashSet<string>(value.TypeNames);
                 }
 
                 foreach (var itemTypeDefinition in itemTypeDefinitions)
                 {
                     var (ns, fullType) = itemTypeDefinition.GetFullType();
+                    currentTypes.Add(fullType);
                     var removed = itemsToDelete.Remove(fullType);
                     if (removed)
                     {
@@ -133,6 +147,8 @@ namespace UiPath.Studio.CodedWorkflow.Shared.Models
                 {
                     _cachedTypes.Remove(item);
                 }
+
+                _fileToTypeMap[filePath] = new FileModel(filePath, currentTypes);
             }
             catch
             {
@@ -140,7 +156,10 @@ namespace UiPath.Studio.CodedWorkflow.Shared.Models
             }
             finally
             {
-                _lock.ReleaseWriterLock();
+                if (_lock.IsWriterLockHeld)
+                {
+                    _lock.ReleaseWriterLock();
+                }
             }
         }
 
@@ -150,7 +169,7 @@ namespace UiPath.Studio.CodedWorkflow.Shared.Models
             {
                 _lock.AcquireReaderLock(DefaultTimeout);
                 return _cachedTypes.GetValueOrDefault(typeName) ??
-                       _cachedTypes.Values.FirstOrDefault(val => val.Type.EndsWith(typeName));
+                       _cachedTypes.Values.FirstOrDefault(val => val.Type.EndsWith("." + typeName));
             }
             catch
             {
@@ -158,7 +177,10 @@ namespace UiPath.Studio.CodedWorkflow.Shared.Models
             }
             finally
             {
-                _lock.ReleaseReaderLock();
+                if (_lock.IsReaderLockHeld || _lock.IsWriterLockHeld)
+                {
+                    _lock.ReleaseReaderLock();
+                }
             }
         }
 
@@ -175,7 +197,10 @@ namespace UiPath.Studio.CodedWorkflow.Shared.Models
             }
             finally
             {
-                _lock.ReleaseReaderLock();
+                if (_lock.IsReaderLockHeld || _lock.IsWriterLockHeld)
+                {
+                    _lock.ReleaseReaderLock();
+                }
             }
         }
 
@@ -197,7 +222,10 @@ namespace UiPath.Studio.CodedWorkflow.Shared.Models
             }
             finally
             {
-                _lock.ReleaseReaderLock();
+                if (_lock.IsReaderLockHeld || _lock.IsWriterLockHeld)
+                {
+                    _lock.ReleaseReaderLock();
+                }
             }
         }
 
@@ -206,7 +234,7 @@ namespace UiPath.Studio.CodedWorkflow.Shared.Models
             try
             {
                 _lock.AcquireReaderLock(DefaultTimeout);
-                return _cachedTypes.Values;
+                return _cachedTypes.Values.ToList();
             }
             catch
             {
@@ -214,7 +242,10 @@ namespace UiPath.Studio.CodedWorkflow.Shared.Models
             }
             finally
             {
-                _lock.ReleaseReaderLock();
+                if (_lock.IsReaderLockHeld || _lock.IsWriterLockHeld)
+                {
+                    _lock.ReleaseReaderLock();
+                }
             }
         }
     }

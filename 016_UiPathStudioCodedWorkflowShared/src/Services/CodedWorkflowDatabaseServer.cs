@@ -33,6 +33,8 @@ internal class CodedWorkflowDatabaseServer : ICodedWorkflowDatabaseServer
     private readonly IFileSystem _fileSystem;
     private readonly SemaphoreSlim _lock = new(1, 1);
     private System.Timers.Timer? _deleteEventTimer;
+    private readonly List<IWorkflowEntrypoint> _pendingDeletedEntrypoints = new();
+    private string? _pendingDeleteProject;
 
     public CodedWorkflowDatabaseServer(
         ICodedWorkflowDocumentScanner codedWorkflowDocumentScanner,
@@ -232,7 +234,10 @@ internal class CodedWorkflowDatabaseServer : ICodedWorkflowDatabaseServer
                 logic.IsTestCaseEntrypoint = true;
             }
 
-            _dbs[targetProject].Entrypoints[filePath] = logic;
+            lock (_dbs[targetProject].Entrypoints)
+            {
+                _dbs[targetProject].Entrypoints[filePath] = logic;
+            }
             return logic;
         }
         catch (Exception ex)
@@ -444,13 +449,29 @@ internal class CodedWorkflowDatabaseServer : ICodedWorkflowDatabaseServer
 
     private Task QueueEntrypointsChangedEvent(IWorkflowEntrypoint[] deletedEntryPoints, string targetProject)
     {
+        lock (_pendingDeletedEntrypoints)
+        {
+            if (_deleteEventTimer is not { Enabled: true })
+                _pendingDeletedEntrypoints.Clear();
+            _pendingDeletedEntrypoints.AddRange(deletedEntryPoints);
+            _pendingDeleteProject = targetProject;
+        }
+
         if (_deleteEventTimer is null)
         {
             _deleteEventTimer = new System.Timers.Timer(_moveEventDelayMilliseconds);
             _deleteEventTimer.Elapsed += async (s, args) =>
             {
                 _deleteEventTimer.Stop();
-                await OnEntrypointsChanged(deletedEntryPoints, targetProject);
+                IWorkflowEntrypoint[] pending;
+                string pendingProject;
+                lock (_pendingDeletedEntrypoints)
+                {
+                    pending = _pendingDeletedEntrypoints.ToArray();
+                    _pendingDeletedEntrypoints.Clear();
+                    pendingProject = _pendingDeleteProject!;
+                }
+                await OnEntrypointsChanged(pending, pendingProject);
             };
             _deleteEventTimer.Start();
         }
@@ -467,7 +488,7 @@ internal class CodedWorkflowDatabaseServer : ICodedWorkflowDatabaseServer
         string projectDirectory,
         string oldPath, string newPath, bool isFolder = true)
     {
-        if (workflows?.Length != 0)
+        if (workflows is { Length: > 0 })
         {
             if (isFolder)
             {
@@ -494,7 +515,7 @@ internal class CodedWorkflowDatabaseServer : ICodedWorkflowDatabaseServer
             await WorkflowsChanged.SafeInvokeAsync(this, new WorkflowsEventArgs(workflows, projectDirectory));
         }
 
-        if (testCases?.Length != 0)
+        if (testCases is { Length: > 0 })
         {
             await TestCasesChanged.SafeInvokeAsync(this, new WorkflowsEventArgs(testCases, projectDirectory));
         }

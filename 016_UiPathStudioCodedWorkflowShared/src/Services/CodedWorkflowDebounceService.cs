@@ -20,6 +20,7 @@ public class CodedWorkflowDebounceService : ICodedWorkflowDebounceService
         }, null, delay);
     public void RegisterDebouncedAction<T>(string actionName, Func<T, Task> action, T parameter, TimeSpan? delay = null)
     {
+        CancellationToken token;
         lock (_lock)
         {
             if (_cancellationTokenSources.ContainsKey(actionName))
@@ -29,9 +30,10 @@ public class CodedWorkflowDebounceService : ICodedWorkflowDebounceService
             }
 
             _cancellationTokenSources[actionName] = new CancellationTokenSource();
+            token = _cancellationTokenSources[actionName].Token;
         }
 
-        Task.Delay(delay ?? _defaultDebounceTime, _cancellationTokenSources[actionName].Token)
+        Task.Delay(delay ?? _defaultDebounceTime, token)
             .ContinueWith(async t =>
             {
                 if (!t.IsCanceled)

@@ -62,6 +62,10 @@ public class CodedWorkflowDiscoveryService : ICodedWorkflowDiscoveryService
             foreach (var file in codedFiles ?? Enumerable.Empty<string>().ToHashSet())
             {
                 var root = _cacheSyntaxTree.Invoke().GetSyntaxTree(file);
+                if (root is null)
+                {
+                    continue;
+                }
                 var hasValidTestCase = root.DescendantNodes().OfType<ClassDeclarationSyntax>()
                     .FirstOrDefault(m => m.Modifiers.Any(SyntaxKind.PublicKeyword)) is not null;
                 if (!hasValidTestCase)

@@ -58,6 +58,7 @@ public class CodedWorkflowFileService : ICodedWorkflowFileService
             catch (Exception e)
             {
                 e.Trace();
+                throw;
             }
             finally
             {

@@ -69,7 +69,8 @@ internal class CodedWorkflowParsingService : ICodedWorkflowConversionService, IR
                 }
                 else if (file.HasWorkflowExtension())
                 {
-                    XElement xml = XElement.Parse(File.ReadAllText(file));
+                    string fileText = _fileSystem.File.ReadAllText(file);
+                    XElement xml = XElement.Parse(fileText);
                     XNamespace defaultNamespace =
                         "http://schemas.microsoft.com/netfx/2009/xaml/activities";
 
@@ -84,12 +85,16 @@ internal class CodedWorkflowParsingService : ICodedWorkflowConversionService, IR
 
                     foreach (XAttribute attr in xml.Attributes().Where(x =>
                                  x.Value != null &&
-                                 Regex.IsMatch(x.Value, $"clr-namespace:{oldNamespace}(\\..*)?")))
+                                 Regex.IsMatch(x.Value, $"^clr-namespace:{Regex.Escape(oldNamespace)}(\\.[^;]*)?(;|$)")))
                     {
                         attr.Value = attr.Value.ReplaceFirstN(oldNamespace, newNamespace, 1);
                     }
 
-                    xml.Save(file);
+                    entries.Add(file, fileText);
+                    using (var stream = _fileSystem.File.Create(file))
+                    {
+                        xml.Save(stream);
+                    }
                 }
             }
 
@@ -126,6 +131,7 @@ internal class CodedWorkflowParsingService : ICodedWorkflowConversionService, IR
                     .OfType<NameSyntax>()
                     .Where(node =>
                         node.Parent is UsingDirectiveSyntax ||
+                        node.Parent is FileScopedNamespaceDeclarationSyntax ||
                         node.Parent is NamespaceDeclarationSyntax &&
                         node.Parent?.Parent is not NamespaceDeclarationSyntax ||
                         node.Parent is QualifiedNameSyntax qualName && node == qualName.Left
@@ -219,7 +225,10 @@ internal class CodedWorkflowParsingService : ICodedWorkflowConversionService, IR
                     attr.Value = attr.Value.Replace(oldAssembly, newAssembly);
                 }
 
-                xml.Save(file);
+                using (var stream = _fileSystem.File.Create(file))
+                {
+                    xml.Save(stream);
+                }
             }
         }
         catch (Exception)
@@ -256,7 +265,8 @@ internal class CodedWorkflowParsingService : ICodedWorkflowConversionService, IR
         .FirstOrDefault(m => m.Modifiers.Any(SyntaxKind.PublicKeyword)
                && m.AttributeLists.SelectMany(al => al.Attributes).Any(attr => IsAttributeEqual(attr.Name.ToString(), oldAttributeName)));
 
-        var workflowAttributeList = method?.AttributeLists.FirstOrDefault();
+        var workflowAttributeList = method?.AttributeLists.FirstOrDefault(al =>
+            al.Attributes.Any(a => IsAttributeEqual(a.Name.ToString(), oldAttributeName)));
         if (workflowAttributeList == null)
         {
             return;

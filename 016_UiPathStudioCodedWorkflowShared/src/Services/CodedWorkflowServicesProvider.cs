@@ -114,5 +114,6 @@ internal class CodedWorkflowServicesProvider : ICodedWorkflowServicesProvider
     private static IEnumerable<Type> GetCodedLibraryServicesTypesUnsafe(IEnumerable<Assembly> assemblies)
         => assemblies
             .Select(a => a.GetWorkflowRunnerServiceType())
-            .Where(a => a != null);
+            .Where(a => a != null)
+            .ToList();
 }

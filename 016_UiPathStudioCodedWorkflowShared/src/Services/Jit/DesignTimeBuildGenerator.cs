@@ -90,7 +90,7 @@ internal class DesignTimeBuildGenerator : IDesignTimeBuildGenerator, IJitAssembl
 
         var designTimeBuildAssemblyInfo =
             _codedWorkflowDirectoryProviderService.GetDesignTimeBuildAssemblyInfo(project.Directory);
-        var fullDllPath = designTimeBuildAssemblyInfo.FullDllPath;
+        var fullDllPath = designTimeBuildAssemblyInfo.cachePath;
         // With no cached build recorded, a fresh path under a new GUID directory is returned;
         // nothing is built or created there by this call.
         if (fullDllPath.IsNullOrEmpty())

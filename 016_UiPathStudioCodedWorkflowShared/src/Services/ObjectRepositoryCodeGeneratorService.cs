@@ -156,7 +156,9 @@ internal class ObjectRepositoryCodeGeneratorService : BaseCodeGeneratorService, 
             if (objectModel.Type is not (App or Screen or Element))
                 continue;
             sb.Append('.');
-            sb.Append(objectModel.Name.GenerateValidIdentifier());
+            sb.Append(objectModel.Type == App && _referencesToNameMap.TryGetValue(objectModel.Reference, out var appClassName)
+                ? appClassName
+                : objectModel.Name.GenerateValidIdentifier());
         }
 
         return sb.ToString();

@@ -133,7 +133,7 @@ namespace UiPath.Studio.CodedWorkflow.Shared.Services
 
         public override SyntaxNode VisitInitializerExpression(InitializerExpressionSyntax node)
         {
-            if (node.Parent is not ImplicitArrayCreationExpressionSyntax)
+            if (node.Parent is not ImplicitArrayCreationExpressionSyntax && node.Parent is not EqualsValueClauseSyntax)
             {
                 return null;
             }

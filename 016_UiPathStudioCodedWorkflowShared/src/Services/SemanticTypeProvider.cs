@@ -133,17 +133,26 @@ internal class SemanticTypeProvider : ISemanticTypeProvider
     {
         var count = 0;
         foreach (var arg in entryPoint.InArgs)
+        {
             if (arg.TypeInfo is TypeInfo)
                 (arg.TypeInfo as TypeInfo).FullyQualifiedName =
-                    enrichedData[ArgumentDirection.In][count++].FullyQualifiedName;
+                    enrichedData[ArgumentDirection.In][count].FullyQualifiedName;
+            count++;
+        }
         count = 0;
         foreach (var arg in entryPoint.OutArgs)
+        {
             if (arg is TypeInfo)
-                (arg as TypeInfo).FullyQualifiedName = enrichedData[ArgumentDirection.Out][count++].FullyQualifiedName;
+                (arg as TypeInfo).FullyQualifiedName = enrichedData[ArgumentDirection.Out][count].FullyQualifiedName;
+            count++;
+        }
         count = 0;
         foreach (var arg in entryPoint.InOutArgs)
+        {
             if (arg is TypeInfo)
                 (arg as TypeInfo).FullyQualifiedName =
-                    enrichedData[ArgumentDirection.InOut][count++].FullyQualifiedName;
+                    enrichedData[ArgumentDirection.InOut][count].FullyQualifiedName;
+            count++;
+        }
     }
 }

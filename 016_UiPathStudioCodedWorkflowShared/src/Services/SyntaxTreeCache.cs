@@ -54,6 +54,7 @@ public class SyntaxTreeCache : ISyntaxTreeCache, IDisposable
         }
         catch (Exception e)
         {
+            e.Trace();
             return null;
         }
         finally

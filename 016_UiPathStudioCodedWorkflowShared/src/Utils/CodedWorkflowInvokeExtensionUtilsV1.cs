@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Text.RegularExpressions;
 using Microsoft.CodeAnalysis;
 using Microsoft.CodeAnalysis.CSharp;
 using Microsoft.CodeAnalysis.CSharp.Syntax;
@@ -115,8 +116,9 @@ namespace UiPath.Studio.CodedWorkflow.Shared.Utils
         {
             foreach (var usingStatement in usings)
             {
-                var isStatic = usingStatement.Contains("static");
-                var trimmedUsingStatement = isStatic ? usingStatement.Substring(usingStatement.IndexOf("static") + "static".Length).Trim() : usingStatement;
+                var staticMatch = Regex.Match(usingStatement, @"(?<![\w.@])static(?=\s)");
+                var isStatic = staticMatch.Success;
+                var trimmedUsingStatement = isStatic ? usingStatement.Substring(staticMatch.Index + "static".Length).Trim() : usingStatement;
 
                 UsingDirectiveSyntax usingDirective;
 

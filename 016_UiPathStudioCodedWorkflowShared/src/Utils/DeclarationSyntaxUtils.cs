@@ -26,7 +26,8 @@ public static class DeclarationSyntaxUtils
 
         if (subs.Count == 0) return string.Empty;
 
-        sb.Append(subs[0] + Environment.NewLine);
+        var lastIndent = subs.Count > 1 ? "\t\t" : string.Empty;
+        if (subs.Count > 1) sb.Append(subs[0] + Environment.NewLine);
         foreach (var sub in subs.Skip(1).SkipLast(1))
         {
             if (TryGetEndOfSummary(codedWf, targetDirectory, sub, out endOfSummary))
@@ -44,11 +45,11 @@ public static class DeclarationSyntaxUtils
         if (subs.Last().Contains("<returns>"))
         {
             sb.Append("\t\t/// <param name=\"isolated\">Indicates whether to isolate executions (run them within a different process)</param>" + Environment.NewLine);
-            sb.Append("\t\t" + subs.Last());
+            sb.Append(lastIndent + subs.Last());
             return sb.ToString();
         }
 
-        sb.Append("\t\t" + subs.Last());
+        sb.Append(lastIndent + subs.Last());
         sb.Append(Environment.NewLine +  "\t\t/// <param name=\"isolated\">Indicates whether to isolate executions (run them within a different process)</param>");
 
         return sb.ToString();

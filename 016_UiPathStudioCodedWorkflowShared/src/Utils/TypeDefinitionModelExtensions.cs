@@ -5,6 +5,7 @@ using Microsoft.CodeAnalysis;
 using UiPath.Studio.CodedWorkflow.Shared.Models;
 using System.Collections.Generic;
 using System.IO;
+using System.Text.RegularExpressions;
 using UiPath.Studio.CodedWorkflow.Shared.Interfaces;
 
 namespace UiPath.Studio.CodedWorkflow.Shared.Utils;
@@ -78,7 +79,7 @@ public static class TypeDefinitionModelExtensions
     }
 
     public static string RemoveNamespace(this string fullType, string namespaceToRemove)
-        => string.IsNullOrEmpty(namespaceToRemove) ? fullType : fullType.Replace($"{namespaceToRemove}.", "");
+        => string.IsNullOrEmpty(namespaceToRemove) ? fullType : Regex.Replace(fullType, $@"(?<![\w.]){Regex.Escape(namespaceToRemove)}\.", "");
 }
 
 internal class TypeInfoComparer : IEqualityComparer<ITypeInfo>

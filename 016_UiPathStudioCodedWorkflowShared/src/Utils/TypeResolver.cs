@@ -213,7 +213,7 @@ public static class TypeResolver
             }
         }
 
-        if (genericType == null)
+        if (genericType == null || genericType.GetGenericArguments().Length != typeArguments.Length)
             return null;
 
         return genericType.MakeGenericType(typeArguments);
@@ -249,20 +249,28 @@ public static class TypeResolver
                     var type = ResolveType(currentArgTypeName.ToString(), namespaces, rootAssemblyName, additionalSearchAssemblies);
                     if (type != null)
                         types.Add(type);
+                    else
+                        return null;
                     currentArgTypeName.Clear();
                 }
             }
             else if (c == ',' && stackCount == 0)
             {
-                var type = ResolveType(currentArgTypeName.ToString().Trim(','), namespaces, rootAssemblyName, additionalSearchAssemblies);
+                var argName = currentArgTypeName.ToString().Trim(',');
+                var type = ResolveType(argName, namespaces, rootAssemblyName, additionalSearchAssemblies);
                 if (type != null)
                     types.Add(type);
+                else if (genericOpenChar == '<' && !StringMethods.IsNullOrWhiteSpace(argName))
+                    return null;
                 currentArgTypeName.Clear();
             }
         }
-        var lastType = ResolveType(currentArgTypeName.ToString().Trim(' '), namespaces, rootAssemblyName, additionalSearchAssemblies);
+        var lastArgName = currentArgTypeName.ToString().Trim(' ');
+        var lastType = ResolveType(lastArgName, namespaces, rootAssemblyName, additionalSearchAssemblies);
         if (lastType != null)
             types.Add(lastType);
+        else if (genericOpenChar == '<' && !StringMethods.IsNullOrWhiteSpace(lastArgName))
+            return null;
         return types.ToArray();
     }
 

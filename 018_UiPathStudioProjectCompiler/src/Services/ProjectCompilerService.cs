@@ -227,6 +227,7 @@ public sealed class ProjectCompilerService : ProjectCompilerCleanUpService, IPro
                 {
                     var exception = new InvalidOperationException(ExceptionMessages.UnableToPackageCodeDueToMissingDependency);
                     ShowErrorBoxBasedOnCompileError(exception, CodedWorkflowsPackageMissingExitCode);
+                    startedOperation?.SendAndDispose();
                     return new CompilerResult { Success = false, Exception = exception };
                 }
 
@@ -247,6 +248,7 @@ public sealed class ProjectCompilerService : ProjectCompilerCleanUpService, IPro
                 catch (Exception exception)
                 {
                     ShowErrorBoxBasedOnCompileError(exception, compilationRetCode: 1);
+                    startedOperation?.SendAndDispose();
                     return new CompilerResult { Success = false, Exception = exception };
                 }
             }
@@ -263,6 +265,7 @@ public sealed class ProjectCompilerService : ProjectCompilerCleanUpService, IPro
                 if (!compilableWorkflows.Any() && !compilableSourceFiles.Any() &&
                     _compilationCache.MapperAssemblyExists(project?.Name, project?.ExecutionInstallDirectory, mapperEntries))
                 {
+                    startedOperation?.SendAndDispose();
                     return new CompilerResult { Success = true };
                 }
             }

@@ -170,7 +170,7 @@ namespace UiPath.Studio.ProjectCompiler.Utilities
             return res.ToArray();
         }
         /// <summary>
-        /// Produces "Name = (this.Name != null ? (Dir&lt;T&gt;)Argument.CreateReference(...,
+        /// Produces "Name = (this.Name == null ? (Dir&lt;T&gt;)Argument.CreateReference(...,
         /// "Name") : (Dir&lt;T&gt;)Argument.CreateReference(..., "Name"))". Here Dir is InArgument,
         /// OutArgument or InOutArgument. Both branches reference the parent argument under the
         /// property's own name, and the cast restores the typed argument that CreateReference does
@@ -181,7 +181,7 @@ namespace UiPath.Studio.ProjectCompiler.Utilities
             return SyntaxFactory.AssignmentExpression(
                 SyntaxKind.SimpleAssignmentExpression,
                 SyntaxFactory.IdentifierName(typeInfo.IdentifierName),
-                SyntaxFactory.ParenthesizedExpression(SyntaxFactory.ConditionalExpression(SyntaxFactory.BinaryExpression(SyntaxKind.NotEqualsExpression, SyntaxFactory.MemberAccessExpression(SyntaxKind.SimpleMemberAccessExpression, SyntaxFactory.ThisExpression(), SyntaxFactory.IdentifierName(typeInfo.IdentifierName)), SyntaxFactory.LiteralExpression(SyntaxKind.NullLiteralExpression)), SyntaxFactory.CastExpression(
+                SyntaxFactory.ParenthesizedExpression(SyntaxFactory.ConditionalExpression(SyntaxFactory.BinaryExpression(SyntaxKind.EqualsExpression, SyntaxFactory.MemberAccessExpression(SyntaxKind.SimpleMemberAccessExpression, SyntaxFactory.ThisExpression(), SyntaxFactory.IdentifierName(typeInfo.IdentifierName)), SyntaxFactory.LiteralExpression(SyntaxKind.NullLiteralExpression)), SyntaxFactory.CastExpression(
                     SyntaxFactory.GenericName(SyntaxFactory.Identifier(argumentDirection)).WithTypeArgumentList(SyntaxFactory.TypeArgumentList(SyntaxFactory.SingletonSeparatedList<TypeSyntax>(SyntaxFactory.IdentifierName(typeInfo.TypeName)))),
                     SyntaxFactory.
                         InvocationExpression(SyntaxFactory.MemberAccessExpression(SyntaxKind.SimpleMemberAccessExpression, SyntaxFactory.IdentifierName("Argument"), SyntaxFactory.IdentifierName("CreateReference")),

@@ -36,8 +36,8 @@ namespace UiPath.Project.FilesProvider
 
         /// <summary>
         /// Full paths found under the generated and local-data folders, rebuilt as a side effect of
-        /// each GetAllProjectFiles run; it stays null until the first scan, which is why every
-        /// reader coalesces it to an empty array.
+        /// each GetAllProjectFiles run (the package scan puts the previous list back); it stays null
+        /// until the first scan, which is why every reader coalesces it to an empty array.
         /// </summary>
         private IEnumerable<string> _generatedFiles;
 
@@ -91,7 +91,15 @@ namespace UiPath.Project.FilesProvider
         /// </summary>
         IEnumerable<string> IPackageFilesProvider.GetFiles(FileTypeOptions excludedFileTypes)
         {
-            return FilterExcludedTypes(GetAllProjectFiles(Enumerable.Empty<string>(), "*.*"), excludedFileTypes);
+            var compilableGeneratedFiles = _generatedFiles;
+            try
+            {
+                return FilterExcludedTypes(GetAllProjectFiles(Enumerable.Empty<string>(), "*.*"), excludedFileTypes);
+            }
+            finally
+            {
+                _generatedFiles = compilableGeneratedFiles;
+            }
         }
 
         #endregion
@@ -102,7 +110,7 @@ namespace UiPath.Project.FilesProvider
         {
             // Here the options choose categories to include: the result is the category file names
             // from metadata, not a disk scan, plus generated files when LocalGeneratedFiles is
-            // set; those generated files are the ones from the most recent scan.
+            // set; those generated files are the ones from the most recent compilable-file scan.
             return GetFilesByTypeInternal(fileTypes)
                     .FilterFiles(fileTypes.FilteredItems)
                     .WithFullPath(_project?.ProjectDirectory)

@@ -74,15 +74,15 @@ namespace UiPath.Project
 
             var elementType = queryType.GetGenericArguments()[0];
 
-            // The new wrapper is built over the same two sources, not over the expression, so the
-            // expression itself is not carried into the returned query.
+            // The query is built by the generic overload for the resolved element type, so the
+            // expression is carried into the returned query.
             var query =
-                Activator.CreateInstance(
-                    typeof(PriorityQueryable<>).MakeGenericType(elementType),
-                    BindingFlags.Instance | BindingFlags.Public,
-                    new object[] {
-                        _primaryQueryable,
-                        _secondaryQueryable
+                typeof(PriorityQueryable<TVal>)
+                    .GetMethods(BindingFlags.Instance | BindingFlags.Public)
+                    .First(m => m.Name == "CreateQuery" && m.IsGenericMethodDefinition)
+                    .MakeGenericMethod(elementType)
+                    .Invoke(this, new object[] {
+                        expression
                     });
 
             return (IQueryable)query;

@@ -54,7 +54,7 @@ namespace UiPath.Project.ProjectData
 
 		private bool IsValidGuid(JToken testCaseId)
 		{
-			return !(string.IsNullOrEmpty(testCaseId.ToString()) || Guid.Parse(testCaseId.ToString()) == Guid.Empty);
+			return Guid.TryParse(testCaseId.ToString(), out var guid) && guid != Guid.Empty;
 		}
 
 		public override void WriteJson(JsonWriter writer, object value, JsonSerializer serializer)

@@ -251,7 +251,8 @@ namespace UiPath.Project
             if (sc != null)
             {
                 // The origin is taken out of the monitors while the change is forwarded, so it is
-                // not sent back to itself, then re-added.
+                // not sent back to itself, then re-added if it was one.
+                var wasMonitor = s_sourceControlMonitors.Contains(sc);
                 DisableSourceControlMonitor(sc);
                 foreach (var monitor in s_sourceControlMonitors)
                 {
@@ -260,7 +261,10 @@ namespace UiPath.Project
                         SyncOperationForMonitor(monitor, e);
                     }
                 }
-                EnableSourceControlMonitor(sc);
+                if (wasMonitor)
+                {
+                    EnableSourceControlMonitor(sc);
+                }
             }
         }
 

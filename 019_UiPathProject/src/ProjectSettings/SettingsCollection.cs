@@ -173,15 +173,18 @@ namespace UiPath.Project.ProjectSettings
             if (TryLoad(settingsFile, out var values))
             {
                 var fileName = Path.GetFileName(settingsFile);
-                foreach (var kvp in values)
+                lock (config)
                 {
-                    if (config.ContainsKey(kvp.Key))
+                    foreach (var kvp in values)
                     {
-                        Trace.TraceError("duplicate settings key " + kvp.Key + ", file: " + settingsFile);
-                    }
-                    else
-                    {
-                        config.SetValue(kvp.Key, kvp.Value, fileName);
+                        if (config.ContainsKey(kvp.Key))
+                        {
+                            Trace.TraceError("duplicate settings key " + kvp.Key + ", file: " + settingsFile);
+                        }
+                        else
+                        {
+                            config.SetValue(kvp.Key, kvp.Value, fileName);
+                        }
                     }
                 }
             }

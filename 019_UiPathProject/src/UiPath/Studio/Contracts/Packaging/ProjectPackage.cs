@@ -57,7 +57,7 @@ namespace UiPath.Studio.Contracts.Packaging
 
         private string ParseVersion(string version, out RuntimeBehavior parsedBehavior)
         {
-            if (version.StartsWith("["))
+            if (version?.StartsWith("[") == true)
             {
                 parsedBehavior = RuntimeBehavior.Strict;
                 return version.Trim('[', ']');

@@ -142,7 +142,7 @@ namespace UiPath.Project
             BackupFilePrefix + fileName;
 
         public static string GetOriginalFileName(string backupFileName) =>
-            backupFileName?.TrimStart(BackupFilePrefix[0]);
+            IsBackupFileName(backupFileName) ? backupFileName.Substring(BackupFilePrefix.Length) : backupFileName;
 
         public static bool IsBackupFileName(this string fileName) =>
             fileName?.StartsWith(BackupFilePrefix) ?? false;

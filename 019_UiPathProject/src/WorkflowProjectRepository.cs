@@ -338,6 +338,8 @@ namespace UiPath.Project
                     JsonDesignDataParser.DeserializeObject<WorkflowProjectDesignData>(
                         _fileSystem.ReadAllText(sourceProjectDesignDataPath));
                 projectDesignData.FilePath = path;
+                projectDesignData.IncludeSources = args.IncludeSources;
+                projectDesignData.SeparateRuntimeDependencies = args.SeparateRuntimeDependencies;
             }
             catch (Exception ex)
             {

@@ -94,11 +94,11 @@ namespace UiPath.Studio.RulesLibrary.Rules.DesignBestPractices
 
             if (activityModel.Parent != null && levelsDictionary.TryGetValue(activityModel.Parent, out var parentLevel))
             {
-                levelsDictionary[activityModel] = parentLevel + 1;
+                levelsDictionary[activityModel] = parentLevel + (activityModel is IFlowchartModel ? 1 : 0);
             }
             else
             {
-                levelsDictionary[activityModel] = 1;
+                levelsDictionary[activityModel] = activityModel is IFlowchartModel ? 1 : 0;
             }
 
             foreach (var childActivityModel in activityModel.Children)

@@ -116,7 +116,7 @@ internal static class ActivityModelExtensions
             {
                 if (childContainer is IActivityModel)
                 {
-                    return;
+                    continue;
                 }
                 
                 expressionContainers.Add(childContainer);

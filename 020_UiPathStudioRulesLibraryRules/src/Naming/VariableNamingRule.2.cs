@@ -35,7 +35,7 @@ namespace UiPath.Studio.RulesLibrary.Rules.Naming
 
         private static InspectionResult Inspect(IActivityModel activityModel, Rule ruleInstance)
         {
-            var regex = ruleInstance.Parameters[RegexKey]?.Value;
+            var regex = ruleInstance.Parameters[RegexKey]?.Value ?? DefaultRegex;
             var convention = new Regex(regex);
             var messages = new List<string>();
             foreach (var item in activityModel.Variables)

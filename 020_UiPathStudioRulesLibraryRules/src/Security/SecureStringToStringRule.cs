@@ -48,7 +48,7 @@ internal static partial class SecureStringToStringRule
         visited.Add(activityModel);
 
         var activityTypeName = activityModel.Type?.SubstringBefore(',').Trim();
-        var isExcluded = excludedActivitiesList.Any(name => activityTypeName.StartsWith(name));
+        var isExcluded = activityTypeName != null && excludedActivitiesList.Any(name => activityTypeName.StartsWith(name));
 
         if (!isExcluded)
         {

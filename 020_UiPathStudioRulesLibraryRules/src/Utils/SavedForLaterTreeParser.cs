@@ -119,6 +119,7 @@ internal sealed class SavedForLaterTreeParser
                 HandleOutArgument(activity, savedValue);
                 break;
             case ArgumentDirection.InOut:
+                HandleInArgument(activity, savedValue);
                 HandleOutArgument(activity, savedValue);
                 break;
         }

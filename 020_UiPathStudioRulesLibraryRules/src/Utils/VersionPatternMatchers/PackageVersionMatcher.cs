@@ -21,7 +21,7 @@ internal abstract class PackageVersionMatcher
         OriginalPattern = originalPattern;
         _allowedName = packageName;
         _matcher = new Lazy(() => GetVersionMatcher(packageVersion));
-        _wildCardRegex = new Regex(_allowedName.Replace(RulePackagesConstants.WildCard, _supportedCharacters),
+        _wildCardRegex = new Regex("^" + Regex.Escape(_allowedName).Replace(Regex.Escape(RulePackagesConstants.WildCard), _supportedCharacters) + "$",
             RegexOptions.IgnoreCase);
     }
 

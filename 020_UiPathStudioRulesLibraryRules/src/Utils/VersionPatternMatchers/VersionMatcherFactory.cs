@@ -53,7 +53,10 @@ internal static class VersionMatcherFactory
 
     private static string ReplaceOtherOperatorsWithEquals(this string input)
     {
-        return input.Replace(RulePackagesConstants.GreaterOrEqualToOperator, RulePackagesConstants.EqualsOperator);
+        return input.Replace(RulePackagesConstants.GreaterOrEqualToOperator, RulePackagesConstants.EqualsOperator)
+            .Replace(RulePackagesConstants.LessOrEqualToOperator, RulePackagesConstants.EqualsOperator)
+            .Replace(RulePackagesConstants.GreaterOperator, RulePackagesConstants.EqualsOperator)
+            .Replace(RulePackagesConstants.LessOperator, RulePackagesConstants.EqualsOperator);
     }
 
     private static PackageVersionMatcher GetEqualsToVersionMatcher(this string originalPattern)

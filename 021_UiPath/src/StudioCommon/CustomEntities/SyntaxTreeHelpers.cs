@@ -48,11 +48,19 @@ internal static class SyntaxTreeHelpers
             return GetFriendlyFullName(type.GetElementType()) + "[]";
         }
 
-        return type.IsGenericType
-            ? string.Concat(
-                name.Split('`')[0],
-                $"<{string.Join(", ", type.GetGenericArguments().Select(GetFriendlyFullName).ToArray())}>")
-            : name.Replace('+', '.');
+        if (!type.IsGenericType)
+        {
+            return name.Replace('+', '.');
+        }
+
+        var arguments = new Queue<Type>(type.GetGenericArguments());
+        return "global::" + string.Join(".", type.GetGenericTypeDefinition().FullName.Split('+').Select(part =>
+        {
+            var tick = part.IndexOf('`');
+            return tick < 0
+                ? part
+                : $"{part.Substring(0, tick)}<{string.Join(", ", Enumerable.Range(0, int.Parse(part.Substring(tick + 1))).Select(_ => GetFriendlyFullName(arguments.Dequeue())))}>";
+        }));
     }
 
     public static TypeSyntax GetTypeSyntax(Type type)

@@ -16,9 +16,13 @@ namespace UiPath.StudioWeb.StudioCommon.JitCustomTypes.Compiler
         private static FieldInfo GetPropertyChangingField(object source)
         {
             var type = source.GetType();
-            if (PropertyChangingCache.TryGetValue(type, out var ret))
+            FieldInfo ret;
+            lock (PropertyChangingCache)
             {
-                return ret;
+                if (PropertyChangingCache.TryGetValue(type, out ret))
+                {
+                    return ret;
+                }
             }
 
             while (type != null)
@@ -32,16 +36,23 @@ namespace UiPath.StudioWeb.StudioCommon.JitCustomTypes.Compiler
 
                 type = type.BaseType;
             }
-            PropertyChangingCache[source.GetType()] = ret;
+            lock (PropertyChangingCache)
+            {
+                PropertyChangingCache[source.GetType()] = ret;
+            }
             return ret;
         }
 
         private static FieldInfo GetPropertyChangedField(object source)
         {
             var type = source.GetType();
-            if (PropertyChangedCache.TryGetValue(type, out var ret))
+            FieldInfo ret;
+            lock (PropertyChangedCache)
             {
-                return ret;
+                if (PropertyChangedCache.TryGetValue(type, out ret))
+                {
+                    return ret;
+                }
             }
 
             while (type != null)
@@ -55,7 +66,10 @@ namespace UiPath.StudioWeb.StudioCommon.JitCustomTypes.Compiler
 
                 type = type.BaseType;
             }
-            PropertyChangedCache[source.GetType()] = ret;
+            lock (PropertyChangedCache)
+            {
+                PropertyChangedCache[source.GetType()] = ret;
+            }
             return ret;
         }
 

@@ -73,7 +73,7 @@ namespace UiPath.WorkflowProcessor.Common.Utils
                     return new WorkflowArgumentInfo()
                     {
                         Name = x.TypeInfo.IdentifierName,
-                        Type = type.AssemblyQualifiedName,
+                        Type = type?.AssemblyQualifiedName ?? x.TypeInfo.TypeName,
                         Direction = System.Activities.ArgumentDirection.In,
                         Required = true,
                         HasDefault = x.DefaultValueExpression != null,
@@ -88,7 +88,7 @@ namespace UiPath.WorkflowProcessor.Common.Utils
                         {
                             Name = x.IdentifierName,
                             Direction = System.Activities.ArgumentDirection.Out,
-                            Type = type.AssemblyQualifiedName
+                            Type = type?.AssemblyQualifiedName ?? x.TypeName
                         };
                     }))
                 .Concat(
@@ -100,7 +100,7 @@ namespace UiPath.WorkflowProcessor.Common.Utils
                         {
                             Name = x.IdentifierName,
                             Direction = System.Activities.ArgumentDirection.InOut,
-                            Type = type.AssemblyQualifiedName,
+                            Type = type?.AssemblyQualifiedName ?? x.TypeName,
                             Required = true
                         };
                     }));

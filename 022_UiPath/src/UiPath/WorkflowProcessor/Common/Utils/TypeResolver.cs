@@ -93,7 +93,7 @@ namespace UiPath.WorkflowProcessor.Common.Utils
                 typeGenerics.Add(resolvedType.FullName);
             }
 
-            return Type.GetType($"{baseTypeName}`{typeGenerics.Count}[{string.Join(",", typeGenerics)}]");
+            return ResolveType($"{baseTypeName}`{typeGenerics.Count}[{string.Join(",", typeGenerics)}]", namespaces);
         }
 
         /// <summary>

@@ -59,7 +59,7 @@ namespace UiPath.Studio.Workflow.CodeAnalysis
                 KnownCollectableAssemblyNames.TryGetValue(namedType.ContainingAssembly.Name, out var collectibleAssemblyRef)
                 && collectibleAssemblyRef.TryGetTarget(out var collectibleAssembly))
             {
-                return collectibleAssembly.GetType(typeName);
+                return collectibleAssembly.GetType(RemoveAssemblyName(typeName, namedType.ContainingAssembly));
             }
 
             try
@@ -79,7 +79,7 @@ namespace UiPath.Studio.Workflow.CodeAnalysis
                     throw;
 
                 KnownCollectableAssemblyNames[namedType.ContainingAssembly.Name] = new WeakReference<Assembly>(possibleCollectibleAssembly);
-                return possibleCollectibleAssembly.GetType(typeName);
+                return possibleCollectibleAssembly.GetType(RemoveAssemblyName(typeName, namedType.ContainingAssembly));
             }
         }
 
@@ -89,11 +89,16 @@ namespace UiPath.Studio.Workflow.CodeAnalysis
 
             var elementType = arraySymbol.ElementType;
             if (elementType is INamedTypeSymbol namedType)
-                fullName = GetType(namedType)?.FullName;
+                return GetType(namedType)?.MakeArrayType();
             else
                 fullName = GetFullyQualifiedName(elementType);
 
             return Type.GetType(fullName + "[]");
+        }
+
+        private static string RemoveAssemblyName(string typeName, IAssemblySymbol assembly)
+        {
+            return typeName.Substring(0, typeName.Length - assembly.ToDisplayString().Length).TrimEnd(' ', ',');
         }
 
         private static string GetFullyQualifiedName(ITypeSymbol symbol)
@@ -122,7 +127,7 @@ namespace UiPath.Studio.Workflow.CodeAnalysis
             foreach (var typeArg in namedType.TypeArguments)
             {
                 builder.Append("[");
-                builder.Append(GetType(typeArg).AssemblyQualifiedName);
+                builder.Append(GetType(typeArg)?.AssemblyQualifiedName ?? GetFullyQualifiedName(typeArg));
                 builder.Append("],");
             }
 

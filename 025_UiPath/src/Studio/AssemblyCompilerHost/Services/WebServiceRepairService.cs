@@ -81,7 +81,16 @@ public sealed class WebServiceRepairService : IWebServiceRepairService
         if (webService is null)
             return GenerationStatus.ServiceNotFound;
 
-        var documentResult = await TryLoadDocumentAsync(webService, CancellationToken.None);
+        WebServiceGenericResult<IWebDocument<IClientInfo<BaseActivityModel>>> documentResult;
+        try
+        {
+            documentResult = await TryLoadDocumentAsync(webService, CancellationToken.None);
+        }
+        catch
+        {
+            project.AddWebService(_webServiceFileSystem, webService);
+            throw;
+        }
         if (!documentResult.IsSuccess)
         {
             project.AddWebService(_webServiceFileSystem, webService);
@@ -95,6 +104,8 @@ public sealed class WebServiceRepairService : IWebServiceRepairService
 
         if (status is GenerationStatus.Ok)
             project.AddWebService(_webServiceFileSystem, newService);
+        else
+            project.AddWebService(_webServiceFileSystem, webService);
 
         return status;
     }

@@ -100,7 +100,10 @@ namespace UiPath.WebClient.Activities.Generator.Code
             }
             else if (task.IsCanceled)
             {
-                context.MarkCanceled();
+                if (context.IsCancellationRequested)
+                    context.MarkCanceled();
+                else
+                    task.GetAwaiter().GetResult();
             }
             else if (task.Result != null)
                 task.Result(context);

@@ -70,7 +70,7 @@ namespace UiPath.WebClient.Activities.Generator.SOAP
 
         /// <summary>
         /// A value naming an existing file is loaded as a certificate file. Any other value is
-        /// searched by subject name in the current user's Root store, and the first match is used.
+        /// searched by subject name in the current user's Personal store, and the first match is used.
         /// If nothing matches, it only traces, and the call goes out without a certificate.
         /// </summary>
         public static void SetClientCertificate(TClient client, string clientCertificate, string clientCertificatePassword)
@@ -89,7 +89,7 @@ namespace UiPath.WebClient.Activities.Generator.SOAP
             }
             else
             {
-                var store = new X509Store(StoreName.Root);
+                var store = new X509Store(StoreName.My);
                 store.Open(OpenFlags.ReadOnly);
                 var certs = store.Certificates.Find(X509FindType.FindBySubjectName, clientCertificate, validOnly: false);
                 if (certs.Count > 0)
@@ -174,7 +174,7 @@ namespace UiPath.WebClient.Activities.Generator.SOAP
             switch (this.ConnectionType)
             {
                 case ConnectionType.HTTP:
-                    return new BasicHttpBinding(BasicHttpSecurityMode.None)
+                    return new BasicHttpBinding(credentialType == HttpClientCredentialType.Basic || credentialType == HttpClientCredentialType.Windows ? BasicHttpSecurityMode.TransportCredentialOnly : BasicHttpSecurityMode.None)
                     {
                         Security =
                         {

@@ -179,10 +179,10 @@ namespace UiPath.WebService.AssemblyGeneration.ActivitiesGenerator.Generator.Cod
         protected override async Task<Action<AsyncCodeActivityContext>> ExecuteAsync(AsyncCodeActivityContext context, System.Threading.CancellationToken cancellationToken)
         {
             // Inputs
-            var collectionTimeout = CollectionTimeoutMS.Get(context);
-            var requestTimeout = RequestTimeoutMS.Get(context);
-            var scriptTimeout = ScriptTimeoutMS.Get(context);
-            var selectedEnvironment = Environment.Get(context);
+            var collectionTimeout = CollectionTimeoutMS?.Get(context) ?? 0;
+            var requestTimeout = RequestTimeoutMS?.Get(context) ?? 0;
+            var scriptTimeout = ScriptTimeoutMS?.Get(context) ?? 0;
+            var selectedEnvironment = Environment?.Get(context);
             var inputVariables = GetDictionaryWithValues(context, InputVariables);
 
             // Outputs
@@ -230,9 +230,18 @@ namespace UiPath.WebService.AssemblyGeneration.ActivitiesGenerator.Generator.Cod
 
             if (cancellationToken.IsCancellationRequested) { DeleteTemporaryFiles(collectionArgument, globalFile); return OnCancel; }
 
-            // Throws for a name not in EnvironmentsUIds before anything else is written, so the
-            // files from the earlier steps stay on disk in that case.
-            var environmentArgument = await GetEnvironmentArgument(selectedEnvironment, inputVariables, cancellationToken);
+            // Throws for a name not in EnvironmentsUIds before anything else is written; the
+            // files from the earlier steps are deleted before the exception propagates.
+            string environmentArgument;
+            try
+            {
+                environmentArgument = await GetEnvironmentArgument(selectedEnvironment, inputVariables, cancellationToken);
+            }
+            catch
+            {
+                DeleteTemporaryFiles(collectionArgument, globalFile);
+                throw;
+            }
 
             if (cancellationToken.IsCancellationRequested) { DeleteTemporaryFiles(collectionArgument, globalFile, environmentArgument); return OnCancel; }
 
@@ -271,18 +280,28 @@ namespace UiPath.WebService.AssemblyGeneration.ActivitiesGenerator.Generator.Cod
                 //////////////////////////////////////
                 // 2.3) EXECUTE
                 //////////////////////////////////////
-                p.Start();
+                try
+                {
+                    p.Start();
+                }
+                catch
+                {
+                    DeleteTemporaryFiles(collectionArgument, globalFile, environmentArgument, dataFile, outputEnvFile, outputGlobalsFile);
+                    throw;
+                }
 
                 // In case the process has a lot of output, that could fill StandardOutput and StandardError,
                 // it is better to do an Async read before waiting for the process to finish.
                 // https://msdn.microsoft.com/en-us/library/system.diagnostics.process.standardoutput.aspx
-                executionOutput = await p.StandardOutput.ReadToEndAsync();
-                executionError = await p.StandardError.ReadToEndAsync();
+                var outputTask = p.StandardOutput.ReadToEndAsync();
+                var errorTask = p.StandardError.ReadToEndAsync();
 
                 // 2.4) TIMEOUT??
                 if (p.WaitForExit(collectionTimeout <= 0 ? -1 : collectionTimeout + 1000)) // We give the newman's timeout 1 extra second to exit gracefully. Then we kill it
                 {
                     executionResult = p.ExitCode;
+                    executionOutput = await outputTask;
+                    executionError = await errorTask;
                 }
                 else
                 {
@@ -310,8 +329,8 @@ namespace UiPath.WebService.AssemblyGeneration.ActivitiesGenerator.Generator.Cod
             //////////////////////////////////////
             return (asyncContext) =>
             {
-                ExitCode.Set(asyncContext, executionResult);
-                Log.Set(asyncContext, (executionOutput ?? string.Empty) + (executionError ?? string.Empty));
+                ExitCode?.Set(asyncContext, executionResult);
+                Log?.Set(asyncContext, (executionOutput ?? string.Empty) + (executionError ?? string.Empty));
                 // When a name exists in both exports, the environment value wins over the global
                 // one. Names missing from both keep their previous value.
                 foreach (var outVar in OutputVariables)
@@ -690,9 +709,16 @@ namespace UiPath.WebService.AssemblyGeneration.ActivitiesGenerator.Generator.Cod
 
                 foreach (string folder in folders)
                 {
-                    if (File.Exists(Path.Combine(folder, newmanFileName)))
+                    try
                     {
-                        return folder;
+                        if (File.Exists(Path.Combine(folder, newmanFileName)))
+                        {
+                            return folder;
+                        }
+                    }
+                    catch (Exception ex)
+                    {
+                        ex.Trace();
                     }
                 }
             }

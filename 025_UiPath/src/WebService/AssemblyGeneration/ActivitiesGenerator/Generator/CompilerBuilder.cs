@@ -44,7 +44,7 @@ public sealed class CompilerBuilder : ICompilerBuilder
         EmitResult emitResult = compilation.Emit(dllStream, symbolStream, win32Resources: resourcesStream, manifestResources: resources);
         if(!emitResult.Success)
         {
-            List<string> errors = [.. emitResult.Diagnostics.Where(e => !e.IsWarningAsError).Select(e => e.GetMessage())];
+            List<string> errors = [.. emitResult.Diagnostics.Where(e => e.IsWarningAsError || e.Severity == DiagnosticSeverity.Error).Select(e => e.GetMessage())];
             if(errors.Any())
             {
                 string log = $"{nameof(CompilerBuilder)}.{nameof(Compile)}: {errors.Aggregate(new System.Text.StringBuilder(), (sb, e) => sb.AppendLine(e))}";

@@ -47,7 +47,7 @@ namespace UiPath.WebService.AssemblyGeneration.ActivitiesGenerator.Generator.Pos
             }
 
             bool containsWorkspaceDuplicateEnvironments =
-                Workspaces.Select(ws => ws.Environments.GroupBy(x => x.Name).All(x => x.Count() == 1))
+                Workspaces.Select(ws => ws.Environments == null || ws.Environments.GroupBy(x => x.Name).All(x => x.Count() == 1))
                     .Any(x => x == false);
 
             if (containsWorkspaceDuplicateEnvironments)

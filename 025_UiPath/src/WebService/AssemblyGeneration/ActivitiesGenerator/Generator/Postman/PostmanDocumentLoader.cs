@@ -86,12 +86,12 @@ namespace UiPath.WebService.AssemblyGeneration.ActivitiesGenerator.Generator.Pos
                             }
                         }
 
-                        workspaces.RemoveAll(ws => ws.Collections.Count == 0);
+                        workspaces.RemoveAll(ws => (ws.Collections?.Count ?? 0) == 0);
 
                         return WebServiceGenericResult<List<PostmanWorkspace>>.Success(workspaces);
 
                     }
-                    catch (Exception ex)
+                    catch (Exception ex) when (!(ex is OperationCanceledException))
                     {
                         ex.Trace();
                         return WebServiceGenericResult<List<PostmanWorkspace>>.Error();

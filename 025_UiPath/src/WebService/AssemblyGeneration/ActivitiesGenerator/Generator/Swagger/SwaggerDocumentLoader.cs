@@ -51,7 +51,8 @@ public sealed class SwaggerDocumentLoader : ISwaggerDocumentLoader
             return WebServiceGenericResult<IWebDocument<IClientInfo<BaseActivityModel>>>.Success(_swaggerDocumentFactory(doc));
         }
 
-        doc = await OpenApiDocument.FromJsonAsync(text);
+        var ext = _fileSystem.Path.GetExtension(documentUri)?.ToLower();
+        doc = ext is ".yaml" or ".yml" ? await OpenApiYamlDocument.FromYamlAsync(text) : await OpenApiDocument.FromJsonAsync(text);
         return WebServiceGenericResult<IWebDocument<IClientInfo<BaseActivityModel>>>.Success(_swaggerDocumentFactory(doc));
     }
 }

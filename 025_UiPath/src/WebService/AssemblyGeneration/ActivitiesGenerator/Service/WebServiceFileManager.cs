@@ -89,6 +89,7 @@ namespace UiPath.WebService.AssemblyGeneration.ActivitiesGenerator.Service
             catch (Exception ex)
             {
                 ex.Trace();
+                throw;
             }
             finally
             {

@@ -26,12 +26,12 @@ namespace UiPath.Studio.Plugin.Workflow.DataVariation
         /// </summary>
         public static IEnumerable<string> GetAllKnownDataVariationFiles(this IProject project)
         {
-            // Both lists are already de-duplicated ignoring case; Union below uses the default
-            // comparer, so names differing only in case can appear twice.
+            // Both lists are already de-duplicated ignoring case; Union below also ignores
+            // case, so names differing only in case appear once.
             var inTestCases = project.GetAllTestCaseDataVariationFiles();
             var inTemplates = project.GetAllTemplateDataVariationFiles();
 
-            return inTestCases.Union(inTemplates);
+            return inTestCases.Union(inTemplates, PathComparer.OrdinalIgnoreCase);
         }
 
         public static IEnumerable<string> GetAllTestCaseDataVariationFiles(this IProject project)

@@ -148,8 +148,8 @@ namespace UiPath.Studio.Plugin.Workflow.Shared.Project.ProjectTypes
         public IEnumerable<ProjectPackage> ReferencedPackages => InternalProject.ReferencedPackages;
 
         /// <summary>
-        /// A null store list reads as empty, although AddEntitiesStore still adds straight to
-        /// InternalProject.EntitiesStores.
+        /// A null store list reads as empty, and AddEntitiesStore then adds nothing: the project
+        /// exposes the list without a setter.
         /// </summary>
         public IEnumerable<ProjectEntitiesStoreData> EntitiesStores => InternalProject.EntitiesStores ?? [];
 
@@ -260,7 +260,7 @@ namespace UiPath.Studio.Plugin.Workflow.Shared.Project.ProjectTypes
             // Replace semantics: an existing store with the same ServiceDocument is removed first,
             // so a project holds at most one store per document.
             RemoveEntitiesStore(store.ServiceDocument);
-            InternalProject.EntitiesStores.Add(store);
+            InternalProject.EntitiesStores?.Add(store);
         }
         
         public IEntitiesStore RemoveEntitiesStore(string serviceDocument)

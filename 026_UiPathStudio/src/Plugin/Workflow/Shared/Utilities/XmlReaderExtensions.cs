@@ -66,8 +66,10 @@ namespace UiPath.Studio.Plugin.Workflow.Shared.Utilities
         {
             // Copies every element that matches the predicate until stopCondition holds;
             // stopCondition is checked after each element, including copied ones.
-            while (reader.Read())
+            bool advance = true;
+            while (!advance || reader.Read())
             {
+                advance = true;
                 if (reader.NodeType == XmlNodeType.Element)
                 {
                     if (shouldReadNodeName(reader.Name))
@@ -76,6 +78,7 @@ namespace UiPath.Studio.Plugin.Workflow.Shared.Utilities
                         // elements are never visited separately.
                         var text = reader.ReadOuterXmlWithoutNamespaceDeclaration();
                         sb.AppendLine(text);
+                        advance = false;
                     }
 
                     if (stopCondition())
@@ -118,8 +121,10 @@ namespace UiPath.Studio.Plugin.Workflow.Shared.Utilities
             string nodeName,
             Func<bool> stopCondition)
         {
-            while (reader.Read())
+            bool advance = true;
+            while (!advance || reader.Read())
             {
+                advance = true;
                 if (reader.NodeType == XmlNodeType.Element)
                 {
                     // Ordinal prefix match on the qualified name, prefix included.
@@ -127,6 +132,7 @@ namespace UiPath.Studio.Plugin.Workflow.Shared.Utilities
                     {
                         var text = reader.ReadOuterXmlWithoutNamespaceDeclaration();
                         sb.AppendLine(text);
+                        advance = false;
                     }
 
                     if (stopCondition())

@@ -29,7 +29,7 @@ public static class ExecutionTemplateExtensions
             var packageName = values[1];
             var templateRelativePath = values[2];
             var packagePath = packagePathResolver.GetPackagePath(packageName) ?? string.Empty;
-            var templateAbsolutePath = Path.Combine(packagePath, @"contentFiles\any\any", ".templates", project.TargetFramework.ToString(), project.ExpressionLanguage.ToString(), templateRelativePath);
+            var templateAbsolutePath = Path.Combine(packagePath, "contentFiles", "any", "any", ".templates", project.TargetFramework.ToString(), project.ExpressionLanguage.ToString(), templateRelativePath);
 
             return !fileSystem.File.Exists(templateAbsolutePath)
                 ? throw new FileNotFoundException(string.Format(strings.ExecutionTemplate_NotFound_InPackage, templateRelativePath, packageName))

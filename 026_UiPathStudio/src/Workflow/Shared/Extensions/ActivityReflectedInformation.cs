@@ -108,19 +108,19 @@ public static class ActivityReflectedInformation
                         if (IsActivityType(innerType, false))
                         {
                             var childCollection = descriptor.GetValue(activity) as IEnumerable<Activity>;
-                            children.AddRange(childCollection);
+                            children.AddRange(childCollection ?? Enumerable.Empty<Activity>());
                         }
                         else if (IsActivityDelegateType(innerType))
                         {
                             var childCollection = descriptor.GetValue(activity) as IEnumerable<ActivityDelegate>;
                             // Delegates without a handler yield null here and are dropped by the
                             // final filter.
-                            children.AddRange(childCollection.Select(ad => ad.Handler));
+                            children.AddRange((childCollection ?? Enumerable.Empty<ActivityDelegate>()).Select(ad => ad?.Handler));
                         }
                         else
                         {
                             // Try to handle the children of types annotated with [CustomActivityContainer(...)]
-                            HandleCustomActivityContainer(innerType, descriptor.GetValue(activity) as IEnumerable<object>, children);
+                            HandleCustomActivityContainer(innerType, descriptor.GetValue(activity) as IEnumerable<object> ?? Enumerable.Empty<object>(), children);
                         }
                     }
                 }

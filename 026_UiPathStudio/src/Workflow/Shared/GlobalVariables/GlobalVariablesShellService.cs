@@ -34,6 +34,10 @@ namespace UiPath.Studio.Workflow.Shared.GlobalVariables
             // Only the path is used. Computing it still loads the JSON and creates the local
             // directory as a side effect.
             var projectGlobalVariablesDll = GetProjectGlobalVariables(project.Directory).path;
+            if (projectGlobalVariablesDll == null)
+            {
+                return new List<string>();
+            }
 
             return new List<string> { projectGlobalVariablesDll };
         }
@@ -47,7 +51,12 @@ namespace UiPath.Studio.Workflow.Shared.GlobalVariables
             // different .dll file name.
             var assemblyName = GlobalVariablesPathUtils.GetAssemblyName(_variablesSerializer.GetUniqueSerializationReference(globalVariables));
 
-            // If the directory could not be created, localVariablesDirectory is null here.
+            // If the directory could not be created, localVariablesDirectory is null and no path is returned.
+            if (localVariablesDirectory == null)
+            {
+                return (null, globalVariables);
+            }
+
             var globalVariablesDll = _fileSystem.Path.Combine(localVariablesDirectory, $"{assemblyName}.dll");
 
             return (globalVariablesDll, globalVariables);

@@ -146,7 +146,7 @@ namespace UiPath.Studio.Workflow.Shared.Mocks
         {
             // True only for an existing directory that is the project's `Mocks` folder or lies
             // beneath it.
-            return _fileSystem.Directory.Exists(folderPath) && ( MockSettingsDirectory.IsPathEqual(folderPath) || MockSettingsDirectory.IsPathBaseOf(folderPath));
+            return _projectDirectory != null && _fileSystem.Directory.Exists(folderPath) && ( MockSettingsDirectory.IsPathEqual(folderPath) || MockSettingsDirectory.IsPathBaseOf(folderPath));
         }
 
         public bool HasMocks(string filePath)
@@ -163,7 +163,7 @@ namespace UiPath.Studio.Workflow.Shared.Mocks
 
         public bool IsMockConfigFile(string filePath)
         {
-            return filePath.IsPathEqual(MockSettingsFilePath);
+            return _projectDirectory != null && filePath.IsPathEqual(MockSettingsFilePath);
         }
 
         /// <summary>

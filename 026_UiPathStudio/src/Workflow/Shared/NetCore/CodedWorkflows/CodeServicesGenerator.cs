@@ -144,12 +144,12 @@ namespace UiPath.Studio.Workflow.Shared.NetCore.CodedWorkflows
             // Sorting by key keeps member order stable between runs.
             foreach (var service in types.OrderBy(m => m.Key))
             {
-                // The property name comes from the key's last dot segment: a leading "I" is
-                // dropped and the first letter is lowered, e.g. "Ns.IExcelService" becomes
+                // The property name comes from the key's last dot segment: a leading "I" followed
+                // by a capital is dropped and the first letter is lowered, e.g. "Ns.IExcelService" becomes
                 // "excelService" and "Ns.Logger" becomes "logger". A segment that is empty or just
                 // "I" throws on the Substring below.
                 var memberName = service.Key.Split('.').Last();
-                if (memberName.StartsWith("I"))
+                if (memberName.StartsWith("I") && (memberName.Length == 1 || char.IsUpper(memberName[1])))
                     memberName = memberName.Substring(1);
 
                 memberName = memberName.Substring(0, 1).ToLower() + memberName.Substring(1);

@@ -94,6 +94,11 @@ public class PackageBindingsMetadataRepairService : IPackageBindingsMetadataRepa
 
         // Assemblies load in ranges of two indices across threads; the concurrent bag is needed
         // because several ranges add to it at once, and its order is not stable.
+        if (assembliesPaths.Length == 0)
+        {
+            return assemblyNameToBindings;
+        }
+
         Parallel.ForEach(
             Partitioner.Create(0, assembliesPaths.Length, 2),
             range =>

@@ -431,8 +431,9 @@ public abstract class WorkflowProjectModelBase : IWorkflowProjectModelEvents, IW
             return null;
         }
 
+        var relativeFilePath = filePath.GetPathRelativeTo(InternalProject.ProjectDirectory);
         return InternalProject.EntryPoints
-            .FirstOrDefault(ep => ep.FilePath.IsPathEqual(filePath));
+            .FirstOrDefault(ep => ep.FilePath.IsPathEqual(relativeFilePath) || ep.FilePath.IsPathEqual(filePath));
     }
 
     public ProjectFileInfo GetFileInfo(string projectItemPath)
@@ -482,6 +483,10 @@ public abstract class WorkflowProjectModelBase : IWorkflowProjectModelEvents, IW
             if (item is IWorkflowFolderProjectItem)
             {
                 RemoveWorkflowFilesRecursively(item, workflowFilesToRemove, removedWorkflows, cancellationToken, progressTracker);
+                if (cancellationToken.IsCancellationRequested)
+                {
+                    return;
+                }
             }
 
             if (item is IWorkflowFileProjectItem { } workflowFile &&

@@ -28,7 +28,7 @@ public sealed class RuntimeMappingReader : IRuntimeMappingReader
             return Array.Empty<Mapping>();
         }
 
-        using StreamReader reader = new(pathMappings);
+        using StreamReader reader = _fileSystem.File.OpenText(pathMappings);
         var mappings = JsonConvert.DeserializeObject<RuntimeMappings>(reader.ReadToEnd());
         return mappings.Mappings;
     }

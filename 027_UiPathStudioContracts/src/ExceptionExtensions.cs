@@ -74,7 +74,7 @@ public static class ExceptionExtensions
             return;
         }
 
-        exception.GetContext().Add(name, value);
+        exception.GetContext()[name] = value;
     }
 
     /// <summary>

@@ -112,7 +112,7 @@ namespace UiPath.Studio.Contracts
     {
         public bool Equals(PersistenceOptions x, PersistenceOptions y)
         {
-            return (x.Filters?.SequenceEqual(y.Filters, StringComparer.OrdinalIgnoreCase) ?? false)
+            return (x.Filters ?? Enumerable.Empty<string>()).SequenceEqual(y.Filters ?? Enumerable.Empty<string>(), StringComparer.OrdinalIgnoreCase)
                 && string.Equals(x.FileDescription, y.FileDescription, StringComparison.OrdinalIgnoreCase);
         }
 
@@ -122,8 +122,8 @@ namespace UiPath.Studio.Contracts
             {
                 int hashCode = 1965528899;
 
-                hashCode = hashCode * -1521134295 + string.Join(" ", obj.Filters ?? Enumerable.Empty<string>()).GetHashCode();
-                hashCode = hashCode * -1521134295 + obj.FileDescription?.GetHashCode() ?? 0;
+                hashCode = hashCode * -1521134295 + StringComparer.OrdinalIgnoreCase.GetHashCode(string.Join(" ", obj.Filters ?? Enumerable.Empty<string>()));
+                hashCode = hashCode * -1521134295 + (obj.FileDescription == null ? 0 : StringComparer.OrdinalIgnoreCase.GetHashCode(obj.FileDescription));
 
                 return hashCode;
             }

@@ -91,7 +91,10 @@ namespace UiPath.Studio.Contracts
                 var regKey = GetKey(registryType);
                 // CreateSubKey creates any missing path, so Set never fails merely because the key
                 // does not exist yet.
-                regKey.CreateSubKey(key).SetValue(name, value, valueKind);
+                using (var subKey = regKey.CreateSubKey(key))
+                {
+                    subKey.SetValue(name, value, valueKind);
+                }
                 return true;
             }
 

@@ -216,6 +216,7 @@ namespace UiPath.Studio.Contracts
                 }
 
                 _isSubmenuOpen = value;
+                OnPropertyChanged(nameof(IsSubmenuOpen));
                 
                 if( _isSubmenuOpen && SubmenuOpenedCommand != null && SubmenuOpenedCommand.CanExecute( this ))
                 {

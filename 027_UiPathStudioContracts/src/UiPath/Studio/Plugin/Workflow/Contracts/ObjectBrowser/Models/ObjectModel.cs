@@ -43,7 +43,8 @@ public class ObjectModel : ICloneable<ObjectModel>, IObjectBase
             Description = Description,
             ParentRef = ParentRef,
             TaxonomyType = TaxonomyType,
-            SelectionName = SelectionName
+            SelectionName = SelectionName,
+            Contents = (ContentModel[])Contents?.Clone()
         };
     }
 }

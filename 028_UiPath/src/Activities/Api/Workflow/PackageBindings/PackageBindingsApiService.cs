@@ -43,12 +43,7 @@ namespace UiPath.Activities.Api.Workflow.PackageBindings
             }
 
             string activityType = packageBindingMetadata.ActivityType;
-            if (!_packageBindingsMetadataCache.ContainsKey(activityType))
-            {
-                _packageBindingsMetadataCache[activityType] = new ConcurrentBag<PackageBindingMetadata>();
-            }
-
-            _packageBindingsMetadataCache[activityType].Add(packageBindingMetadata);
+            _packageBindingsMetadataCache.GetOrAdd(activityType, _ => new ConcurrentBag<PackageBindingMetadata>()).Add(packageBindingMetadata);
         }
     }
 }

@@ -104,7 +104,7 @@ namespace UiPath.Studio.ActivitiesMetadata.PackageBindings
                 {
                     if (!combinedBindingDefs.ActivityBindings.ContainsKey(bindingDef.Key))
                     {
-                        combinedBindingDefs.ActivityBindings[bindingDef.Key] = bindingDef.Value ?? new List<BindingDef>();
+                        combinedBindingDefs.ActivityBindings[bindingDef.Key] = bindingDef.Value?.ToList() ?? new List<BindingDef>();
                     }
                     else
                     {

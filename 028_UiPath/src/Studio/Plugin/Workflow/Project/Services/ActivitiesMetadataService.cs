@@ -81,14 +81,17 @@ namespace UiPath.Studio.Plugin.Workflow.Project.Services
 							foreach (var activity in info.Activities)
 							{
 								var activityName = activity.FullName;
-								_activityNameToMetadata
-									.GetOrAdd(activityName, _ => new List<ActivityMetadataInfo>())
-									.Add(new ActivityMetadataInfo
+								var metadataList = _activityNameToMetadata
+									.GetOrAdd(activityName, _ => new List<ActivityMetadataInfo>());
+								lock (metadataList)
+								{
+									metadataList.Add(new ActivityMetadataInfo
 									{
 										ActivityMetadata = activity,
 										AssemblyMetadata = info,
 										OriginAssembly = assembly
 									});
+								}
 							}
 
                             if (initializeActivitiesFactories)
@@ -191,9 +194,9 @@ namespace UiPath.Studio.Plugin.Workflow.Project.Services
 			var rangePartitioner = Partitioner.Create(0, newActivityAssemblies.Length, 2);
 			Parallel.ForEach(rangePartitioner, (range, state) =>
 			{
-				try
+				for (var i = range.Item1; i < range.Item2; i++)
 				{
-					for (var i = range.Item1; i < range.Item2; i++)
+					try
 					{
 						var assembly = newActivityAssemblies[i];
 						var matchedType = assembly.ReflectionExportedTypes.FirstOrDefault(t => !t.IsAbstract && t.IsClass && t.FullName != null && _activityNameToMetadata.ContainsKey(t.FullName));
@@ -229,10 +232,10 @@ namespace UiPath.Studio.Plugin.Workflow.Project.Services
 							}
 						}
 					}
-				}
-				catch (Exception e)
-				{
-					Trace.TraceInformation("Failed to initialize assembly metadata: {0}", e.Message);
+					catch (Exception e)
+					{
+						Trace.TraceInformation("Failed to initialize assembly metadata: {0}", e.Message);
+					}
 				}
 			});
 		}

@@ -90,16 +90,18 @@ namespace UiPath.Studio.ProjectPackager.Compiler.Services
                 // is disposed.
                 using (var processContext = new CompilerProcessExecutionContext(process, _outputLogger, onProgressChanged))
                 {
-                    // Registered before the process starts; a token that is already cancelled runs
-                    // the handler at once.
+                    // Registered after the process starts; a token that is already cancelled runs
+                    // the handler at once and stops the process.
+                    var runTask = RunProcessAsync(process);
                     RegisterCompileCancellationHandler(cancellationToken, processContext);
 
-                    var exitCode = await RunProcessAsync(process);
+                    var exitCode = await runTask;
 
                     // Exited can fire before asynchronous output reading ends; the parameterless
                     // WaitForExit also waits for redirected output to drain, so the last messages
                     // are logged before the context detaches.
                     process.WaitForExit();
+                    DeleteOptionsFile(arguments);
 
                     // A cancelled run still returns the exit code; cancellation shows only in the
                     // log.
@@ -172,6 +174,7 @@ namespace UiPath.Studio.ProjectPackager.Compiler.Services
             // Each output line goes to the context's handler, which expects one JSON trace message
             // per line.
             process.BeginOutputReadLine();
+            process.BeginErrorReadLine();
 
             return tcs.Task;
         }
@@ -224,6 +227,13 @@ namespace UiPath.Studio.ProjectPackager.Compiler.Services
 
             Trace.TraceInformation("Running compiler arguments [" + arguments + "].");
             return arguments;
+        }
+
+        private void DeleteOptionsFile(string arguments)
+        {
+            var parts = arguments.Split('"');
+            if (parts.Length > 1)
+                _fileSystem.File.Delete(parts[1]);
         }
 
         private string[] GetDefaultReferences()

@@ -80,17 +80,20 @@ public sealed class GeneratedAssembliesServiceProxy : IGeneratedAssembliesRepair
             var assemblies = ((IProject)project).ReferencedAssemblies.ToArray();
             var generatedPaths = await RepairGeneratedAssemblies(webServiceServerAdapter, ((IPersistableItem)project).FilePath, assemblies, progress, initiatedBy, ct);
             _tempFilesPaths.AddRange(generatedPaths);
-            // The caller gets the tracked list itself, and the finally block below clears it
-            // before the caller reads it.
-            return _tempFilesPaths;
+            // The caller gets a copy of the tracked list; the files stay until Cleanup runs.
+            return _tempFilesPaths.ToList();
+        }
+        catch
+        {
+            Cleanup(project);
+            throw;
         }
         finally
         {
             if (processId != -1)
             {
-                // Once the process has started, the generated files are deleted and the process is
-                // cleared whether repair succeeds or throws.
-                Cleanup(project);
+                // Once the process has started, the process is cleared whether repair succeeds or
+                // throws.
                 ProcessManager.Clear(processId);
                 // TrySetResult is a no-op if ProcessExited has already completed the source.
                 _taskCompletionSource?.TrySetResult(RepairStatus.Finalized);

@@ -120,14 +120,20 @@ public sealed class ProjectPackagerService : IStudioProjectPackagerService, IPro
             Logger = restoreCommand.Logger
         };
 
-        var result = await _packageManager.InstallPackages(installPackageCommand);
-        if (result.Success)
+        try
         {
-            MoveNugetPackagesToDestination(tempPath, restoreCommand.Destination);
+            var result = await _packageManager.InstallPackages(installPackageCommand);
+            if (result.Success)
+            {
+                MoveNugetPackagesToDestination(tempPath, restoreCommand.Destination);
+            }
+
+            return result.Success;
+        }
+        finally
+        {
             FileSystemExtensions.TryDeleteFolder(_fileSystem, tempPath);
         }
-
-        return result.Success;
     }
 
     private string GetRandomTempFolder() => _fileSystem.Path.Combine(_fileSystem.Path.GetTempPath(), Guid.NewGuid().ToString());
@@ -712,11 +718,6 @@ public sealed class ProjectPackagerService : IStudioProjectPackagerService, IPro
         request.PackageDependencies = projectPublishSettings.PackageDependencies == null
             ? depenendencies
             : projectPublishSettings.PackageDependencies.Union(depenendencies);
-
-        if (projectPublishSettings.PackageDependencies != null)
-        {
-            request.PackageDependencies = projectPublishSettings.PackageDependencies;
-        }
 
         return request;
     }

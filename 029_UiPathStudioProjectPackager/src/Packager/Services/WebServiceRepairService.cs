@@ -40,7 +40,7 @@ namespace UiPath.Studio.ProjectPackager.Packager.Services
             IProgress<string> progress)
             => RepairServicesAsync(
                 project, 
-                project?.ReferencedWebServices.Select(o => o.Namespace),
+                project?.ReferencedWebServices?.Select(o => o.Namespace),
                 accessManager,
                 progress);
         

@@ -62,10 +62,10 @@ namespace UiPath.Studio.ProjectPackager.Packager.Services
                 IpcFactoryBaseServices ipcFactoryBaseServices = new IpcFactoryBaseServices(_fileSystem, null);
                 processId = StartWebServiceRepairServerProcess(webServiceRepairServiceIdentity, project);
                 WebServiceRepairServerAdapter webServiceServerAdapter = await InitializeConnectionToServer(ipcFactoryBaseServices, webServiceRepairServiceIdentity);
-                // Null when the project is not a workflow project, in which case the ToArray call
-                // below throws.
+                // Null when the project is not a workflow project, in which case an empty list
+                // is passed below.
                 var dlls = (project as IWorkflowProjectModel)?.ReferencedAssemblies;
-                await RepairWebServices(webServiceServerAdapter, project.FilePath, dlls.ToArray(), progress, cancellationToken);
+                await RepairWebServices(webServiceServerAdapter, project.FilePath, dlls?.ToArray() ?? Array.Empty<string>(), progress, cancellationToken);
             }
             finally
             {

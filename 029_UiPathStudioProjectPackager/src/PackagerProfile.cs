@@ -23,7 +23,7 @@ public sealed class PackagerProfile : IProfile
 
     public bool GetFlag(string key, bool ignoreUserSettings)
     {
-        return true;
+        return GetFlag(key);
     }
 
     public IEnumerable<string> GetValues(string key)

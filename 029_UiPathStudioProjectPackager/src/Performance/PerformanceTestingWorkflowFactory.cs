@@ -59,7 +59,7 @@ internal class PerformanceTestingWorkflowFactory : IPerformanceTestingWorkflowFa
             content = PerformanceTestingWorkflowTemplates.Bootloader;
 
         return !string.IsNullOrWhiteSpace(content)
-            ? string.Format(content, CodeSourceParseUtil.GenerateValidNamespace(projectName))
+            ? content.Replace("{0}", CodeSourceParseUtil.GenerateValidNamespace(projectName))
             : string.Empty;
     }
 

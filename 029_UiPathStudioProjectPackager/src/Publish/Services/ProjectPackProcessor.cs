@@ -54,7 +54,7 @@ namespace UiPath.Studio.ProjectPackager.Publish.Services
 
             if (ShouldExportMetadata(settings))
             {
-                _analyzerResultsPacker.ExportMetadata();
+                _analyzerResultsPacker?.ExportMetadata();
             }
 
             AddTags(projectModel);

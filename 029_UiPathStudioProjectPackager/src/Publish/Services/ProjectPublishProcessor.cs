@@ -68,12 +68,11 @@ namespace UiPath.Studio.ProjectPackager.Publish.Services
             // Custom assemblies are generated from the source model before anything else is
             // packed.
             await ProjectPackagerHelper.GenerateCustomAssmeblies(_projectModel, settings, _loadingFormService, _generatedAssembliesRepairService);
-            // The analyzer packer is optional here, but line 147 calls it without a null check
-            // when metadata export is requested.
+            // The analyzer packer is optional here, so it is only called when it is present.
             _analyzerResultsPacker?.ExportRuleResults();
             if (ShouldExportMetadata(settings))
             {
-                _analyzerResultsPacker.ExportMetadata();
+                _analyzerResultsPacker?.ExportMetadata();
             }
 
             // Tags are added before the version update and save, so they are in the settings
@@ -214,7 +213,7 @@ namespace UiPath.Studio.ProjectPackager.Publish.Services
 
         /// <summary>
         /// Test cases only count for a template project or a TestCases publish; then any project
-        /// item that is not an ITestCase makes this true.
+        /// item that is an ITestCase makes this true.
         /// </summary>
         public bool HasTestCases(ProjectPublishSettings projectPublishSettings)
         {
@@ -223,7 +222,7 @@ namespace UiPath.Studio.ProjectPackager.Publish.Services
                 return false;
             }
             // A null item list gives false.
-            return projectPublishSettings.AllProjectItems?.Any(item => item is not ITestCase) == true;
+            return projectPublishSettings.AllProjectItems?.Any(item => item is ITestCase) == true;
         }
 
         private void RemoveTestCasesEntriesFromFileCollection(ProjectPublishSettings projectPublishSettings)

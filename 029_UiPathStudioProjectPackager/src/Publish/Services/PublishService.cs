@@ -329,7 +329,6 @@ public sealed partial class PublishService : IBuildablePublishService, IPublishS
             ex.Trace();
             result.ErrorMessage = ex is PackageSigningException signingException ? string.Format(ExceptionMessages.UnableToSignPackage, (object) signingException.PackageId) : string.Format(ExceptionMessages.PublishError, (object) ex.Message);
             result.Exception = ex;
-            result.ErrorMessage = ex.Message;
             this._outputLoggerService.Log(new LogEventArgs(DateTime.Now, ex.Message, UiPath.Models.LogLevel.Error));
             if (this._profile.ProfileKey == nameof (Console))
               throw;
@@ -426,7 +425,7 @@ public sealed partial class PublishService : IBuildablePublishService, IPublishS
     {
       return E2ETracing.Tracer.TraceActivity((Func<Activity, System.Threading.Tasks.Task>) (async (Activity _) =>
       {
-        if (this._dbServerFactory?.QueryService != null)
+        if (this._dbServerFactory == null || this._dbServerFactory.QueryService != null)
           return;
         string targetBinDirectory = projectModel?.TargetFramework.GetTargetBinDirectory(this._fileSystem, this._fileSystem.Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location));
         string exeOrPortableCommandLinePath = UiPath.Studio.Shared.Utilities.CommandLineUtils.GetExeOrPortableCommandLinePath(this._fileSystem, targetBinDirectory, "UiPath.Studio.DataBaseServer.exe");
@@ -703,7 +702,7 @@ public sealed partial class PublishService : IBuildablePublishService, IPublishS
                   {
                     if (result.Exception == null)
                       this.UpdateProjectVersion(project, ((UiPath.Studio.Contracts.Publish.PublishSettings) publishSettings).NewVersion);
-                    this.FireAndForgetTelemetry(project, publishSettings, this._projectStatsProvider?.GetStats((IProject) project));
+                    this.FireAndForgetTelemetry(project, publishSettings, this._projectStatsProvider?.GetStats((IProject) project) ?? System.Threading.Tasks.Task.FromResult<ProjectStats>((ProjectStats) null));
                     await this.DisplayPublishResult(new PublishCompletedArgs()
                     {
                       Success = result.Exception == null,

@@ -50,7 +50,7 @@ namespace UiPath.Studio.ProjectPackager.Publish.Services
             try
             {
                 InitializeService(rpaProjectModel, testsProject);
-                var model = await _processor.GetProcessedDataAsync(default);
+                var model = await _processor.GetProcessedDataAsync(token);
                 GenerateJSON(model);
             }
             catch (Exception e)

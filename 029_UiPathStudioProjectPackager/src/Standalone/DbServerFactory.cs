@@ -36,8 +36,16 @@ namespace UiPath.Studio.ProjectPackager.Standalone
 			var adapter = new DataBaseServerAdapter(DataBaseSerializationMode.Newtonsoft, (friendlyName, callback, processObserver) => new DataBaseIpcFactory(friendlyName, callback, processObserver, ipcFactoryBaseServices));
 			// The adapter must be connected before Init runs; Init sends the assemblies and
 			// project folder to the connected server.
-			await adapter.ConnectToServer(Endpoint, clientName, true, exeLocation);
-			await adapter.Init(new DataBaseServerInitArgs { Assemblies = assemblies, ProjectFolder = projectFolder }, new DataBaseServiceCallArgs());
+			try
+			{
+				await adapter.ConnectToServer(Endpoint, clientName, true, exeLocation);
+				await adapter.Init(new DataBaseServerInitArgs { Assemblies = assemblies, ProjectFolder = projectFolder }, new DataBaseServiceCallArgs());
+			}
+			catch
+			{
+				adapter.Dispose();
+				throw;
+			}
 
 			return adapter;
 		}

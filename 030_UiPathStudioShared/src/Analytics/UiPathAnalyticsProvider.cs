@@ -182,6 +182,6 @@ namespace UiPath.Studio.Shared.Analytics
             }
         }
 
-        public bool IsEnabled { get; }
+        public bool IsEnabled { get; } = true;
     }
 }

@@ -26,10 +26,18 @@ namespace UiPath.Studio.Shared.Behaviors
         {
             base.Clear();
             AssociatedObject.DataContextChanged -= AssociatedObject_DataContextChanged;
+            if (AssociatedObject.DataContext is ITriggerActivate viewModel)
+            {
+                viewModel.ActivateTriggered -= ViewModel_ActivateTriggered;
+            }
         }
 
         private void AssociatedObject_DataContextChanged(object sender, DependencyPropertyChangedEventArgs e)
         {
+            if (e.OldValue is ITriggerActivate oldViewModel)
+            {
+                oldViewModel.ActivateTriggered -= ViewModel_ActivateTriggered;
+            }
             if (AssociatedObject.DataContext is ITriggerActivate viewModel)
             {
                 viewModel.ActivateTriggered += ViewModel_ActivateTriggered;

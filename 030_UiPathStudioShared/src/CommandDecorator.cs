@@ -32,7 +32,7 @@ namespace UiPath.Studio.Shared
 
         public bool Equals(CommandDecorator commandDecorator)
         {
-            return this.Command == commandDecorator?.Command && this.Target?.Equals(commandDecorator?.Target) == true;
+            return commandDecorator != null && this.Command == commandDecorator.Command && object.Equals(this.Target, commandDecorator.Target);
         }
 
         public override int GetHashCode()

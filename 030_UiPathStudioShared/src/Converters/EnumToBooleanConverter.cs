@@ -22,6 +22,8 @@ namespace UiPath.Studio.Shared.Converters
         {
             var enumString = parameter as string;
             var useIt = (bool)value;
+            if (enumString != null && !useIt)
+                return Binding.DoNothing;
             object result;
             if (enumString == null || !useIt)
             {

@@ -81,7 +81,7 @@ namespace UiPath.Studio.Shared
         private void EnsureCapacityWillNotBeExceed()
         {
             if (Items.Count == _capacity)
-                Items.RemoveAt(0);
+                RemoveAt(0);
         }
     }
 }

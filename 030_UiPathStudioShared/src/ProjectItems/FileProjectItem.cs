@@ -56,7 +56,7 @@ namespace UiPath.Studio.Shared.ProjectItems
 
         public override int GetHashCode()
         {
-            return Location.GetHashCode();
+            return StringComparer.OrdinalIgnoreCase.GetHashCode(_extendedFileSystem.Path.GetFileName(Location.TrimEnd('\\', '/')));
         }
     }
 }

@@ -35,6 +35,11 @@ namespace UiPath.Studio.Shared.ProjectItems
         {
             var children = new List<IProjectItem>();
 
+            if (!_extendedFileSystem.Directory.Exists(projectItem.Location))
+            {
+                return children;
+            }
+
             foreach (var directory in _extendedFileSystem.Directory.GetDirectories(projectItem.Location))
             {
                 var oldItem = oldItems?.FirstOrDefault(x => x.ProjectItemType == ProjectItemType.Folder && string.Compare(x.Location, directory, StringComparison.InvariantCultureIgnoreCase) == 0);

@@ -61,6 +61,11 @@ namespace UiPath.Studio.Shared.ProjectItems
 
         public bool Equals(WebServiceCollectionProjectItem other)
         {
+            if (!object.Equals(_project, other?._project))
+            {
+                return false;
+            }
+
             if (Children?.Count != other?.Children?.Count)
             {
                 return false;

@@ -74,7 +74,12 @@ namespace UiPath.Studio.Shared.Services
             });
             
             locator._scope = lifetimeScope;
-            return successful ? locator : null;
+            if (!successful)
+            {
+                lifetimeScope.Dispose();
+                return null;
+            }
+            return locator;
         }
 
         public TService ResolveType<TService>()

@@ -122,7 +122,7 @@ namespace UiPath.Studio.Shared
         public static void SyncChildrenWidthFirst<T>(this TreeNodeViewModel<T> node, CreateNodeDelegate<T> nodeCreatorFunc, bool recreateExisting = false, bool removeOldItems = false, Queue<TreeNodeViewModel<T>> queue = null)
             where T : class, ITreeModel<T>
         {
-            SyncFirstLevelChildren(node, nodeCreatorFunc, recreateExisting);
+            SyncFirstLevelChildren(node, nodeCreatorFunc, recreateExisting, removeOldItems);
             if (queue == null)
             {
                 queue = new Queue<TreeNodeViewModel<T>>();
@@ -136,9 +136,17 @@ namespace UiPath.Studio.Shared
                 }
             }
 
-            if (queue.Count != 0)
+            while (queue.Count != 0)
             {
-                SyncChildrenWidthFirst(queue.Dequeue(), nodeCreatorFunc, recreateExisting, removeOldItems, queue);
+                var next = queue.Dequeue();
+                SyncFirstLevelChildren(next, nodeCreatorFunc, recreateExisting, removeOldItems);
+                foreach (var child in next.Children)
+                {
+                    if (child != null)
+                    {
+                        queue.Enqueue(child);
+                    }
+                }
             }
         }
 

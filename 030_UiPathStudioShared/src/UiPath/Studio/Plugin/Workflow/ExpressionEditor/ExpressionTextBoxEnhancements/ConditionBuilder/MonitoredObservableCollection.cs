@@ -15,11 +15,19 @@ namespace UiPath.Studio.Plugin.Workflow.ExpressionEditor.ExpressionTextBoxEnhanc
         public MonitoredObservableCollection(IEnumerable<T> collection)
             : base(collection)
         {
+            SubscribeItems(this);
         }
 
         public MonitoredObservableCollection(List<T> list)
             : base(list)
         {
+            SubscribeItems(this);
+        }
+
+        protected override void ClearItems()
+        {
+            UnsubscribeItems(this);
+            base.ClearItems();
         }
 
         protected override void OnCollectionChanged(NotifyCollectionChangedEventArgs e)

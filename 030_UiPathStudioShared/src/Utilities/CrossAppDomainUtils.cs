@@ -299,10 +299,13 @@ namespace UiPath.Studio.Shared.Utilities
             childWindow.WindowStartupLocation = WindowStartupLocation.Manual;
 
             // Using screen coordinates here, because the windows width/height returns values in screen coordinates not device coordinates
-            childWindow.Left = deviceTopLeftPositionOfParent.X + (deviceSizeOfParent.X - childWindow.Width) / 2;
-            // Width and Height are the requested sizes, so the child needs them set explicitly. An
-            // unset size is NaN, and the computed position would then be NaN too.
-            childWindow.Top = deviceTopLeftPositionOfParent.Y + (deviceSizeOfParent.Y - childWindow.Height) / 2;
+            var deviceSizeOfChild = matrix.Transform(new Point(childWindowRectInScreenCoordinates.Width, childWindowRectInScreenCoordinates.Height));
+            var childWidth = double.IsNaN(childWindow.Width) ? deviceSizeOfChild.X : childWindow.Width;
+            var childHeight = double.IsNaN(childWindow.Height) ? deviceSizeOfChild.Y : childWindow.Height;
+            childWindow.Left = deviceTopLeftPositionOfParent.X + (deviceSizeOfParent.X - childWidth) / 2;
+            // Width and Height are the requested sizes. An unset size is NaN, so the measured
+            // window rectangle, converted to device independent units, is used instead.
+            childWindow.Top = deviceTopLeftPositionOfParent.Y + (deviceSizeOfParent.Y - childHeight) / 2;
             
             // Showing it as a dialog serves two purposes:
             // 1) The .ShowDialog method locks the STA COM Thread, preventing any interaction at all

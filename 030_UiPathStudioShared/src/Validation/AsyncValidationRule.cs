@@ -25,7 +25,7 @@ namespace UiPath.Studio.Shared.Validation
             var result = _completedResult;
             foreach (var source in _sources)
             {
-                result = _completedResult.ConcatCheck(() => source.source.BeginValidateAsync(source.rule));
+                result = result.ConcatCheck(() => source.source.BeginValidateAsync(source.rule));
             }
             return result;
         }

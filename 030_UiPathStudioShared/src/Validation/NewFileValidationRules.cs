@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.IO.Abstractions;
 using UiPath.Studio.Shared.LocalizationResources;
@@ -19,7 +20,7 @@ namespace UiPath.Studio.Shared.Validation
 
         private ValidationResult CheckFileExists(string newPath, string initialPath)
         {
-            var valid = !_fileSystem.File.Exists(newPath);
+            var valid = string.Equals(newPath, initialPath, StringComparison.OrdinalIgnoreCase) || !_fileSystem.File.Exists(newPath);
 
             return new ValidationResult(valid.ToValidationStatus(), ExceptionMessages.FileAlreadyExists, ValidationSeverity.Error);
         }

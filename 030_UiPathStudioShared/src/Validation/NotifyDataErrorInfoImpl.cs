@@ -56,6 +56,12 @@ namespace UiPath.Studio.Shared.Validation
 
         protected void Validate(string propertyName)
         {
+            if (propertyName == null)
+            {
+                Validate();
+                return;
+            }
+
             if (!_rules.TryGetValue(propertyName, out var rulesValues))
             {
                 return;

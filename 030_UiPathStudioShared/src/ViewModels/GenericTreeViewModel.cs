@@ -322,6 +322,7 @@ namespace UiPath.Studio.Shared.ViewModels
             });
 
             _beforeSearchTreeExpandedSnapshot.Clear();
+            _searchStringWithoutSpaces = string.Empty;
             _hasSearchResults = true;
             _previousSearchString = string.Empty;
             UpdateFilterResults();

@@ -31,6 +31,13 @@ namespace UiPath.Studio.Shared.ViewModels.Publish
 
         public void ClearUriHistory(IPublishSection section)
         {
+            if (section == null)
+            {
+                WorkflowUriHistory?.Clear();
+                LibraryUriHistory?.Clear();
+                return;
+            }
+
             GetUriEntries(section)?.Clear();
         }
 

@@ -52,7 +52,7 @@ namespace UiPath.Studio.Shared.ViewModels.Publish
 
             if (uri.Scheme == Uri.UriSchemeFile)
             {
-                if (!_fileSystem.Directory.Exists(expandedUrl))
+                if (!_fileSystem.Directory.Exists(uri.LocalPath))
                 {
                     return strings.PublishWindow_InvalidFeedUrlDirectoryDoestNotExist;
                 }

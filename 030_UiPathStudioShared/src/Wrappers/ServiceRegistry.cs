@@ -23,7 +23,7 @@ namespace UiPath.Studio.Shared.Wrappers
 
         private static void RegisterControlWrappers(IServiceLocator serviceLocator)
         {
-            serviceLocator.RegisterType<IUIElementWrapper, UIElementWrapper>(RegistrationType.Singleton);
+            serviceLocator.RegisterType<IUIElementWrapper, UIElementWrapper>(RegistrationType.Transient);
         }
     }
 }

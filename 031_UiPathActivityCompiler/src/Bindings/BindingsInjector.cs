@@ -124,7 +124,7 @@ namespace UiPath.ActivityCompiler.Bindings
             var resourceKeyValue = $"{generatedPropertyName}_{Guid.NewGuid()}";
             var resourceKeyName = generatedPropertyName + "_ResourceKey";
             return SyntaxFactory.ParseMemberDeclaration(
-                $"public {AssemblyAlias.SystemAlias()}::System.String {resourceKeyName} => ExtractStringLiteral({generatedPropertyName}) + this.DisplayName ?? \"{resourceKeyValue}\";");
+                $"public {AssemblyAlias.SystemAlias()}::System.String {resourceKeyName} => {AssemblyAlias.SystemAlias()}::System.String.IsNullOrEmpty(ExtractStringLiteral({generatedPropertyName})) ? \"{resourceKeyValue}\" : ExtractStringLiteral({generatedPropertyName}) + this.DisplayName;");
         }
 
         private static IEnumerable<string> GetRequiredUsings()

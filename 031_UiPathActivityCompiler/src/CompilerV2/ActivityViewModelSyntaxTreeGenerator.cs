@@ -338,15 +338,15 @@ namespace UiPath.ActivityCompiler.CompilerV2
             var codeDom = CodeDomProvider.CreateProvider("CSharp");
             string getTypeOutput() => codeDom.GetTypeOutput(new CodeTypeReference(prop.Type.GetGenericArguments().First()));
 
-            if (prop.Value is InOutArgument)
+            if (prop.Value is InOutArgument || typeof(InOutArgument).IsAssignableFrom(prop.Type))
             {
                 return prop.Type.IsGenericType ? $"DesignInOutArgument<{getTypeOutput()}>" : "DesignInOutArgument";
             }
-            else if (prop.Value is InArgument)
+            else if (prop.Value is InArgument || typeof(InArgument).IsAssignableFrom(prop.Type))
             {
                 return prop.Type.IsGenericType ? $"DesignInArgument<{getTypeOutput()}>" : "DesignInArgument";
             }
-            else if (prop.Value is OutArgument)
+            else if (prop.Value is OutArgument || typeof(OutArgument).IsAssignableFrom(prop.Type))
             {
                 return prop.Type.IsGenericType ? $"DesignOutArgument<{getTypeOutput()}>" : "DesignOutArgument";
             }

@@ -175,6 +175,7 @@ internal sealed class LibraryFactory
             var activityFactoryPool = new ConcurrentBag<ActivityFactory>();
             var contextPool = new ConcurrentBag<ObjectFactoryContext>();
             var contextListPool = new ConcurrentBag<List<ObjectFactoryContext>>();
+            var factoryContextLists = new ConcurrentDictionary<ActivityFactory, List<ObjectFactoryContext>>();
             
             DisableValidationBeforeTextExpressionsParse();
 
@@ -222,10 +223,18 @@ internal sealed class LibraryFactory
                 return factoryContext;
             }
             
+            ActivityFactory NewActivityFactory()
+            {
+                ActivityFactory? newFactory = null;
+                newFactory = new ActivityFactory(() => AddContext(factoryContextLists[newFactory!]), _bindings);
+                return newFactory;
+            }
+
             void ParseForRequest(Lazy<GenerateActivityRequest?> request, bool isCodedActivity = false)
             {
                 var contextList = contextListPool.TryTake(out var list) ? list : [];
-                var activityFactory = activityFactoryPool.TryTake(out var factory) ? factory : new ActivityFactory(() => AddContext(contextList), _bindings);
+                var activityFactory = activityFactoryPool.TryTake(out var factory) ? factory : NewActivityFactory();
+                factoryContextLists[activityFactory] = contextList;
                 var activityRequest = request.Value!;
                 var activity = ParseActivityBasedOnBindingsEnablement(activityFactory, activityRequest, (@object, factoryContext) =>
                     Hook(activityRequest.AbsolutePath, @object, factoryContext, _generateLibraryRequest.InvokeWorkflowProcessing));
@@ -512,7 +521,7 @@ internal sealed class LibraryFactory
         }
         else if (SpecialProcessing.IsSpecialType(type, SpecialProcessing.InvokeWorkflowFileTypeFullName))
         {
-            if(invokeWorkflowProcessing)
+            if(invokeWorkflowProcessing && ((InArgument<string>)@object.AsDynamic().WorkflowFileName)?.Expression is Literal<string>)
             {
                 InvokeWorkflowContext invokeWorkflowContext = new()
                 {
@@ -717,7 +726,7 @@ internal sealed class LibraryFactory
 
     private static string GenerateInvokeWorkflowMethodName(string typeToInvoke)
     {
-        return $"Get{typeToInvoke}{_invokeWorkflowCounter++}";
+        return $"Get{typeToInvoke}{Interlocked.Increment(ref _invokeWorkflowCounter) - 1}";
     }
 
     private static IEnumerable<ResourceDescription> GetResourceDescriptions(IEnumerable<IParsedActivity> parsedActivities)

@@ -153,6 +153,16 @@ public sealed class Part006Tests : IDisposable
         Assert.Equal("DefaultConnectionNotFound", (await Assert.ThrowsAsync<ConnectionHttpException>(() => client.GetDefaultConnectionAsync("slack", default, true))).ErrorCode);
     }
 
+    [Fact]
+    public async Task Connections_cache_fetches_again_after_a_failed_fetch()
+    {
+        using var cache = new System.Runtime.Caching.MemoryCache("failed-fetch");
+
+        await Assert.ThrowsAsync<HttpRequestException>(() => UiPath.ConnectionClient.Helpers.CacheHelpers<string>.GetValueFromCache(
+            cache, "status", () => Task.FromException<string>(new HttpRequestException("unreachable"))));
+        Assert.Equal("up", await UiPath.ConnectionClient.Helpers.CacheHelpers<string>.GetValueFromCache(cache, "status", () => Task.FromResult("up")));
+    }
+
     /// <summary>The signed-in user's token, as the robot's user operations hand it to the cloud clients.</summary>
     private sealed class Tokens(string token) : IAccessTokenProvider
     {

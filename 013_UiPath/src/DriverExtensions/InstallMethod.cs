@@ -27,8 +27,8 @@ namespace UiPath.DriverExtensions
 
 
         /// <summary>
-        /// Compares every property by value. As with the other status types, the hash code stays
-        /// per-instance, so this type suits list comparisons but not dictionary keys.
+        /// Compares every property by value. The hash code is derived from the name and the
+        /// commands, so equal methods match in hash-based collections.
         /// </summary>
         public override bool Equals(object obj)
         {
@@ -54,7 +54,13 @@ namespace UiPath.DriverExtensions
         }
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            unchecked
+            {
+                int hash = Name.GetHashCode();
+                hash = hash * 31 + (InstallCommand?.GetHashCode() ?? 0);
+                hash = hash * 31 + (UninstallCommand?.GetHashCode() ?? 0);
+                return hash;
+            }
         }
         public override string ToString()
         {

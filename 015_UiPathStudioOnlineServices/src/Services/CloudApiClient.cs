@@ -112,7 +112,15 @@ public class CloudApiClient : ICloudApiClient
     {
         var response = await _httpClient.GetAsync(requestUri, ct);
 
-        return await _statusCodeHandler(response);
+        try
+        {
+            return await _statusCodeHandler(response);
+        }
+        catch
+        {
+            response.Dispose();
+            throw;
+        }
     }
 
     private async Task<T> InternalRequestAsync<T>(Uri uri, HttpMethod method, HttpContent content,

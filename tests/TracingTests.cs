@@ -170,6 +170,17 @@ public class TracingTests
         Assert.Equal((LogLevel.Error, "restore failed for a.json"), entry);
     }
 
+    [Fact]
+    public void TracesAtTheDefaultMinimumLevelReachTheLogger()
+    {
+        var logger = new ListLogger();
+        var listener = new LoggerTraceListener(logger, new LoggingConfig { Enabled = true });
+
+        listener.TraceEvent(null, "packager", TraceEventType.Information, 0, "packed {0}", "a.nupkg");
+
+        Assert.Equal((LogLevel.Information, "packed a.nupkg"), Assert.Single(logger.Entries));
+    }
+
     private static readonly ErrorSource Errors = new()
     {
         FormatCode = code => "PKG" + code,

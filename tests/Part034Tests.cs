@@ -397,6 +397,19 @@ public class Part034Tests
     }
 
     [Fact]
+    public void Driver_extensions_work_without_a_log_callback()
+    {
+        var service = new DriverExtensionsServiceFactory().Build(new DriverExtensionsServiceConfig
+        {
+            UiPathCommonDirectory = SetupProgramFolder(),
+            InstallerName = "Studio",
+            Language = "en"
+        });
+
+        Assert.True(service.GetExtensionsHandler(InstallationScope.User).InstallExtension(ExtensionType.Chrome));
+    }
+
+    [Fact]
     public async Task File_system_enumerator_lists_visible_files_and_reports_new_and_deleted_ones()
     {
         var root = Directory.CreateTempSubdirectory().FullName;

@@ -74,6 +74,19 @@ public sealed class Part009Tests : IDisposable
     }
 
     [Fact]
+    public void A_commented_out_trigger_does_not_hide_the_workflows_own_trigger()
+    {
+        var workflow = XDocument.Load(Path.Combine(Data, "TriggersProcess", "Flows", "OnFileCreated.xaml"));
+        XNamespace ui = "http://schemas.uipath.com/workflow/activities";
+        var trigger = workflow.Descendants(ui + "FileChangeTrigger").Single();
+        var disabled = new XElement(trigger);
+        disabled.SetAttributeValue("TriggerId", Guid.NewGuid().ToString());
+        trigger.AddBeforeSelf(new XElement(ui + "CommentOut", new XElement(ui + "CommentOut.Body", disabled)));
+
+        Assert.Same(trigger, new TriggerWorkflowModel(workflow, "Flows/OnFileCreated.xaml").TriggerActivity.XElement);
+    }
+
+    [Fact]
     public async Task Workflows_without_triggers_generate_nothing()
     {
         using var output = new MemoryStream();

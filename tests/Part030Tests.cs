@@ -1,7 +1,10 @@
+using System.ComponentModel;
 using System.IO.Abstractions;
 using System.Reflection;
 using UiPath.Studio.Shared.MVVM;
+using UiPath.Studio.Plugin.Workflow.ExpressionEditor.ExpressionTextBoxEnhancements.ConditionBuilder;
 using UiPath.Studio.Shared.Utilities;
+using UiPath.Studio.Shared.Validation;
 using Xunit;
 
 namespace UiPath.Tests;
@@ -42,6 +45,44 @@ public class Part030Tests
         handler.SafeInvoke(this);
 
         Assert.Equal(new[] { "first", "third" }, called);
+    }
+
+    private sealed class Item : INotifyPropertyChanged
+    {
+        public event PropertyChangedEventHandler PropertyChanged;
+        public void Change() => PropertyChanged?.Invoke(this, new PropertyChangedEventArgs("Value"));
+    }
+
+    [Fact]
+    public void MonitoredObservableCollection_reports_changes_of_the_items_it_holds_and_of_no_others()
+    {
+        var first = new Item();
+        var changed = new List<object>();
+        var collection = new MonitoredObservableCollection<Item>(new[] { first });
+        collection.ItemPropertyChanged += (sender, _) => changed.Add(sender);
+
+        first.Change();
+        collection.Clear();
+        first.Change();
+
+        Assert.Equal(new object[] { first }, changed);
+    }
+
+    private sealed class NameForm : NotifyDataErrorInfoImpl
+    {
+        public NameForm() => AddRule(new ValidationRule(_ => new ValidationResult(ValidationStatus.Invalid, "Taken")), new[] { "Name" });
+        public void RefreshAll() => OnPropertyChanged(null);
+        protected override Dictionary<string, object> GetPropertiesValues() => new() { ["Name"] = "Main" };
+    }
+
+    [Fact]
+    public void NotifyDataErrorInfoImpl_validates_every_property_on_a_change_of_all_properties()
+    {
+        var form = new NameForm();
+
+        form.RefreshAll();
+
+        Assert.False(form.IsValid);
     }
 
     [Fact]

@@ -184,7 +184,7 @@ public class TracingTests
     private static readonly ErrorSource Errors = new()
     {
         FormatCode = code => "PKG" + code,
-        GetTitle = code => code == "1001" ? "Project file {0} is missing." : null,
+        GetTitle = code => code == "PKG1001" ? "Project file {0} is missing." : null,
     };
 
     [Fact]

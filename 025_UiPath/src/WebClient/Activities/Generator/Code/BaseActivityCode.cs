@@ -48,8 +48,10 @@ namespace UiPath.WebClient.Activities.Generator.Code
             var task = (Task<Action<AsyncCodeActivityContext>>)result;
             if (task.IsFaulted)
                 System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(task.Exception.InnerException).Throw();
-            else if (task.IsCanceled)
+            else if (task.IsCanceled && context.IsCancellationRequested)
                 context.MarkCanceled();
+            else if (task.IsCanceled)
+                task.GetAwaiter().GetResult();
             else
                 task.Result?.Invoke(context);
         }

@@ -22,7 +22,11 @@ internal static class CodeGenHelper_bce574d32a4845c4b02032e8f265cf76
     private static global::System.Reflection.FieldInfo GetPropertyChangingField(object source)
     {
         var t = source.GetType();
-        if (PropertyChangingCache.TryGetValue(t, out var eventField)) return eventField;
+        global::System.Reflection.FieldInfo eventField;
+        lock (PropertyChangingCache)
+        {
+            if (PropertyChangingCache.TryGetValue(t, out eventField)) return eventField;
+        }
 
         while (t != null)
         {
@@ -31,7 +35,10 @@ internal static class CodeGenHelper_bce574d32a4845c4b02032e8f265cf76
                 break;
             t = t.BaseType;
         }
-        PropertyChangingCache[source.GetType()] = eventField;
+        lock (PropertyChangingCache)
+        {
+            PropertyChangingCache[source.GetType()] = eventField;
+        }
         return eventField;
     }
 
@@ -41,7 +48,11 @@ internal static class CodeGenHelper_bce574d32a4845c4b02032e8f265cf76
     private static global::System.Reflection.FieldInfo GetPropertyChangedField(object source)
     {
         var t = source.GetType();
-        if (PropertyChangedCache.TryGetValue(t, out var eventField)) return eventField;
+        global::System.Reflection.FieldInfo eventField;
+        lock (PropertyChangedCache)
+        {
+            if (PropertyChangedCache.TryGetValue(t, out eventField)) return eventField;
+        }
 
         while (t != null)
         {
@@ -50,7 +61,10 @@ internal static class CodeGenHelper_bce574d32a4845c4b02032e8f265cf76
                 break;
             t = t.BaseType;
         }
-        PropertyChangedCache[source.GetType()] = eventField;
+        lock (PropertyChangedCache)
+        {
+            PropertyChangedCache[source.GetType()] = eventField;
+        }
         return eventField;
     }
 

@@ -32,6 +32,33 @@ public sealed class WebServiceActivitiesTests
     }
 
     [Fact]
+    public async Task Pack_keeps_a_listed_web_service_whose_activities_are_not_generated_in_the_project()
+    {
+        var folder = Directory.CreateTempSubdirectory("web-services").FullName;
+        try
+        {
+            var project = PackSample.CopyData("InvoiceProcess", folder);
+            // A Postman collection: its activities need WPF's reference assemblies, so they are not compiled here.
+            var workspaces = """[{"Id":"w1","Name":"Desk","Type":"personal","Collections":[{"Id":"c1","Name":"Invoices","UId":"col-1","Content":"{\"info\":{\"name\":\"Invoices\"},\"item\":[]}"}]}]""";
+            File.WriteAllText(Path.Combine(project, "Services", "InvoiceDesk.json"), new Newtonsoft.Json.Linq.JObject
+            {
+                ["namespace"] = "InvoiceDesk", ["webDocumentUri"] = "PMAK-0123", ["serviceType"] = "Postman",
+                ["operations"] = new Newtonsoft.Json.Linq.JArray("col-1"), ["rawDocument"] = workspaces,
+            }.ToString());
+
+            var result = await PackSample.RunVerb("pack", "-p", project, "-o", Path.Combine(folder, "out"), "-s", Directory.CreateDirectory(Path.Combine(folder, "feed")).FullName);
+
+            Assert.Equal(0, result.ExitCode);
+            var services = Newtonsoft.Json.Linq.JObject.Parse(File.ReadAllText(Path.Combine(project, "project.json")))["webServices"];
+            Assert.Equal("InvoiceDesk", (string)Assert.Single(services)["namespace"]);
+        }
+        finally
+        {
+            Directory.Delete(folder, recursive: true);
+        }
+    }
+
+    [Fact]
     public async Task Pack_puts_the_generated_activities_of_a_listed_web_service_into_the_package()
     {
         var folder = Directory.CreateTempSubdirectory("web-services").FullName;

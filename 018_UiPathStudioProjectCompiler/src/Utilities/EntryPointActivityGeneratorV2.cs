@@ -240,9 +240,9 @@ namespace UiPath.Studio.ProjectCompiler.Utilities
 
         private static AssignmentExpressionSyntax GeneratePropertyAssigmentSyntax(ITypeInfo typeInfo, string argumentDirection)
         {
-            // Emits Name = (this.Name != null ?
-            // (InArgument<T>)Argument.CreateReference((Argument)this.Name, "Name") :
-            // (InArgument<T>)Argument.CreateReference((Argument)new InArgument<T>(), "Name")), so
+            // Emits Name = (this.Name == null ?
+            // (InArgument<T>)Argument.CreateReference((Argument)new InArgument<T>(), "Name") :
+            // (InArgument<T>)Argument.CreateReference((Argument)this.Name, "Name")), so
             // the child argument points at the parent's argument by name and never gets a null,
             // even when the parent property was left unset.
             return SyntaxFactory.AssignmentExpression(
@@ -251,7 +251,7 @@ namespace UiPath.Studio.ProjectCompiler.Utilities
                 SyntaxFactory.ParenthesizedExpression(
                     SyntaxFactory.ConditionalExpression(
                         SyntaxFactory.BinaryExpression(
-                            SyntaxKind.NotEqualsExpression,
+                            SyntaxKind.EqualsExpression,
                             SyntaxFactory.MemberAccessExpression(
                                 SyntaxKind.SimpleMemberAccessExpression,
                                 SyntaxFactory.ThisExpression(),

@@ -115,6 +115,29 @@ public class ProjectCompilerTests
         Assert.Superset(new HashSet<string> { "name", "count" }, wrapper.Members.OfType<PropertyDeclarationSyntax>().Select(p => p.Identifier.Text).ToHashSet());
     }
 
+    [Theory]
+    [InlineData(EntrypointEnricherMode.V1)]
+    [InlineData(EntrypointEnricherMode.V2)]
+    public async Task The_entry_point_wrapper_passes_a_bound_argument_on_and_an_unbound_one_as_a_new_argument(EntrypointEnricherMode mode)
+    {
+        var project = await CopyProject();
+        var codeFile = Path.Combine(project.ProjectDirectory, "Greeter.cs");
+        var code = "using UiPath.CodedWorkflows; namespace CompileProject { public class Greeter : CodedWorkflow { [Workflow] public string Execute(string name) => name; } }";
+        File.WriteAllText(codeFile, code);
+
+        var written = new EntryPointEnricherService(FileSystem, project, [new CodeSourceFile(codeFile, CSharpSyntaxTree.ParseText(code).GetRoot())])
+            .GenerateEnrichedEntryPoints(mode).Single();
+
+        var choice = CSharpSyntaxTree.ParseText(File.ReadAllText(written)).GetRoot().DescendantNodes().OfType<AssignmentExpressionSyntax>()
+            .Where(a => a.Left.ToString() == "name").Select(a => a.Right).OfType<ParenthesizedExpressionSyntax>()
+            .Select(p => (ConditionalExpressionSyntax)p.Expression).Single();
+        var test = (BinaryExpressionSyntax)choice.Condition;
+        var (bound, unbound) = test.OperatorToken.Text == "==" ? (choice.WhenFalse, choice.WhenTrue) : (choice.WhenTrue, choice.WhenFalse);
+        Assert.Equal("this.name null", test.Left + " " + test.Right);
+        Assert.Contains("(Argument)this.name", bound.ToString());
+        Assert.Contains("new InArgument<string>()", unbound.ToString());
+    }
+
     [Fact]
     public async Task A_coded_workflow_brings_the_workflows_it_runs_and_the_code_it_uses_into_the_compilation()
     {

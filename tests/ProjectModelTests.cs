@@ -223,6 +223,18 @@ public class ProjectModelTests
     }
 
     [Fact]
+    public void ProjectFileWithAnUnreadableTestCaseIdOpensWithANewId()
+    {
+        var project = new Project.WorkflowProjectRepository().OpenProjectFromText(
+            """{ "name": "T", "schemaVersion": "4.0", "main": "Main.xaml", "designOptions": { "outputType": "Tests", "fileInfoCollection": [ { "testCaseId": "case-1", "fileName": "Case.xaml" } ] } }""",
+            Path.Combine(NewFolder("T"), "project.json"));
+
+        var testCase = Assert.IsType<Project.ProjectData.Metadata.TestCaseFileInfo>(Assert.Single(project.DesignOptions.FileInfoCollection));
+        Assert.Equal("Case.xaml", testCase.FileName);
+        Assert.NotEqual(Guid.Empty, testCase.TestCaseId);
+    }
+
+    [Fact]
     public async Task PackageHoldsTheProjectFiles()
     {
         var folder = NewFolder("Invoices");

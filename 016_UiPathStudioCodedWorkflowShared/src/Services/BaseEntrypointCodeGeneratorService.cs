@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO.Abstractions;
 using System.Linq;
+using System.Text.RegularExpressions;
 using System.Threading.Tasks;
 using Microsoft.CodeAnalysis;
 using Microsoft.CodeAnalysis.CSharp;
@@ -135,8 +136,9 @@ namespace UiPath.Studio.CodedWorkflow.Shared.Services
         {
             foreach (var usingStatement in usings)
             {
-                bool isStatic = usingStatement.Contains("static");
-                string trimmedUsingStatement = isStatic ? usingStatement[(usingStatement.IndexOf("static") + "static".Length)..].Trim() : usingStatement;
+                var staticMatch = Regex.Match(usingStatement, @"(?<![\w.@])static(?=\s)");
+                bool isStatic = staticMatch.Success;
+                string trimmedUsingStatement = isStatic ? usingStatement[(staticMatch.Index + "static".Length)..].Trim() : usingStatement;
 
                 var usingDirective = isStatic
                     ? UsingDirective(ParseName(trimmedUsingStatement))

@@ -365,6 +365,21 @@ public class ProjectModelTests
     }
 
     [Fact]
+    public async Task AnApplicationNamedLikeOneOfItsScreensIsReferencedByItsGeneratedClass()
+    {
+        var folder = ObjectRepositoryProject();
+        AddObject(Path.Combine(folder, ".objects", "app", "v1", "home"), """{ "Reference": "scr-2", "Name": "Web Shop", "Type": "Screen" }""");
+        var generator = CodeGenerators().GetGenerator<IObjectRepositoryCodeGeneratorService>();
+
+        var code = (await generator.GenerateCodeAsync(new GenerateCodeOptions(folder, "Shop") { WriteToPath = false })).Code;
+
+        Assert.Contains("public static class __Web_Shop", code);
+        Assert.Equal("Shop.ObjectRepository.Descriptors.__Web_Shop.Web_Shop",
+            generator.GetObjectReferenceSyntax([new("app-1", "Web Shop", "App", null, null, null), new("ver-1", "1.0.0", "AppVersion", null, null, null),
+                new("scr-2", "Web Shop", "Screen", null, null, null)], "Shop"));
+    }
+
+    [Fact]
     public void SettingsAreReadPerConfigurationSkippingUnreadableFiles()
     {
         var folder = NewFolder("Settings");

@@ -419,6 +419,28 @@ public class ProjectModelTests
     }
 
     [Fact]
+    public void EntryPointActivityKeepsAUsingWhoseNameHoldsStatic()
+    {
+        var folder = NewFolder("Usings");
+        Directory.CreateDirectory(folder);
+        var file = Path.Combine(folder, "Process.cs");
+        const string code = """
+            using Acme.Ecstatic;
+            using static System.Math;
+            namespace Usings { public class Process : CodedWorkflow { [Workflow] public void Execute() { } } }
+            """;
+        File.WriteAllText(file, code);
+        var entryPoint = Studio.CodedWorkflow.Shared.Extensions.SyntaxNodeExtensions.ParseEntryPoint(CSharpSyntaxTree.ParseText(code).GetRoot(), file);
+
+        var generated = File.ReadAllText(CodeGenerators().GetGenerator<IEntrypointCodeGeneratorServiceV2>()
+            .GenerateEnrichedEntryPoints(new GenerateCodeOptions(folder, "Usings"), [entryPoint]).Single());
+
+        Assert.Contains("using Acme.Ecstatic;", generated);
+        Assert.Contains("using static System.Math;", generated);
+        Assert.Empty(CSharpSyntaxTree.ParseText(generated).GetDiagnostics());
+    }
+
+    [Fact]
     public void DesignTimeBuildSeesDeclarationsOnly()
     {
         var folder = NewFolder("Design");

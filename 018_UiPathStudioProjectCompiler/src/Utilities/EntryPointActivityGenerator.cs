@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
 using Microsoft.CodeAnalysis;
 using Microsoft.CodeAnalysis.CSharp;
 using Microsoft.CodeAnalysis.CSharp.Syntax;
@@ -711,12 +712,13 @@ namespace UiPath.Studio.ProjectCompiler.Utilities
 
             foreach (var usingItem in allUsings)
             {
-                // An entry containing "static" becomes a static using, named by the text after the
-                // first "static". For example, "static System.Math" becomes "using static
-                // System.Math;".
-                if (usingItem.Contains("static"))
+                // An entry whose "static" stands as a keyword, not inside a name, becomes a static
+                // using, named by the text after it. For example, "static System.Math" becomes
+                // "using static System.Math;".
+                var staticMatch = Regex.Match(usingItem, @"(?<![\w.@])static(?=\s)");
+                if (staticMatch.Success)
                 {
-                    var staticIndex = usingItem.IndexOf("static") + "static".Length;
+                    var staticIndex = staticMatch.Index + "static".Length;
                     var staticUsingSyntax =
                         SyntaxFactory.UsingDirective(
                             SyntaxFactory.ParseName(usingItem.Substring(staticIndex, usingItem.Length - staticIndex).Trim()))

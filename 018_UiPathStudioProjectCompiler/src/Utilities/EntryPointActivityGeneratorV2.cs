@@ -3,6 +3,7 @@ namespace UiPath.Studio.ProjectCompiler.Utilities
     using System.Collections.Generic;
     using System.IO;
     using System.Linq;
+    using System.Text.RegularExpressions;
     using Microsoft.CodeAnalysis;
     using Microsoft.CodeAnalysis.CSharp;
     using Microsoft.CodeAnalysis.CSharp.Syntax;
@@ -779,12 +780,13 @@ namespace UiPath.Studio.ProjectCompiler.Utilities
 
             foreach (var currentUsing in usingSet)
             {
-                // An entry containing "static" is treated as a static using: everything after the
-                // first "static" is trimmed and parsed as the type name, and the static keyword is
-                // added back.
-                if (currentUsing.Contains("static"))
+                // An entry whose "static" stands as a keyword, not inside a name, is treated as a
+                // static using: everything after it is trimmed and parsed as the type name, and the
+                // static keyword is added back.
+                var staticMatch = Regex.Match(currentUsing, @"(?<![\w.@])static(?=\s)");
+                if (staticMatch.Success)
                 {
-                    var position = currentUsing.IndexOf("static") + "static".Length;
+                    var position = staticMatch.Index + "static".Length;
                     var usingDirective = SyntaxFactory.UsingDirective(
                         SyntaxFactory.ParseName(
                             currentUsing.Substring(

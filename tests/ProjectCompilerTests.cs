@@ -122,11 +122,12 @@ public class ProjectCompilerTests
     {
         var project = await CopyProject();
         var codeFile = Path.Combine(project.ProjectDirectory, "Greeter.cs");
-        var code = "using UiPath.CodedWorkflows; namespace CompileProject { public class Greeter : CodedWorkflow { [Workflow] public string Execute(string name) => name; } }";
+        var code = "using UiPath.CodedWorkflows; using Acme.Ecstatic; namespace CompileProject { public class Greeter : CodedWorkflow { [Workflow] public string Execute(string name) => name; } }";
         File.WriteAllText(codeFile, code);
 
         var written = new EntryPointEnricherService(FileSystem, project, [new CodeSourceFile(codeFile, CSharpSyntaxTree.ParseText(code).GetRoot())])
             .GenerateEnrichedEntryPoints(mode).Single();
+        Assert.Contains("using Acme.Ecstatic;", File.ReadAllText(written));
 
         var choice = CSharpSyntaxTree.ParseText(File.ReadAllText(written)).GetRoot().DescendantNodes().OfType<AssignmentExpressionSyntax>()
             .Where(a => a.Left.ToString() == "name").Select(a => a.Right).OfType<ParenthesizedExpressionSyntax>()

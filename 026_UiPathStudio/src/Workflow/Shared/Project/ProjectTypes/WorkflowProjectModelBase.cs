@@ -283,7 +283,7 @@ public abstract class WorkflowProjectModelBase : IWorkflowProjectModelEvents, IW
         }
 
         RemoveEntitiesStore(store.ServiceDocument);
-        InternalProject.EntitiesStores.Add(store);
+        InternalProject.EntitiesStores?.Add(store);
     }
 
     public IEntitiesStore RemoveEntitiesStore(string serviceDocument)

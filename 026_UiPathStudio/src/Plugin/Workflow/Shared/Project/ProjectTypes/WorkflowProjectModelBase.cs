@@ -447,9 +447,13 @@ namespace UiPath.Studio.Plugin.Workflow.Shared.Project.ProjectTypes
 
         public EntryPoint GetEntryPoint(string filePath)
         {
-            // Unlike Add and Remove, this compares the given path as it is, without first making
-            // it relative to the project directory.
-            return string.IsNullOrWhiteSpace(filePath) ? null : InternalProject.EntryPoints?.FirstOrDefault(ep => ep.FilePath.IsPathEqual(filePath));
+            // Like Add and Remove, this makes the path relative to the project directory; a path
+            // that is already relative also matches as it is.
+            if (string.IsNullOrWhiteSpace(filePath))
+                return null;
+
+            var relativeFilePath = filePath.GetPathRelativeTo(InternalProject.ProjectDirectory);
+            return InternalProject.EntryPoints?.FirstOrDefault(ep => ep.FilePath.IsPathEqual(relativeFilePath) || ep.FilePath.IsPathEqual(filePath));
         }
         
         public ProjectFileInfo GetFileInfo(string projectItemPath)
@@ -502,7 +506,11 @@ namespace UiPath.Studio.Plugin.Workflow.Shared.Project.ProjectTypes
                 // Subfolders are handled before the folder itself is matched as a file, so nested
                 // files are removed depth first.
                 if (rootChild is IWorkflowFolderProjectItem)
+                {
                     RemoveWorkflowFilesRecursively(rootChild, workflowFilesToRemove, removedWorkflows, cancellationToken, progressTracker);
+                    if (cancellationToken.IsCancellationRequested)
+                        return;
+                }
 
                 if (rootChild is IWorkflowFileProjectItem workflowFile && workflowFilesToRemove.Any(w => w.Location.IsPathEqual(workflowFile.Location)))
                 {
@@ -510,8 +518,8 @@ namespace UiPath.Studio.Plugin.Workflow.Shared.Project.ProjectTypes
                     (root as RootProjectItem)?.Delete(rootChild);
                     removedWorkflows.Add(rootChild);
                     progressTracker?.IncrementDoneItems();
-                    // Cancellation is checked only after a removal. An early return leaves the
-                    // outer levels still looping.
+                    // Cancellation is checked after a removal and after each subfolder, so the
+                    // outer levels stop too.
                     if (cancellationToken.IsCancellationRequested)
                         return;
                 }

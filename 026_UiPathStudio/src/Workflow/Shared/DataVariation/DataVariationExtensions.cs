@@ -23,7 +23,7 @@ namespace UiPath.Studio.Workflow.Shared.DataVariation
             var testCaseDataVariationFiles = GetAllTestCaseDataVariationFiles(project);
             var templateDataVariationFiles = GetAllTemplateDataVariationFiles(project);
 
-            return testCaseDataVariationFiles.Union(templateDataVariationFiles);
+            return testCaseDataVariationFiles.Union(templateDataVariationFiles, PathComparer.OrdinalIgnoreCase);
         }
 
         public static IEnumerable<string> GetAllTestCaseDataVariationFiles(this IProject project) =>

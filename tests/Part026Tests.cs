@@ -117,6 +117,19 @@ public sealed class Part026Tests
     }
 
     [Fact]
+    public void AnExecutionTemplateFromAPackageIsFoundUnderTheContentFilesFolders()
+    {
+        var project = OpenProject("");
+        var package = Directory.CreateTempSubdirectory("part026-").FullName;
+        var template = Path.Combine(package, "contentFiles", "any", "any", ".templates", "Windows", "CSharp", "Main.xaml");
+        Directory.CreateDirectory(Path.GetDirectoryName(template)!);
+        File.WriteAllText(template, "<Activity />");
+
+        Assert.Equal(template, Studio.Workflow.Shared.ExecutionTemplates.ExecutionTemplateExtensions.GetExecutionTemplatePath(new FileSystem(),
+            "t.nupkg;My.Templates;Main.xaml", Project.ProjectData.Metadata.ExecutionTemplateType.REFrameworkFromPackage, project, new PackageFolder(package)));
+    }
+
+    [Fact]
     public void ActivitiesMetadataServiceKeepsTheBindingsOfANewAssemblyWithoutActivities()
     {
         var service = new Studio.Plugin.Workflow.Project.Services.ActivitiesMetadataService(
@@ -140,6 +153,11 @@ public sealed class Part026Tests
         public IEnumerable<Type> ExportedTypes => assembly.ExportedTypes;
         public IEnumerable<Type> ReflectionExportedTypes => assembly.ExportedTypes;
         public Type GetReflectionType(Type type) => type;
+    }
+
+    private sealed class PackageFolder(string folder) : IPackagePathResolver
+    {
+        public string GetPackagePath(string packageId) => folder;
     }
 
     private sealed class Tags : IPackageTags

@@ -142,6 +142,23 @@ public sealed class Part026Tests
         Assert.Single(service.GetBindingsMetadata());
     }
 
+    [Fact]
+    public async Task SavingThePackageBindingsAgainAddsNoCopiesOfAnActivitysBindings()
+    {
+        var folder = Directory.CreateTempSubdirectory("part026-").FullName;
+        StudioWeb.StudioCommon.Bindings.ActivityPackageBindings Package() =>
+            new() { ActivityBindings = new() { ["SendMail"] = [new() { Type = "Connection" }] } };
+        IEnumerable<StudioWeb.StudioCommon.Bindings.ActivityPackageBindings> packages = [Package(), Package()];
+        var metadata = new Studio.Workflow.Shared.PackageBindings.PackageBindingsMetadataService();
+        var serializer = new Studio.ActivitiesMetadata.PackageBindings.PackageBindingsSerializer(new FileSystem(),
+            new Activities.Api.Workflow.PackageBindings.PackageBindingsApiService(), metadata);
+
+        Assert.True(await serializer.SavePackageBindings(folder, packages));
+        Assert.True(await serializer.SavePackageBindings(folder, packages));
+
+        Assert.Equal(2, metadata.Items.ActivityBindings["SendMail"].Count);
+    }
+
     /// <summary>An assembly as the designer host hands it in (loaded once, for running and for reflection).</summary>
     private sealed class LoadedAssembly(System.Reflection.Assembly assembly) : Studio.Shared.Assemblies.IAssemblyInfo
     {

@@ -300,6 +300,27 @@ public class ProjectModelTests
         Assert.Null(project.Arguments);
     }
 
+    [Fact]
+    public void ArgumentDefaultsWrittenSideBySideAreAllReadByTheFastPath()
+    {
+        var folder = NewFolder("Defaults");
+        Directory.CreateDirectory(folder);
+        var main = Path.Combine(folder, "Main.xaml");
+        File.WriteAllText(main, """
+            <Activity x:Class="Main" xmlns="http://schemas.microsoft.com/netfx/2009/xaml/activities" xmlns:this="clr-namespace:" xmlns:x="http://schemas.microsoft.com/winfx/2006/xaml">
+              <x:Members>
+                <x:Property Name="in_First" Type="InArgument(x:Int32)" />
+                <x:Property Name="in_Second" Type="InArgument(x:Int32)" />
+              </x:Members>
+              <this:Main.in_First><InArgument x:TypeArguments="x:Int32">1</InArgument></this:Main.in_First><this:Main.in_Second><InArgument x:TypeArguments="x:Int32">2</InArgument></this:Main.in_Second>
+              <TextExpression.NamespacesForImplementation />
+              <Sequence />
+            </Activity>
+            """);
+
+        Assert.Equal(new[] { true, true }, WorkflowContentExtractor.GetWorkflowArgumentsFast(main).Select(a => a.HasDefault));
+    }
+
     private static ICodeGeneratorServiceRepository CodeGenerators()
     {
         var serviceLocator = Studio.App.ServiceLocator.ServiceLocator.New();

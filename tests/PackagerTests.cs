@@ -233,6 +233,24 @@ public sealed class PackagerTests : IDisposable
     }
 
     [Fact]
+    public async Task Restore_that_fails_leaves_no_download_folder_in_the_temp_folder()
+    {
+        var temp = Directory.CreateDirectory(Path.Combine(_folder, "temp")).FullName;
+        var previous = Environment.GetEnvironmentVariable("TMPDIR");
+        Environment.SetEnvironmentVariable("TMPDIR", temp);
+        try
+        {
+            Assert.Equal(1, (await Restore("2.0.0")).ExitCode);
+        }
+        finally
+        {
+            Environment.SetEnvironmentVariable("TMPDIR", previous);
+        }
+
+        Assert.DoesNotContain(Directory.GetDirectories(temp), d => Guid.TryParse(Path.GetFileName(d), out _));
+    }
+
+    [Fact]
     public async Task Restore_of_a_dependency_no_feed_holds_fails_and_fills_no_destination()
     {
         var (exitCode, destination) = await Restore("2.0.0");

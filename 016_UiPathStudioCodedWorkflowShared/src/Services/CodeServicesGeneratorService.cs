@@ -207,7 +207,7 @@ internal class CodeServicesGeneratorService : BaseCodeGeneratorService, ICodeSer
         foreach (var type in types.OrderBy(m => m.Key))
         {
             var memberName = type.Key.Split('.').Last();
-            if (memberName.StartsWith("I"))
+            if (memberName.StartsWith("I") && (memberName.Length == 1 || char.IsUpper(memberName[1])))
                 memberName = memberName[1..];
             memberName = char.ToLower(memberName[0]) + memberName.Substring(1);
 

@@ -25,7 +25,7 @@ namespace UiPath.Studio.JitAssemblyCompiler.GlobalVariables
 
             var (assemblyPath, _) = GetProjectGlobalVariables(project.Directory);
 
-            return new List<string> { assemblyPath };
+            return assemblyPath == null ? new List<string>() : new List<string> { assemblyPath };
         }
 
         public IEnumerable<string> GetAssemblies(IWorkflowProject project)
@@ -35,7 +35,7 @@ namespace UiPath.Studio.JitAssemblyCompiler.GlobalVariables
 
             var (assemblyPath, _) = GetProjectGlobalVariables(project.ProjectDirectory);
 
-            return [assemblyPath];
+            return assemblyPath == null ? [] : [assemblyPath];
         }
 
         private (string assemblyPath, IEnumerable<GlobalVariableDefinition> globalVariables) GetProjectGlobalVariables(string projectDirectory)
@@ -43,7 +43,7 @@ namespace UiPath.Studio.JitAssemblyCompiler.GlobalVariables
             var globalVariables = _variablesSerializer.LoadGlobalVariables(projectDirectory);
             var localVariablesDirectory = GlobalVariablesPathUtils.GetLocalVariablesDirectory(_fileSystem, projectDirectory);
             var assemblyName = GlobalVariablesPathUtils.GetAssemblyName(_variablesSerializer.GetUniqueSerializationReference(globalVariables));
-            var assemblyPath = _fileSystem.Path.Combine(localVariablesDirectory, assemblyName + ".dll");
+            var assemblyPath = localVariablesDirectory == null ? null : _fileSystem.Path.Combine(localVariablesDirectory, assemblyName + ".dll");
 
             return (assemblyPath, globalVariables);
         }

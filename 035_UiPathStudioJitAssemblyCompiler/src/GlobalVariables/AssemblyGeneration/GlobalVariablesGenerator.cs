@@ -30,7 +30,7 @@ internal sealed class GlobalVariablesGenerator : IGlobalVariablesGenerator, IJit
 		IEnumerable<GlobalVariableDefinition> globalVariables = _variablesSerializer.LoadGlobalVariables(projectDirectory);
 		string localVariablesDirectory = GlobalVariablesPathUtils.GetLocalVariablesDirectory(_fileSystem, projectDirectory);
 		string assemblyName = GlobalVariablesPathUtils.GetAssemblyName(_variablesSerializer.GetUniqueSerializationReference(globalVariables));
-		return (AssemblyPath: _fileSystem.Path.Combine(localVariablesDirectory, assemblyName + ".dll"), Variables: globalVariables);
+		return (AssemblyPath: localVariablesDirectory == null ? null : _fileSystem.Path.Combine(localVariablesDirectory, assemblyName + ".dll"), Variables: globalVariables);
 	}
 
 	public GlobalVariablesGenerator(IFileSystem fileSystem, IGlobalVariablesSerializer variablesSerializer, IGlobalVariablesAssemblyManager assemblyManager, IAssemblyContainer? assemblyContainer = null)

@@ -392,6 +392,7 @@ public sealed class ProjectCompilerService : ProjectCompilerCleanUpService, IPro
             var exitCode = await RunProcessAsync(process);
 
             process.WaitForExit();
+            _fileSystem.File.Delete(arguments.Split('"')[1]);
 
             HandleProcessExitMessage(processContext);
 

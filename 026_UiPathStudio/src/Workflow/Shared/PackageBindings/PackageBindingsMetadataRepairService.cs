@@ -38,11 +38,11 @@ public class PackageBindingsMetadataRepairService : IPackageBindingsMetadataRepa
         // unloadable list still writes a file.
         var packagesBindings = AggregateRegistrations(assembliesPaths);
         
-        // The writer truncates rather than appends, and disposing it at method end flushes and
-        // closes the file after serialization.
-        using var fileStream = new StreamWriter(packageBindingsMetadataFilePath, false);
+        // The file is created through the injected file system, truncating rather than appending,
+        // and disposing the stream at method end flushes and closes the file after serialization.
+        using var fileStream = _fileSystem.File.Create(packageBindingsMetadataFilePath);
 
-        packagesBindings.Serialize(fileStream.BaseStream);
+        packagesBindings.Serialize(fileStream);
     }
 
     private ActivityPackageBindings AggregateRegistrations(string[] assembliesPaths)

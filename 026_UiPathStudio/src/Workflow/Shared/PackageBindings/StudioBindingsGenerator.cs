@@ -39,9 +39,9 @@ public class StudioBindingsGenerator
         recursionDepth.Add(relativeWorkflowPath);
 
         var generatedNames = new HashSet<string>();
-        // Each top-level call has its own name set, and invoked workflows share it, so names are
-        // unique across the whole invocation tree. The indexer throws if the workflow has no entry
-        // in the JSON bindings.
+        // Each workflow, an invoked one too, has its own name set, so its names are the ones its own
+        // generation gives; bindings taken over from an invoked workflow get names unique in the
+        // caller's set. The indexer throws if the workflow has no entry in the JSON bindings.
         var registryNames = InitBindingsFromPackageBindings(_jsonBindingsPerWorkflow[relativeWorkflowPath], generatedNames);
 
         var root = workflow.Root;

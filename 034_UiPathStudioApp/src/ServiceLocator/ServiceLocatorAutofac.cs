@@ -50,7 +50,12 @@ namespace UiPath.Studio.App.ServiceLocator
                 locator.RegisterSelfServices();
             });
             locator._scope = scope;
-            return successful ? locator : null;
+            if (!successful)
+            {
+                scope.Dispose();
+                return null;
+            }
+            return locator;
         }
 
         public ServiceLocatorAutofac WithContainer(IContainer container)

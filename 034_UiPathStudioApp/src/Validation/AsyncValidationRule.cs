@@ -46,9 +46,9 @@ namespace UiPath.Studio.App.Validation
                 // the built-in rule is always old, and we want to return the latest synchronous
                 // result so we do not use it 
                 if(source.Item2 != null)
-                    firstResult = _completedResult.ConcatCheck(() => source.Item1.BeginValidateAsync(source.Item2), false);
+                    firstResult = firstResult.ConcatCheck(() => source.Item1.BeginValidateAsync(source.Item2), false);
                 if(source.Item3 != null)
-                    firstResult = _completedResult.ConcatCheck(() => source.Item1.BeginValidateAsync(source.Item3), false);
+                    firstResult = firstResult.ConcatCheck(() => source.Item1.BeginValidateAsync(source.Item3), false);
             }
 
             return firstResult;

@@ -58,6 +58,12 @@ namespace UiPath.Studio.App.Validation
         /// </summary>
         protected void Validate(string propertyName)
         {
+            if (propertyName is null)
+            {
+                Validate();
+                return;
+            }
+
             if (!_ruleResults.TryGetValue(propertyName, out var validationRuleResultPairs))
                 return;
 

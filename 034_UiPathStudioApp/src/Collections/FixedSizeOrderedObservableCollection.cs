@@ -90,7 +90,7 @@ namespace UiPath.Studio.App.Collections
         {
             if (Items.Count == _capacity)
             {
-                Items.RemoveAt(0);
+                RemoveAt(0);
             }
         }
     }

@@ -11,11 +11,17 @@ public sealed class MonitoredObservableCollection<T> : ObservableCollection<T>
 {
     public MonitoredObservableCollection() { }
 
-    public MonitoredObservableCollection(IEnumerable<T> collection) : base(collection) { }
+    public MonitoredObservableCollection(IEnumerable<T> collection) : base(collection) => SubscribeItems(this);
 
-    public MonitoredObservableCollection(List<T> list) : base(list) { }
+    public MonitoredObservableCollection(List<T> list) : base(list) => SubscribeItems(this);
 
     public event PropertyChangedEventHandler ItemPropertyChanged;
+
+    protected override void ClearItems()
+    {
+        UnsubscribeItems(this);
+        base.ClearItems();
+    }
 
     protected override void OnCollectionChanged(NotifyCollectionChangedEventArgs e)
     {

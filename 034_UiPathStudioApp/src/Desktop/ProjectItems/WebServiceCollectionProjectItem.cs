@@ -64,6 +64,11 @@ public sealed class WebServiceCollectionProjectItem : ProjectItemBase, IEquatabl
 
     public bool Equals(WebServiceCollectionProjectItem other)
     {
+        if (!object.Equals(_project, other?._project))
+        {
+            return false;
+        }
+
         if (Children?.Count != other?.Children?.Count)
         {
             return false;

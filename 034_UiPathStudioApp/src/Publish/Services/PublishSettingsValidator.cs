@@ -49,7 +49,7 @@ namespace UiPath.Studio.App.Publish.Services
                 return LocalizationResources.strings.Validator_InvalidLocalPath;
             }
 
-            if (_fileSystem.File.Exists(expandedUrl))
+            if (_fileSystem.File.Exists(uri.LocalPath))
             {
                 return LocalizationResources.strings.Validator_Not_Folder;
             }
@@ -72,17 +72,17 @@ namespace UiPath.Studio.App.Publish.Services
 
             if (uri.Scheme == Uri.UriSchemeFile)
             {
-                if (!_fileSystem.Directory.ExistsWithTimeout(expandedUrl, timeoutInMilliseconds))
+                if (!_fileSystem.Directory.ExistsWithTimeout(uri.LocalPath, timeoutInMilliseconds))
                 {
                     return LocalizationResources.strings.PublishWindow_InvalidFeedUrlDirectoryDoestNotExist;
                 }
 
-                if (_fileSystem.IsDirectoryWritableWithTimeout(expandedUrl, timeoutInMilliseconds) == false)
+                if (_fileSystem.IsDirectoryWritableWithTimeout(uri.LocalPath, timeoutInMilliseconds) == false)
                 {
                     return LocalizationResources.strings.PublishWindow_DirectoryNotWritable;
                 }
 
-                if (!IsDirectoryFeedValid(expandedUrl))
+                if (!IsDirectoryFeedValid(uri.LocalPath))
                 {
                     return string.Format(LocalizationResources.strings.PublishWindow_InvalidDirectoryFeed, expandedUrl);
                 }

@@ -201,6 +201,15 @@ public class Part034Tests
         Assert.Equal(ValidationStatus.InternalError, ((ValidationResult)rule.ApplyRule(new Dictionary<string, object>())).Status);
     }
 
+    [Fact]
+    public void Feed_check_accepts_a_writable_folder_given_as_a_file_uri()
+    {
+        var feed = Directory.CreateTempSubdirectory().FullName;
+        var validator = new UiPath.Studio.App.Publish.Services.PublishSettingsValidator(new FileSystem());
+
+        Assert.Null(validator.GetFeedUrlValidationError(new Uri(feed).AbsoluteUri));
+    }
+
     private static readonly LicensingProduct[] StudioProduct = { new("STDCU") };
 
     [Fact]

@@ -77,8 +77,8 @@ namespace UiPath.Studio.ProjectPackager.Packager.Services
         }
         
         /// <summary>
-        /// The reference is removed first and only re-added on Success, so a failed load or
-        /// generation leaves the project without that reference.
+        /// The reference is removed first and re-added: the repaired one on Success, else the one
+        /// removed, so a failed load or generation leaves the project's reference as it was.
         /// </summary>
         private async Task<GenerationStatus> RepairServiceAsync(IProject project, string serviceName)
         {
@@ -93,6 +93,7 @@ namespace UiPath.Studio.ProjectPackager.Packager.Services
             var (documentWasLoaded, document) = await TryLoadDocumentAsync(webService, CancellationToken.None);
             if(!documentWasLoaded)
             {
+                project.AddWebService(webService.ToIWebServiceReference());
                 return GenerationStatus.DocumentNotLoaded;
             }
             
@@ -101,11 +102,8 @@ namespace UiPath.Studio.ProjectPackager.Packager.Services
             var status = await AddServiceAsync(
                 project, newService, document, includeDebug: false, CancellationToken.None);
 
-            if (status == GenerationStatus.Success)
-            {
-                // add web service reference
-                project.AddWebService(newService.ToIWebServiceReference());
-            }
+            // add web service reference
+            project.AddWebService((status == GenerationStatus.Success ? newService : webService).ToIWebServiceReference());
             
             return status;
         }

@@ -18,6 +18,24 @@ namespace UiPath.Studio.CodedWorkflow.Shared.Models
 
         public HashSet<string> QueuedFileUpdates { get; } = new();
 
+        // A lock that timed out was never taken, so it is released only when held. A read lock
+        // taken inside a write lock shows as the write lock.
+        private void ReleaseWriterLock()
+        {
+            if (_lock.IsWriterLockHeld)
+            {
+                _lock.ReleaseWriterLock();
+            }
+        }
+
+        private void ReleaseReaderLock()
+        {
+            if (_lock.IsReaderLockHeld || _lock.IsWriterLockHeld)
+            {
+                _lock.ReleaseReaderLock();
+            }
+        }
+
         public void SetFileModel(string filePath, TypeDefinitionModel[] models)
         {
             try
@@ -36,10 +54,7 @@ namespace UiPath.Studio.CodedWorkflow.Shared.Models
             }
             finally
             {
-                if (_lock.IsWriterLockHeld)
-                {
-                    _lock.ReleaseWriterLock();
-                }
+                ReleaseWriterLock();
             }
         }
 
@@ -64,10 +79,7 @@ namespace UiPath.Studio.CodedWorkflow.Shared.Models
             }
             finally
             {
-                if (_lock.IsWriterLockHeld)
-                {
-                    _lock.ReleaseWriterLock();
-                }
+                ReleaseWriterLock();
             }
         }
 
@@ -86,10 +98,7 @@ namespace UiPath.Studio.CodedWorkflow.Shared.Models
             finally
             {
                 OnFileModified.SafeInvoke(this, filePath);
-                if (_lock.IsWriterLockHeld)
-                {
-                    _lock.ReleaseWriterLock();
-                }
+                ReleaseWriterLock();
             }
         }
 
@@ -108,10 +117,7 @@ namespace UiPath.Studio.CodedWorkflow.Shared.Models
             }
             finally
             {
-                if (_lock.IsWriterLockHeld)
-                {
-                    _lock.ReleaseWriterLock();
-                }
+                ReleaseWriterLock();
             }
         }
 
@@ -156,10 +162,7 @@ namespace UiPath.Studio.CodedWorkflow.Shared.Models
             }
             finally
             {
-                if (_lock.IsWriterLockHeld)
-                {
-                    _lock.ReleaseWriterLock();
-                }
+                ReleaseWriterLock();
             }
         }
 
@@ -177,10 +180,7 @@ namespace UiPath.Studio.CodedWorkflow.Shared.Models
             }
             finally
             {
-                if (_lock.IsReaderLockHeld || _lock.IsWriterLockHeld)
-                {
-                    _lock.ReleaseReaderLock();
-                }
+                ReleaseReaderLock();
             }
         }
 
@@ -197,10 +197,7 @@ namespace UiPath.Studio.CodedWorkflow.Shared.Models
             }
             finally
             {
-                if (_lock.IsReaderLockHeld || _lock.IsWriterLockHeld)
-                {
-                    _lock.ReleaseReaderLock();
-                }
+                ReleaseReaderLock();
             }
         }
 
@@ -222,10 +219,7 @@ namespace UiPath.Studio.CodedWorkflow.Shared.Models
             }
             finally
             {
-                if (_lock.IsReaderLockHeld || _lock.IsWriterLockHeld)
-                {
-                    _lock.ReleaseReaderLock();
-                }
+                ReleaseReaderLock();
             }
         }
 
@@ -242,10 +236,7 @@ namespace UiPath.Studio.CodedWorkflow.Shared.Models
             }
             finally
             {
-                if (_lock.IsReaderLockHeld || _lock.IsWriterLockHeld)
-                {
-                    _lock.ReleaseReaderLock();
-                }
+                ReleaseReaderLock();
             }
         }
     }

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO.Abstractions;
 using System.Linq;
-using System.Text.RegularExpressions;
 using System.Threading.Tasks;
 using Microsoft.CodeAnalysis;
 using Microsoft.CodeAnalysis.CSharp;
@@ -136,9 +135,9 @@ namespace UiPath.Studio.CodedWorkflow.Shared.Services
         {
             foreach (var usingStatement in usings)
             {
-                var staticMatch = Regex.Match(usingStatement, @"(?<![\w.@])static(?=\s)");
-                bool isStatic = staticMatch.Success;
-                string trimmedUsingStatement = isStatic ? usingStatement[(staticMatch.Index + "static".Length)..].Trim() : usingStatement;
+                var staticTypeName = usingStatement.GetStaticUsingTypeName();
+                bool isStatic = staticTypeName != null;
+                string trimmedUsingStatement = staticTypeName ?? usingStatement;
 
                 var usingDirective = isStatic
                     ? UsingDirective(ParseName(trimmedUsingStatement))

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Text.RegularExpressions;
 using Microsoft.CodeAnalysis;
 using Microsoft.CodeAnalysis.CSharp;
 using Microsoft.CodeAnalysis.CSharp.Syntax;
@@ -116,9 +115,9 @@ namespace UiPath.Studio.CodedWorkflow.Shared.Utils
         {
             foreach (var usingStatement in usings)
             {
-                var staticMatch = Regex.Match(usingStatement, @"(?<![\w.@])static(?=\s)");
-                var isStatic = staticMatch.Success;
-                var trimmedUsingStatement = isStatic ? usingStatement.Substring(staticMatch.Index + "static".Length).Trim() : usingStatement;
+                var staticTypeName = usingStatement.GetStaticUsingTypeName();
+                var isStatic = staticTypeName != null;
+                var trimmedUsingStatement = staticTypeName ?? usingStatement;
 
                 UsingDirectiveSyntax usingDirective;
 

@@ -1,6 +1,7 @@
 using Microsoft.CodeAnalysis.CSharp.Syntax;
 using System.Linq;
 using System.Text;
+using System.Text.RegularExpressions;
 using Microsoft.CodeAnalysis;
 using Microsoft.CodeAnalysis.CSharp;
 using UiPath.Studio.CodedWorkflow.Shared.Interfaces;
@@ -91,6 +92,16 @@ public static class DeclarationSyntaxUtils
             "TestCase" => true,
             _ => false
         };
+
+    /// <summary>
+    /// The type a static using entry names ("static System.Math" gives "System.Math"), or null where
+    /// "static" stands only inside a name ("Acme.Ecstatic") or not at all.
+    /// </summary>
+    public static string GetStaticUsingTypeName(this string usingStatement)
+    {
+        var match = Regex.Match(usingStatement, @"(?<![\w.@])static(?=\s)");
+        return match.Success ? usingStatement[(match.Index + match.Length)..].Trim() : null;
+    }
 
     public static string GetValidParameterIdentifier(this ITypeInfo typeInfo)
     {

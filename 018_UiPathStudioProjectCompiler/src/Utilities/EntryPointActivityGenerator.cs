@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Text.RegularExpressions;
 using Microsoft.CodeAnalysis;
 using Microsoft.CodeAnalysis.CSharp;
 using Microsoft.CodeAnalysis.CSharp.Syntax;
@@ -715,13 +714,12 @@ namespace UiPath.Studio.ProjectCompiler.Utilities
                 // An entry whose "static" stands as a keyword, not inside a name, becomes a static
                 // using, named by the text after it. For example, "static System.Math" becomes
                 // "using static System.Math;".
-                var staticMatch = Regex.Match(usingItem, @"(?<![\w.@])static(?=\s)");
-                if (staticMatch.Success)
+                var staticTypeName = usingItem.GetStaticUsingTypeName();
+                if (staticTypeName != null)
                 {
-                    var staticIndex = staticMatch.Index + "static".Length;
                     var staticUsingSyntax =
                         SyntaxFactory.UsingDirective(
-                            SyntaxFactory.ParseName(usingItem.Substring(staticIndex, usingItem.Length - staticIndex).Trim()))
+                            SyntaxFactory.ParseName(staticTypeName))
                                 .WithAdditionalAnnotations(Simplifier.Annotation)
                                 .WithStaticKeyword(SyntaxFactory.Token(SyntaxKind.StaticKeyword));
 

@@ -3,7 +3,6 @@ namespace UiPath.Studio.ProjectCompiler.Utilities
     using System.Collections.Generic;
     using System.IO;
     using System.Linq;
-    using System.Text.RegularExpressions;
     using Microsoft.CodeAnalysis;
     using Microsoft.CodeAnalysis.CSharp;
     using Microsoft.CodeAnalysis.CSharp.Syntax;
@@ -783,16 +782,11 @@ namespace UiPath.Studio.ProjectCompiler.Utilities
                 // An entry whose "static" stands as a keyword, not inside a name, is treated as a
                 // static using: everything after it is trimmed and parsed as the type name, and the
                 // static keyword is added back.
-                var staticMatch = Regex.Match(currentUsing, @"(?<![\w.@])static(?=\s)");
-                if (staticMatch.Success)
+                var staticTypeName = currentUsing.GetStaticUsingTypeName();
+                if (staticTypeName != null)
                 {
-                    var position = staticMatch.Index + "static".Length;
                     var usingDirective = SyntaxFactory.UsingDirective(
-                        SyntaxFactory.ParseName(
-                            currentUsing.Substring(
-                                position,
-                                currentUsing.Length - position)
-                            .Trim())).WithAdditionalAnnotations(Simplifier.Annotation).WithStaticKeyword(SyntaxFactory.Token(SyntaxKind.StaticKeyword));
+                        SyntaxFactory.ParseName(staticTypeName)).WithAdditionalAnnotations(Simplifier.Annotation).WithStaticKeyword(SyntaxFactory.Token(SyntaxKind.StaticKeyword));
 
                     compilationUnit = compilationUnit.AddUsings(usingDirective);
                 }

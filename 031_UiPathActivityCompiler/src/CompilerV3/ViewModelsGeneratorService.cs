@@ -152,7 +152,7 @@ internal class ViewModelsGeneratorService : GeneratorService, IViewModelsGenerat
                 string name = argument.Name;
                 string designArgumentIdentifier = GetDesignArgumentIdentifier(argument);
 
-                WriteLine($"public {designArgumentIdentifier}<{type}> {name} {{ get; set; }} = new {designArgumentIdentifier}<{type}> {{ Name = \"argumentName\" }};");
+                WriteLine($"public {designArgumentIdentifier}<{type}> {name} {{ get; set; }} = new {designArgumentIdentifier}<{type}> {{ Name = \"{name}\" }};");
             }
         }
 

@@ -104,7 +104,7 @@ internal static class CompilerUtils
                     Name = p.Name,
                     DisplayNameKey = p.Name,
                     TooltipKey = Annotation.GetAnnotationText(p),
-                    IsRequired = p.Attributes.Any(x => x.TypeId is RequiredArgumentAttribute),
+                    IsRequired = p.Attributes.Any(x => x is RequiredArgumentAttribute),
                     IsVisible = true,
                     IsPrincipal = true,
                 },

@@ -16,7 +16,7 @@ internal static class NamingExtensions
     public static string GetOrAddExpressionNamespace(
         this GenerateActivityRequest request)
     {
-        var idx = request.ClassNamespace + request.ClassName;
+        var idx = request.ClassNamespace + "|" + request.ClassName;
         return _namespaceNames.GetOrAdd(idx, _ => GetUniqueIdentifier("Namespace"));
     }
 

@@ -9,8 +9,7 @@ namespace UiPath.ActivityCompiler.Utils
     internal class ReferencedAssembliesService : IReferencedAssembliesService
     {
         /// <summary>
-        /// Keys are dependency strings from the constructor, or simple assembly names from
-        /// AddAssemblies.
+        /// Keys are simple assembly names, both from the constructor and from AddAssemblies.
         /// </summary>
         private Dictionary<string, Assembly> _referencedAssemblies = new Dictionary<string, Assembly>();
 
@@ -21,7 +20,7 @@ namespace UiPath.ActivityCompiler.Utils
             {
                 var assembly = SafeAssemblyLoader.TryGetAssemblyName(dependency);
                 if (assembly != null)
-                    _referencedAssemblies[dependency] = assembly;
+                    _referencedAssemblies[assembly.GetName().Name] = assembly;
             }
         }
 
@@ -31,12 +30,13 @@ namespace UiPath.ActivityCompiler.Utils
             {
                 // References that are already present, checked by simple name, are not loaded
                 // again.
-                if (_referencedAssemblies.ContainsKey(assemblyReference.AssemblyName?.Name))
+                var name = assemblyReference.AssemblyName?.Name;
+                if (name != null && _referencedAssemblies.ContainsKey(name))
                     continue;
 
                 var assembly = SafeAssemblyLoader.TryLoadAssembly(assemblyReference);
                 if (assembly != null)
-                    _referencedAssemblies[assemblyReference.AssemblyName?.Name] = assembly;
+                    _referencedAssemblies[name ?? assembly.GetName().Name] = assembly;
             }
         }
 

@@ -48,6 +48,11 @@ internal static class SyntaxTreeUtils
         /// </summary>
         public override SyntaxNode VisitMethodDeclaration(MethodDeclarationSyntax node)
         {
+            if (node.Body == null)
+            {
+                return node;
+            }
+
             var existingStatements = node.Body.Statements;
             LocalDeclarationStatementSyntax declareStatement =
                 SyntaxFactory.LocalDeclarationStatement(SyntaxFactory.VariableDeclaration(
@@ -58,7 +63,11 @@ internal static class SyntaxTreeUtils
             if (existingStatements.Count > 0)
             {
                 StatementSyntax lastStatement = existingStatements.Last();
-                if (lastStatement is ReturnStatementSyntax returnSt)
+                if (lastStatement is ReturnStatementSyntax { Expression: null })
+                {
+                    existingStatements = existingStatements.Insert(existingStatements.Count - 1, statement);
+                }
+                else if (lastStatement is ReturnStatementSyntax returnSt)
                 {
                     var assignmentStatement =
                         SyntaxFactory.ExpressionStatement(SyntaxFactory.AssignmentExpression(

@@ -106,7 +106,8 @@ namespace UiPath.Studio.App.Assemblies
             {
                 Trace.TraceInformation($"{nameof(CachedAssemblyLoadContext)}: failed to load assembly by assembly name: {assemblyName.ToString()}, {ex.Message}");
             }
-            _assemblyCache.TryAdd(assemblyName.Name, result);
+            if (result != null)
+                _assemblyCache.TryAdd(assemblyName.Name, result);
             return result;
         }
 
@@ -132,7 +133,9 @@ namespace UiPath.Studio.App.Assemblies
             {
                 var collectibleAssemblies = _getCollectibleAssemblies();
                 _collectibleAssemblyCache = new ConcurrentDictionary<string, Assembly>(
-                    collectibleAssemblies.ToDictionary(a => a.GetCachedShortName(), a => a));
+                    collectibleAssemblies.Where(a => a != null && a.GetCachedShortName() != null)
+                        .GroupBy(a => a.GetCachedShortName())
+                        .ToDictionary(g => g.Key, g => g.First()));
             }
 
             return _collectibleAssemblyCache;

@@ -66,7 +66,7 @@ namespace UiPath.Studio.App.Assemblies
             if (string.IsNullOrEmpty(version))
                 return null;
 
-            if (SemanticVersion.TryParse(version, out SemanticVersion fileVersion) && fileVersion != null)
+            if (NuGetVersion.TryParse(version, out NuGetVersion fileVersion) && fileVersion != null)
             {
                 return fileVersion;
             }

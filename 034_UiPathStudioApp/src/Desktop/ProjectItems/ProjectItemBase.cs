@@ -63,9 +63,9 @@ public class ProjectItemBase : IProjectItem, ITreeModel<IProjectItem>
         _children.Add(child);
     }
 
-    public void ClearChildren() => _children.Clear();
+    public void ClearChildren() => _children?.Clear();
 
-    public void RemoveChild(IProjectItem child) => _children.Remove(child);
+    public void RemoveChild(IProjectItem child) => _children?.Remove(child);
 
     public virtual bool Delete(IProjectItem child, bool refresh = false) => false;
 

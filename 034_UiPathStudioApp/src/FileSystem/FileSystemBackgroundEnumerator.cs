@@ -48,7 +48,7 @@ public sealed class FileSystemBackgroundEnumerator : IFileSystemBackgroundEnumer
         => _currentSnapshot?.GetDirectories(directory) ?? GetDirectoriesSync(directory);
     
     public IReadOnlyCollection<string> GetDirectories()
-        => _currentSnapshot.GetDirectoriesMapAsFlatList()
+        => (_currentSnapshot?.GetDirectoriesMapAsFlatList() ?? Enumerable.Empty<string>())
             .Where(dir => dir != _rootDirectory)
             .ToList();
     

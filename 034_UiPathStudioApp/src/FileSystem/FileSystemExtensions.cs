@@ -50,7 +50,7 @@ public static class FileSystemExtensions
             try
             {
                 foreach (var subDir in directory.EnumerateDirectories(path).Where(d => directoryFilter?.Invoke(d) ?? true))
-                    result = result.Concat(directory.EnumerateFilesSafe(subDir, searchPattern, searchOption));
+                    result = result.Concat(directory.EnumerateFilesSafe(subDir, searchPattern, searchOption, directoryFilter));
             }
             catch (Exception)
             {

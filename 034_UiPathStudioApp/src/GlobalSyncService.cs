@@ -12,20 +12,25 @@ namespace UiPath.Studio.App
 
         public async Task WithSync(string semaphoreName, Func<Task> action)
         {
-            if (!_searchSemaphores.ContainsKey(semaphoreName))
+            SemaphoreSlim semaphore;
+            lock (_searchSemaphores)
             {
-                _searchSemaphores.Add(semaphoreName, new SemaphoreSlim(1));
+                if (!_searchSemaphores.TryGetValue(semaphoreName, out semaphore))
+                {
+                    semaphore = new SemaphoreSlim(1);
+                    _searchSemaphores.Add(semaphoreName, semaphore);
+                }
             }
 
             try
             {
-                await _searchSemaphores[semaphoreName].WaitAsync();
+                await semaphore.WaitAsync();
 
                 await action();
             }
             finally
             {
-                _searchSemaphores[semaphoreName].Release();
+                semaphore.Release();
             }
         }
     }

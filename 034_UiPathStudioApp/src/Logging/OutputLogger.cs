@@ -82,7 +82,7 @@ namespace UiPath.Studio.App.Logging
                 var argumentName = nameof(logEventArgs);
                 var message = "Argument " + argumentName + " cannot be null";
                 _logger.Error(message);
-                throw new ArgumentNullException(message, argumentName);
+                throw new ArgumentNullException(argumentName, message);
             }
         }
     }

@@ -46,7 +46,7 @@ namespace UiPath.Studio.App.Processes
                 env?.ForEach(p => startInfo.EnvironmentVariables.Add(p.Name, p.Value));
                 var output = new StringBuilder();
                 var outputErr = new StringBuilder();
-                var process = _processService.Create();
+                using var process = _processService.Create();
                 process.StartInfo = startInfo;
                 try
                 {
@@ -140,11 +140,10 @@ namespace UiPath.Studio.App.Processes
                     // Only exit code 0 counts as success.
                     return process.ExitCode == 0;
                 }
-                catch
+                catch (System.Exception ex)
                 {
-                    // Any failure to start or wait prompts a debugger attach before returning
-                    // false.
-                    Debugger.Launch();
+                    // Any failure to start or wait is traced before returning false.
+                    Trace.TraceError($"Command {fileName} failed: {ex.Message}");
                     return false;
                 }
             });

@@ -167,7 +167,7 @@ public sealed class PublishSettingsHistoryService : IPublishSettingsHistoryServi
     {
         var history = GetCustomPublishLocationsList(publishOutputType)!.ToList();
         var defaultFeed = GetPredefinedCustomPublishLocation(publishOutputType);
-        var defaultFeedInHistory = history.FirstOrDefault(o => o.PublishUri.IsPathEqual(defaultFeed.PublishUri)) ?? defaultFeed;
+        var defaultFeedInHistory = history.FirstOrDefault(o => defaultFeed != null && o.PublishUri.IsPathEqual(defaultFeed.PublishUri)) ?? defaultFeed;
 
         AddPublishCustomLocationTo(history, defaultFeedInHistory);
 
@@ -221,6 +221,7 @@ public sealed class PublishSettingsHistoryService : IPublishSettingsHistoryServi
     public void ClearPackageNames(PublishOutputType publishOutputType)
     {
         GetSection(publishOutputType).PackageNames.Clear();
+        Save();
     }
 
     public void AddPackageName(string name, PublishOutputType publishOutputType)

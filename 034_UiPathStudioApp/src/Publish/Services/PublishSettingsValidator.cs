@@ -170,7 +170,7 @@ namespace UiPath.Studio.App.Publish.Services
                 return pathValidationError;
             }
 
-            return ValidateCertificate(path, password, out _);
+            return ValidateCertificate(path.ExpandEnvironmentVariables(), password, out _);
         }
 
         public string ValidateCertificate(string path, SecureString password, out bool hasPasswordError)

@@ -33,7 +33,8 @@ public static class JaroWinkler
 
         for (var i = 0; i < Math.Min(Math.Min(firstWord.Length, secondWord.Length), 4); i++)
         {
-            if (firstWord[i] == secondWord[i]) commonPrefix += i * scalingFactor * (1 - jaroSimilarity);
+            if (firstWord[i] != secondWord[i]) break;
+            commonPrefix += scalingFactor * (1 - jaroSimilarity);
         }
 
         return jaroSimilarity + commonPrefix;

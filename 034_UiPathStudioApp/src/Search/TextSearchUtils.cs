@@ -48,7 +48,7 @@ public static class TextSearchUtils
 
                 lineCounter++;
             }
-            while (lineCounter <= 1 || matchScore != 1.0);
+            while (lineCounter <= matchIndex + 1 || matchScore != 1.0);
 
             matchLineResult = GetMatchLine(lineCounter, matchIndex, matchLineResult);
 

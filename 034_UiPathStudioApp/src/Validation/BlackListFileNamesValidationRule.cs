@@ -38,7 +38,7 @@ namespace UiPath.Studio.App.Validation
             if (!parameters.TryGetValue(propertyName, out var projectName))
                 return ValidationResult.InternalErrorResult;
 
-            if (projectName.ToString().IsNullOrEmpty())
+            if (string.IsNullOrEmpty(projectName?.ToString()))
                 return new ValidationResult(ValidationStatus.Valid);
 
             if (_blacklistNames.Contains(projectName.ToString()))

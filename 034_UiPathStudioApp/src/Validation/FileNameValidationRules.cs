@@ -29,7 +29,7 @@ namespace UiPath.Studio.App.Validation
             if (!parameters.TryGetValue(propertyName, out var fileNameObject) || fileNameObject is not string fileName)
                 return ValidationResult.InternalErrorResult;
 
-            var location = parameters.ContainsKey("Location") ? parameters["Location"]?.ToString() : string.Empty;
+            var location = parameters.ContainsKey("Location") ? parameters["Location"]?.ToString() ?? string.Empty : string.Empty;
 
             return ValidationResult.EmptyResult
                 .ConcatCheck(() => CheckIsEmpty(fileName, propertyDisplayName))

@@ -56,7 +56,7 @@ namespace UiPath.Studio.App.Validation
                 parameters.TryGetValue(locationPropertyName, out var locationValue))
             {
                 return CheckPath(parameters, propertyName, propertyDisplayName)
-                    .ConcatCheck(() => CheckPathLocation(path, locationValue?.ToString(), propertyDisplayName));
+                    .ConcatCheck(() => CheckPathLocation(path.GetExpandedPath(), locationValue?.ToString(), propertyDisplayName));
             }
 
             return ValidationResult.InternalErrorResult;

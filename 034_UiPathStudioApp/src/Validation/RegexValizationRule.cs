@@ -25,7 +25,7 @@ namespace UiPath.Studio.App.Validation
                 return ValidationResult.InternalErrorResult;
             }
 
-            var value = valueOfObj.ToString();
+            var value = valueOfObj?.ToString();
             if (!(bool)useRegex)
             {
                 return new ValidationResult(ValidationStatus.Valid);

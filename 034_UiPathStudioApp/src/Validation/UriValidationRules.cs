@@ -60,7 +60,10 @@ namespace UiPath.Studio.App.Validation
                 return new ValidationResult(ValidationStatus.Valid);
             }
 
-            return new ValidationResult(Uri.IsWellFormedUriString(uri, UriKind.Absolute).ToValidationStatus(), ExceptionMessages.InvalidURL);
+            var isValid = Uri.IsWellFormedUriString(uri, UriKind.Absolute)
+                && Uri.TryCreate(uri, UriKind.Absolute, out var parsedUri)
+                && (parsedUri.Scheme == Uri.UriSchemeHttp || parsedUri.Scheme == Uri.UriSchemeHttps);
+            return new ValidationResult(isValid.ToValidationStatus(), ExceptionMessages.InvalidURL);
         }
 
         private static async Task<ValidationResult> CheckCustomValidatorAsync(string uri, Func<string, Task<string>> validatorFunc, bool allowEmpty)

@@ -52,6 +52,9 @@ public class WebAppRepairService : IWebAppRepairService, IJitAssemblyProvider
         // in order to know if there is a schema, check if zip is inside entities
         string entityDirectory = _fileSystem.Path.Combine(projectPath, ".entities");
 
+        if (!_fileSystem.Directory.Exists(entityDirectory))
+            return [];
+
         IEnumerable<string> entityDirectories = _fileSystem.Directory
             .EnumerateFiles(entityDirectory, "*.zip", SearchOption.AllDirectories)
             .Where(file => _fileSystem.Path.GetFileNameWithoutExtension(file).EndsWith(schemaHash, StringComparison.OrdinalIgnoreCase));

@@ -123,6 +123,9 @@ internal class CustomTypesGenerator : ICustomTypesGenerator, IJitAssemblyProvide
 
         if (!unresolvedCustomTypesAssemblies.Any(unresolvedCommand => unresolvedCommand.exception is FileNotFoundException))
         {
+            unresolvedCustomTypesAssemblies.ForEach(failedArg =>
+                failedArg.exception.Trace(
+                    $"Failed to generate the following assembly: {failedArg.key.AssemblyName}"));
             return resolvedAssemblies;
         }
 

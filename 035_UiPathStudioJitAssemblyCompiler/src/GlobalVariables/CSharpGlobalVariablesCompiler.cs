@@ -185,7 +185,7 @@ namespace GlobalConstantsNamespace
                 {
                     if (variable.IsLiteral)
                     {
-                        member += $" = ({GetTypeFullName(variable, ExpressionLanguage.CSharp)}) System.ComponentModel.TypeDescriptor.GetConverter(typeof({GetTypeFullName(variable, ExpressionLanguage.CSharp)}))?.ConvertFromString(\"{variable.Expression}\");";
+                        member += $" = ({GetTypeFullName(variable, ExpressionLanguage.CSharp)}) System.ComponentModel.TypeDescriptor.GetConverter(typeof({GetTypeFullName(variable, ExpressionLanguage.CSharp)}))?.ConvertFromString({SymbolDisplay.FormatLiteral(variable.Expression, true)});";
                     }
                     else
                     {

@@ -89,8 +89,11 @@ namespace UiPath.Studio.JitAssemblyCompiler.GlobalVariables
                 {
                     if (this._assemblyContext != null)
                     {
-                        var assemblyName = this._assemblyContext.Assemblies.First();
-                        collectibleAssemblyRepository?.UnregisterLocalAssembly(assemblyName);
+                        var assemblyName = this._assemblyContext.Assemblies.FirstOrDefault();
+                        if (assemblyName != null)
+                        {
+                            collectibleAssemblyRepository?.UnregisterLocalAssembly(assemblyName);
+                        }
                     }
 
                     this._assemblyContext =

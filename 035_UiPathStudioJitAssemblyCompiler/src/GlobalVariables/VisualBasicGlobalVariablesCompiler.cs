@@ -192,8 +192,9 @@ namespace UiPath.Studio.JitAssemblyCompiler.GlobalVariables
                 {
                     if (globalVariable.IsLiteral)
                     {
+                        var literalText = $"{globalVariable.Expression}".Replace("\"", "\"\"");
                         variableDeclaration +=
-                            @$" = CType(System.ComponentModel.TypeDescriptor.GetConverter(GetType({GetTypeFullName(globalVariable, ExpressionLanguage)}))?.ConvertFromString(""{globalVariable.Expression}""), {GetTypeFullName(globalVariable, ExpressionLanguage)})";
+                            @$" = CType(System.ComponentModel.TypeDescriptor.GetConverter(GetType({GetTypeFullName(globalVariable, ExpressionLanguage)}))?.ConvertFromString(""{literalText}""), {GetTypeFullName(globalVariable, ExpressionLanguage)})";
                     }
                     else
                     {

@@ -31,9 +31,9 @@ public sealed class JitAssemblyRepository : IJitAssemblyRepository
 
     public bool TryGetAssembly(string name, out CustomTypesAssembly customTypesAssembly)
     {
-        if (_store.TryGetValue(name, out var versions))
+        var versions = _store.Values.FirstOrDefault(x => x.ContainsKey(name));
+        if (versions != null && versions.TryGetValue(name, out customTypesAssembly))
         {
-            customTypesAssembly = versions.FirstOrDefault().Value;
             return customTypesAssembly != null;
         }
         customTypesAssembly = new CustomTypesAssembly();

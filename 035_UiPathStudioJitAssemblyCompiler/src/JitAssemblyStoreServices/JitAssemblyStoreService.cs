@@ -49,11 +49,11 @@ internal sealed class JitAssemblyStoreService : IJitAssemblyStoreService
         if (!_fileSystem.Directory.Exists(assembliesRootDirectory))
             return;
 
-        _fileSystem
+        await Task.WhenAll(_fileSystem
          .Directory
          .EnumerateDirectories(assembliesRootDirectory)
          .Where(directory => !directory.Equals(currentAssembliesDirectory))
-         .ForEach(directory => Task.Run(
+         .Select(directory => Task.Run(
                         () =>
                         {
                             ExceptionMethods.ExecuteWithRetry(
@@ -66,7 +66,7 @@ internal sealed class JitAssemblyStoreService : IJitAssemblyStoreService
                                 delayInMs: 500,
                                 false,
                                 true);
-                        }));
+                        })));
     }
 
     public IEnumerable<CustomTypesAssembly> GetAssembliesFromDisk(string projectDirectory)

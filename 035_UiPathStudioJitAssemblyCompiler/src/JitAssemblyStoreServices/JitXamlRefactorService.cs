@@ -1,4 +1,5 @@
 using System.IO.Abstractions;
+using System.Text.RegularExpressions;
 using UiPath.Studio.JitAssemblyCompiler.JitAssemblyStoreServices.Interfaces;
 
 namespace UiPath.Studio.JitAssemblyCompiler.JitAssemblyStoreServices;
@@ -31,7 +32,7 @@ public sealed class JitXamlRefactorService : IJitXamlRefactorService
                     string updated = content;
                     foreach (string oldName in namesToReplace)
                     {
-                        updated = updated.Replace($"assembly={oldName}", $"assembly={newAssemblyName}")
+                        updated = Regex.Replace(updated, $@"assembly={Regex.Escape(oldName)}(?![\w.\-])", _ => $"assembly={newAssemblyName}")
                                          .Replace($"<AssemblyReference>{oldName}</AssemblyReference>", $"<AssemblyReference>{newAssemblyName}</AssemblyReference>");
                     }
 

@@ -94,7 +94,7 @@ internal partial class TypedDataTableGenerator : ITypedDataTableGenerator, IJitA
 
     public async ValueTask InstallTypedDataTablesAsync(string projectDirectory, CancellationToken ct = default)
     {
-        await GenerateTypedDataTablesAsync(projectDirectory, CancellationToken.None);
+        await GenerateTypedDataTablesAsync(projectDirectory, ct);
     }
 
     public async ValueTask<CustomTypesAssembly> InstallTypedDataTableAsync(
@@ -418,6 +418,9 @@ internal partial class TypedDataTableGenerator : ITypedDataTableGenerator, IJitA
             IdRef = idRef,
             ResourceManager = resourceManager,
             DataType = DataTypeNameHelper.GetName(kind),
+            DataTableName = request.Bundle?.DataTableName,
+            DataRowName = request.Bundle?.DataRowName,
+            BundleName = request.Bundle?.BundleName,
             Hash = TypedDataTableUtils.GetTypedDataTableObjectHash(idRef, kind, request.Columns),
             Columns = request.Columns?.Select(column => DataColumnDto.FromDataColumn(column)).ToList(),
             RowExtensionProperties = request.RowExtensionProperties?.Select(rowExt => DataColumnDto.FromDataColumn(rowExt)).ToList(),

@@ -88,16 +88,16 @@ internal sealed class TypedDataTableGenerator : ITypedDataTableGenerator, IJitAs
                         referencedAssemblies);
 
                     return GenerateAssemblyWrapper(assemblyName, compilerCommand.TypedDataTableDto.Hash, rawAssembly);
-                }).ToList();
+                }).Where(wrapper => wrapper.Bytes != null).ToList();
         }
         
         // Both paths store the list, including the one just read from disk.
         await _assemblyRepository.StoreAssembliesAsync(projectDirectory, customTypeAssemblyWrappers);
         
-        // Ids are only raised, never lowered. For example, with 3 assemblies and a current id of
-        // 1, the next id handed out is 4. This relies on the stored assemblies being numbered 1 to
-        // Count.
-        SetNextId(customTypeAssemblyWrappers.Count);
+        // Ids are only raised, never lowered. For example, with a highest stored id of 3 and a
+        // current id of 1, the next id handed out is 4. The highest id is read from the stored
+        // assembly names.
+        SetNextId(Math.Max(customTypeAssemblyWrappers.Count, customTypeAssemblyWrappers.Select(GetAssemblyId).DefaultIfEmpty(0).Max()));
     }
 
     /// <summary>
@@ -235,6 +235,14 @@ internal sealed class TypedDataTableGenerator : ITypedDataTableGenerator, IJitAs
         }
     }
     
+    private static int GetAssemblyId(CustomTypesAssembly wrapper)
+    {
+        var name = wrapper.Key?.AssemblyName ?? string.Empty;
+        var start = name.Length;
+        while (start > 0 && char.IsDigit(name[start - 1])) start--;
+        return int.TryParse(name.Substring(start), out var id) ? id : 0;
+    }
+
     private static void SetNextId(int maxId)
     {
         lock (_currentIdGate)

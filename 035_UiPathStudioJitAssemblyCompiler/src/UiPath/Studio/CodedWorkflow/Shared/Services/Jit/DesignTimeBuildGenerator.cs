@@ -102,7 +102,7 @@ namespace UiPath.Studio.CodedWorkflow.Shared.Services.Jit
 
             var (designTimeBuild, _) = _codedWorkflowDirectoryProviderService.GetDesignTimeBuildAssemblyInfo(project.ProjectDirectory);
             if (designTimeBuild.IsNullOrEmpty())
-                return [CreateDesignTimeBuildCandidate(project)];
+                return Array.Empty<string>();
 
             return [designTimeBuild];
         }

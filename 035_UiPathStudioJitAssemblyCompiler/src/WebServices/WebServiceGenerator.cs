@@ -24,7 +24,7 @@ internal class WebServiceGenerator : IWebServiceAssembliesProvider, IJitAssembly
         _assembliesReferenceProviderService = assembliesReferenceProviderService;
     }
 
-    public int GetNumberOfServices(IWorkflowProject project) => project.WebServices?.Count ?? 1;
+    public int GetNumberOfServices(IWorkflowProject project) => project.WebServices?.Count ?? 0;
 
     public ValueTask<IEnumerable<string>> GenerateAssemblies(IWorkflowProject project, IProgress<string>? progress, CancellationToken ct = default)
         => RepairWebServices(project, progress, ct);

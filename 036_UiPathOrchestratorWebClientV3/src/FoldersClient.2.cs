@@ -531,6 +531,7 @@ namespace UiPath.Orchestrator.Web.ClientV3
                                 ex.Request = new Microsoft.Rest.HttpRequestMessageWrapper(request_5, null);
                                 ex.Response = new Microsoft.Rest.HttpResponseMessageWrapper(response_4, null);
                                 request_5.Dispose();
+                                response_4.Dispose();
                                 throw ex;
                             }
                             else

@@ -57,6 +57,7 @@ namespace UiPath.Orchestrator.Web.ClientV3
                 StartProcessCronDetails = "{}",
 
                 MaxJobsForActivation = maxJobsForActivation,
+                ItemsActivationThreshold = activationThereshold,
                 Enabled = true,
 
                 MachineRobots = (System.Collections.Generic.IReadOnlyList<MachineRobotSessionDto>)machineRobots,

@@ -147,8 +147,8 @@ internal abstract class BaseOrchestratorClient : IDisposable
     }
 
     /// <summary>
-    /// Only the authenticated client is disposed here; reading Value creates it first if it was
-    /// never used.
+    /// Both clients are disposed here; the plain one only if it was created, while reading Value
+    /// creates the authenticated one first if it was never used.
     /// </summary>
     protected virtual void Dispose(bool disposing)
     {
@@ -158,6 +158,8 @@ internal abstract class BaseOrchestratorClient : IDisposable
         if (disposing)
         {
             _httpClientWithAuth.Value.Dispose();
+            if (_httpClient.IsValueCreated)
+                _httpClient.Value.Dispose();
         }
 
         _disposed = true;

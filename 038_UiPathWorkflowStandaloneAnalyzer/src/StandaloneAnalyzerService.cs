@@ -55,6 +55,7 @@ internal sealed class StandaloneAnalyzerService : IWorkflowAnalyzerService, IDis
         return E2ETracing.Tracer.TraceActivity(async activity =>
         {
             activity?.SetTag("Action", action.ToString());
+            projectJsonFilePath = _fileSystem.Path.GetFullPath(projectJsonFilePath);
             Initialize(projectJsonFilePath);
             InitLogEventCallback(logEvent);
             var projectJsonFileInfo = GetProjectJsonFileInfo(projectJsonFilePath);

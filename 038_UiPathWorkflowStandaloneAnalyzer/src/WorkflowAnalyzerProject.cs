@@ -166,9 +166,9 @@ internal sealed partial class WorkflowAnalyzerProject : IWorkflowAnalyzerProject
             // The direct set is listed once, then the recursive closure is added; repeats are
             // tolerated because assemblies are de-duplicated below.
             var indirectDependencies = validDependencies.Concat(validDependencies.SelectManyRecursive(d =>
-                restoreResult.TryGetExtendedPackage(d.Id).Dependencies.Where(ed => ed.Version is not null))).ToArray();
+                restoreResult.TryGetExtendedPackage(d.Id).Dependencies?.Where(ed => ed.Version is not null) ?? validDependencies.Take(0))).ToArray();
             var indirectAssemblies =
-                indirectDependencies.SelectMany(d => restoreResult.TryGetExtendedPackage(d.Id).Assemblies).ToList();
+                indirectDependencies.SelectMany(d => restoreResult.TryGetExtendedPackage(d.Id).Assemblies ?? Enumerable.Empty<string>()).ToList();
             
             result[dependency.Id] = new ProjectPackage(dependency.Id, dependency.Version,
                 directAssemblies.Concat(indirectAssemblies).Distinct().ToArray(), RuntimeBehavior.Default);
@@ -227,7 +227,7 @@ internal sealed partial class WorkflowAnalyzerProject : IWorkflowAnalyzerProject
                 Assemblies = new[] { _webServiceManager.GetGeneratedAssemblyPath(pws, workflowProject.LocalDataDirectory) }
             }).ToArray();
 
-        // The set below holds test cases whose editing status is anything but Disabled, together
+        // The set below holds test cases whose editing status is Disabled, together
         // with ignored files and private library workflows. File names compare without regard to
         // case.
         var allTestCaseFiles = workflowProject.DesignOptions?.FileInfoCollection.OfType<TestCaseFileInfo>();
@@ -237,7 +237,7 @@ internal sealed partial class WorkflowAnalyzerProject : IWorkflowAnalyzerProject
         {
             foreach (var tc in allTestCaseFiles)
             {
-                if (tc.EditingStatus != EditingStatus.Disabled)
+                if (tc.EditingStatus == EditingStatus.Disabled)
                 {
                     disableIt.Add(tc.FileName);
                 }

@@ -91,11 +91,9 @@ internal class DesignTimeBuildGenerator : IDesignTimeBuildGenerator, IJitAssembl
         var designTimeBuildAssemblyInfo =
             _codedWorkflowDirectoryProviderService.GetDesignTimeBuildAssemblyInfo(project.Directory);
         var fullDllPath = designTimeBuildAssemblyInfo.cachePath;
-        // With no cached build recorded, a fresh path under a new GUID directory is returned;
-        // nothing is built or created there by this call.
         if (fullDllPath.IsNullOrEmpty())
         {
-            return new[] { CreateDesignTimeBuildCandidate(project) };
+            return Array.Empty<string>();
         }
         return new[] { fullDllPath };
     }

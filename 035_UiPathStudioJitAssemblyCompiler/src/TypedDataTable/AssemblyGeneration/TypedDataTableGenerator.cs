@@ -160,7 +160,7 @@ internal partial class TypedDataTableGenerator : ITypedDataTableGenerator, IJitA
         if (existingAssemblies.Count == compilerCommands.Count || referencedAssemblies.Count == 0)
         {
             resolvedAssemblies = (await _assemblyRepository.LoadAssembliesAsync(projectDirectory, existingAssemblies)).ToList();
-            SetNextId(compilerCommands.Count);
+            SetNextId(compilerCommands.Select(c => c?.TypedDataTableDto?.Id ?? 0).Append(compilerCommands.Count).Max());
             return new GenerateAssembliesResult(resolvedAssemblies, unresolvedAssemblies);
         }
 
@@ -215,7 +215,7 @@ internal partial class TypedDataTableGenerator : ITypedDataTableGenerator, IJitA
           }
       });
 
-      SetNextId(compilerCommands.Count);
+      SetNextId(compilerCommands.Select(c => c?.TypedDataTableDto?.Id ?? 0).Append(compilerCommands.Count).Max());
   }
 
     private async ValueTask<(CustomTypesAssembly customTypesAssembly, int id)> GenerateAssemblyAsync(

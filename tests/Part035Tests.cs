@@ -183,4 +183,20 @@ public class Part035Tests
         Assert.Equal("Hello", assembly.GetType("GlobalVariablesNamespace.GlobalVariables").GetProperty("Greeting").GetValue(null));
         Assert.Equal(3, assembly.GetType("GlobalConstantsNamespace.GlobalConstants").GetProperty("Limit").GetValue(null));
     }
+
+    [Fact]
+    public async Task A_typed_DataTable_generated_again_from_the_schema_keeps_its_bundle_type_names()
+    {
+        var project = Directory.CreateTempSubdirectory("part035").FullName;
+        var request = OrdersRequest() with { Bundle = new System.Activities.ViewModels.Interfaces.DataTableBundle { BundleName = "Shop", DataTableName = "Orders", DataRowName = "Order" } };
+        var generated = await JitServices().ResolveType<ITypedDataTableGenerator>()
+            .InstallTypedDataTableAsync(project, typeof(DataTable), "orders", "h1", request, null);
+        Directory.Delete(Path.GetDirectoryName(generated.AssemblyPath), true);
+
+        var reopened = JitServices();
+        await reopened.ResolveType<ITypedDataTableGenerator>().InstallTypedDataTablesAsync(project);
+
+        var again = Assert.Single(reopened.ResolveType<IJitAssemblyRepository>().GetJitAssemblies());
+        Assert.Equal(generated.Assembly.GetExportedTypes().Select(t => t.FullName).Order(), again.Assembly.GetExportedTypes().Select(t => t.FullName).Order());
+    }
 }

@@ -199,4 +199,18 @@ public class Part035Tests
         var again = Assert.Single(reopened.ResolveType<IJitAssemblyRepository>().GetJitAssemblies());
         Assert.Equal(generated.Assembly.GetExportedTypes().Select(t => t.FullName).Order(), again.Assembly.GetExportedTypes().Select(t => t.FullName).Order());
     }
+
+    [Fact]
+    public async Task A_new_typed_DataTable_after_reopening_takes_an_id_above_the_highest_stored_one()
+    {
+        var project = Directory.CreateTempSubdirectory("part035").FullName;
+        await JitServices().ResolveType<ITypedDataTableGenerator>()
+            .InstallTypedDataTableAsync(project, typeof(DataTable), "orders", "h1", OrdersRequest(), null, existingIndex: 1000);
+
+        var reopened = JitServices().ResolveType<ITypedDataTableGenerator>();
+        await reopened.InstallTypedDataTablesAsync(project);
+        var added = await reopened.InstallTypedDataTableAsync(project, typeof(DataTable), "invoices", "h2", OrdersRequest(), null);
+
+        Assert.Equal("Studio.Generated.TypedDataTable1001", added.AssemblyName);
+    }
 }

@@ -213,4 +213,16 @@ public class Part035Tests
 
         Assert.Equal("Studio.Generated.TypedDataTable1001", added.AssemblyName);
     }
+
+    [Fact]
+    public async Task Replacing_an_assembly_reference_leaves_an_assembly_whose_name_only_starts_with_it()
+    {
+        var project = Directory.CreateTempSubdirectory("part035").FullName;
+        var main = Path.Combine(project, "Main.xaml");
+        File.WriteAllText(main, "<Activity xmlns:a=\"clr-namespace:A;assembly=Shop\" xmlns:b=\"clr-namespace:B;assembly=Shop.Extra\" />");
+
+        await new Studio.JitAssemblyCompiler.JitAssemblyStoreServices.JitXamlRefactorService(new FileSystem()).ReplaceAssemblyReferencesAsync(project, ["Shop"], "Shop2");
+
+        Assert.Equal("<Activity xmlns:a=\"clr-namespace:A;assembly=Shop2\" xmlns:b=\"clr-namespace:B;assembly=Shop.Extra\" />", File.ReadAllText(main));
+    }
 }

@@ -225,4 +225,16 @@ public class Part035Tests
 
         Assert.Equal("<Activity xmlns:a=\"clr-namespace:A;assembly=Shop2\" xmlns:b=\"clr-namespace:B;assembly=Shop.Extra\" />", File.ReadAllText(main));
     }
+
+    [Fact]
+    public async Task Clearing_previous_workflow_states_has_removed_the_old_bundle_directories_when_it_returns()
+    {
+        var project = Directory.CreateTempSubdirectory("part035").FullName;
+        var old = Directory.CreateDirectory(Path.Combine(JitAssemblyUtils.GetJitAssembliesLocalDirectory(project), "EntitiesBundle_old")).FullName;
+        File.WriteAllBytes(Path.Combine(old, "Old.dll"), [1]);
+
+        await JitServices().ResolveType<IJitAssemblyRepository>().ClearPreviousWorkflowStates(project);
+
+        Assert.False(Directory.Exists(old));
+    }
 }

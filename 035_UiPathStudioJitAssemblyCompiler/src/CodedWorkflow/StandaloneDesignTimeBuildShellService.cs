@@ -30,7 +30,7 @@ public class StandaloneDesignTimeBuildShellService : IDesignTimeBuildShellServic
 
         var (storedAssemblyPath, _) = _codedWorkflowDirectoryProviderService.GetDesignTimeBuildAssemblyInfo(project.ProjectDirectory);
         return storedAssemblyPath.IsNullOrEmpty()
-            ? [CreateDesignTimeBuildCandidate(project)]
+            ? []
             : [storedAssemblyPath];
     }
 

@@ -127,6 +127,7 @@ namespace UiPath.Orchestrator.Web.ClientV3
                                 ex.Request = new Microsoft.Rest.HttpRequestMessageWrapper(request_, null);
                                 ex.Response = new Microsoft.Rest.HttpResponseMessageWrapper(response_, null);
                                 request_.Dispose();
+                                response_.Dispose();
                                 throw ex;
                             }
                             return new Microsoft.Rest.HttpOperationResponse<FolderDto>()
@@ -264,6 +265,7 @@ namespace UiPath.Orchestrator.Web.ClientV3
                                 ex.Request = new Microsoft.Rest.HttpRequestMessageWrapper(request_, null);
                                 ex.Response = new Microsoft.Rest.HttpResponseMessageWrapper(response_, null);
                                 request_.Dispose();
+                                response_.Dispose();
                                 throw ex;
                             }
                             return new Microsoft.Rest.HttpOperationResponse<ODataValueOfIEnumerableOfExtendedFolderDto>()
@@ -402,6 +404,7 @@ namespace UiPath.Orchestrator.Web.ClientV3
                                 ex.Request = new Microsoft.Rest.HttpRequestMessageWrapper(request_, null);
                                 ex.Response = new Microsoft.Rest.HttpResponseMessageWrapper(response_, null);
                                 request_.Dispose();
+                                response_.Dispose();
                                 throw ex;
                             }
                             return new Microsoft.Rest.HttpOperationResponse<ODataValueOfIEnumerableOfUserRolesDto>()
@@ -534,6 +537,7 @@ namespace UiPath.Orchestrator.Web.ClientV3
                                 ex.Request = new Microsoft.Rest.HttpRequestMessageWrapper(request_, null);
                                 ex.Response = new Microsoft.Rest.HttpResponseMessageWrapper(response_, null);
                                 request_.Dispose();
+                                response_.Dispose();
                                 throw ex;
                             }
                             return new Microsoft.Rest.HttpOperationResponse<ODataValueOfIEnumerableOfSearchUserDto>()

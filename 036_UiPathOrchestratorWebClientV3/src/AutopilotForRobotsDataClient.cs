@@ -96,6 +96,7 @@ namespace UiPath.Orchestrator.Web.ClientV3
                                 nullException.Request = new Microsoft.Rest.HttpRequestMessageWrapper(request, null);
                                 nullException.Response = new Microsoft.Rest.HttpResponseMessageWrapper(response, null);
                                 request.Dispose();
+                                response.Dispose();
                                 throw nullException;
                             }
 
@@ -195,6 +196,7 @@ namespace UiPath.Orchestrator.Web.ClientV3
                                 nullException.Request = new Microsoft.Rest.HttpRequestMessageWrapper(request, null);
                                 nullException.Response = new Microsoft.Rest.HttpResponseMessageWrapper(response, null);
                                 request.Dispose();
+                                response.Dispose();
                                 throw nullException;
                             }
 
@@ -294,6 +296,7 @@ namespace UiPath.Orchestrator.Web.ClientV3
                                 nullException.Request = new Microsoft.Rest.HttpRequestMessageWrapper(request, null);
                                 nullException.Response = new Microsoft.Rest.HttpResponseMessageWrapper(response, null);
                                 request.Dispose();
+                                response.Dispose();
                                 throw nullException;
                             }
 
@@ -389,6 +392,7 @@ namespace UiPath.Orchestrator.Web.ClientV3
                                 nullException.Request = new Microsoft.Rest.HttpRequestMessageWrapper(request, null);
                                 nullException.Response = new Microsoft.Rest.HttpResponseMessageWrapper(response, null);
                                 request.Dispose();
+                                response.Dispose();
                                 throw nullException;
                             }
 

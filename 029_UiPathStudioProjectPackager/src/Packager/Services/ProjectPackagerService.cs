@@ -167,6 +167,7 @@ public sealed class ProjectPackagerService : IStudioProjectPackagerService, IPro
             IPackagerHelperService packagerHelper = null;
             try
             {
+                projectPath = _fileSystem.Path.GetFullPath(projectPath);
                 _fileSystem.Directory.SetCurrentDirectory(_fileSystem.Path.GetDirectoryName(projectPath));
 
                 if (logEvent != null)

@@ -802,10 +802,10 @@ public sealed class ProjectPackagerService : IStudioProjectPackagerService, IPro
                 var validDependencies = packageDependency.Dependencies.Where(ed => ed.Version != null);
 
                 var transitiveDependencies = validDependencies.Concat(GetNextLevel(validDependencies,
-                    d => restoreResult.TryGetExtendedPackage(d.Id).Dependencies.Where(ed => ed.Version != null)));
+                    d => restoreResult.TryGetExtendedPackage(d.Id).Dependencies?.Where(ed => ed.Version != null) ?? validDependencies.Take(0)));
 
                 var transitiveAssemblies = transitiveDependencies.SelectMany(d =>
-                    restoreResult.TryGetExtendedPackage(d.Id).Assemblies);
+                    restoreResult.TryGetExtendedPackage(d.Id).Assemblies ?? Enumerable.Empty<string>());
 
                 results.Add(new ProjectPackage(dependency.Id, dependency.Version, packageDependency.Assemblies.Concat(transitiveAssemblies).Distinct().ToArray()));
             }

@@ -63,6 +63,34 @@ public class AnalyzerTests
     }
 
     [Fact]
+    public async Task AnalyzerTakesAProjectFilePathRelativeToTheCurrentFolder()
+    {
+        var currentDirectory = Directory.GetCurrentDirectory();
+        try
+        {
+            Directory.SetCurrentDirectory(AnalyzerSample.Directory(""));
+            var messages = await WorkflowAnalyzerServiceFactory.CreateStandaloneAnalyzer().AnalyzeProject(Path.Combine("BadProject", "project.json"));
+            Assert.Contains(messages.OfType<AnalyzerMessage>(), m => m.ErrorCode == "ST-NMG-001");
+        }
+        finally
+        {
+            Directory.SetCurrentDirectory(currentDirectory);
+        }
+    }
+
+    [Fact]
+    public async Task AnalyzeVerbChecksAnEnabledTestCase()
+    {
+        var (bad, project) = (AnalyzerSample.Directory("BadProject"), Directory.CreateTempSubdirectory().FullName);
+        File.Copy(Path.Combine(bad, "Main.xaml"), Path.Combine(project, "Main.xaml"));
+        const string testCase = """{ "testCaseId": "0624663a-6ed8-44f7-af39-d8c68ed2e535", "editingStatus": "Finalized", "fileName": "Main.xaml" }""";
+        File.WriteAllText(Path.Combine(project, "project.json"), File.ReadAllText(Path.Combine(bad, "project.json"))
+            .Replace("\"designOptions\": {", $"\"designOptions\": {{ \"fileInfoCollection\": [ {testCase} ],"));
+
+        Assert.Contains("ST-NMG-001", (await AnalyzeVerb(project)).Message);
+    }
+
+    [Fact]
     public async Task BadProjectBreaksItsRules()
     {
         var codes = await Analyze("BadProject");

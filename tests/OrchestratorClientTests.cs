@@ -107,4 +107,11 @@ public sealed class OrchestratorClientTests : IDisposable
         var noName = await Assert.ThrowsAsync<HttpOperationException>(() => autopilot.GetWriteUriAsync(Guid.NewGuid()));
         Assert.Equal(HttpStatusCode.BadRequest, noName.Response.StatusCode);
     }
+
+    [Fact]
+    public void A_queue_schedule_sends_its_items_activation_threshold()
+    {
+        var schedule = ProcessScheduleDto.CreateForQueue(new ReleaseDto { Id = 1 }, queueId: 7, maxJobsForActivation: 3, activationThereshold: 5);
+        Assert.Contains("\"ItemsActivationThreshold\":5", JsonConvert.SerializeObject(schedule));
+    }
 }

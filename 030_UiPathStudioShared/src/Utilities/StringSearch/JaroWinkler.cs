@@ -31,10 +31,11 @@ namespace UiPath.Studio.Shared.Utilities.StringSearch
             double jaroWinklerScore = 0;
             for (var i = 0; i < Math.Min(Math.Min(firstWord.Length, secondWord.Length), 4); i++)
             {
-                if (firstWord[i] == secondWord[i])
+                if (firstWord[i] != secondWord[i])
                 {
-                    jaroWinklerScore += i * scalingFactor * (1 - similarityScore);
+                    break;
                 }
+                jaroWinklerScore += scalingFactor * (1 - similarityScore);
             }
 
             return similarityScore + jaroWinklerScore;

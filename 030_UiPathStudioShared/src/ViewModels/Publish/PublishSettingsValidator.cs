@@ -123,7 +123,7 @@ namespace UiPath.Studio.Shared.ViewModels.Publish
                 return pathvalidationError;
             }
             
-            return ValidateCertificate(path, password);
+            return ValidateCertificate(path.ExpandEnvironmentVariables(), password);
         }
 
         private string ValidateCertificate(string path, SecureString password)

@@ -40,7 +40,7 @@ namespace UiPath.Studio.App.Validation
             if (!parameters.TryGetValue(propertyName, out var nameObject))
                 return ValidationResult.InternalErrorResult;
 
-            return CheckIsNameAllowed(nameObject.ToString()!);
+            return CheckIsNameAllowed(nameObject?.ToString()!);
         }
     }
 }

@@ -458,4 +458,42 @@ public class Part034Tests
             System.Globalization.CultureInfo.CurrentUICulture = culture;
         }
     }
+
+    // Group C (issue 33): publish history and certificate checks, search scores, validation rules.
+    public class SettingsProxy : System.Reflection.DispatchProxy
+    {
+        public int Saves;
+        protected override object Invoke(System.Reflection.MethodInfo method, object[] args)
+        {
+            Saves += method.Name == "SetSettingObject" ? 1 : 0;
+            return method.Name == "GetSettingObject" ? new UiPath.Studio.Shared.Publish.Models.PublishHistory() : null;
+        }
+    }
+
+    [Fact]
+    public void Publish_history_lists_custom_locations_without_a_default_and_saves_cleared_package_names()
+    {
+        var settings = System.Reflection.DispatchProxy.Create<ISettingsService, SettingsProxy>();
+        var history = new UiPath.Studio.App.Publish.Services.PublishSettingsHistoryService(settings, null);
+        history.SetPredefinedCustomPublishLocation(null, UiPath.Studio.Contracts.Publish.PublishOutputType.LegacyProcess);
+        history.AddPublishCustomLocation(new("/feeds/a", ""), UiPath.Studio.Contracts.Publish.PublishOutputType.Process);
+        Assert.Equal("/feeds/a", history.GetCustomPublishLocations(UiPath.Studio.Contracts.Publish.PublishOutputType.Process).Single().PublishUri);
+
+        var saves = ((SettingsProxy)(object)settings).Saves;
+        history.ClearPackageNames(UiPath.Studio.Contracts.Publish.PublishOutputType.Process);
+        Assert.Equal(saves + 1, ((SettingsProxy)(object)settings).Saves);
+    }
+
+    [Fact]
+    public void Certificate_check_loads_a_path_with_an_environment_variable_expanded()
+    {
+        var folder = Directory.CreateTempSubdirectory().FullName;
+        using var rsa = System.Security.Cryptography.RSA.Create(2048);
+        using var certificate = new System.Security.Cryptography.X509Certificates.CertificateRequest("CN=Part034", rsa, System.Security.Cryptography.HashAlgorithmName.SHA256, System.Security.Cryptography.RSASignaturePadding.Pkcs1)
+            .CreateSelfSigned(DateTimeOffset.Now.AddDays(-1), DateTimeOffset.Now.AddDays(1));
+        File.WriteAllBytes(Path.Combine(folder, "cert.pfx"), certificate.Export(System.Security.Cryptography.X509Certificates.X509ContentType.Pfx));
+        Environment.SetEnvironmentVariable("PART034_CERTIFICATES", folder);
+
+        Assert.Null(new UiPath.Studio.App.Publish.Services.PublishSettingsValidator(new FileSystem()).GetCertificateValidationError("%PART034_CERTIFICATES%/cert.pfx", null));
+    }
 }

@@ -496,4 +496,17 @@ public class Part034Tests
 
         Assert.Null(new UiPath.Studio.App.Publish.Services.PublishSettingsValidator(new FileSystem()).GetCertificateValidationError("%PART034_CERTIFICATES%/cert.pfx", null));
     }
+
+    [Fact]
+    public void Jaro_winkler_gives_no_prefix_bonus_when_the_first_characters_differ()
+    {
+        Assert.Equal(5.0 / 6, "abcd".RateSimilarity("xbcd"), 10);
+        Assert.Equal(5.0 / 6, UiPath.Studio.Shared.Utilities.StringSearch.JaroWinkler.RateSimilarity("abcd", "xbcd"), 10);
+    }
+
+    [Fact]
+    public void Match_on_a_middle_line_is_shown_with_ellipses_on_both_sides()
+    {
+        Assert.Equal("…open…", TextSearchUtils.GetMatchLineWithEllipsis("open", "x\nopen\ny", SearchOptions.Default));
+    }
 }

@@ -509,4 +509,31 @@ public class Part034Tests
     {
         Assert.Equal("…open…", TextSearchUtils.GetMatchLineWithEllipsis("open", "x\nopen\ny", SearchOptions.Default));
     }
+
+    [Fact]
+    public void Validation_rules_take_a_null_value_as_empty()
+    {
+        var values = new Dictionary<string, object> { ["Name"] = null, ["UseRegex"] = true };
+        Assert.True(((ValidationResult)new BlackListFileNamesValidationRule().WithArguments("Name").ApplyRule(values)).IsValid);
+        Assert.True(((ValidationResult)new GlobalBlackListFileNamesValidationRule().WithArguments("Name").ApplyRule(values)).IsValid);
+        Assert.Equal(ValidationStatus.Invalid, ((ValidationResult)new RegexValizationRule().WithArguments("Name", "UseRegex").ApplyRule(values)).Status);
+        var noLocation = new Dictionary<string, object> { ["Name"] = "Part034.xaml", ["Location"] = null };
+        Assert.True(((ValidationResult)FileNameValidationRules.GetRules("Name", "Name").ApplyRule(noLocation)).IsValid);
+    }
+
+    [Fact]
+    public void Path_rule_checks_the_location_against_the_expanded_path()
+    {
+        var root = Directory.CreateTempSubdirectory().FullName;
+        Environment.SetEnvironmentVariable("PART034_REPOSITORY", root);
+        var rule = new PathValidationRules().WithArguments("Path", "Location", "Path");
+
+        Assert.True(((ValidationResult)rule.ApplyRule(new Dictionary<string, object> { ["Path"] = "%PART034_REPOSITORY%/sub", ["Location"] = root })).IsValid);
+    }
+
+    [Fact]
+    public void Uri_rule_refuses_an_absolute_uri_that_is_not_http()
+    {
+        Assert.False(UriValidationRules.CheckUri(new Dictionary<string, object> { ["Url"] = "ftp://127.0.0.1/feed" }, "Url", false).IsValid);
+    }
 }

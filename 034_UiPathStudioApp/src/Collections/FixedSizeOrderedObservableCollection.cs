@@ -32,6 +32,11 @@ namespace UiPath.Studio.App.Collections
 
         public void Add(T item)
         {
+            if (_capacity == 0)
+            {
+                return;
+            }
+
             EnsureCapacityWillNotBeExceed();
 
             T maxItem = Items.LastOrDefault();

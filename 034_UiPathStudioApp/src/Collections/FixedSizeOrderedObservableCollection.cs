@@ -41,7 +41,7 @@ namespace UiPath.Studio.App.Collections
 
             T maxItem = Items.LastOrDefault();
 
-            if (maxItem is null || item.CompareTo(maxItem) >= 0)
+            if (Items.Count == 0 || maxItem is null || item.CompareTo(maxItem) >= 0)
             {
                 InsertItem(Items.Count, item);
                 return;

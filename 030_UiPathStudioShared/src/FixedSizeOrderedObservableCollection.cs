@@ -29,6 +29,9 @@ namespace UiPath.Studio.Shared
 
         public new void Add(T item)
         {
+            if (_capacity == 0)
+                return;
+
             EnsureCapacityWillNotBeExceed();
             var lastMember = Items.LastOrDefault();
 

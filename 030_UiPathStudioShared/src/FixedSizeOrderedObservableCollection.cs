@@ -35,7 +35,7 @@ namespace UiPath.Studio.Shared
             EnsureCapacityWillNotBeExceed();
             var lastMember = Items.LastOrDefault();
 
-            if (lastMember == null || item.CompareTo(lastMember) >= 0)
+            if (Items.Count == 0 || lastMember == null || item.CompareTo(lastMember) >= 0)
             {
                 InsertItem(Items.Count, item);
                 return;

@@ -58,12 +58,12 @@ namespace UiPath.Studio.Shared.ProjectItems
 
         public void ClearChildren()
         {
-            this._children.Clear();
+            this._children?.Clear();
         }
 
         public void RemoveChild(IProjectItem child)
         {
-            this._children.Remove(child);
+            this._children?.Remove(child);
         }
 
         public virtual bool Delete(IProjectItem itemToRemove, bool refresh = false)

@@ -42,7 +42,8 @@ namespace UiPath.Studio.App.Assemblies
                 {
                     Trace.TraceError($"Failed to load assembly '{assemblyName}' from path '{assemblyPath}': {ex.Message}");
                 }
-                _assemblyCache.TryAdd(assemblyName, loadedAssembly);
+                if (loadedAssembly != null)
+                    _assemblyCache.TryAdd(assemblyName, loadedAssembly);
                 return loadedAssembly;
             }
             else

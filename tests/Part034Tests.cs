@@ -82,6 +82,21 @@ public class Part034Tests
         Assert.ThrowsAny<Exception>(() => cache.Get());
     }
 
+    [Fact]
+    public void Cached_assembly_context_finds_an_assembly_added_after_a_failed_load_and_bears_same_named_collectibles()
+    {
+        var extra = typeof(Assert).Assembly;
+        var assemblies = new List<System.Reflection.Assembly> { typeof(object).Assembly };
+        var context = new UiPath.Studio.App.Assemblies.CachedAssemblyLoadContext(() => assemblies, loadFromName: _ => null);
+        Assert.Null(context.LoadFromAssemblyName(extra.GetName().Name));
+        assemblies.Add(extra);
+        context.InvalidateCache(false);
+        Assert.Same(extra, context.GetAssembly(extra.GetName().Name));
+
+        var collectible = new UiPath.Studio.App.Assemblies.CachedAssemblyLoadContext(() => [], () => [extra, extra]);
+        Assert.Same(extra, collectible.GetAssembly(extra.GetName().Name));
+    }
+
     private sealed class Migration(string id, Func<bool> apply) : IAppMigration
     {
         public int Runs;

@@ -97,6 +97,28 @@ public class Part034Tests
         Assert.Same(extra, collectible.GetAssembly(extra.GetName().Name));
     }
 
+    [Fact]
+    public void Lazy_assembly_context_keeps_the_newer_of_two_same_named_assemblies_with_four_part_versions()
+    {
+        var folder = Directory.CreateTempSubdirectory().FullName;
+        string Emit(string version)
+        {
+            var path = Path.Combine(Directory.CreateDirectory(Path.Combine(folder, version)).FullName, "Dup.dll");
+            var source = $"[assembly: System.Reflection.AssemblyInformationalVersion(\"{version}\")]";
+            using var dll = File.Create(path);
+            Microsoft.CodeAnalysis.CSharp.CSharpCompilation.Create("Dup", [Microsoft.CodeAnalysis.CSharp.CSharpSyntaxTree.ParseText(source)],
+                [Microsoft.CodeAnalysis.MetadataReference.CreateFromFile(typeof(object).Assembly.Location)],
+                new(Microsoft.CodeAnalysis.OutputKind.DynamicallyLinkedLibrary)).Emit(dll);
+            return path;
+        }
+        var newer = Emit("1.0.0.2");
+        var context = new UiPath.Studio.App.Assemblies.LazyAssemblyLoadContext("dup", true);
+
+        context.AddAssemblies([Emit("1.0.0.1"), newer]);
+
+        Assert.Equal(newer, context.AssemblyPaths["Dup"]);
+    }
+
     private sealed class Migration(string id, Func<bool> apply) : IAppMigration
     {
         public int Runs;

@@ -478,6 +478,14 @@ public class Part034Tests
     }
 
     [Fact]
+    public void File_system_enumerator_lists_no_directories_before_its_first_refresh()
+    {
+        using var enumerator = new UiPath.Studio.App.FileSystem.FileSystemBackgroundEnumerator(new FileSystem());
+        enumerator.Setup(Path.GetTempPath());
+        Assert.Empty(enumerator.GetDirectories());
+    }
+
+    [Fact]
     public void Help_urls_carry_the_documentation_language_and_version()
     {
         var culture = System.Globalization.CultureInfo.CurrentUICulture;

@@ -486,6 +486,20 @@ public class Part034Tests
     }
 
     [Fact]
+    public void Safe_file_enumeration_skips_filtered_folders_at_any_depth()
+    {
+        var root = Directory.CreateTempSubdirectory().FullName;
+        Directory.CreateDirectory(Path.Combine(root, "sub", "bin"));
+        File.WriteAllText(Path.Combine(root, "sub", "Main.xaml"), "");
+        File.WriteAllText(Path.Combine(root, "sub", "bin", "Old.xaml"), "");
+
+        var files = UiPath.Studio.App.FileSystem.FileSystemExtensions.EnumerateFilesSafe(
+            (DirectoryBase)new FileSystem().Directory, root, "*.xaml", SearchOption.AllDirectories, dir => Path.GetFileName(dir) != "bin");
+
+        Assert.Equal(new[] { Path.Combine(root, "sub", "Main.xaml") }, files);
+    }
+
+    [Fact]
     public void Help_urls_carry_the_documentation_language_and_version()
     {
         var culture = System.Globalization.CultureInfo.CurrentUICulture;

@@ -500,6 +500,23 @@ public class Part034Tests
     }
 
     [Fact]
+    public void Fixed_size_collection_stays_ordered_within_capacity_and_reports_the_dropped_item()
+    {
+        var none = new UiPath.Studio.App.Collections.FixedSizeOrderedObservableCollection<int>(0);
+        none.Add(1);
+        Assert.Empty(none);
+
+        var numbers = new UiPath.Studio.App.Collections.FixedSizeOrderedObservableCollection<int>(2);
+        var removed = new List<object>();
+        numbers.CollectionChanged += (_, e) => removed.AddRange(e.OldItems?.Cast<object>() ?? []);
+        numbers.Add(-1);
+        numbers.Add(5);
+        numbers.Add(3);
+        Assert.Equal(new[] { 3, 5 }, numbers);
+        Assert.Equal(new object[] { -1 }, removed);
+    }
+
+    [Fact]
     public void Help_urls_carry_the_documentation_language_and_version()
     {
         var culture = System.Globalization.CultureInfo.CurrentUICulture;

@@ -3,6 +3,7 @@ using System.Data;
 using System.IO.Abstractions;
 using UiPath.Project;
 using UiPath.Studio.AssemblyCompiler.Services;
+using UiPath.Studio.JitAssemblyCompiler.AssemblyManagement.Services;
 using UiPath.Studio.JitAssemblyCompiler;
 using UiPath.Studio.JitAssemblyCompiler.AssemblyGeneration.Interfaces;
 using UiPath.Studio.JitAssemblyCompiler.CustomTypes;
@@ -64,6 +65,22 @@ public class Part035Tests
         service.Cleanup();
         Assert.False(File.Exists(copy));
         Assert.True(File.Exists(generated));
+    }
+
+    [Fact]
+    public async Task A_web_app_whose_schema_names_a_bundle_but_has_no_entities_folder_repairs_nothing()
+    {
+        var project = await new WorkflowProjectRepository().CreateNewJson(new CreateNewJsonArgs
+        {
+            FolderPath = Path.Combine(Directory.CreateTempSubdirectory("part035").FullName, "App"),
+            Main = "Main.xaml",
+            OutputType = UiPath.Project.ProjectData.OutputType.Process
+        });
+        project.AppId = "app";
+        Directory.CreateDirectory(Path.Combine(project.ProjectDirectory, ".project"));
+        File.WriteAllText(Path.Combine(project.ProjectDirectory, ".project", "JitCustomTypesSchema.json"), """{ "BundleHash": "h1" }""");
+
+        Assert.Empty(new WebAppRepairService(null, new FileSystem()).Repair(project));
     }
 
     /// <summary>The typed DataTable services as ServiceRegistry registers them, over the real file system.</summary>

@@ -9,6 +9,7 @@ using UiPath.Studio.JitAssemblyCompiler.AssemblyGeneration.Interfaces;
 using UiPath.Studio.JitAssemblyCompiler.CustomTypes;
 using UiPath.Studio.JitAssemblyCompiler.CustomTypes.AssemblyGeneration.Interfaces;
 using UiPath.Studio.JitAssemblyCompiler.AssemblyManagement.Interfaces;
+using UiPath.Studio.JitAssemblyCompiler.GlobalVariables;
 using UiPath.Studio.JitAssemblyCompiler.GlobalVariables.Interfaces;
 using UiPath.Studio.WebServiceRepair.Services;
 using UiPath.Studio.JitAssemblyCompiler.Helpers;
@@ -16,6 +17,7 @@ using UiPath.Studio.JitAssemblyCompiler.JitAssemblyManager.Interfaces;
 using UiPath.Studio.JitAssemblyCompiler.TypedDataTable.AssemblyGeneration.Interfaces;
 using UiPath.Studio.JitAssemblyCompiler.TypedDataTable.Models;
 using UiPath.Studio.App.ServiceLocator;
+using UiPath.Studio.Shared.Assemblies;
 using UiPath.StudioCommon.CustomEntities;
 using Xunit;
 
@@ -177,6 +179,68 @@ public class Part035Tests
         Assert.Equal($"<Activity xmlns:shop=\"clr-namespace:Shop.Bundle;assembly={second.AssemblyName}\" />", File.ReadAllText(main));
         var command = Assert.Single(services.ResolveType<IJitAssemblyRepository>().GetJitAssemblySchema(project).JitAssemblyCompilerCommands);
         Assert.Equal(second.AssemblyName, command.EntityAssemblyKey.AssemblyName);
+    }
+
+    /// <summary>The loaded assemblies whose files are still there (tests delete generated ones).</summary>
+    private sealed class OnDiskAssemblies : IAssemblyContainer
+    {
+        public IEnumerable<IAssemblyInfo> Assemblies => [];
+        public IEnumerable<System.Reflection.Assembly> GetActivitiesAssemblies() => AppDomain.CurrentDomain.GetAssemblies().Where(a => !a.IsDynamic && File.Exists(a.Location));
+        public Type GetType(string fullyQualifiedName) => Type.GetType(fullyQualifiedName);
+    }
+
+    /// <summary>The global-variables services as the standalone tools register them, over the given collectible repository.</summary>
+    private static Studio.Contracts.IServiceLocator GlobalVariablesServices(ICollectibleAssemblyRepository collectible)
+    {
+        var locator = JitServices();
+        locator.RegisterInstance(collectible);
+        locator.RegisterInstance<IAssemblyContainer>(new OnDiskAssemblies());
+        locator.RegisterType<Studio.Contracts.Wrappers.IAppDomain, Studio.App.Wrappers.AppDomainWrapper>();
+        UiPath.Studio.JitAssemblyCompiler.ServiceRegistry.RegisterWithProject(locator);
+        return locator;
+    }
+
+    /// <summary>Compiles a project whose only global variable, Value, has the given JSON members, and reads its value.</summary>
+    private static async Task<object> GlobalValue(string members, ExpressionLanguage language)
+    {
+        var project = Directory.CreateTempSubdirectory("part035").FullName;
+        Directory.CreateDirectory(Path.Combine(project, ".project"));
+        File.WriteAllText(Path.Combine(project, ".project", "globalVariables.json"), $"[{{ \"Name\": \"Value\", {members} }}]");
+        var (assembly, _) = await GlobalVariablesServices(new NoOpCollectibleAssemblyRepository())
+            .ResolveType<IGlobalVariablesGenerator>().GenerateGlobalVariablesAssembly(project, language);
+        return assembly.GetType("GlobalVariablesNamespace.GlobalVariables").GetProperty("Value").GetValue(null);
+    }
+
+    [Theory]
+    [InlineData(ExpressionLanguage.CSharp)]
+    [InlineData(ExpressionLanguage.VisualBasic)]
+    public async Task A_literal_global_keeps_its_backslashes_and_quotes(ExpressionLanguage language) =>
+        Assert.Equal("C:\\new \"x\"", await GlobalValue("""
+            "TypeFullyQualifiedName": "System.String", "IsLiteral": true, "Expression": "C:\\new \"x\""
+            """, language));
+
+    [Fact]
+    public async Task A_CSharp_global_naming_a_type_of_an_unreferenced_assembly_compiles_against_all_assemblies() =>
+        Assert.Equal(typeof(System.Activities.Presentation.Common.Constants.WorkflowDesignerFeatureIds), await GlobalValue("""
+            "TypeFullyQualifiedName": "System.Object", "Expression": "typeof(System.Activities.Presentation.Common.Constants.WorkflowDesignerFeatureIds)"
+            """, ExpressionLanguage.CSharp));
+
+    private sealed class CollectibleRepository : NoOpCollectibleAssemblyRepository, ICollectibleAssemblyRepository
+    {
+        public new bool Enabled => true;
+    }
+
+    [Fact]
+    public void Global_variables_load_into_a_new_collectible_context_after_a_failed_load()
+    {
+        var project = Directory.CreateTempSubdirectory("part035").FullName;
+        var (bad, good) = (Path.Combine(project, "Bad.dll"), Path.Combine(project, "Good.dll"));
+        File.WriteAllText(bad, "not an assembly");
+        File.Copy(typeof(Newtonsoft.Json.JsonConvert).Assembly.Location, good);
+        var manager = GlobalVariablesServices(new CollectibleRepository()).ResolveType<IGlobalVariablesAssemblyManager>();
+
+        Assert.Null(manager.LoadFromPath(project, bad));
+        Assert.NotNull(manager.LoadFromPath(project, good));
     }
 
     [Fact]

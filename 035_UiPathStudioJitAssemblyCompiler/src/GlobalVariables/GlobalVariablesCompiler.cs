@@ -21,7 +21,7 @@ namespace UiPath.Studio.JitAssemblyCompiler.GlobalVariables
     internal abstract class GlobalVariablesCompiler
     {
         private const string UndefinedTypeErrorId = "BC30002";
-        private static readonly string[] CSharpUndefinedTypeErrorIds = { "CS0246", "CS0234" };
+        private static readonly string[] UndefinedTypeErrorIds = { UndefinedTypeErrorId, "CS0246", "CS0234" };
 
         private readonly IFileSystem _fileSystem;
         private readonly IAssemblyContainer _assemblyContainer;
@@ -91,9 +91,9 @@ namespace UiPath.Studio.JitAssemblyCompiler.GlobalVariables
             /*
              * If the build fails AND we cannot resolve a type, then we load dependencies for all shared types to ensure a successful compilation
              */
-            if (!emitResult.Success && emitResult.Diagnostics.Any(d => d.Id.Equals(UndefinedTypeErrorId) || CSharpUndefinedTypeErrorIds.Contains(d.Id)))
+            if (!emitResult.Success && emitResult.Diagnostics.Any(d => UndefinedTypeErrorIds.Contains(d.Id)))
             {
-                var undefinedTypes = "BC30002: " + string.Join(";", emitResult.Diagnostics.Where(d => d.Id.Equals(UndefinedTypeErrorId) || CSharpUndefinedTypeErrorIds.Contains(d.Id)).Select(d => d.GetMessage()));
+                var undefinedTypes = "BC30002: " + string.Join(";", emitResult.Diagnostics.Where(d => UndefinedTypeErrorIds.Contains(d.Id)).Select(d => d.GetMessage()));
                 Trace.TraceError(undefinedTypes);
                 if (_telemetryProvider is not null)
                 {

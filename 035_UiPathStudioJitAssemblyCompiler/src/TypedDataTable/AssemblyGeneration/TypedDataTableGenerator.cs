@@ -160,7 +160,7 @@ internal partial class TypedDataTableGenerator : ITypedDataTableGenerator, IJitA
         if (existingAssemblies.Count == compilerCommands.Count || referencedAssemblies.Count == 0)
         {
             resolvedAssemblies = (await _assemblyRepository.LoadAssembliesAsync(projectDirectory, existingAssemblies)).ToList();
-            SetNextId(compilerCommands.Select(c => c?.TypedDataTableDto?.Id ?? 0).Append(compilerCommands.Count).Max());
+            SetNextId(HighestStoredId(compilerCommands));
             return new GenerateAssembliesResult(resolvedAssemblies, unresolvedAssemblies);
         }
 
@@ -215,7 +215,7 @@ internal partial class TypedDataTableGenerator : ITypedDataTableGenerator, IJitA
           }
       });
 
-      SetNextId(compilerCommands.Select(c => c?.TypedDataTableDto?.Id ?? 0).Append(compilerCommands.Count).Max());
+      SetNextId(HighestStoredId(compilerCommands));
   }
 
     private async ValueTask<(CustomTypesAssembly customTypesAssembly, int id)> GenerateAssemblyAsync(
@@ -387,6 +387,10 @@ internal partial class TypedDataTableGenerator : ITypedDataTableGenerator, IJitA
             return ++_currentId;
         }
     }
+
+    /// <summary>The highest id stored in the schema, and at least the number of commands, as stored ids may have gaps.</summary>
+    private static int HighestStoredId(List<JitAssemblyCompilerCommand> compilerCommands) =>
+        compilerCommands.Select(c => c?.TypedDataTableDto?.Id ?? 0).Append(compilerCommands.Count).Max();
 
     private static void SetNextId(int maxId)
     {

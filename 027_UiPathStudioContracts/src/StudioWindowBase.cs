@@ -94,13 +94,13 @@ namespace UiPath.Studio.Contracts
 
         public bool TryClose()
         {
-            bool closingCanceled = OnClosing();
-            if (closingCanceled)
+            bool canClose = OnClosing();
+            if (canClose)
             {
                 OnClose();
             }
 
-            return closingCanceled;
+            return canClose;
         }
     }
 }

@@ -37,12 +37,10 @@ namespace UiPath.Studio.Contracts
                 return CreateValidResult();
             }
 
-            var out_result = new ItemValidationResult(isValid: false, validationErrorMessage: errors.First().Description)
+            return new ItemValidationResult(isValid: false, validationErrorMessage: errors.First().Description)
             {
                 Errors = new ConcurrentBag<ErrorSource>(errors)
             };
-
-            return out_result;
         }
 
         public void AppendResult(ItemValidationResult result)

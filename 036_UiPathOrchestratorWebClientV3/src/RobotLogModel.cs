@@ -56,7 +56,7 @@ namespace UiPath.Orchestrator.Web.ClientV3
             jobKey = jobKey ?? Guid.Empty.ToString();
             // A null robot leaves RobotName and MachineId null; the timestamp defaults to the
             // current UTC time.
-            var robotLog = new RobotLogModel
+            return new RobotLogModel
             {
                 RobotName = robot?.Name,
                 JobId = jobKey,
@@ -68,8 +68,6 @@ namespace UiPath.Orchestrator.Web.ClientV3
                 MachineId = robot?.MachineId,
                 OrganizationUnitId = organizationUnitId
             };
-
-            return robotLog;
         }
     }
 }

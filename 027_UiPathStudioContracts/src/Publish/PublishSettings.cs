@@ -25,7 +25,7 @@ namespace UiPath.Studio.Contracts.Publish
         {
         }
 
-        // [HACK] TUABC-24101: may not be good location for this but needed for API-based publish workflow
+        // [HACK] may not be good location for this but needed for API-based publish workflow
         // This is meant to reduce the scope of the change since the publish mechanism is shared between the UI and API.
         // Ideally, this will be used only in the API-based publish workflow and the UI properties will be properly initialized in the UI.
         public PublishSettings(int timeout)

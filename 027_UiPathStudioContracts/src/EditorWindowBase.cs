@@ -68,12 +68,12 @@ namespace UiPath.Studio.Contracts
 
                 if (Document != null)
                 {
-                    var short_Name = string.Empty;
+                    var shortName = string.Empty;
                     var dirtyString = string.Empty;
                     var readOnlyString = string.Empty;
 
                     if (Document.DisplayName != null)
-                        short_Name = Document.DisplayName;
+                        shortName = Document.DisplayName;
 
                     if (Document.IsDirty)
                         dirtyString = LocalizationResources.strings.IsDirty_String;
@@ -82,7 +82,7 @@ namespace UiPath.Studio.Contracts
                         readOnlyString = LocalizationResources.strings.ReadOnly_String;
 
                     formattedDisplayName = string.Format(LocalizationResources.strings.DisplayName_FormatString,
-                        short_Name,
+                        shortName,
                         dirtyString,
                         readOnlyString);
                 }

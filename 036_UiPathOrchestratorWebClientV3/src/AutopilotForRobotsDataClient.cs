@@ -41,17 +41,17 @@ namespace UiPath.Orchestrator.Web.ClientV3
         /// <exception cref="Microsoft.Rest.HttpOperationException">A server side error occurred.</exception>
         public virtual async System.Threading.Tasks.Task<Microsoft.Rest.HttpOperationResponse<System.Collections.Generic.IReadOnlyList<BlobFileDto>>> ListFilesAsync(System.Guid jobKey, string directoryPrefix = null, string fileNameGlob = null, string api_version = null, System.Threading.CancellationToken cancellationToken = default)
         {
-            var p = new System.Text.StringBuilder();
-            p.Append("api/AutopilotForRobotsData/{jobKey}?");
-            p.Replace("{jobKey}", System.Uri.EscapeDataString(ConvertToString(jobKey, System.Globalization.CultureInfo.InvariantCulture)));            if (directoryPrefix != null)
+            var urlBuilder_ = new System.Text.StringBuilder();
+            urlBuilder_.Append("api/AutopilotForRobotsData/{jobKey}?");
+            urlBuilder_.Replace("{jobKey}", System.Uri.EscapeDataString(ConvertToString(jobKey, System.Globalization.CultureInfo.InvariantCulture)));            if (directoryPrefix != null)
             {
-                p.Append(System.Uri.EscapeDataString("directoryPrefix")).Append('=').Append(System.Uri.EscapeDataString(ConvertToString(directoryPrefix, System.Globalization.CultureInfo.InvariantCulture))).Append('&');
+                urlBuilder_.Append(System.Uri.EscapeDataString("directoryPrefix")).Append('=').Append(System.Uri.EscapeDataString(ConvertToString(directoryPrefix, System.Globalization.CultureInfo.InvariantCulture))).Append('&');
             }
             if (fileNameGlob != null)
             {
-                p.Append(System.Uri.EscapeDataString("fileNameGlob")).Append('=').Append(System.Uri.EscapeDataString(ConvertToString(fileNameGlob, System.Globalization.CultureInfo.InvariantCulture))).Append('&');
+                urlBuilder_.Append(System.Uri.EscapeDataString("fileNameGlob")).Append('=').Append(System.Uri.EscapeDataString(ConvertToString(fileNameGlob, System.Globalization.CultureInfo.InvariantCulture))).Append('&');
             }
-            p.Length--;
+            urlBuilder_.Length--;
 
             var httpClient = _httpClient;
             var disposeHttpClient = false;
@@ -65,9 +65,9 @@ namespace UiPath.Orchestrator.Web.ClientV3
                     request.Method = new System.Net.Http.HttpMethod("GET");
                     request.Headers.Accept.Add(System.Net.Http.Headers.MediaTypeWithQualityHeaderValue.Parse("application/json"));
 
-                    PrepareRequest(httpClient, request, p);
+                    PrepareRequest(httpClient, request, urlBuilder_);
 
-                    var url_ = p.ToString();
+                    var url_ = urlBuilder_.ToString();
                     request.RequestUri = new System.Uri(url_, System.UriKind.RelativeOrAbsolute);
 
                     PrepareRequest(httpClient, request, url_);
@@ -137,21 +137,21 @@ namespace UiPath.Orchestrator.Web.ClientV3
         /// <exception cref="Microsoft.Rest.HttpOperationException">A server side error occurred.</exception>
         public virtual async System.Threading.Tasks.Task<Microsoft.Rest.HttpOperationResponse<BlobFileAccessDto>> GetReadDirUriAsync(System.Guid jobKey, string directoryPrefix = null, int? expiryInMinutes = null, string contentType = null, string api_version = null, System.Threading.CancellationToken cancellationToken = default)
         {
-            var p = new System.Text.StringBuilder();
-            p.Append("api/AutopilotForRobotsData/{jobKey}/readdir?");
-            p.Replace("{jobKey}", System.Uri.EscapeDataString(ConvertToString(jobKey, System.Globalization.CultureInfo.InvariantCulture)));            if (directoryPrefix != null)
+            var urlBuilder_ = new System.Text.StringBuilder();
+            urlBuilder_.Append("api/AutopilotForRobotsData/{jobKey}/readdir?");
+            urlBuilder_.Replace("{jobKey}", System.Uri.EscapeDataString(ConvertToString(jobKey, System.Globalization.CultureInfo.InvariantCulture)));            if (directoryPrefix != null)
             {
-                p.Append(System.Uri.EscapeDataString("directoryPrefix")).Append('=').Append(System.Uri.EscapeDataString(ConvertToString(directoryPrefix, System.Globalization.CultureInfo.InvariantCulture))).Append('&');
+                urlBuilder_.Append(System.Uri.EscapeDataString("directoryPrefix")).Append('=').Append(System.Uri.EscapeDataString(ConvertToString(directoryPrefix, System.Globalization.CultureInfo.InvariantCulture))).Append('&');
             }
             if (expiryInMinutes != null)
             {
-                p.Append(System.Uri.EscapeDataString("expiryInMinutes")).Append('=').Append(System.Uri.EscapeDataString(ConvertToString(expiryInMinutes, System.Globalization.CultureInfo.InvariantCulture))).Append('&');
+                urlBuilder_.Append(System.Uri.EscapeDataString("expiryInMinutes")).Append('=').Append(System.Uri.EscapeDataString(ConvertToString(expiryInMinutes, System.Globalization.CultureInfo.InvariantCulture))).Append('&');
             }
             if (contentType != null)
             {
-                p.Append(System.Uri.EscapeDataString("contentType")).Append('=').Append(System.Uri.EscapeDataString(ConvertToString(contentType, System.Globalization.CultureInfo.InvariantCulture))).Append('&');
+                urlBuilder_.Append(System.Uri.EscapeDataString("contentType")).Append('=').Append(System.Uri.EscapeDataString(ConvertToString(contentType, System.Globalization.CultureInfo.InvariantCulture))).Append('&');
             }
-            p.Length--;
+            urlBuilder_.Length--;
 
             var httpClient = _httpClient;
             var disposeHttpClient = false;
@@ -165,9 +165,9 @@ namespace UiPath.Orchestrator.Web.ClientV3
                     request.Method = new System.Net.Http.HttpMethod("GET");
                     request.Headers.Accept.Add(System.Net.Http.Headers.MediaTypeWithQualityHeaderValue.Parse("application/json"));
 
-                    PrepareRequest(httpClient, request, p);
+                    PrepareRequest(httpClient, request, urlBuilder_);
 
-                    var url_ = p.ToString();
+                    var url_ = urlBuilder_.ToString();
                     request.RequestUri = new System.Uri(url_, System.UriKind.RelativeOrAbsolute);
 
                     PrepareRequest(httpClient, request, url_);
@@ -237,21 +237,21 @@ namespace UiPath.Orchestrator.Web.ClientV3
         /// <exception cref="Microsoft.Rest.HttpOperationException">A server side error occurred.</exception>
         public virtual async System.Threading.Tasks.Task<Microsoft.Rest.HttpOperationResponse<BlobFileAccessDto>> GetWriteDirUriAsync(System.Guid jobKey, string directoryPrefix = null, int? expiryInMinutes = null, string contentType = null, string api_version = null, System.Threading.CancellationToken cancellationToken = default)
         {
-            var p = new System.Text.StringBuilder();
-            p.Append("api/AutopilotForRobotsData/{jobKey}/writedir?");
-            p.Replace("{jobKey}", System.Uri.EscapeDataString(ConvertToString(jobKey, System.Globalization.CultureInfo.InvariantCulture)));            if (directoryPrefix != null)
+            var urlBuilder_ = new System.Text.StringBuilder();
+            urlBuilder_.Append("api/AutopilotForRobotsData/{jobKey}/writedir?");
+            urlBuilder_.Replace("{jobKey}", System.Uri.EscapeDataString(ConvertToString(jobKey, System.Globalization.CultureInfo.InvariantCulture)));            if (directoryPrefix != null)
             {
-                p.Append(System.Uri.EscapeDataString("directoryPrefix")).Append('=').Append(System.Uri.EscapeDataString(ConvertToString(directoryPrefix, System.Globalization.CultureInfo.InvariantCulture))).Append('&');
+                urlBuilder_.Append(System.Uri.EscapeDataString("directoryPrefix")).Append('=').Append(System.Uri.EscapeDataString(ConvertToString(directoryPrefix, System.Globalization.CultureInfo.InvariantCulture))).Append('&');
             }
             if (expiryInMinutes != null)
             {
-                p.Append(System.Uri.EscapeDataString("expiryInMinutes")).Append('=').Append(System.Uri.EscapeDataString(ConvertToString(expiryInMinutes, System.Globalization.CultureInfo.InvariantCulture))).Append('&');
+                urlBuilder_.Append(System.Uri.EscapeDataString("expiryInMinutes")).Append('=').Append(System.Uri.EscapeDataString(ConvertToString(expiryInMinutes, System.Globalization.CultureInfo.InvariantCulture))).Append('&');
             }
             if (contentType != null)
             {
-                p.Append(System.Uri.EscapeDataString("contentType")).Append('=').Append(System.Uri.EscapeDataString(ConvertToString(contentType, System.Globalization.CultureInfo.InvariantCulture))).Append('&');
+                urlBuilder_.Append(System.Uri.EscapeDataString("contentType")).Append('=').Append(System.Uri.EscapeDataString(ConvertToString(contentType, System.Globalization.CultureInfo.InvariantCulture))).Append('&');
             }
-            p.Length--;
+            urlBuilder_.Length--;
 
             var httpClient = _httpClient;
             var disposeHttpClient = false;
@@ -265,9 +265,9 @@ namespace UiPath.Orchestrator.Web.ClientV3
                     request.Method = new System.Net.Http.HttpMethod("GET");
                     request.Headers.Accept.Add(System.Net.Http.Headers.MediaTypeWithQualityHeaderValue.Parse("application/json"));
 
-                    PrepareRequest(httpClient, request, p);
+                    PrepareRequest(httpClient, request, urlBuilder_);
 
-                    var url_ = p.ToString();
+                    var url_ = urlBuilder_.ToString();
                     request.RequestUri = new System.Uri(url_, System.UriKind.RelativeOrAbsolute);
 
                     PrepareRequest(httpClient, request, url_);
@@ -337,17 +337,17 @@ namespace UiPath.Orchestrator.Web.ClientV3
         /// <exception cref="Microsoft.Rest.HttpOperationException">A server side error occurred.</exception>
         public virtual async System.Threading.Tasks.Task<Microsoft.Rest.HttpOperationResponse<BlobFileAccessDto>> GetWriteUriAsync(System.Guid jobKey, string fileName = null, string contentType = null, string api_version = null, System.Threading.CancellationToken cancellationToken = default)
         {
-            var p = new System.Text.StringBuilder();
-            p.Append("api/AutopilotForRobotsData/{jobKey}/write?");
-            p.Replace("{jobKey}", System.Uri.EscapeDataString(ConvertToString(jobKey, System.Globalization.CultureInfo.InvariantCulture)));            if (fileName != null)
+            var urlBuilder_ = new System.Text.StringBuilder();
+            urlBuilder_.Append("api/AutopilotForRobotsData/{jobKey}/write?");
+            urlBuilder_.Replace("{jobKey}", System.Uri.EscapeDataString(ConvertToString(jobKey, System.Globalization.CultureInfo.InvariantCulture)));            if (fileName != null)
             {
-                p.Append(System.Uri.EscapeDataString("fileName")).Append('=').Append(System.Uri.EscapeDataString(ConvertToString(fileName, System.Globalization.CultureInfo.InvariantCulture))).Append('&');
+                urlBuilder_.Append(System.Uri.EscapeDataString("fileName")).Append('=').Append(System.Uri.EscapeDataString(ConvertToString(fileName, System.Globalization.CultureInfo.InvariantCulture))).Append('&');
             }
             if (contentType != null)
             {
-                p.Append(System.Uri.EscapeDataString("contentType")).Append('=').Append(System.Uri.EscapeDataString(ConvertToString(contentType, System.Globalization.CultureInfo.InvariantCulture))).Append('&');
+                urlBuilder_.Append(System.Uri.EscapeDataString("contentType")).Append('=').Append(System.Uri.EscapeDataString(ConvertToString(contentType, System.Globalization.CultureInfo.InvariantCulture))).Append('&');
             }
-            p.Length--;
+            urlBuilder_.Length--;
 
             var httpClient = _httpClient;
             var disposeHttpClient = false;
@@ -361,9 +361,9 @@ namespace UiPath.Orchestrator.Web.ClientV3
                     request.Method = new System.Net.Http.HttpMethod("GET");
                     request.Headers.Accept.Add(System.Net.Http.Headers.MediaTypeWithQualityHeaderValue.Parse("application/json"));
 
-                    PrepareRequest(httpClient, request, p);
+                    PrepareRequest(httpClient, request, urlBuilder_);
 
-                    var url_ = p.ToString();
+                    var url_ = urlBuilder_.ToString();
                     request.RequestUri = new System.Uri(url_, System.UriKind.RelativeOrAbsolute);
 
                     PrepareRequest(httpClient, request, url_);
@@ -433,9 +433,9 @@ namespace UiPath.Orchestrator.Web.ClientV3
         /// <exception cref="Microsoft.Rest.HttpOperationException">A server side error occurred.</exception>
         public virtual async System.Threading.Tasks.Task<Microsoft.Rest.HttpOperationResponse> CleanupAsync(System.Guid jobKey, string api_version = null, System.Threading.CancellationToken cancellationToken = default)
         {
-            var p = new System.Text.StringBuilder();
-            p.Append("api/AutopilotForRobotsData/{jobKey}");
-            p.Replace("{jobKey}", System.Uri.EscapeDataString(ConvertToString(jobKey, System.Globalization.CultureInfo.InvariantCulture)));
+            var urlBuilder_ = new System.Text.StringBuilder();
+            urlBuilder_.Append("api/AutopilotForRobotsData/{jobKey}");
+            urlBuilder_.Replace("{jobKey}", System.Uri.EscapeDataString(ConvertToString(jobKey, System.Globalization.CultureInfo.InvariantCulture)));
             var httpClient = _httpClient;
             var disposeHttpClient = false;
             try
@@ -447,9 +447,9 @@ namespace UiPath.Orchestrator.Web.ClientV3
 
                     request.Method = new System.Net.Http.HttpMethod("DELETE");
 
-                    PrepareRequest(httpClient, request, p);
+                    PrepareRequest(httpClient, request, urlBuilder_);
 
-                    var url_ = p.ToString();
+                    var url_ = urlBuilder_.ToString();
                     request.RequestUri = new System.Uri(url_, System.UriKind.RelativeOrAbsolute);
 
                     PrepareRequest(httpClient, request, url_);
@@ -506,13 +506,13 @@ namespace UiPath.Orchestrator.Web.ClientV3
         /// <exception cref="Microsoft.Rest.HttpOperationException">A server side error occurred.</exception>
         public virtual async System.Threading.Tasks.Task<Microsoft.Rest.HttpOperationResponse> ZipAsync(System.Guid jobKey, string directoryPrefix = null, string api_version = null, System.Threading.CancellationToken cancellationToken = default)
         {
-            var p = new System.Text.StringBuilder();
-            p.Append("api/AutopilotForRobotsData/{jobKey}/zip?");
-            p.Replace("{jobKey}", System.Uri.EscapeDataString(ConvertToString(jobKey, System.Globalization.CultureInfo.InvariantCulture)));            if (directoryPrefix != null)
+            var urlBuilder_ = new System.Text.StringBuilder();
+            urlBuilder_.Append("api/AutopilotForRobotsData/{jobKey}/zip?");
+            urlBuilder_.Replace("{jobKey}", System.Uri.EscapeDataString(ConvertToString(jobKey, System.Globalization.CultureInfo.InvariantCulture)));            if (directoryPrefix != null)
             {
-                p.Append(System.Uri.EscapeDataString("directoryPrefix")).Append('=').Append(System.Uri.EscapeDataString(ConvertToString(directoryPrefix, System.Globalization.CultureInfo.InvariantCulture))).Append('&');
+                urlBuilder_.Append(System.Uri.EscapeDataString("directoryPrefix")).Append('=').Append(System.Uri.EscapeDataString(ConvertToString(directoryPrefix, System.Globalization.CultureInfo.InvariantCulture))).Append('&');
             }
-            p.Length--;
+            urlBuilder_.Length--;
 
             var httpClient = _httpClient;
             var disposeHttpClient = false;
@@ -525,9 +525,9 @@ namespace UiPath.Orchestrator.Web.ClientV3
 
                     request.Method = new System.Net.Http.HttpMethod("GET");
 
-                    PrepareRequest(httpClient, request, p);
+                    PrepareRequest(httpClient, request, urlBuilder_);
 
-                    var url_ = p.ToString();
+                    var url_ = urlBuilder_.ToString();
                     request.RequestUri = new System.Uri(url_, System.UriKind.RelativeOrAbsolute);
 
                     PrepareRequest(httpClient, request, url_);

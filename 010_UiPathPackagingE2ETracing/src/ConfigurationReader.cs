@@ -33,12 +33,12 @@ public static class ConfigurationReader
 
 		config.AddEnvironmentVariables();
 
-		var foo = config.Build();
+		var configurationRoot = config.Build();
 
 		var cfg = new Configuration();
 		try
 		{
-			foo.GetSection(ConfigSectionName).Bind(cfg);
+			configurationRoot.GetSection(ConfigSectionName).Bind(cfg);
 		}
 		catch(Exception e)
 		{

@@ -186,23 +186,23 @@ public class E2EScopeNetCore : IE2EMainScope
 		_activity?.Dispose();
 		_activity = null;
 
-		var _dt1 = ValueTask.CompletedTask;
+		var tracerHostDisposeTask = ValueTask.CompletedTask;
 		if(_tracerHost != null)
 		{
-			_dt1 = _tracerHost.DisposeAsync(flushTimeout);
+			tracerHostDisposeTask = _tracerHost.DisposeAsync(flushTimeout);
 			_tracerHost = null;
 		}
 
-		var _lt1 = ValueTask.CompletedTask;
+		var loggingDisposeTask = ValueTask.CompletedTask;
 		if(_logging != null)
 		{
-			_lt1 = _logging.DisposeAsync();
+			loggingDisposeTask = _logging.DisposeAsync();
 			_logging = null;
 		}
 
 		await Task.WhenAny(Task.WhenAll([
-				_dt1.AsTask(),
-				_lt1.AsTask(),
+				tracerHostDisposeTask.AsTask(),
+				loggingDisposeTask.AsTask(),
 				disposeFinalDisposables
 		]), Task.Delay(flushTimeout)).ConfigureAwait(false);
 	}

@@ -105,8 +105,7 @@ namespace UiPath.ActivityPreprocessor
 
             var assemblies = AppDomain.CurrentDomain.GetAssemblies();
 
-            var foundSimilar = assemblies.FirstOrDefault(s => s.GetName().FullName == assemblyFullName || s.GetName().Name == shortName);
-            return foundSimilar;
+            return assemblies.FirstOrDefault(s => s.GetName().FullName == assemblyFullName || s.GetName().Name == shortName);
         }
     }
 }

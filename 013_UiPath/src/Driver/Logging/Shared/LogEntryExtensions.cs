@@ -21,8 +21,7 @@ namespace UiPath.Driver.Logging.Shared
             var timestamp = "[" + entry.GetTimestamp() + "]";
 
             var headerAddition = addTimestampAndPid ? $"{timestamp}{processId}" : string.Empty;
-            var formattedEntry = $"{headerAddition}{managedThreadId}{logLevel}[({LogEntryExtensions.LogVersion}) {entry.FileName}.cs:{entry.LineNumber}][{entry.MemberName}] {entry.Message}";
-            return formattedEntry;
+            return $"{headerAddition}{managedThreadId}{logLevel}[({LogEntryExtensions.LogVersion}) {entry.FileName}.cs:{entry.LineNumber}][{entry.MemberName}] {entry.Message}";
         }
 
         public static string GetTimestamp(this LogEntry entry)

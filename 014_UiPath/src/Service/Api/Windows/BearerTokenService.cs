@@ -46,8 +46,7 @@ namespace UiPath.Service.Api.Windows
             async Task<HttpResponseMessage> Send(string token)
             {
                 request.Headers.Authorization = new AuthenticationHeaderValue("Bearer", token);
-                var task = await innerSend(request, ct);
-                return task;
+                return await innerSend(request, ct);
             }
         }
 

@@ -77,9 +77,7 @@ namespace UiPath.Studio.OnlineServices.Services
         private async Task<HttpResponseMessage> GetWebFeatures(IOnlineServicesConnectionSettings settings)
         {
             string uri = settings.GetResourceUrl(settings.OnlineServicesUrls.SettingsUrl);
-            var response = await _cloudApiClient.GetAsync(uri);
-
-            return response;
+            return await _cloudApiClient.GetAsync(uri);
         }
 
         private static Version? GetVersion(HttpResponseMessage response)

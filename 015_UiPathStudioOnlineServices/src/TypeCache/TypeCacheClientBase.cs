@@ -132,8 +132,7 @@ namespace UiPath.Studio.OnlineServices.TypeCache
 
 		protected async Task<HttpResponseMessage> GetAsync(string url, CancellationToken ct)
 		{
-			var response = await ApiClient.GetAsync(url, ct);
-			return response;
+			return await ApiClient.GetAsync(url, ct);
 		}
 	}
 }

@@ -38,7 +38,7 @@ namespace UiPath.ActivityPreprocessor.Logging
         {
             return InternalScope(parent, new LoggingScopeOptions
             {
-                ScopeWeight = 100
+                ScopeWeight = StepsWeights.RunPreProcessor
             }).Execute(action);
         }
 
@@ -46,7 +46,7 @@ namespace UiPath.ActivityPreprocessor.Logging
         {
             return InternalScope(parent, new LoggingScopeOptions
             {
-                ScopeWeight = 15
+                ScopeWeight = StepsWeights.RunPreProcessor_XamlLoad
             }).Execute(action);
         }
 
@@ -54,7 +54,7 @@ namespace UiPath.ActivityPreprocessor.Logging
         {
             return InternalScope(parent, new LoggingScopeOptions
             {
-                ScopeWeight = 85
+                ScopeWeight = StepsWeights.RunPreProcessor_XamlGenerator
             }).Execute(action);
         }
 
@@ -66,7 +66,7 @@ namespace UiPath.ActivityPreprocessor.Logging
         {
             return InternalScope(parent, new LoggingScopeOptions
             {
-                ScopeWeight = 0
+                ScopeWeight = StepsWeights.RunPreProcessor_CodeGenerator
             }).Execute(action);
         }
 
@@ -83,7 +83,7 @@ namespace UiPath.ActivityPreprocessor.Logging
                 BeginMessageType = TraceEventType.Verbose,
                 CompletedMessage = Resources.LoggingManager_ExecuteLoadDependencies_Dependencies_loaded_,
                 CompletedMessageType = TraceEventType.Verbose,
-                ScopeWeight = 5
+                ScopeWeight = StepsWeights.RunPreprocessor_XamlLoad_LoadProjectDeps
             }).Execute(action);
         }
 
@@ -96,7 +96,7 @@ namespace UiPath.ActivityPreprocessor.Logging
                 BeginMessageType = TraceEventType.Verbose,
                 CompletedMessage = Resources.LoggingManager_ExecuteXamlLoadDependencies_Dependencies_loaded_,
                 CompletedMessageType = TraceEventType.Verbose,
-                ScopeWeight = 5
+                ScopeWeight = StepsWeights.RunPreprocessor_XamlLoad_LoadWorkflowDeps
             }).Execute(action);
         }
 
@@ -111,7 +111,7 @@ namespace UiPath.ActivityPreprocessor.Logging
                 Category = Categories.Preprocessing,
                 BeginMessage = Resources.LoggingManager_ParsingWorkflowDocuments_Begin,
                 CompletedMessage = Resources.LoggingManager_ParsingWorkflowDocuments_Completed,
-                ScopeWeight = 5,
+                ScopeWeight = StepsWeights.RunPreprocessor_XamlLoad_LoadWorkflows,
             }).Execute(action);
         }
 

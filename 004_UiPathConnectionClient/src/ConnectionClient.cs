@@ -862,7 +862,6 @@ namespace UiPath.ConnectionClient
             var result = await _connectionServiceClient
                 .RequestWithRetryAsync<ConnectionStatus>(url, HttpMethod.Get, ct: ct)
                 .ConfigureAwait(false);
-            var valid = result;
 
             // Evicts the cached connection only when its State differs from the status just
             // returned by the ping, ignoring case, so the next GetConnectionAsync refetches it.
@@ -872,9 +871,9 @@ namespace UiPath.ConnectionClient
                 _cache,
                 connectionId,
                 GetCacheSemaphoreLock(connectionId),
-                c => !string.Equals(c.State, valid.Status, StringComparison.InvariantCultureIgnoreCase)).ConfigureAwait(false);
+                c => !string.Equals(c.State, result.Status, StringComparison.InvariantCultureIgnoreCase)).ConfigureAwait(false);
             op.Success = true;
-            return valid;
+            return result;
         }
 
         /// <summary>

@@ -28,14 +28,14 @@ public sealed class ExecutionTemplateWorkflowGenerator : IExecutionTemplateWorkf
         // Counts from 1 because it is incremented before each request is logged. With three
         // requests, the logger gets positions 1, 2 and 3 together with the total of 3, the
         // workflow's relative path and the output path relative to the project directory.
-        var totalCnt = 0;
+        var documentIndex = 0;
         LoggingManager.ExecuteGenerateXamlStep(
             scope,
             loggingScope =>
             {
                 documentMergeRequests.ForEach(d =>
                 {
-                        totalCnt++;
+                        documentIndex++;
                         LoggingManager.ExecuteTemplateGenerator(loggingScope, internalScope =>
                         {
                             _templatedWorkflowBuilder.GenerateWorkflowFromExecutionTemplate(
@@ -46,7 +46,7 @@ public sealed class ExecutionTemplateWorkflowGenerator : IExecutionTemplateWorkf
                         documentMergeRequests.Count,
                         d.Workflow.RelativePath,
                         d.OutputPath.MakeRelative(projectDirectory, false),
-                        totalCnt);
+                        documentIndex);
                 });
             });
     }

@@ -55,8 +55,8 @@ namespace UiPath.Project.ProjectSettings
                 {
                     try
                     {
-                        var tValue1 = typeof(T);
-                        var valueToCache = tValue1.IsArray ? DeserializeArray<T>(sValue, tValue1) : DeserializeSingleValue<T>(sValue);
+                        var valueType = typeof(T);
+                        var valueToCache = valueType.IsArray ? DeserializeArray<T>(sValue, valueType) : DeserializeSingleValue<T>(sValue);
 
                         _deserializedValues[key] = valueToCache;
                         value = valueToCache;

@@ -19,14 +19,13 @@ internal static class CustomTypeHelper
         {
             var typeArguments = SyntaxFactory.SeparatedList(reference.TypeArguments.Select(GenerateTypeReferenceSyntax));
             var n = reference.DefinitionName ?? reference.ClrType?.Name?.Split('`')[0];
-            var equalValue = n;
             return
                 !string.IsNullOrEmpty(reference?.ClrType?.Namespace)
                     ? SyntaxFactory.QualifiedName(
                         SyntaxTreeHelpers.CreateQualifiedNameSyntax(reference.ClrType.Namespace),
-                        SyntaxFactory.GenericName(SyntaxFactory.Identifier(equalValue)).WithTypeArgumentList(
+                        SyntaxFactory.GenericName(SyntaxFactory.Identifier(n)).WithTypeArgumentList(
                             SyntaxFactory.TypeArgumentList(typeArguments)))
-                    : SyntaxFactory.GenericName(SyntaxFactory.Identifier(equalValue))
+                    : SyntaxFactory.GenericName(SyntaxFactory.Identifier(n))
                         .WithTypeArgumentList(SyntaxFactory.TypeArgumentList(typeArguments));
         }
 

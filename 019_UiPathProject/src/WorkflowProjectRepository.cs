@@ -379,8 +379,7 @@ namespace UiPath.Project
                 return null;
             }
 
-            var appFolderDllPath = _fileSystem.EnumerateFiles(appFolderPath, "*" + WorkflowProjectConstants.AppFileExtension, SearchOption.TopDirectoryOnly).FirstOrDefault();
-            return appFolderDllPath;
+            return _fileSystem.EnumerateFiles(appFolderPath, "*" + WorkflowProjectConstants.AppFileExtension, SearchOption.TopDirectoryOnly).FirstOrDefault();
         }
 
 

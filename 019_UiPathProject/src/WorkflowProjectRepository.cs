@@ -351,14 +351,14 @@ namespace UiPath.Project
 
         private string ReadFallbackAppId(string projectPath)
         {
-            var appFolderDllPath = GetAppPackageFilePath(projectPath);
+            var appPackageFilePath = GetAppPackageFilePath(projectPath);
 
-            if (appFolderDllPath is null)
+            if (appPackageFilePath is null)
             {
                 return null;
             }
 
-            string appPackageContent = _fileSystem.ReadAllText(appFolderDllPath);
+            string appPackageContent = _fileSystem.ReadAllText(appPackageFilePath);
 
             string pattern = @"systemName=([^&]+)&";
             Match match = Regex.Match(appPackageContent, pattern);

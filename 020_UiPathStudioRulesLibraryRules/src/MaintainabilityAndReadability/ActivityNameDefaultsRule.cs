@@ -14,13 +14,11 @@ namespace UiPath.Studio.RulesLibrary.Rules.MaintainabilityAndReadability
 
         internal static Rule<IActivityModel> Get()
         {
-            var rule = new Rule<IActivityModel>(LocalizationResources.Strings.ST_MRD_002_Name, RuleId, Inspect)
+            return new Rule<IActivityModel>(LocalizationResources.Strings.ST_MRD_002_Name, RuleId, Inspect)
             {
                 RecommendationMessage = LocalizationResources.Strings.ST_MRD_002_RecommendationMessage,
                 DefaultErrorLevel = DefaultErrorLevel,
             };
-
-            return rule;
         }
 
 

@@ -13,12 +13,11 @@ namespace UiPath.Studio.RulesLibrary.Rules.MaintainabilityAndReadability
 
         internal static Rule<IWorkflowModel> Get()
         {
-            var rule = new Rule<IWorkflowModel>(LocalizationResources.Strings.ST_MRD_008_Name, RuleId, Inspect)
+            return new Rule<IWorkflowModel>(LocalizationResources.Strings.ST_MRD_008_Name, RuleId, Inspect)
             {
                 RecommendationMessage = LocalizationResources.Strings.ST_MRD_008_Recommendation,
                 DefaultErrorLevel = DefaultErrorLevel
             };
-            return rule;
         }
         private static InspectionResult Inspect(IWorkflowModel workflowModel, Rule ruleInstance)
         {

@@ -12,13 +12,11 @@ namespace UiPath.Studio.RulesLibrary.Rules.MaintainabilityAndReadability
 
         internal static Rule<IWorkflowModel> Get()
         {
-            var rule = new Rule<IWorkflowModel>(LocalizationResources.Strings.ST_MRD_005_Name, RuleId, Inspect)
+            return new Rule<IWorkflowModel>(LocalizationResources.Strings.ST_MRD_005_Name, RuleId, Inspect)
             {
                 RecommendationMessage = LocalizationResources.Strings.ST_MRD_005_Recommendation,
                 DefaultErrorLevel = DefaultErrorLevel
             };
-
-            return rule;
         }
 
         private static InspectionResult Inspect(IWorkflowModel workflowModel, Rule ruleInstance)

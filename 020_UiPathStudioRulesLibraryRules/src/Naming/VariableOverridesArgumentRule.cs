@@ -44,13 +44,11 @@ namespace UiPath.Studio.RulesLibrary.Rules.Naming
 
         internal static Rule<IWorkflowModel> Get()
         {
-            var rule = new Rule<IWorkflowModel>(LocalizationResources.Strings.ST_NMG_006_Name, RuleId, Inspect)
+            return new Rule<IWorkflowModel>(LocalizationResources.Strings.ST_NMG_006_Name, RuleId, Inspect)
             {
                 RecommendationMessage = LocalizationResources.Strings.ST_NMG_006_Recommendation,
                 DefaultErrorLevel = DefaultErrorLevel,
             };
-
-            return rule;
         }
 
         private static IEnumerable<InspectionMessage> GetInspectionMessages(IVariableContainer? activity, HashSet<string> argumentNames)

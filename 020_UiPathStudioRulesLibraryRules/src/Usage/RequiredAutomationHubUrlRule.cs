@@ -13,7 +13,7 @@ public static class RequiredAutomationHubUrlRule
 
     internal static Rule<IProjectSummary> Get()
     {
-        Rule<IProjectSummary> automationHubUrlRule = new(
+        return new(
             Strings.ST_USG_034_Name,
             RuleId,
             Inspect)
@@ -26,7 +26,6 @@ public static class RequiredAutomationHubUrlRule
                 "BusinessRule",
             ],
         };
-        return automationHubUrlRule;
     }
 
     private static InspectionResult Inspect(IProjectSummary projectSummary, Rule ruleInstance)

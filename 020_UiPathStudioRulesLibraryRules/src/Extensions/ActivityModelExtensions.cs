@@ -41,9 +41,8 @@ internal static class ActivityModelExtensions
 
     internal static string GetActivityId(this IActivityModel activityModel)
     {
-        var activityId = activityModel.Properties.FirstOrDefault(p => p.DisplayName == "Id")
+        return activityModel.Properties.FirstOrDefault(p => p.DisplayName == "Id")
             ?.DefinedExpression;
-        return activityId;
     }
 
     public static IEnumerable<IArgumentModel> GetActivityAllLevelsArguments(

@@ -78,10 +78,8 @@ internal sealed class ReleaseVersionMatcher : FloatingVersionMatcherBase
             labelExcludingFloating += $"{minVersion.ReleaseLabels.ElementAt(j)}{RulePackagesConstants.IdentifierSeparator}";
         }
 
-        List<VersionRange> ranges = [.. RangePairBuilder.GetRanges(intLabel, true)
+        return [.. RangePairBuilder.GetRanges(intLabel, true)
             .Select(x => GetRangeForIntPartialLabel(minVersion, labelExcludingFloating, x.Min, x.Max))];
-
-        return ranges;
     }
 
     private VersionRange GetRangeForIntPartialLabel(NuGetVersion minVersion, string partialLabel, int minIdentifier, int maxIdentifier)

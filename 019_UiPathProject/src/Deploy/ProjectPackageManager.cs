@@ -127,15 +127,13 @@ namespace UiPath.Project.Deploy
 
             builder.Save(fileFullPath);
 
-            var result = new BuildPackageResult()
+            return new BuildPackageResult()
             {
                 NuGetPackage = new Package(builder.Id, request.Project.ProjectVersion.ToString()),
                 NuGetFilePath = fileFullPath,
                 AddedFiles = builder.Files.Select(f => f.EffectivePath),
                 Author = builder.Authors?.FirstOrDefault()
             };
-
-            return result;
         }
         internal static PackageBuilder CreatePackageBuilder(PackProjectRequest request)
         {
@@ -143,7 +141,7 @@ namespace UiPath.Project.Deploy
 
             NuGetFramework nugetFramework = request.Project.TargetFramework.GetNuGetFramework();
 
-            var packageBuilder = new PackageBuilder()
+            return new PackageBuilder()
                 .WithId(packageId)
                 .WithTitle(request.PackageTitle ?? packageId)
                 .WithVersion(request.Project.ProjectVersion.NuGetVersion)
@@ -159,8 +157,6 @@ namespace UiPath.Project.Deploy
                 .WithRepositoryBranch(request.RepositoryBranch)
                 .WithRepositoryCommit(request.RepositoryCommit)
                 .WithProjectUrl(request.ProjectUrl);
-
-            return packageBuilder;
         }
 
         /// <summary>

@@ -49,7 +49,7 @@ internal abstract class ProjectCompiler : IGenerateLibraryRequest, IProjectCompi
         // any path. Keys ignore case. A duplicate absolute path makes ToDictionary throw.
         PathsToClassNames = projectWorkflows
             .ToDictionary(d => d.DocumentAbsolutePath,
-                d => new PathToClassNameEntry(((IWorkflow) d).ClassNamespace, ((IWorkflow) d ).ClassName),
+                d => new PathToClassNameEntry(d.ClassNamespace, d.ClassName),
                 StringComparer.InvariantCultureIgnoreCase);
     }
 
@@ -96,16 +96,16 @@ internal abstract class ProjectCompiler : IGenerateLibraryRequest, IProjectCompi
 
     protected ActivitiesCompiler.CodeSettings GetCodeSettings(IWorkflowDocument workflowDocument)
     {
-        var settings = new ActivitiesCompiler.CodeSettings(((IWorkflow) workflowDocument).ClassName)
+        var settings = new ActivitiesCompiler.CodeSettings(workflowDocument.ClassName)
         {
             AssemblyName = LibraryName,
             Attributes = new ActivitiesCompiler.Attributes
             {
-                BrowsableAttribute = ((IWorkflow) workflowDocument).IsPublic,
-                CategoryAttribute = ((IWorkflow) workflowDocument).Category,
+                BrowsableAttribute = workflowDocument.IsPublic,
+                CategoryAttribute = workflowDocument.Category,
                 DisplayNameAttribute = Path.GetFileNameWithoutExtension(workflowDocument.DocumentPath),
             },
-            NamespaceName = ((IWorkflow) workflowDocument).ClassNamespace,
+            NamespaceName = workflowDocument.ClassNamespace,
         };
 
         // The content-folder statement is only generated when the option asks for

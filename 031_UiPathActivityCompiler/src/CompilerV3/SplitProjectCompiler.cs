@@ -69,7 +69,7 @@ internal class SplitProjectCompiler : ProjectCompiler
 
         return new WorkflowCompilationUnit
         {
-            RelativePath = ((IWorkflow) workflowDocument).RelativePath,
+            RelativePath = workflowDocument.RelativePath,
             AbsolutePath = workflowDocument.DocumentAbsolutePath,
             WorkflowCode = new CodeItem(workflowCodeItem.Name,workflowCodeItem.Code),
             FactoriesCode = new List<CodeItem>(factoriesCodeItems.Select(fc => new CodeItem(fc.Name, fc.Code)))

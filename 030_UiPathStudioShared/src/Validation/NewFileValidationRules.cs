@@ -39,7 +39,7 @@ namespace UiPath.Studio.Shared.Validation
 
             return ValidationResult.EmptyResult
                 .ConcatCheck(() => CheckSameFileOrFolder(fileName, initialName))
-                .ConcatCheck(() => CheckPathTooLong(newFilePath, 259));
+                .ConcatCheck(() => CheckPathTooLong(newFilePath, PathValidationRules.MaxFilePathLength));
         }
     }
 }

@@ -47,7 +47,7 @@ namespace UiPath.Studio.Shared.Validation
 
             return ValidationResult.EmptyResult
                 .ConcatCheck(() => CheckSameFileOrFolder(folderName, initialName))
-                .ConcatCheck(() => CheckPathTooLong(newDirectoryPath, 246));
+                .ConcatCheck(() => CheckPathTooLong(newDirectoryPath, PathValidationRules.MaxFolderPathLength));
         }
     }
 }

@@ -17,7 +17,7 @@ namespace UiPath.Studio.Shared.Extensions
                             .Cast<ImplementationPriorityAttribute>()
                             .FirstOrDefault();
 
-                return attribute?.Priority ?? 100;
+                return attribute?.Priority ?? ImplementationPriorityAttribute.DefaultPriority;
             }
 
             if (enumerable == null)

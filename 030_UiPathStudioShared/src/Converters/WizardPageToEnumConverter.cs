@@ -32,8 +32,8 @@ namespace UiPath.Studio.Shared.Converters
             var type = parameter as Type;
             var vm = value as WizardPage;
             var wiz = vm.Parent as Wizard;
-            var n1 = Enum.Parse(type, vm.Name);
-            return new object[] { n1, wiz };
+            var wizPage = Enum.Parse(type, vm.Name);
+            return new object[] { wizPage, wiz };
         }
     }
 }

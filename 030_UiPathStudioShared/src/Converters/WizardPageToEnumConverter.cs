@@ -22,9 +22,7 @@ namespace UiPath.Studio.Shared.Converters
             var wizPage = Enum.ToObject(type, values[0]);
             var wizard = values[1] as Wizard;
 
-            var result = wizard.Items.OfType<WizardPage>().FirstOrDefault(i => i.Name == wizPage.ToString());
-
-            return result;
+            return wizard.Items.OfType<WizardPage>().FirstOrDefault(i => i.Name == wizPage.ToString());
         }
 
         public object[] ConvertBack(object value, Type[] targetTypes, object parameter, CultureInfo culture)

@@ -255,9 +255,7 @@ namespace UiPath.Studio.Shared.Controls
                 }
             }
 
-            var result = source as TreeListBoxItem;
-
-            return result;
+            return source as TreeListBoxItem;
         }
 
         private void CommandBinding_CopyExecuted(object sender, ExecutedRoutedEventArgs e)

@@ -576,8 +576,7 @@ internal sealed class LibraryFactory
                 // add context to invoke workflow context list
                 context.InvokeWorkflows.Add(invokeWorkflowContext);
 
-                var syntax = SyntaxFactory.InvocationExpression(ObjectFactory.GetQualifiedName(null, invokeWorkflowContext.Name));
-                return syntax;
+                return SyntaxFactory.InvocationExpression(ObjectFactory.GetQualifiedName(null, invokeWorkflowContext.Name));
             }
 
             // register library name, in case of a validation failure

@@ -83,8 +83,7 @@ namespace UiPath.ActivityCompiler.Bindings
             editedClass = editedClass.AddMembers(GenerateResourceKeyFields(wfRelativePath, activityDisplayName));
 
             var editedRoot = root.ReplaceNode(classDeclaration, editedClass);
-            var editedActivitySyntaxTree = activitySyntaxTree.WithRootAndOptions(editedRoot, activitySyntaxTree.Options);
-            return editedActivitySyntaxTree;
+            return activitySyntaxTree.WithRootAndOptions(editedRoot, activitySyntaxTree.Options);
         }
 
         private MemberDeclarationSyntax[] GenerateResourceKeyFields(string wfRelativePath, string activityDisplayName)
@@ -141,8 +140,7 @@ namespace UiPath.ActivityCompiler.Bindings
         private MethodDeclarationSyntax GetBindingsUpdaterMethod(string wfRelativePath)
         {
             var bindingsUpdaterMethodCode = GetBindingsUpdaterCodeTemplate(wfRelativePath);
-            var bindingsUpdaterMethodNode = bindingsUpdaterMethodCode.GetMethodDeclarationSyntax();
-            return bindingsUpdaterMethodNode;
+            return bindingsUpdaterMethodCode.GetMethodDeclarationSyntax();
         }
 
         internal string GetBindingsUpdaterCodeTemplate(string wfRelativePath)

@@ -121,8 +121,7 @@ namespace UiPath.ActivityCompiler.CodeGeneration
         private string GetDescriptionInformation(ActivityBuilder activity)
         {
             var activityInformation = WorkflowInformationHelper.ExtractInformation(activity);
-            var serializedInformation = WorkflowInformationHelper.SerializeAsTypeInformation(activityInformation);
-            return serializedInformation;
+            return WorkflowInformationHelper.SerializeAsTypeInformation(activityInformation);
         }
 
         private void DefineProperty(CodeTypeMember codeMemberProperty, DynamicActivityProperty property, WorkflowDocument document)

@@ -15,7 +15,7 @@ namespace UiPath.Studio.Shared.Utilities
             // WholeWords it becomes \ba\.b\b, and without CaseSensitive it also matches A.B.
             // Existing \b anchors are not added twice.
             var searchPattern = (option & SearchOptions.IsRegularExpression) == 0 ? Regex.Escape(searchText) : searchText;
-            var isCaseSensitive = (option & SearchOptions.CaseSensitive) != 0 ? RegexOptions.None : RegexOptions.IgnoreCase;
+            var regexOptions = (option & SearchOptions.CaseSensitive) != 0 ? RegexOptions.None : RegexOptions.IgnoreCase;
             if ((option & SearchOptions.WholeWords) > 0)
             {
                 if (!searchPattern.StartsWith(@"\b"))
@@ -23,7 +23,7 @@ namespace UiPath.Studio.Shared.Utilities
                 if (!searchPattern.EndsWith(@"\b"))
                     searchPattern = searchPattern + @"\b";
             }
-            return new Regex(searchPattern, isCaseSensitive);
+            return new Regex(searchPattern, regexOptions);
         }
 
         public static bool Match(string potentialResult, Regex search)

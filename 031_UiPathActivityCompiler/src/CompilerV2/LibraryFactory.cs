@@ -635,9 +635,9 @@ internal sealed class LibraryFactory
         foreach (var binding in bindings)
         {
             args.Add(binding.GeneratedName, new InArgument<string>(string.Empty));
-            foreach (var binding1 in binding.SubBindings.SelectMany(b => b.Value))
+            foreach (var bindingProperty in binding.SubBindings.SelectMany(b => b.Value))
             {
-                args.Add(binding1.Value.GeneratedName, new InArgument<string>(string.Empty));
+                args.Add(bindingProperty.Value.GeneratedName, new InArgument<string>(string.Empty));
             }
         }
         return args;

@@ -62,8 +62,8 @@ namespace UiPath.Studio.ProjectPackager.Publish.Services
             }
             catch (Exception ex)
             {
-                var package1 = Utils.GetPackageInfo(pushRequest.PackagesPaths.First());
-                throw new InvalidOperationException(string.Format(UiPath.Studio.Workflow.Shared.LocalizationResources.strings.Publish_Error, package1.Id, ex.Message), ex);
+                var firstPackage = Utils.GetPackageInfo(pushRequest.PackagesPaths.First());
+                throw new InvalidOperationException(string.Format(UiPath.Studio.Workflow.Shared.LocalizationResources.strings.Publish_Error, firstPackage.Id, ex.Message), ex);
             }
 
             return new PublishResult

@@ -200,10 +200,10 @@ public sealed class RuntimeDependencyService : IRuntimeDependencyService
                     continue;
                 }
 
-                var legacyItem2 = (from p in depDependencies where HasRuntimePackageExtension(p.Id) select p).Cast<Package?>().FirstOrDefault();
-                if (legacyItem2.HasValue)
+                var runtimePackageItem = (from p in depDependencies where HasRuntimePackageExtension(p.Id) select p).Cast<Package?>().FirstOrDefault();
+                if (runtimePackageItem.HasValue)
                 {
-                    packages.Add(legacyItem2.Value);
+                    packages.Add(runtimePackageItem.Value);
                 }
             }
         }

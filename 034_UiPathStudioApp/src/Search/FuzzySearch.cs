@@ -26,9 +26,9 @@ namespace UiPath.Studio.App.Search
                     }
                     continue;
                 }
-                if (searchItems[i].targetString.IsBasicMatch(searchItems[i].searchString, out double tempMatchIndex2))
+                if (searchItems[i].targetString.IsBasicMatch(searchItems[i].searchString, out double basicMatchIndex))
                 {
-                    matchIndex += tempMatchIndex2 / (i + 1);
+                    matchIndex += basicMatchIndex / (i + 1);
                 }
             }
 

@@ -26,7 +26,7 @@ namespace UiPath.Studio.App.Validation
 
             TryGetFilePath(parameters, initialNameMember, pathMember, extensionMember, out _, out var initialName);
             return ValidationResult.EmptyResult.ConcatCheck(() => CheckSameFileOrFolder(fileName, initialName, propertyDisplayName))
-                                               .ConcatCheck(() => CheckPathTooLong(newFilePath, 259, propertyDisplayName))
+                                               .ConcatCheck(() => CheckPathTooLong(newFilePath, PathValidationRules.MaxFilePathLength, propertyDisplayName))
                                                .ConcatCheck(() => CheckFileOrFolderPathAlreadyExists(newFilePath, initialName, propertyDisplayName));
         }
     }

@@ -67,7 +67,7 @@ namespace UiPath.Studio.App.Validation
         {
             return ValidationResult.EmptyResult.ConcatCheck(() => CheckFolderNameIsAllowed(folderName, propertyDisplayName))
                                                .ConcatCheck(() => CheckSameFileOrFolder(folderName, initialName, propertyDisplayName))
-                                               .ConcatCheck(() => CheckPathTooLong(newDirectoryPath, 246, propertyDisplayName))
+                                               .ConcatCheck(() => CheckPathTooLong(newDirectoryPath, PathValidationRules.MaxFolderPathLength, propertyDisplayName))
                                                .ConcatCheck(() => CheckFileOrFolderPathAlreadyExists(newDirectoryPath, initialName, propertyDisplayName));
         }
 

@@ -15,7 +15,7 @@ public static class IEnumerablePriorityExtensions
                        .GetCustomAttributes(typeof(ImplementationPriorityAttribute), true)
                        .Cast<ImplementationPriorityAttribute>()
                        .FirstOrDefault()
-                       ?.Priority ?? 100;
+                       ?.Priority ?? ImplementationPriorityAttribute.DefaultPriority;
         }
 
         if (enumerable == null)

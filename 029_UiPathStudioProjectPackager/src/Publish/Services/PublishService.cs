@@ -155,7 +155,7 @@ public sealed partial class PublishService : IBuildablePublishService, IPublishS
         {
           PublishConfirmedEventArgs confirmedEventArgs = new PublishConfirmedEventArgs()
           {
-            PublishOutputType = ((UiPath.Studio.Contracts.Publish.PublishSettings) publishSettings).PublishOutputType
+            PublishOutputType = publishSettings.PublishOutputType
           };
           await publishService._publishEventsService.NotifyConfirmed(confirmedEventArgs);
           publishSettings.UpdatedFilesFolder = confirmedEventArgs.UpdatedFilesFolder;
@@ -244,7 +244,7 @@ public sealed partial class PublishService : IBuildablePublishService, IPublishS
       TelemetryOperationScope<StudioTelemetryOperation> telemetryOperation = this._telemetryProvider.CreateTelemetryOperationScope("PublishOperation");
       try
       {
-        if (((UiPath.Studio.Contracts.Publish.PublishSettings) publishSettings).PublishOutputType == PublishOutputType.Process)
+        if (publishSettings.PublishOutputType == PublishOutputType.Process)
           await this._packageDescriptorGenerator.GeneratePackageDescriptor(project);
         PublishService.InnerPublishResult result = await this.PublishAsyncLegacy((IPublishSettings) publishSettings, project.Name);
         completeArgs.Success = result.Exception == null;
@@ -466,7 +466,7 @@ public sealed partial class PublishService : IBuildablePublishService, IPublishS
           List<CodeSourceFile> sourceFileDefinitions = CodeSourceParseUtil.GetSourceFileDefinitions(this._fileSystem, deps.sourceFiles);
           IEnumerable<CodeSourceFile> source = sourceFileDefinitions.Where<CodeSourceFile>((System.Func<CodeSourceFile, bool>) (x => !PathExtensions.IsPathEqual(x.FilePath, PathExtensions.MakeAbsolute(project.PerformanceTestingBootloaderPath, project.ProjectDirectory))));
           IList<string> missingGeneratedFiles = CodeGenerationRequestFactory.ShouldGenerateCodedFiles(originalProject, this._fileSystem) ? (this._codedWorkflowFileSystemService?.GetMissingGeneratedFiles(project?.ProjectDirectory) ?? new List<string>()) : (IList<string>) new List<string>();
-          bool generateServicesFile = (project == null || project.TargetFramework != UiPath.Shared.TargetFramework.Legacy) && (((UiPath.Studio.Contracts.Publish.PublishSettings) settings).PublishOutputType != PublishOutputType.Process || (deps.sourceFiles?.Any<string>() ?? false));
+          bool generateServicesFile = (project == null || project.TargetFramework != UiPath.Shared.TargetFramework.Legacy) && (settings.PublishOutputType != PublishOutputType.Process || (deps.sourceFiles?.Any<string>() ?? false));
           if (generateServicesFile)
             await ProjectPackagerHelper.GenerateCodedWorkflowsServicesFile(this._projectPreprocessorService, this._loadingFormService, this._messageBoxService, originalProject, this._directoryProviderService, deps.referencedAssemblies, this._userOperationsService, this._performanceLog, this._profile, missingGeneratedFiles, this._fileSystem);
           if (!CollectionUtilities.IsNullOrEmpty<CodeSourceFile>(source))
@@ -492,7 +492,7 @@ public sealed partial class PublishService : IBuildablePublishService, IPublishS
       return E2ETracing.Tracer.TraceActivity(operationAsync, nameof (CompileAsync));
     }
 
-    private static bool IsLibrary(ProjectPublishSettings settings) => ((UiPath.Studio.Contracts.Publish.PublishSettings) settings).PublishOutputType == PublishOutputType.Library;
+    private static bool IsLibrary(ProjectPublishSettings settings) => settings.PublishOutputType == PublishOutputType.Library;
 
     private static IReadOnlyCollection<string> GetReferencedAssemblies(
       IWorkflowProjectModel projectModel,
@@ -510,15 +510,15 @@ public sealed partial class PublishService : IBuildablePublishService, IPublishS
     {
       return (IProjectCompilerSettings) new ProjectCompilerSettings()
       {
-        Version = ((UiPath.Studio.Contracts.Publish.PublishSettings) publishSettings).NewVersion,
-        IncludeOriginalXaml = ((UiPath.Studio.Contracts.Publish.PublishSettings) publishSettings).IncludeSources,
+        Version = publishSettings.NewVersion,
+        IncludeOriginalXaml = publishSettings.IncludeSources,
         AddActivitiesMetadata = PublishService.RequiresActivitiesMetadata(project),
         ActivitiesRootCategory = publishSettings.ActivitiesRootCategory,
         CompileExpressions = publishSettings.CompileExpressions,
         NeedsCurrentWorkingDirectoryResolve = publishSettings.HasResourceFiles,
         OutputDirectory = project?.PackageTempCompileDirectory,
         EnableSplitCompilation = false,
-        UseCompilerV3 = ((UiPath.Studio.Contracts.Publish.PublishSettings) publishSettings).UseCompilerV3,
+        UseCompilerV3 = publishSettings.UseCompilerV3,
         IsWebApp = project?.IsApp ?? false
       };
     }
@@ -534,7 +534,7 @@ public sealed partial class PublishService : IBuildablePublishService, IPublishS
     {
       if (this._removeUnusedService == null || this._onlyBuildStep)
         return false;
-      bool enabled = ((UiPath.Studio.Contracts.Publish.PublishSettings) publishSettings).PublishOutputType == PublishOutputType.Library ? this._profile.GetFlag("EnablePublishRemoveUnusedDependenciesForLibraries") : this._profile.GetFlag("EnablePublishRemoveUnusedDependencies");
+      bool enabled = publishSettings.PublishOutputType == PublishOutputType.Library ? this._profile.GetFlag("EnablePublishRemoveUnusedDependenciesForLibraries") : this._profile.GetFlag("EnablePublishRemoveUnusedDependencies");
       return enabled && publishSettings.RemoveUnusedDependencies;
     }
 
@@ -701,7 +701,7 @@ public sealed partial class PublishService : IBuildablePublishService, IPublishS
                   if (result != null)
                   {
                     if (result.Exception == null)
-                      this.UpdateProjectVersion(project, ((UiPath.Studio.Contracts.Publish.PublishSettings) publishSettings).NewVersion);
+                      this.UpdateProjectVersion(project, publishSettings.NewVersion);
                     this.FireAndForgetTelemetry(project, publishSettings, this._projectStatsProvider?.GetStats((IProject) project) ?? System.Threading.Tasks.Task.FromResult<ProjectStats>((ProjectStats) null));
                     await this.DisplayPublishResult(new PublishCompletedArgs()
                     {
@@ -737,7 +737,7 @@ public sealed partial class PublishService : IBuildablePublishService, IPublishS
       {
         PublishConfirmedEventArgs confirmedEventArgs = new PublishConfirmedEventArgs()
         {
-          PublishOutputType = ((UiPath.Studio.Contracts.Publish.PublishSettings) publishSettings).PublishOutputType
+          PublishOutputType = publishSettings.PublishOutputType
         };
         await this._publishEventsService.NotifyConfirmed(confirmedEventArgs);
         publishSettings.UpdatedFilesFolder = confirmedEventArgs.UpdatedFilesFolder;
@@ -809,7 +809,7 @@ public sealed partial class PublishService : IBuildablePublishService, IPublishS
     {
       if (this._removeUnusedService == null)
         return project;
-      bool enabled = ((UiPath.Studio.Contracts.Publish.PublishSettings) publishSettings).PublishOutputType == PublishOutputType.Library ? this._profile.GetFlag("EnablePublishRemoveUnusedDependenciesForLibraries") : this._profile.GetFlag("EnablePublishRemoveUnusedDependencies");
+      bool enabled = publishSettings.PublishOutputType == PublishOutputType.Library ? this._profile.GetFlag("EnablePublishRemoveUnusedDependenciesForLibraries") : this._profile.GetFlag("EnablePublishRemoveUnusedDependencies");
       if (!enabled || !publishSettings.RemoveUnusedDependencies)
         return project;
       this._outputLoggerService.Log(new LogEventArgs()
@@ -833,13 +833,13 @@ public sealed partial class PublishService : IBuildablePublishService, IPublishS
           PublishService.InnerPublishResult result = new PublishService.InnerPublishResult();
           try
           {
-            await this.SignPackagesAsync(((UiPath.Studio.Contracts.Publish.PublishSettings) publishSettings).CertificateInfo, packages);
+            await this.SignPackagesAsync(publishSettings.CertificateInfo, packages);
             string str = packages.NuGetPackage.Id + " " + packages.NuGetPackage.Version;
             if (packages.RuntimePackageFilePath != null)
               str = str + ", " + packages.RuntimePackage.Id + " " + packages.RuntimePackage.Version;
             this._outputLoggerService.Log(new LogEventArgs()
             {
-              ShortMessage = string.Format(strings.PublishService_PublishPackages_Start_Log, (object) str, (object) ((UiPath.Studio.Contracts.Publish.PublishSettings) publishSettings).FeedModel.Name)
+              ShortMessage = string.Format(strings.PublishService_PublishPackages_Start_Log, (object) str, (object) publishSettings.FeedModel.Name)
             });
             result.PublishResult = await this._publisher.Publish(packages, publishSettings, System.Threading.CancellationToken.None);
             this._outputLoggerService.Log(new LogEventArgs()
@@ -943,15 +943,15 @@ public sealed partial class PublishService : IBuildablePublishService, IPublishS
 
     private static string GetPublishFolderName(ProjectPublishSettings publishSettings)
     {
-      string name = ((UiPath.Studio.Contracts.Publish.PublishSettings) publishSettings)?.FeedModel.Name;
+      string name = publishSettings?.FeedModel.Name;
       if (string.IsNullOrEmpty(name))
         return string.Empty;
-      return name.ToLower() == "custom" ? ((UiPath.Studio.Contracts.Publish.PublishSettings) publishSettings)?.FeedModel.FeedUrl : PublishService.ParseFolderName(name);
+      return name.ToLower() == "custom" ? publishSettings?.FeedModel.FeedUrl : PublishService.ParseFolderName(name);
     }
 
     private static string GetPublishOrchestratorUrl(ProjectPublishSettings publishSettings)
     {
-      return (((UiPath.Studio.Contracts.Publish.PublishSettings) publishSettings)?.FeedModel.Name)?.ToLower() == "custom" ? "local" : ((UiPath.Studio.Contracts.Publish.PublishSettings) publishSettings)?.FeedModel.PublishUrl;
+      return (publishSettings?.FeedModel.Name)?.ToLower() == "custom" ? "local" : publishSettings?.FeedModel.PublishUrl;
     }
 
     private async System.Threading.Tasks.Task<int> GetBindingsCount(

@@ -163,7 +163,7 @@ public sealed partial class PublishService : IBuildablePublishService, IPublishS
             projectModel = await publishService._removeUnusedService.ExecuteAsync(projectModel);
           PublishCompletedArgs completeArgs = new PublishCompletedArgs()
           {
-            Settings = (IPublishSettings) publishSettings
+            Settings = publishSettings
           };
           try
           {
@@ -180,7 +180,7 @@ public sealed partial class PublishService : IBuildablePublishService, IPublishS
               if (UiPath.Studio.Contracts.Profile.ProfileKeys.IsConsole(publishService._profile) && !publishService._onlyBuildStep)
                 await publishService.InitStandaloneDatabase(localAssembliesResolver, projectModel);
               await publishService.EnsureBindingsFileIsGenerated(projectModel, compilableWorkflows, cSharpSourceFiles);
-              IReadOnlyCollection<string> referencedAssemblies = PublishService.GetReferencedAssemblies(projectModel, (IPublishSettings) publishSettings);
+              IReadOnlyCollection<string> referencedAssemblies = PublishService.GetReferencedAssemblies(projectModel, publishSettings);
               System.Threading.Tasks.Task<ProjectStats> projectStatsTask = System.Threading.Tasks.Task.FromResult<ProjectStats>((ProjectStats) null);
               PublishService.PackageCompilationDependencies compilationDependencies = new PublishService.PackageCompilationDependencies(compilableWorkflows, cSharpSourceFiles, (IEnumerable<string>) referencedAssemblies, projectModel?.LocalAssemblies);
               if ((bool) await publishService.CompileAsync(compilationDependencies, inputProject, projectModel?.InternalProject, publishSettings))
@@ -246,7 +246,7 @@ public sealed partial class PublishService : IBuildablePublishService, IPublishS
       {
         if (publishSettings.PublishOutputType == PublishOutputType.Process)
           await this._packageDescriptorGenerator.GeneratePackageDescriptor(project);
-        PublishService.InnerPublishResult result = await this.PublishAsyncLegacy((IPublishSettings) publishSettings, project.Name);
+        PublishService.InnerPublishResult result = await this.PublishAsyncLegacy(publishSettings, project.Name);
         completeArgs.Success = result.Exception == null;
         completeArgs.Result = result.PublishResult;
         await this.DisplayPublishResultLegacy(completeArgs, result);
@@ -379,7 +379,7 @@ public sealed partial class PublishService : IBuildablePublishService, IPublishS
           if (publishSettings.UseCompilerV3 && this._cleanupServiceFactory() != null)
             await this._cleanupServiceFactory().CleanupWorkflowsAsync(compilableWorkflows);
           await (this._packageBindingsGeneratorService.Value?.GeneratePackageBindingsFile((IReadOnlyCollection<string>) (compilableWorkflows?.ToList<string>() ?? new List<string>()), (IReadOnlyCollection<string>) (cSharpSourceFiles?.ToList<string>() ?? new List<string>()), projectModel.InternalProject.PackageBindingsFilePath, this._fileSystem.Path.GetDirectoryName(projectModel.InternalProject.FilePath)) ?? System.Threading.Tasks.Task.CompletedTask);
-          IReadOnlyCollection<string> referencedAssemblies = PublishService.GetReferencedAssemblies(projectModel, (IPublishSettings) publishSettings);
+          IReadOnlyCollection<string> referencedAssemblies = PublishService.GetReferencedAssemblies(projectModel, publishSettings);
           PublishService.PackageCompilationDependencies compilationDependencies = new PublishService.PackageCompilationDependencies(compilableWorkflows, cSharpSourceFiles, (IEnumerable<string>) referencedAssemblies, projectModel.LocalAssemblies);
           UiPath.Studio.ProjectCompiler.Models.CompilerResult compilerResult = await this.CompileAsync(compilationDependencies, resProject, projectModel.InternalProject, publishSettings);
           if (!(bool) compilerResult)
@@ -391,7 +391,7 @@ public sealed partial class PublishService : IBuildablePublishService, IPublishS
           }
           if (settings.PublishOutputType == PublishOutputType.Process)
             await this._packageDescriptorGenerator.GeneratePackageDescriptor(resProject);
-          return (resProject, (IPublishSettings) publishSettings);
+          return (resProject, publishSettings);
         }
       });
       return E2ETracing.Tracer.TraceActivity(operationAsync, nameof (PerformPrePackOperationsAsync));
@@ -681,18 +681,18 @@ public sealed partial class PublishService : IBuildablePublishService, IPublishS
               {
                 this._publishEventsService.NotifyCompleted(new PublishCompletedArgs()
                 {
-                  Settings = (IPublishSettings) publishSettings
+                  Settings = publishSettings
                 });
                 await this._publishEventsService.NotifyCompletedAsync(new PublishCompletedArgs()
                 {
-                  Settings = (IPublishSettings) publishSettings
+                  Settings = publishSettings
                 });
               }));
               try
               {
                 this._outputLoggerService.ChangeSource(new LogEventSource?(LogEventSource.Studio));
                 project = await this.RemoveUnusedDependencies(project, publishSettings);
-                BuildPackageResult packPackageResult = await buildPackageFunc.Invoke((IPublishSettings) publishSettings);
+                BuildPackageResult packPackageResult = await buildPackageFunc.Invoke(publishSettings);
                 if (packPackageResult != null)
                 {
                   PublishService.InnerPublishResult result;
@@ -706,7 +706,7 @@ public sealed partial class PublishService : IBuildablePublishService, IPublishS
                     await this.DisplayPublishResult(new PublishCompletedArgs()
                     {
                       Success = result.Exception == null,
-                      Settings = (IPublishSettings) publishSettings,
+                      Settings = publishSettings,
                       Result = result.PublishResult
                     }, result);
                   }

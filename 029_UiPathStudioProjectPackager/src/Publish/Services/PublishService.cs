@@ -508,7 +508,7 @@ public sealed partial class PublishService : IBuildablePublishService, IPublishS
       IWorkflowProject project,
       ProjectPublishSettings publishSettings)
     {
-      return (IProjectCompilerSettings) new ProjectCompilerSettings()
+      return new ProjectCompilerSettings()
       {
         Version = publishSettings.NewVersion,
         IncludeOriginalXaml = publishSettings.IncludeSources,
@@ -605,48 +605,48 @@ public sealed partial class PublishService : IBuildablePublishService, IPublishS
     public IBuildablePublishService WithValidation(IPublishValidationService validationService)
     {
       this._validationService = validationService;
-      return (IBuildablePublishService) this;
+      return this;
     }
 
     public IBuildablePublishService WithSettingsConfigurator(
       IProjectPublishSettingsService publishSettingsService)
     {
       this._publishSettingsService = publishSettingsService;
-      return (IBuildablePublishService) this;
+      return this;
     }
 
     public IBuildablePublishService WithCompiler(IProjectCompilerService compiler)
     {
       this._compiler = compiler;
-      return (IBuildablePublishService) this;
+      return this;
     }
 
     public IBuildablePublishService WithProcessor(IPackProcessor packProcessor)
     {
       this._processor = packProcessor;
-      return (IBuildablePublishService) this;
+      return this;
     }
 
     public IBuildablePublishService WithPublisher(IPublisher publisher)
     {
       this._publisher = publisher;
-      return (IBuildablePublishService) this;
+      return this;
     }
 
     public IBuildablePublishService WithPublishOutputType(PublishOutputType publishOutputType)
     {
       this._publishOutputType = publishOutputType;
-      return (IBuildablePublishService) this;
+      return this;
     }
 
     public IPublishService BuildPublisher()
     {
-      return (IPublishService) this;
+      return this;
     }
 
     public IPackagerHelperService BuildPackagerHelper()
     {
-      return (IPackagerHelperService) this;
+      return this;
     }
 
     public async System.Threading.Tasks.Task PublishAsync(

@@ -117,7 +117,7 @@ public sealed partial class PublishService : IBuildablePublishService, IPublishS
     {
       this._performanceLog.Begin(PerformanceLogConstants.Publish);
       await this.BuildAndPublishAsyncInternal(projectModel, settings);
-      this._performanceLog.End(PerformanceLogConstants.Publish, (ITelemetryProvider) null, "PublishAsync");
+      this._performanceLog.End(PerformanceLogConstants.Publish, null, "PublishAsync");
     }
 
     public async System.Threading.Tasks.Task BuildAsync(
@@ -127,7 +127,7 @@ public sealed partial class PublishService : IBuildablePublishService, IPublishS
       this._onlyBuildStep = true;
       this._performanceLog.Begin(PerformanceLogConstants.Build);
       await this.BuildAndPublishAsyncInternal(projectModel, settings);
-      this._performanceLog.End(PerformanceLogConstants.Build, (ITelemetryProvider) null, "BuildAsync");
+      this._performanceLog.End(PerformanceLogConstants.Build, null, "BuildAsync");
     }
 
     private async System.Threading.Tasks.Task BuildAndPublishAsyncInternal(
@@ -181,7 +181,7 @@ public sealed partial class PublishService : IBuildablePublishService, IPublishS
                 await publishService.InitStandaloneDatabase(localAssembliesResolver, projectModel);
               await publishService.EnsureBindingsFileIsGenerated(projectModel, compilableWorkflows, cSharpSourceFiles);
               IReadOnlyCollection<string> referencedAssemblies = PublishService.GetReferencedAssemblies(projectModel, publishSettings);
-              System.Threading.Tasks.Task<ProjectStats> projectStatsTask = System.Threading.Tasks.Task.FromResult<ProjectStats>((ProjectStats) null);
+              System.Threading.Tasks.Task<ProjectStats> projectStatsTask = System.Threading.Tasks.Task.FromResult<ProjectStats>(null);
               PublishService.PackageCompilationDependencies compilationDependencies = new PublishService.PackageCompilationDependencies(compilableWorkflows, cSharpSourceFiles, (IEnumerable<string>) referencedAssemblies, projectModel?.LocalAssemblies);
               if ((bool) await publishService.CompileAsync(compilationDependencies, inputProject, projectModel?.InternalProject, publishSettings))
               {
@@ -192,7 +192,7 @@ public sealed partial class PublishService : IBuildablePublishService, IPublishS
               }
               else
               {
-                using (publishService._performanceLog.TrackInterval((string) null, "Compilation failed or was cancelled"))
+                using (publishService._performanceLog.TrackInterval(null, "Compilation failed or was cancelled"))
                   publishService._processor.HandleErrorOrCancel();
               }
               publishService.FireAndForgetTelemetry(projectModel, publishSettings, projectStatsTask);
@@ -206,7 +206,7 @@ public sealed partial class PublishService : IBuildablePublishService, IPublishS
           catch (Exception ex)
           {
             publishService._processor?.HandleErrorOrCancel();
-            publishService._messageBoxService.ShowError((string) null, (string) null, ex);
+            publishService._messageBoxService.ShowError(null, null, ex);
             if (publishService._profile.ProfileKey == nameof (Console))
               throw;
           }
@@ -266,7 +266,7 @@ public sealed partial class PublishService : IBuildablePublishService, IPublishS
       PublishCompletedArgs completeArgs,
       PublishService.InnerPublishResult result)
     {
-      System.IDisposable _ = this._performanceLog.TrackInterval((string) null, nameof (DisplayPublishResultLegacy));
+      System.IDisposable _ = this._performanceLog.TrackInterval(null, nameof (DisplayPublishResultLegacy));
       try
       {
         if (completeArgs.Success)
@@ -455,7 +455,7 @@ public sealed partial class PublishService : IBuildablePublishService, IPublishS
     {
       System.Func<Activity, System.Threading.Tasks.Task<CompilerResult>> operationAsync = (System.Func<Activity, System.Threading.Tasks.Task<CompilerResult>>) (async activity =>
       {
-        using (this._performanceLog.TrackInterval((string) null, "PublishService.CompileAsync"))
+        using (this._performanceLog.TrackInterval(null, "PublishService.CompileAsync"))
         {
           if (this._compiler == null)
             return new CompilerResult()
@@ -471,7 +471,7 @@ public sealed partial class PublishService : IBuildablePublishService, IPublishS
             await ProjectPackagerHelper.GenerateCodedWorkflowsServicesFile(this._projectPreprocessorService, this._loadingFormService, this._messageBoxService, originalProject, this._directoryProviderService, deps.referencedAssemblies, this._userOperationsService, this._performanceLog, this._profile, missingGeneratedFiles, this._fileSystem);
           if (!CollectionUtilities.IsNullOrEmpty<CodeSourceFile>(source))
             missingGeneratedFiles = (IList<string>) new List<string>();
-          string bindingsPerWorkflowPath = (string) null;
+          string bindingsPerWorkflowPath = null;
           if (PublishService.ShouldGeneratePerWorkflowBindingsFile(project, this._profile, settings))
           {
             bindingsPerWorkflowPath = this._fileSystem.Path.Combine(this._fileSystem.Path.GetDirectoryName(project?.FilePath), PublishService._bindingsPerWorkflowFileName);
@@ -659,7 +659,7 @@ public sealed partial class PublishService : IBuildablePublishService, IPublishS
       using (this._performanceLog.TrackInterval(((IProject) project).TargetFramework.ToString(), "PublishService.PublishAsync"))
       {
         this._performanceLog.Begin(PerformanceLogConstants.Publish);
-        DisposableAction performanceLogEndAction = new DisposableAction((Action) (() => this._performanceLog.End(PerformanceLogConstants.Publish, (ITelemetryProvider) null, "PublishAsync")));
+        DisposableAction performanceLogEndAction = new DisposableAction((Action) (() => this._performanceLog.End(PerformanceLogConstants.Publish, null, "PublishAsync")));
         try
         {
           if (!await this.IsValid(project, this._validationService, this._publishOutputType))
@@ -702,7 +702,7 @@ public sealed partial class PublishService : IBuildablePublishService, IPublishS
                   {
                     if (result.Exception == null)
                       this.UpdateProjectVersion(project, publishSettings.NewVersion);
-                    this.FireAndForgetTelemetry(project, publishSettings, this._projectStatsProvider?.GetStats((IProject) project) ?? System.Threading.Tasks.Task.FromResult<ProjectStats>((ProjectStats) null));
+                    this.FireAndForgetTelemetry(project, publishSettings, this._projectStatsProvider?.GetStats((IProject) project) ?? System.Threading.Tasks.Task.FromResult<ProjectStats>(null));
                     await this.DisplayPublishResult(new PublishCompletedArgs()
                     {
                       Success = result.Exception == null,
@@ -860,7 +860,7 @@ public sealed partial class PublishService : IBuildablePublishService, IPublishS
             });
           }
           return result;
-        }), true, (System.Action) null);
+        }), true, null);
       }
       finally
       {
@@ -872,7 +872,7 @@ public sealed partial class PublishService : IBuildablePublishService, IPublishS
       PublishCompletedArgs completeArgs,
       PublishService.InnerPublishResult result)
     {
-      System.IDisposable _ = this._performanceLog.TrackInterval((string) null, nameof (DisplayPublishResult));
+      System.IDisposable _ = this._performanceLog.TrackInterval(null, nameof (DisplayPublishResult));
       try
       {
         if (completeArgs.Success)
@@ -1008,7 +1008,7 @@ public sealed partial class PublishService : IBuildablePublishService, IPublishS
     private void UpdateProjectVersion(IWorkflowProjectModel project, ProjectVersion newVersion)
     {
       project.InternalProject.UpdateProjectVersion(newVersion);
-      this._projectRepository.Save((IWorkflowProject) project.InternalProject, (string) null);
+      this._projectRepository.Save((IWorkflowProject) project.InternalProject, null);
       this._outputLoggerService.Log(new LogEventArgs()
       {
         ShortMessage = string.Format(strings.PublishService_UpdateProjectVersion_Log, (object) newVersion),

@@ -1008,7 +1008,7 @@ public sealed partial class PublishService : IBuildablePublishService, IPublishS
     private void UpdateProjectVersion(IWorkflowProjectModel project, ProjectVersion newVersion)
     {
       project.InternalProject.UpdateProjectVersion(newVersion);
-      this._projectRepository.Save((IWorkflowProject) project.InternalProject, null);
+      this._projectRepository.Save(project.InternalProject, null);
       this._outputLoggerService.Log(new LogEventArgs()
       {
         ShortMessage = string.Format(strings.PublishService_UpdateProjectVersion_Log, (object) newVersion),

@@ -327,7 +327,7 @@ public sealed partial class PublishService : IBuildablePublishService, IPublishS
           catch (Exception ex)
           {
             ex.Trace();
-            result.ErrorMessage = ex is PackageSigningException signingException ? string.Format(ExceptionMessages.UnableToSignPackage, (object) signingException.PackageId) : string.Format(ExceptionMessages.PublishError, (object) ex.Message);
+            result.ErrorMessage = ex is PackageSigningException signingException ? string.Format(ExceptionMessages.UnableToSignPackage, signingException.PackageId) : string.Format(ExceptionMessages.PublishError, ex.Message);
             result.Exception = ex;
             this._outputLoggerService.Log(new LogEventArgs(DateTime.Now, ex.Message, UiPath.Models.LogLevel.Error));
             if (this._profile.ProfileKey == nameof (Console))
@@ -839,7 +839,7 @@ public sealed partial class PublishService : IBuildablePublishService, IPublishS
               str = str + ", " + packages.RuntimePackage.Id + " " + packages.RuntimePackage.Version;
             this._outputLoggerService.Log(new LogEventArgs()
             {
-              ShortMessage = string.Format(strings.PublishService_PublishPackages_Start_Log, (object) str, (object) publishSettings.FeedModel.Name)
+              ShortMessage = string.Format(strings.PublishService_PublishPackages_Start_Log, str, publishSettings.FeedModel.Name)
             });
             result.PublishResult = await this._publisher.Publish(packages, publishSettings, System.Threading.CancellationToken.None);
             this._outputLoggerService.Log(new LogEventArgs()
@@ -852,7 +852,7 @@ public sealed partial class PublishService : IBuildablePublishService, IPublishS
           catch (Exception ex)
           {
             ex.Trace();
-            result.ErrorMessage = ex is PackageSigningException signingException ? string.Format(ExceptionMessages.UnableToSignPackage, (object) signingException.PackageId) : string.Format(ExceptionMessages.PublishError, (object) ex.Message);
+            result.ErrorMessage = ex is PackageSigningException signingException ? string.Format(ExceptionMessages.UnableToSignPackage, signingException.PackageId) : string.Format(ExceptionMessages.PublishError, ex.Message);
             result.Exception = ex;
             this._outputLoggerService.Log(new LogEventArgs(DateTime.Now, result.ErrorMessage, UiPath.Models.LogLevel.Error)
             {
@@ -998,9 +998,9 @@ public sealed partial class PublishService : IBuildablePublishService, IPublishS
       properties.Bindings = await this.GetBindingsCount(projectModel) > 0;
       List<(string, object)> valueTupleList = new List<(string, object)>()
       {
-        ("ActionName", (object) "PublishProject"),
-        ("PublishProjectProperties", (object) properties),
-        ("Project", (object) projectTelemetry)
+        ("ActionName", "PublishProject"),
+        ("PublishProjectProperties", properties),
+        ("Project", projectTelemetry)
       };
       this._telemetryProvider.FireEvent("PublishProject", (IReadOnlyCollection<(string, object)>) valueTupleList);
     }
@@ -1011,7 +1011,7 @@ public sealed partial class PublishService : IBuildablePublishService, IPublishS
       this._projectRepository.Save(project.InternalProject, null);
       this._outputLoggerService.Log(new LogEventArgs()
       {
-        ShortMessage = string.Format(strings.PublishService_UpdateProjectVersion_Log, (object) newVersion),
+        ShortMessage = string.Format(strings.PublishService_UpdateProjectVersion_Log, newVersion),
         Level = UiPath.Models.LogLevel.Info,
         Source = LogEventSource.Studio
       });

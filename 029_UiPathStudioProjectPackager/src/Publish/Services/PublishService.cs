@@ -186,7 +186,7 @@ public sealed partial class PublishService : IBuildablePublishService, IPublishS
               if ((bool) await publishService.CompileAsync(compilationDependencies, inputProject, projectModel?.InternalProject, publishSettings))
               {
                 if (publishService._projectStatsProvider != null)
-                  projectStatsTask = publishService._projectStatsProvider.GetStats((IProject) projectModel);
+                  projectStatsTask = publishService._projectStatsProvider.GetStats(projectModel);
                 if (!publishService._onlyBuildStep)
                   await publishService.ExecutePublishStep(inputProject, publishSettings, completeArgs);
               }
@@ -369,7 +369,7 @@ public sealed partial class PublishService : IBuildablePublishService, IPublishS
         await this._projectPackagerRepairService.GenerateCustomAssembliesAsync(projectModel.InternalProject, publishSettings);
         using (ILocalAssembliesResolver localAssembliesResolver = this._localAssembliesResolverFactory?.Create(projectModel))
         {
-          this._packageBindingsMetadataRepairService.Repair(((IProject) projectModel).Directory, projectModel.GetAssemblies(AssemblySource.Dependencies).ToArray<string>());
+          this._packageBindingsMetadataRepairService.Repair(projectModel.Directory, projectModel.GetAssemblies(AssemblySource.Dependencies).ToArray<string>());
           await this.InitStandaloneDatabase(localAssembliesResolver, projectModel);
           this._processor?.SetProjectModel(projectModel);
           this.InitWorkflowProvider(projectModel);
@@ -656,7 +656,7 @@ public sealed partial class PublishService : IBuildablePublishService, IPublishS
     {
       if (project == null)
         return;
-      using (this._performanceLog.TrackInterval(((IProject) project).TargetFramework.ToString(), "PublishService.PublishAsync"))
+      using (this._performanceLog.TrackInterval(project.TargetFramework.ToString(), "PublishService.PublishAsync"))
       {
         this._performanceLog.Begin(PerformanceLogConstants.Publish);
         DisposableAction performanceLogEndAction = new DisposableAction((Action) (() => this._performanceLog.End(PerformanceLogConstants.Publish, null, "PublishAsync")));
@@ -702,7 +702,7 @@ public sealed partial class PublishService : IBuildablePublishService, IPublishS
                   {
                     if (result.Exception == null)
                       this.UpdateProjectVersion(project, publishSettings.NewVersion);
-                    this.FireAndForgetTelemetry(project, publishSettings, this._projectStatsProvider?.GetStats((IProject) project) ?? System.Threading.Tasks.Task.FromResult<ProjectStats>(null));
+                    this.FireAndForgetTelemetry(project, publishSettings, this._projectStatsProvider?.GetStats(project) ?? System.Threading.Tasks.Task.FromResult<ProjectStats>(null));
                     await this.DisplayPublishResult(new PublishCompletedArgs()
                     {
                       Success = result.Exception == null,
@@ -914,7 +914,7 @@ public sealed partial class PublishService : IBuildablePublishService, IPublishS
       {
         try
         {
-          ProjectTelemetry projectTelemetry = ((IProject) projectModel).GetProjectTelemetryObject();
+          ProjectTelemetry projectTelemetry = projectModel.GetProjectTelemetryObject();
           ProjectStats projectStats = await projectStatsTask;
           ProjectTelemetry extendedProjectTelemetry = AnalyticsUtils.ExtendProjectTelemetry(projectTelemetry, projectStats);
           await this.TrackInAnalytics(projectModel?.InternalProject, projectModel, publishSettings, extendedProjectTelemetry).ConfigureAwait(false);

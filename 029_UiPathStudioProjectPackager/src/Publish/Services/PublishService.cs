@@ -182,7 +182,7 @@ public sealed partial class PublishService : IBuildablePublishService, IPublishS
               await publishService.EnsureBindingsFileIsGenerated(projectModel, compilableWorkflows, cSharpSourceFiles);
               IReadOnlyCollection<string> referencedAssemblies = PublishService.GetReferencedAssemblies(projectModel, publishSettings);
               System.Threading.Tasks.Task<ProjectStats> projectStatsTask = System.Threading.Tasks.Task.FromResult<ProjectStats>(null);
-              PublishService.PackageCompilationDependencies compilationDependencies = new PublishService.PackageCompilationDependencies(compilableWorkflows, cSharpSourceFiles, (IEnumerable<string>) referencedAssemblies, projectModel?.LocalAssemblies);
+              PublishService.PackageCompilationDependencies compilationDependencies = new PublishService.PackageCompilationDependencies(compilableWorkflows, cSharpSourceFiles, referencedAssemblies, projectModel?.LocalAssemblies);
               if ((bool) await publishService.CompileAsync(compilationDependencies, inputProject, projectModel?.InternalProject, publishSettings))
               {
                 if (publishService._projectStatsProvider != null)
@@ -321,7 +321,7 @@ public sealed partial class PublishService : IBuildablePublishService, IPublishS
           Progress<PackingProgress> progressIndicator = new Progress<PackingProgress>((Action<PackingProgress>) (p => onProgressChanged?.Invoke(p.CurrentProgressPercentage, PublishService.FromProgressToDisplayStatus(p.CurrentStep))));
           try
           {
-            BuildPackageResult buildPackageResult = (await this._processor.CreatePackage((IProgress<PackingProgress>) progressIndicator, cts.Token)).BuildPackageResult;
+            BuildPackageResult buildPackageResult = (await this._processor.CreatePackage(progressIndicator, cts.Token)).BuildPackageResult;
             result.PublishResult = await this._publisher.Publish(buildPackageResult, publishSettings, cts.Token);
           }
           catch (Exception ex)
@@ -380,7 +380,7 @@ public sealed partial class PublishService : IBuildablePublishService, IPublishS
             await this._cleanupServiceFactory().CleanupWorkflowsAsync(compilableWorkflows);
           await (this._packageBindingsGeneratorService.Value?.GeneratePackageBindingsFile((IReadOnlyCollection<string>) (compilableWorkflows?.ToList<string>() ?? new List<string>()), (IReadOnlyCollection<string>) (cSharpSourceFiles?.ToList<string>() ?? new List<string>()), projectModel.InternalProject.PackageBindingsFilePath, this._fileSystem.Path.GetDirectoryName(projectModel.InternalProject.FilePath)) ?? System.Threading.Tasks.Task.CompletedTask);
           IReadOnlyCollection<string> referencedAssemblies = PublishService.GetReferencedAssemblies(projectModel, publishSettings);
-          PublishService.PackageCompilationDependencies compilationDependencies = new PublishService.PackageCompilationDependencies(compilableWorkflows, cSharpSourceFiles, (IEnumerable<string>) referencedAssemblies, projectModel.LocalAssemblies);
+          PublishService.PackageCompilationDependencies compilationDependencies = new PublishService.PackageCompilationDependencies(compilableWorkflows, cSharpSourceFiles, referencedAssemblies, projectModel.LocalAssemblies);
           UiPath.Studio.ProjectCompiler.Models.CompilerResult compilerResult = await this.CompileAsync(compilationDependencies, resProject, projectModel.InternalProject, publishSettings);
           if (!(bool) compilerResult)
           {
@@ -470,7 +470,7 @@ public sealed partial class PublishService : IBuildablePublishService, IPublishS
           if (generateServicesFile)
             await ProjectPackagerHelper.GenerateCodedWorkflowsServicesFile(this._projectPreprocessorService, this._loadingFormService, this._messageBoxService, originalProject, this._directoryProviderService, deps.referencedAssemblies, this._userOperationsService, this._performanceLog, this._profile, missingGeneratedFiles, this._fileSystem);
           if (!CollectionUtilities.IsNullOrEmpty<CodeSourceFile>(source))
-            missingGeneratedFiles = (IList<string>) new List<string>();
+            missingGeneratedFiles = new List<string>();
           string bindingsPerWorkflowPath = null;
           if (PublishService.ShouldGeneratePerWorkflowBindingsFile(project, this._profile, settings))
           {
@@ -483,8 +483,8 @@ public sealed partial class PublishService : IBuildablePublishService, IPublishS
             missingGeneratedFiles.Add(bindingsPerWorkflowPath);
           }
           List<CodeSourceFile> connectionFileDefinitions = CodeSourceParseUtil.GetSourceFileDefinitions(this._fileSystem, (IEnumerable<string>) (this._codedWorkflowFileSystemService?.GetConnectionFiles(project.ProjectDirectory) ?? new List<string>()));
-          sourceFileDefinitions = sourceFileDefinitions.UnionBy<CodeSourceFile, string>((IEnumerable<CodeSourceFile>) connectionFileDefinitions, (System.Func<CodeSourceFile, string>) (m => m.FilePath)).ToList<CodeSourceFile>();
-          UiPath.Studio.ProjectCompiler.Models.CompilerResult compilerResult = await this._compiler.CompileAsync(new IProjectCompilerService.ProjectCompilationDependencies(deps.workflows, deps.workflows, (IEnumerable<CodeSourceFile>) sourceFileDefinitions, deps.referencedAssemblies, deps.localAssemblies, bindingsPerWorkflowPath), project, compilerSettings, originalProject);
+          sourceFileDefinitions = sourceFileDefinitions.UnionBy<CodeSourceFile, string>(connectionFileDefinitions, (System.Func<CodeSourceFile, string>) (m => m.FilePath)).ToList<CodeSourceFile>();
+          UiPath.Studio.ProjectCompiler.Models.CompilerResult compilerResult = await this._compiler.CompileAsync(new IProjectCompilerService.ProjectCompilationDependencies(deps.workflows, deps.workflows, sourceFileDefinitions, deps.referencedAssemblies, deps.localAssemblies, bindingsPerWorkflowPath), project, compilerSettings, originalProject);
           this.Cleanup(missingGeneratedFiles);
           return compilerResult;
         }
@@ -498,9 +498,9 @@ public sealed partial class PublishService : IBuildablePublishService, IPublishS
       IWorkflowProjectModel projectModel,
       IPublishSettings settings)
     {
-      List<string> stringList = new List<string>((IEnumerable<string>) projectModel.ReferencedAssemblies);
+      List<string> stringList = new List<string>(projectModel.ReferencedAssemblies);
       if (settings?.PlatformAssemblies != null && RequiresActivitiesMetadata(projectModel.InternalProject))
-        stringList.AddRange((IEnumerable<string>) settings.PlatformAssemblies);
+        stringList.AddRange(settings.PlatformAssemblies);
       return stringList.Distinct<string>().ToArray<string>();
     }
 

@@ -585,8 +585,7 @@ public sealed class ProjectPackagerService : IStudioProjectPackagerService, IPro
     private WorkflowProject ReadProject(string path)
     {
         var projectFileText = _fileSystem.File.ReadAllText(path);
-        var project = _workflowProjectRepository.OpenProjectFromText(projectFileText, path, false);
-        return project;
+        return _workflowProjectRepository.OpenProjectFromText(projectFileText, path, false);
     }
 
     private Task<BuildPackageResult> BuildPackageAsync(IWorkflowProject workflowProject, string destinationFolder,

@@ -89,8 +89,7 @@ namespace UiPath.Studio.ProjectPackager.Publish.Services
 
             // Opens the project from the internal project with its runtime dependencies, so
             // design-only dependencies stay out of the package.
-            var project = _workflowProjectRepository.OpenProjectFromText(projectModel.InternalProject, _runtimeDependencyService.GetRuntimeDependencies(projectModel));
-            return project;
+            return _workflowProjectRepository.OpenProjectFromText(projectModel.InternalProject, _runtimeDependencyService.GetRuntimeDependencies(projectModel));
         }
 
         /// <summary>

@@ -130,8 +130,7 @@ namespace UiPath.Studio.ProjectPackager.Publish.Services
 
             _settings.NugetFileGroups.Add(nugetFileGroup);
             result.Tags.ForEach(t => _settings.AddTag(t));
-            var newIndex = FindNextAvailableIndex(ref templateIndex, result);
-            return newIndex;
+            return FindNextAvailableIndex(ref templateIndex, result);
         }
 
         private int FindNextAvailableIndex(ref int templateIndex, NugetPackageAppendResult result)

@@ -72,9 +72,9 @@ internal class ProcessTestCasesMetadataProcessor : TestCasesMetadataProcessorBas
         {
             var workflowArguments = await GetWorkflowArgumentsAsync(workflowRelativePath, true);
 
-            var workFlowIdtest = GetWorkflowIdIfEntryPoint(workflowRelativePath);
+            var entryPointWorkflowId = GetWorkflowIdIfEntryPoint(workflowRelativePath);
 
-            if (workFlowIdtest is null)
+            if (entryPointWorkflowId is null)
             {
                 AddNonEntryPointWorkflow(metadata, workflowRelativePath);
                 this.AddInvokedWorkflow(testCasesModel, WorkflowType.Private, workflowArguments,
@@ -83,9 +83,9 @@ internal class ProcessTestCasesMetadataProcessor : TestCasesMetadataProcessorBas
                 continue;
             }
 
-            AddEntryPointWorkflow(metadata, workFlowIdtest.Value, workflowRelativePath);
+            AddEntryPointWorkflow(metadata, entryPointWorkflowId.Value, workflowRelativePath);
             this.AddInvokedWorkflow(testCasesModel, WorkflowType.EntryPoint, workflowArguments, workflowRelativePath,
-                workFlowIdtest);
+                entryPointWorkflowId);
         }
     }
 

@@ -363,7 +363,7 @@ public sealed partial class PublishService : IBuildablePublishService, IPublishS
       IWorkflowProjectModel projectModel,
       IPublishSettings settings)
     {
-      System.Func<Activity, System.Threading.Tasks.Task<(IWorkflowProject, IPublishSettings)>> operationAsync = (System.Func<Activity, System.Threading.Tasks.Task<(IWorkflowProject, IPublishSettings)>>) (async (Activity _) =>
+      System.Func<Activity, System.Threading.Tasks.Task<(IWorkflowProject, IPublishSettings)>> operationAsync = (async (Activity _) =>
       {
         ProjectPublishSettings publishSettings = await this._publishSettingsService.GetSettings(settings, projectModel, false);
         await this._projectPackagerRepairService.GenerateCustomAssembliesAsync(projectModel.InternalProject, publishSettings);
@@ -453,7 +453,7 @@ public sealed partial class PublishService : IBuildablePublishService, IPublishS
       IWorkflowProject originalProject,
       ProjectPublishSettings settings)
     {
-      System.Func<Activity, System.Threading.Tasks.Task<CompilerResult>> operationAsync = (System.Func<Activity, System.Threading.Tasks.Task<CompilerResult>>) (async activity =>
+      System.Func<Activity, System.Threading.Tasks.Task<CompilerResult>> operationAsync = (async activity =>
       {
         using (this._performanceLog.TrackInterval(null, "PublishService.CompileAsync"))
         {

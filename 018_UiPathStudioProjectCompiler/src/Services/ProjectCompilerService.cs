@@ -635,7 +635,7 @@ public sealed class ProjectCompilerService : ProjectCompilerCleanUpService, IPro
         _fileSystem.CopyDirectory(projectJsonDirectory!, tempProjectDirectory);
         var fakeProject = new FakeWorkflowProject(FakeProject!, tempProjectDirectory);
         var fakeProjectCompilerSettings = new FakeProjectCompilerSettings(settings, tempProjectDirectory);
-        var filesToWorkWith = 0;
+        var exitCode = 0;
         FakeOutputLoggerService fakeOutputLogger = new FakeOutputLoggerService();
 
         IEnumerable<string> RemapFiles(IEnumerable<string> initialFiles)
@@ -653,13 +653,13 @@ public sealed class ProjectCompilerService : ProjectCompilerCleanUpService, IPro
 
             using (var compilerResultOperation = _telemetryProvider.CreateTelemetryOperationScope<CompilerV3Result>(nameof(ParallelRunCompilerV3)))
             {
-                (filesToWorkWith, var errorMessages) = await CompileInternalAsync(new ProjectCompilationInternalDependencies(remappedMapperEntries, remappedCompilableWorkflows, remappedCompilableSourceFiles, referencedAssemblies, localAssemblies), fakeProject, fakeProjectCompilerSettings, onProgressChanged: _ => { }, fakeOutputLogger, originalProject, CancellationToken.None);
+                (exitCode, var errorMessages) = await CompileInternalAsync(new ProjectCompilationInternalDependencies(remappedMapperEntries, remappedCompilableWorkflows, remappedCompilableSourceFiles, referencedAssemblies, localAssemblies), fakeProject, fakeProjectCompilerSettings, onProgressChanged: _ => { }, fakeOutputLogger, originalProject, CancellationToken.None);
 
-                compilerResultOperation.TelemetryOperation.ExitCode = filesToWorkWith;
+                compilerResultOperation.TelemetryOperation.ExitCode = exitCode;
                 compilerResultOperation.TelemetryOperation.ErrorMessages = errorMessages.ToArray();
             }
 
-            if (filesToWorkWith != 0 && _cleanupServiceFactory() != null)
+            if (exitCode != 0 && _cleanupServiceFactory() != null)
             {
                 using (var cleanupResultOperation = _telemetryProvider.CreateTelemetryOperationScope<CleanupResult>(nameof(ParallelRunCompilerV3)))
                 {
@@ -670,9 +670,9 @@ public sealed class ProjectCompilerService : ProjectCompilerCleanUpService, IPro
 
                 using (var compilerResultOperation = _telemetryProvider.CreateTelemetryOperationScope<CompilerV3Result>(nameof(ParallelRunCompilerV3)))
                 {
-                    (filesToWorkWith, var errorMessages) = await CompileInternalAsync(new ProjectCompilationInternalDependencies(remappedMapperEntries, remappedCompilableWorkflows, remappedCompilableSourceFiles, referencedAssemblies, localAssemblies), fakeProject, fakeProjectCompilerSettings, onProgressChanged: _ => { }, fakeOutputLogger, originalProject, CancellationToken.None);
+                    (exitCode, var errorMessages) = await CompileInternalAsync(new ProjectCompilationInternalDependencies(remappedMapperEntries, remappedCompilableWorkflows, remappedCompilableSourceFiles, referencedAssemblies, localAssemblies), fakeProject, fakeProjectCompilerSettings, onProgressChanged: _ => { }, fakeOutputLogger, originalProject, CancellationToken.None);
 
-                    compilerResultOperation.TelemetryOperation.ExitCode = filesToWorkWith;
+                    compilerResultOperation.TelemetryOperation.ExitCode = exitCode;
                     compilerResultOperation.TelemetryOperation.ErrorMessages = errorMessages.ToArray();
                 }
             }

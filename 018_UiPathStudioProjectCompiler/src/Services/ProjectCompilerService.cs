@@ -627,13 +627,11 @@ public sealed class ProjectCompilerService : ProjectCompilerCleanUpService, IPro
 
     private async Task ParallelRunCompilerV3(IEnumerable<string> mapperEntries, IEnumerable<string> compilableWorkflows, IEnumerable<string> compilableSourceFiles, IEnumerable<string> referencedAssemblies, IEnumerable<string> localAssemblies, IWorkflowProject? project, IProjectCompilerSettings settings, IWorkflowProject? originalProject)
     {
-        IWorkflowProject? FakeProject = project;
-
         // Temp folder is created for parallel compilations without impacting the compilation that is triggered by the user.
         var tempProjectDirectory = _fileSystem.GetTemporaryDirectory();
-        var projectJsonDirectory = _fileSystem.Path.GetDirectoryName(FakeProject?.FilePath);
+        var projectJsonDirectory = _fileSystem.Path.GetDirectoryName(project?.FilePath);
         _fileSystem.CopyDirectory(projectJsonDirectory!, tempProjectDirectory);
-        var fakeProject = new FakeWorkflowProject(FakeProject!, tempProjectDirectory);
+        var fakeProject = new FakeWorkflowProject(project!, tempProjectDirectory);
         var fakeProjectCompilerSettings = new FakeProjectCompilerSettings(settings, tempProjectDirectory);
         var exitCode = 0;
         FakeOutputLoggerService fakeOutputLogger = new FakeOutputLoggerService();
@@ -641,7 +639,7 @@ public sealed class ProjectCompilerService : ProjectCompilerCleanUpService, IPro
         IEnumerable<string> RemapFiles(IEnumerable<string> initialFiles)
         {
             return initialFiles
-                .Select(absolutePath => absolutePath.GetPathRelativeTo(FakeProject?.ProjectDirectory))
+                .Select(absolutePath => absolutePath.GetPathRelativeTo(project?.ProjectDirectory))
                 .Select(relativePath => _fileSystem.Path.Combine(tempProjectDirectory, relativePath));
         }
 

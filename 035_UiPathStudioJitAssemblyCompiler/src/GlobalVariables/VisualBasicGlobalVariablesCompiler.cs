@@ -151,7 +151,7 @@ namespace UiPath.Studio.JitAssemblyCompiler.GlobalVariables
             stringTemplate.Add("imports", importDefinitions);
             stringTemplate.Add("members", membersDefinition);
             stringTemplate.Add("properties", propertiesDefinitions);
-            var syntaxTree1 = VisualBasicSyntaxTree.ParseText(stringTemplate.Render());
+            var variablesSyntaxTree = VisualBasicSyntaxTree.ParseText(stringTemplate.Render());
 
             var globalConstantsDefinitions = globalVariables
                 .Where(v => v.Constant);
@@ -165,9 +165,9 @@ namespace UiPath.Studio.JitAssemblyCompiler.GlobalVariables
             constantsStringTemplate.Add("imports", constantsImportDefinitions);
             constantsStringTemplate.Add("members", constantsMembersDefinition);
             constantsStringTemplate.Add("properties", constantsPropertiesDefinitions);
-            var syntaxTree2 = VisualBasicSyntaxTree.ParseText(constantsStringTemplate.Render());
+            var constantsSyntaxTree = VisualBasicSyntaxTree.ParseText(constantsStringTemplate.Render());
 
-            return new[] { syntaxTree1, syntaxTree2 };
+            return new[] { variablesSyntaxTree, constantsSyntaxTree };
         }
 
         protected override string CreateImportDefinitions(IEnumerable<GlobalVariableDefinition> globalVariables)

@@ -174,9 +174,9 @@ namespace UiPath.Studio.JitAssemblyCompiler.GlobalVariables
         {
             var stringBuilder = new StringBuilder();
             IEnumerable<string> namespaces = GetNamespaces(globalVariables);
-            foreach (var namespace_ in namespaces)
+            foreach (var ns in namespaces)
             {
-                stringBuilder.AppendLine($"Imports {namespace_}");
+                stringBuilder.AppendLine($"Imports {ns}");
             }
 
             return stringBuilder.ToString();

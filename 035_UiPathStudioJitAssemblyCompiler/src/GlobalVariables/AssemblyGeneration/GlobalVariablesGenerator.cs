@@ -160,10 +160,10 @@ internal sealed class GlobalVariablesGenerator : IGlobalVariablesGenerator, IJit
 					continue;
 				}
 			}
-			Type type2 = ResolveType(item.TypeFullyQualifiedName);
-			if (type2 != null)
+			Type variableType = ResolveType(item.TypeFullyQualifiedName);
+			if (variableType != null)
 			{
-				types[item.Name] = type2;
+				types[item.Name] = variableType;
 				continue;
 			}
 			item.UnresolvedTypeFullyQualifiedName = item.TypeFullyQualifiedName;

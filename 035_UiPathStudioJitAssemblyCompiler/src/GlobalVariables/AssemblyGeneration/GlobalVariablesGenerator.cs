@@ -70,8 +70,7 @@ internal sealed class GlobalVariablesGenerator : IGlobalVariablesGenerator, IJit
 		IEnumerable<string> result;
 		if (assembly != null && assembly.FullName != null)
 		{
-			IEnumerable<string> enumerable = new List<string> { assembly.Location };
-			result = enumerable;
+			result = new List<string> { assembly.Location };
 		}
 		else
 		{

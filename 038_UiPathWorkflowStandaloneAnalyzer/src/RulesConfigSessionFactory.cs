@@ -55,8 +55,8 @@ namespace UiPath.Workflow.StandaloneAnalyzer
                 var governanceRulesConfigFromFile = governanceConfig.HasReferencedRulesConfigFile
                     ? GetGovernanceRulesConfigFromFile(governanceConfig.ReferencedRulesConfigFile)
                     : governanceConfig.EmbeddedRulesConfig;
-                var result2 = GovernanceRulesConfigConverter.GovernanceConfigToResult(governanceConfig, defaultTrace);
-                var config = result2?.Config;
+                var conversionResult = GovernanceRulesConfigConverter.GovernanceConfigToResult(governanceConfig, defaultTrace);
+                var config = conversionResult?.Config;
                 if (config != null)
                 {
                     // Embedded rules are written to a random temp file because the analyzer takes
@@ -66,7 +66,7 @@ namespace UiPath.Workflow.StandaloneAnalyzer
                     return new TemporaryRulesConfigSession(tempRulesConfigFilePath, _fileSystem) { GovernanceRulesConfig = governanceRulesConfigFromFile };
                 }
 
-                var rulesConfigFilePath = result2?.RuleConfigPath;
+                var rulesConfigFilePath = conversionResult?.RuleConfigPath;
                 if (rulesConfigFilePath != null)
                 {
                     return new PersistentRulesConfigSession(rulesConfigFilePath) { GovernanceRulesConfig = governanceRulesConfigFromFile };

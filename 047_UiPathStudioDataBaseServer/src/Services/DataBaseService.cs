@@ -34,8 +34,7 @@ public sealed class DataBaseService : IDataBaseService
     {
         _fileSystem = fileSystem;
         _assemblyLoader = assemblyLoader;
-        var bindings = packageBindingsService;
-        _reader = new WorkflowModelReader(fileSystem, type => bindings?.EnumerateMetadata()
+        _reader = new WorkflowModelReader(fileSystem, type => packageBindingsService?.EnumerateMetadata()
             .Where(m => m.Item1 == type)
             .SelectMany(m => m.Item2)
             .ToList());

@@ -79,8 +79,7 @@ internal class JobAttachmentsClient : BaseOrchestratorClient, IJobAttachments
             .Append(_attachmentsEndpoint);
 
         var body = new JObject { ["Name"] = attachmentName };
-        var result = await SendRequestAsync<AttachmentDto>(endpoint.ToString(), HttpMethod.Post, body.ToString(), cancellationToken);
-        return result;
+        return await SendRequestAsync<AttachmentDto>(endpoint.ToString(), HttpMethod.Post, body.ToString(), cancellationToken);
     }
 
     private async Task UploadFileAsync(BlobFileAccessDto blobFileAccess, Stream file, CancellationToken cancellationToken)
@@ -177,8 +176,7 @@ internal class JobAttachmentsClient : BaseOrchestratorClient, IJobAttachments
             .Append(orchestratorUri)
             .Append(_jobAttachmentsEndpoint);
 
-        var result = await SendRequestAsync<AttachmentDto>(endpoint.ToString(), HttpMethod.Post, body.ToString(), cancellationToken);
-        return result;
+        return await SendRequestAsync<AttachmentDto>(endpoint.ToString(), HttpMethod.Post, body.ToString(), cancellationToken);
     }
 
     private async Task ThrowIfNotSupportedAsync(CancellationToken cancellationToken)

@@ -103,8 +103,7 @@ internal abstract class BaseOrchestratorClient : IDisposable
 
         // ResponseHeadersRead returns once headers arrive, so the body is still unread; the caller
         // owns and must dispose the response.
-        var response = await _httpClientWithAuth.Value.SendAsync(request, HttpCompletionOption.ResponseHeadersRead, cancellationToken);
-        return response;
+        return await _httpClientWithAuth.Value.SendAsync(request, HttpCompletionOption.ResponseHeadersRead, cancellationToken);
     }
 
     private void AddDefaultHeaders(HttpRequestMessage request)
@@ -133,8 +132,7 @@ internal abstract class BaseOrchestratorClient : IDisposable
         var responseText = await response.Content.ReadAsStringAsync(cancellationToken);
         try
         {
-            var typedBody = JsonConvert.DeserializeObject<T>(responseText);
-            return typedBody;
+            return JsonConvert.DeserializeObject<T>(responseText);
         }
         catch (JsonException exception)
         {

@@ -61,8 +61,7 @@ namespace UiPath.WebService.AssemblyGeneration.ActivitiesGenerator.Generator.Cod
             {
                 // Each call parses a new template instance, so editors never share one
                 // DataTemplate object.
-                var loadResult = XamlReader.Load(xmlReader) as DataTemplate;
-                return loadResult;
+                return XamlReader.Load(xmlReader) as DataTemplate;
             }
         }
 

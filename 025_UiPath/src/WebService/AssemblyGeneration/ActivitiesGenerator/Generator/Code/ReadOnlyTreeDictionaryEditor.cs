@@ -19,11 +19,11 @@ namespace UiPath.WebService.AssemblyGeneration.ActivitiesGenerator.Generator.Cod
         {
             // Flattens environment → variable → value into one row per variable, tagged with its
             // environment name; environments with no variables produce no rows.
-            var dict = (from d in propertyValue.Value as Dictionary<string, Dictionary<string, string>>
+            var rows = (from d in propertyValue.Value as Dictionary<string, Dictionary<string, string>>
                         from l in d.Value
                         select new { Environment = d.Key, Key = l.Key, Value = l.Value });
 
-            View.ShowReadOnlyWindow(propertyValue.ParentProperty.DisplayName, (IEnumerable)dict);
+            View.ShowReadOnlyWindow(propertyValue.ParentProperty.DisplayName, (IEnumerable)rows);
         }
     }
 }

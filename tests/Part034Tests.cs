@@ -535,7 +535,7 @@ public class Part034Tests
         }
     }
 
-    // Group C (issue 33): publish history and certificate checks, search scores, validation rules.
+    // Publish history and certificate checks, search scores, validation rules.
     public class SettingsProxy : System.Reflection.DispatchProxy
     {
         public int Saves;

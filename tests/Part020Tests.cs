@@ -3,7 +3,7 @@ using Xunit;
 namespace UiPath.Tests;
 
 /// <summary>
-/// Rules of the rules library (part 020) completed this session, run by the analysis engine on
+/// Rules of the rules library (part 020), run by the analysis engine on
 /// tests/data/analyzer/BadProject with their parameters given in a rules configuration file.
 /// </summary>
 public class Part020Tests

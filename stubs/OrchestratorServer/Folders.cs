@@ -98,13 +98,13 @@ public sealed class Folders
     {
         var folders = request["FolderIds"]?.AsArray().Select(n => (long)n).ToArray() ?? [];
         var users = request["UserIds"]?.AsArray().Select(n => (long)n).ToArray() ?? [];
-        if (folders.FirstOrDefault(f => Folder(f) == null) is var f0 && f0 != 0)
+        if (folders.FirstOrDefault(f => Folder(f) == null) is var missingFolder && missingFolder != 0)
         {
-            return Reply.Error(404, $"no folder {f0}");
+            return Reply.Error(404, $"no folder {missingFolder}");
         }
-        if (users.FirstOrDefault(u => _users.All(x => x.Id != u)) is var u0 && u0 != 0)
+        if (users.FirstOrDefault(u => _users.All(x => x.Id != u)) is var missingUser && missingUser != 0)
         {
-            return Reply.Error(404, $"no user {u0}");
+            return Reply.Error(404, $"no user {missingUser}");
         }
         foreach (var folder in folders)
         {

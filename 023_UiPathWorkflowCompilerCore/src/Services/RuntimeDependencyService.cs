@@ -70,15 +70,15 @@ public sealed class RuntimeDependencyService : IRuntimeDependencyService
             }
 
             var jsonRuntimePackages = dependencyMappings.Single(m => m.DesignPackage.Id.Equals(package.Id)).RuntimePackages;
-            var package_extractedByIadd = allPackages
+            var runtimeCandidates = allPackages
                 .Where(p => p.Version.Equals(package.Version) && jsonRuntimePackages.Any(jrp => jrp.Id.Equals(p.Id)));
 
-            var runtimePackage = package_extractedByIadd.FirstOrDefault();
+            var runtimePackage = runtimeCandidates.FirstOrDefault();
 
-            if (package_extractedByIadd.Count() > 1)
+            if (runtimeCandidates.Count() > 1)
             {
-                runtimePackage = package_extractedByIadd.SingleOrDefault(p => p.Id.EndsWith(".Runtime.Windows"));
-                runtimePackage ??= package_extractedByIadd.Single(p => !p.Id.EndsWith(".Runtime.Portable"));
+                runtimePackage = runtimeCandidates.SingleOrDefault(p => p.Id.EndsWith(".Runtime.Windows"));
+                runtimePackage ??= runtimeCandidates.Single(p => !p.Id.EndsWith(".Runtime.Portable"));
             }
 
             if (runtimePackage != null)

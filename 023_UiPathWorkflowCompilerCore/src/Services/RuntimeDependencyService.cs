@@ -100,7 +100,7 @@ public sealed class RuntimeDependencyService : IRuntimeDependencyService
 
     public IEnumerable<Package> GetRuntimeDependencies(IWorkflowProjectModel workflowProjectModel)
     {
-        return GetRuntimeDependencies(((IProject)workflowProjectModel).ReferencedPackages, ((IProject)workflowProjectModel).AllPackages);
+        return GetRuntimeDependencies(workflowProjectModel.ReferencedPackages, workflowProjectModel.AllPackages);
     }
 
     private bool HasLegacyPackage(IEnumerable<Package> runtimeDependencies, IEnumerable<ProjectPackage> dependencies)

@@ -51,18 +51,18 @@ public static class WebServiceReferenceExtensions
         }
 
         var ns = webServiceReference.Namespace;
-        var wdu = webServiceReference.WebDocumentUri;
+        var webDocumentUri = webServiceReference.WebDocumentUri;
         // Enum.Parse is case-sensitive and throws when the text names no WebServiceType member, so
         // ServiceType must hold an exact member name; null or empty gives a null service type.
-        var st = !string.IsNullOrEmpty(webServiceReference.ServiceType) ? (WebServiceType?)System.Enum.Parse(typeof(WebServiceType), webServiceReference.ServiceType) : null;
+        var serviceType = !string.IsNullOrEmpty(webServiceReference.ServiceType) ? (WebServiceType?)System.Enum.Parse(typeof(WebServiceType), webServiceReference.ServiceType) : null;
         // A null operation list becomes an empty list, so the result never carries null
         // operations.
         var opers = webServiceReference.Operations?.ToList() ?? new System.Collections.Generic.List<string>(0);
-        var rd = webServiceReference.RawDocument;
-        var resl = webServiceReference.LinkedResources;
+        var rawDocument = webServiceReference.RawDocument;
+        var linkedResources = webServiceReference.LinkedResources;
         var v = webServiceReference.Version;
         var uRef = webServiceReference.UniqueReference;
 
-        return new ProjectWebService(ns, wdu, st, opers, rd, resl, v, uRef);
+        return new ProjectWebService(ns, webDocumentUri, serviceType, opers, rawDocument, linkedResources, v, uRef);
     }
 }

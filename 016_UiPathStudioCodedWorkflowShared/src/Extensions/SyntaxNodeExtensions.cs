@@ -339,8 +339,8 @@ namespace UiPath.Studio.CodedWorkflow.Shared.Extensions
         /// </summary>
         public static string GetClassNamespace(this SyntaxNode root)
         {
-            var cds = root.DescendantNodes().OfType<ClassDeclarationSyntax>().FirstOrDefault();
-            return cds?.GetNamespace()?.ToString() ?? string.Empty;
+            var classDeclaration = root.DescendantNodes().OfType<ClassDeclarationSyntax>().FirstOrDefault();
+            return classDeclaration?.GetNamespace()?.ToString() ?? string.Empty;
         }
 
         /// <summary>

@@ -41,10 +41,9 @@ public class FileSystemProviderService(
 
     public string GetCodedWorkflowServicesPath(string projectDirectory)
     {
-        var fileName = _fileSystem.Path.Combine(
+        return _fileSystem.Path.Combine(
             GetInstallDirectory(projectDirectory),
             ".codedworkflows", "CodedWorkflow.cs");
-        return fileName;
     }
 
     private string GetInstallDirectory(string projectDirectory) => _fileSystem.Path.Combine(
@@ -52,65 +51,54 @@ public class FileSystemProviderService(
 
     public string GetCodedWorkflowObjectsPath(string projectDirectory)
     {
-        var fileName = _fileSystem.Path.Combine(
+        return _fileSystem.Path.Combine(
             GetInstallDirectory(projectDirectory),
             ".codedworkflows",  "ObjectRepository.cs");
-        return fileName;
     }
 
     public string GetExtensionsRunWorkflowPath(string projectDirectory)
     {
-        var fileName = _fileSystem.Path.Combine(
+        return _fileSystem.Path.Combine(
             GetInstallDirectory(projectDirectory),
             ".codedworkflows",  "WorkflowRunnerService.cs");
-
-        return fileName;
     }
 
     public string GetConnectionsManagerPath(string projectDirectory)
     {
-        var fileName = _fileSystem.Path.Combine(
+        return _fileSystem.Path.Combine(
             projectDirectory,
             ".codedworkflows",
             "ConnectionsManager.cs");
-        return fileName;
     }
 
     public string GetConnectionsFactoryPath(string projectDirectory)
     {
-        var fileName = _fileSystem.Path.Combine(
+        return _fileSystem.Path.Combine(
             projectDirectory,
             ".codedworkflows",
             "ConnectionsFactory.cs");
-
-        return fileName;
     }
 
     public string GetISConnectionsManagerPath(string projectDirectory)
     {
-        var fileName = _fileSystem.Path.Combine(
+        return _fileSystem.Path.Combine(
             projectDirectory,
             ".codedworkflows",
             "ISConnections.cs");
-        return fileName;
     }
 
     public string GetExecutionInstallDirectory(string projectDirectory)
     {
-        var path = _fileSystem.Path.Combine(
+        return _fileSystem.Path.Combine(
             GetInstallDirectory(projectDirectory),
             "install");
-
-        return path;
     }
 
     public string GetGeneratedContentDirectoryDirectory(string projectDirectory)
     {
-        var path = _fileSystem.Path.Combine(
+        return _fileSystem.Path.Combine(
             GetInstallDirectory(projectDirectory),
             "content");
-
-        return path;
     }
 
     public IList<string> GetCompilableUserDefinedProjectFiles(string projectDirectory, string filters = "*.cs")

@@ -157,8 +157,7 @@ namespace UiPath.Studio.CodedWorkflow.Shared.Utils
 
         private static SyntaxTrivia GetComment(IWorkflowEntrypoint workflow, string targetDirectory)
         {
-            var comment = SyntaxFactory.Comment("/// <summary>\r\n        /// Invokes the " + workflow.FilePath.MakeRelative(targetDirectory) + "\r\n        /// </summary>");
-            return comment;
+            return SyntaxFactory.Comment("/// <summary>\r\n        /// Invokes the " + workflow.FilePath.MakeRelative(targetDirectory) + "\r\n        /// </summary>");
         }
         private static ArgumentSyntax GetResultKeyPairSetter(ITypeInfo typeInfo)
         {

@@ -491,9 +491,8 @@ namespace UiPath.Studio.CodedWorkflow.Shared.Services
                         SeparatedList<ArgumentSyntax>(
                             new SyntaxNodeOrToken[] { Argument(lambdaExpression), Token(SyntaxKind.CommaToken), Argument(IdentifierName("cancellationToken")) })));
 
-            var controlledInvocationBody = Block()
+            return Block()
                 .AddStatements(ExpressionStatement(invocation));
-            return controlledInvocationBody;
 
         }
 

@@ -287,11 +287,9 @@ internal class CodeServicesGeneratorService : BaseCodeGeneratorService, ICodeSer
 
     private static ClassDeclarationSyntax GenerateClass()
     {
-        var codedWorkflowClass =
-           SyntaxFactory.ClassDeclaration("CodedWorkflow")
+        return SyntaxFactory.ClassDeclaration("CodedWorkflow")
            .AddModifiers(SyntaxFactory.Token(SyntaxKind.PublicKeyword), SyntaxFactory.Token(SyntaxKind.PartialKeyword))
            .AddBaseListTypes(SyntaxFactory.SimpleBaseType(SyntaxFactory.ParseTypeName("CodedWorkflowBase")));
-        return codedWorkflowClass;
     }
     private static MemberDeclarationSyntax GenerateServiceLocatorProperty(string typeName, string memberName)
     {

@@ -63,9 +63,7 @@ namespace UiPath.Studio.Workflow.Shared.DataVariation
         public static string GetDataVariation(this IProject project, string projectItemLocation)
         {
             var projectItemInfo = project.GetFileInfo(projectItemLocation);
-            var dataVariationPath = (projectItemInfo as IHasDataVariation)?.DataVariationFilePath;
-
-            return dataVariationPath;
+            return (projectItemInfo as IHasDataVariation)?.DataVariationFilePath;
         }
 
         public static bool HasDataVariation(this IProject project, string testCasePath)

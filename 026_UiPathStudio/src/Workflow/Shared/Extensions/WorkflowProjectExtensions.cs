@@ -56,8 +56,7 @@ namespace UiPath.Studio.Workflow.Shared.Extensions
 
             var testItemsLocation = project.Root.GetProjectItems(a => a is ITestItem);
 
-            var hasTestAutomationItems = testItemsLocation.Any(a => documents.Any(x => x.FilePath == a.Location));
-            return hasTestAutomationItems;
+            return testItemsLocation.Any(a => documents.Any(x => x.FilePath == a.Location));
         }
     }
 }

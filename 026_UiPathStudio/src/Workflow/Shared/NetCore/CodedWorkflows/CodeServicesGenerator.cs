@@ -114,9 +114,7 @@ namespace UiPath.Studio.Workflow.Shared.NetCore.CodedWorkflows
                     .AddMembers(classDeclaration));
             // Factory-built nodes carry no spacing, so without normalizing, the tokens would run
             // together. Indentation is four spaces.
-            var content = unit.NormalizeWhitespace("    ").ToFullString();
-
-            return content;
+            return unit.NormalizeWhitespace("    ").ToFullString();
         }
 
         private static CompilationUnitSyntax AddUsings(CompilationUnitSyntax compilationUnit, IEnumerable<string> imports)
@@ -168,14 +166,12 @@ namespace UiPath.Studio.Workflow.Shared.NetCore.CodedWorkflows
         /// </summary>
         private static ClassDeclarationSyntax GenerateClass()
         {
-            var classDeclaration = SyntaxFactory
+            return SyntaxFactory
                 .ClassDeclaration("CodedWorkflow")
                 .AddModifiers(
                     SyntaxFactory.Token(SyntaxKind.PublicKeyword),
                     SyntaxFactory.Token(SyntaxKind.PartialKeyword))
                 .AddBaseListTypes(SyntaxFactory.SimpleBaseType(SyntaxFactory.ParseTypeName("CodedWorkflowBase")));
-
-            return classDeclaration;
         }
 
         /// <summary>

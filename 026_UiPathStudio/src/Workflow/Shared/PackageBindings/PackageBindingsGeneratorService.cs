@@ -246,10 +246,9 @@ public sealed class PackageBindingsGeneratorService : IPackageBindingsGeneratorS
 
         var codedBindings = QueryCodedBindings(cSharpFiles, projectDirectory);
 
-        var r = new Tuple<PackageBindingsJsonFileModelObsolete, PackageBindingsJsonFileModel>(
+        return new Tuple<PackageBindingsJsonFileModelObsolete, PackageBindingsJsonFileModel>(
             ConvertObsolete(bindingsObsolete),
             Convert(bindings, codedBindings));
-        return r;
     }
 
     private void GenerateBindingsFile(string packageBindingsFilePath, PackageBindingsJsonFileModel packageBindings)

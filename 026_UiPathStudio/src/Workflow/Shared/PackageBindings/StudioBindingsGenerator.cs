@@ -403,7 +403,6 @@ public class StudioBindingsGenerator
     {
         // Runs of underscores collapse to one and trailing ones are cut, so the "__" separator
         // added later appears only between the file prefix and the name.
-        string result = Regex.Replace(generatedName.ToValidIdentifier('_', "C#")!, "_+", "_").TrimEnd('_');
-        return result;
+        return Regex.Replace(generatedName.ToValidIdentifier('_', "C#")!, "_+", "_").TrimEnd('_');
     }
 }

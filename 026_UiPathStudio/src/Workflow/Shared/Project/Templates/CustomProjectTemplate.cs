@@ -16,9 +16,9 @@ public sealed class CustomProjectTemplate : ProjectTemplate
 
     public override bool TryHandlePrompter(IPrompter prompt)
     {
-        if(prompt is ICustomProjectTemplatePrompt qmPrompt)
+        if(prompt is ICustomProjectTemplatePrompt customPrompt)
         {
-            qmPrompt.Prompt(this);
+            customPrompt.Prompt(this);
             return true;
         }
 

@@ -40,7 +40,7 @@ namespace UiPath.Studio.Shared.Utilities
         /// setter, so a name such as Shell_Foo goes to the Shell setter. Lookup uses the default
         /// string comparer, so prefixes are case-sensitive.
         /// </summary>
-        private static readonly  Dictionary<string, Action<string, string>> _acriproStringResourcesSetters = new Dictionary<string, Action<string, string>>
+        private static readonly  Dictionary<string, Action<string, string>> _actiproStringResourcesSetters = new Dictionary<string, Action<string, string>>
         {
             {"Docking", ActiproSoftware.Products.Docking.SR.SetCustomString},
             {"Editors", ActiproSoftware.Products.Editors.SR.SetCustomString},
@@ -217,7 +217,7 @@ namespace UiPath.Studio.Shared.Utilities
 
                 // Unknown prefixes are ignored. Only the segment after the first underscore is
                 // passed on as the string id.
-                if (_acriproStringResourcesSetters.TryGetValue(segments[0], out var setter))
+                if (_actiproStringResourcesSetters.TryGetValue(segments[0], out var setter))
                 {
                     var s = ActiProResources.ResourceManager.GetString(resourcePropertyName);
                     // When no text exists for a name, this code sets no override for it.

@@ -134,22 +134,21 @@ public sealed partial class PublishService : IBuildablePublishService, IPublishS
       IWorkflowProjectModel projectModel,
       IPublishSettings settings)
     {
-      PublishService publishService = this;
-      System.IDisposable _ = publishService._performanceLog.TrackInterval(projectModel?.TargetFramework.ToString(), "PublishService.BuildAndPublishAsyncInternal");
+      System.IDisposable _ = this._performanceLog.TrackInterval(projectModel?.TargetFramework.ToString(), "PublishService.BuildAndPublishAsyncInternal");
       try
       {
         IWorkflowProject inputProject = projectModel?.InternalProject;
         if (inputProject == null)
           return;
-        if (publishService._validationService != null && !await publishService._validationService.ValidateAsync(projectModel, publishService._publishOutputType == PublishOutputType.TestCases ? ValidationReason.PublishTestCases : ValidationReason.Publish))
+        if (this._validationService != null && !await this._validationService.ValidateAsync(projectModel, this._publishOutputType == PublishOutputType.TestCases ? ValidationReason.PublishTestCases : ValidationReason.Publish))
           return;
-        publishService._publishEventsService.NotifyExecuting();
-        publishService.SetPublishOutputTypeInSettingsForProject(ref settings, projectModel);
-        ProjectPublishSettings publishSettings = await publishService._publishSettingsService.GetSettings(settings, projectModel, publishService._onlyBuildStep);
+        this._publishEventsService.NotifyExecuting();
+        this.SetPublishOutputTypeInSettingsForProject(ref settings, projectModel);
+        ProjectPublishSettings publishSettings = await this._publishSettingsService.GetSettings(settings, projectModel, this._onlyBuildStep);
         if (publishSettings == null)
         {
-          publishService._processor?.Cleanup();
-          publishService._publishEventsService.NotifyCanceled();
+          this._processor?.Cleanup();
+          this._publishEventsService.NotifyCanceled();
         }
         else
         {
@@ -157,66 +156,66 @@ public sealed partial class PublishService : IBuildablePublishService, IPublishS
           {
             PublishOutputType = publishSettings.PublishOutputType
           };
-          await publishService._publishEventsService.NotifyConfirmed(confirmedEventArgs);
+          await this._publishEventsService.NotifyConfirmed(confirmedEventArgs);
           publishSettings.UpdatedFilesFolder = confirmedEventArgs.UpdatedFilesFolder;
-          if (publishService.ShouldRemoveUnusedDependencies(publishSettings))
-            projectModel = await publishService._removeUnusedService.ExecuteAsync(projectModel);
+          if (this.ShouldRemoveUnusedDependencies(publishSettings))
+            projectModel = await this._removeUnusedService.ExecuteAsync(projectModel);
           PublishCompletedArgs completeArgs = new PublishCompletedArgs()
           {
             Settings = publishSettings
           };
           try
           {
-            await publishService._projectPackagerRepairService.GenerateCustomAssembliesAsync(projectModel?.InternalProject, publishSettings);
-            using (ILocalAssembliesResolver localAssembliesResolver = publishService._localAssembliesResolverFactory?.Create(projectModel))
+            await this._projectPackagerRepairService.GenerateCustomAssembliesAsync(projectModel?.InternalProject, publishSettings);
+            using (ILocalAssembliesResolver localAssembliesResolver = this._localAssembliesResolverFactory?.Create(projectModel))
             {
-              publishService._packageBindingsMetadataRepairService.Repair(inputProject.ProjectDirectory, inputProject.GetAssemblies(AssemblySource.Dependencies).ToArray<string>());
-              publishService._processor?.SetProjectModel(projectModel);
-              publishService.InitWorkflowProvider(projectModel);
-              inputProject = await publishService._processor.SetupAsync(projectModel, publishSettings);
-              (IEnumerable<string> compilableWorkflows, IEnumerable<string> cSharpSourceFiles) = publishService.GetCompilableFiles();
-              if (publishSettings.UseCompilerV3 && publishService._cleanupServiceFactory() != null)
-                await publishService._cleanupServiceFactory().CleanupWorkflowsAsync(compilableWorkflows);
-              if (UiPath.Studio.Contracts.Profile.ProfileKeys.IsConsole(publishService._profile) && !publishService._onlyBuildStep)
-                await publishService.InitStandaloneDatabase(localAssembliesResolver, projectModel);
-              await publishService.EnsureBindingsFileIsGenerated(projectModel, compilableWorkflows, cSharpSourceFiles);
+              this._packageBindingsMetadataRepairService.Repair(inputProject.ProjectDirectory, inputProject.GetAssemblies(AssemblySource.Dependencies).ToArray<string>());
+              this._processor?.SetProjectModel(projectModel);
+              this.InitWorkflowProvider(projectModel);
+              inputProject = await this._processor.SetupAsync(projectModel, publishSettings);
+              (IEnumerable<string> compilableWorkflows, IEnumerable<string> cSharpSourceFiles) = this.GetCompilableFiles();
+              if (publishSettings.UseCompilerV3 && this._cleanupServiceFactory() != null)
+                await this._cleanupServiceFactory().CleanupWorkflowsAsync(compilableWorkflows);
+              if (UiPath.Studio.Contracts.Profile.ProfileKeys.IsConsole(this._profile) && !this._onlyBuildStep)
+                await this.InitStandaloneDatabase(localAssembliesResolver, projectModel);
+              await this.EnsureBindingsFileIsGenerated(projectModel, compilableWorkflows, cSharpSourceFiles);
               IReadOnlyCollection<string> referencedAssemblies = PublishService.GetReferencedAssemblies(projectModel, publishSettings);
               System.Threading.Tasks.Task<ProjectStats> projectStatsTask = System.Threading.Tasks.Task.FromResult<ProjectStats>(null);
               PublishService.PackageCompilationDependencies compilationDependencies = new PublishService.PackageCompilationDependencies(compilableWorkflows, cSharpSourceFiles, referencedAssemblies, projectModel?.LocalAssemblies);
-              if ((bool) await publishService.CompileAsync(compilationDependencies, inputProject, projectModel?.InternalProject, publishSettings))
+              if ((bool) await this.CompileAsync(compilationDependencies, inputProject, projectModel?.InternalProject, publishSettings))
               {
-                if (publishService._projectStatsProvider != null)
-                  projectStatsTask = publishService._projectStatsProvider.GetStats(projectModel);
-                if (!publishService._onlyBuildStep)
-                  await publishService.ExecutePublishStep(inputProject, publishSettings, completeArgs);
+                if (this._projectStatsProvider != null)
+                  projectStatsTask = this._projectStatsProvider.GetStats(projectModel);
+                if (!this._onlyBuildStep)
+                  await this.ExecutePublishStep(inputProject, publishSettings, completeArgs);
               }
               else
               {
-                using (publishService._performanceLog.TrackInterval(null, "Compilation failed or was cancelled"))
-                  publishService._processor.HandleErrorOrCancel();
+                using (this._performanceLog.TrackInterval(null, "Compilation failed or was cancelled"))
+                  this._processor.HandleErrorOrCancel();
               }
-              publishService.FireAndForgetTelemetry(projectModel, publishSettings, projectStatsTask);
+              this.FireAndForgetTelemetry(projectModel, publishSettings, projectStatsTask);
             }
           }
           catch (OperationCanceledException)
           {
-            if (publishService._profile.ProfileKey == nameof (Console))
+            if (this._profile.ProfileKey == nameof (Console))
               throw;
           }
           catch (Exception ex)
           {
-            publishService._processor?.HandleErrorOrCancel();
-            publishService._messageBoxService.ShowError(null, null, ex);
-            if (publishService._profile.ProfileKey == nameof (Console))
+            this._processor?.HandleErrorOrCancel();
+            this._messageBoxService.ShowError(null, null, ex);
+            if (this._profile.ProfileKey == nameof (Console))
               throw;
           }
           finally
           {
-            publishService._compiler?.CleanUp(inputProject.Name, inputProject.PackageTempCompileDirectory);
-            publishService._processor?.Cleanup();
-            publishService._projectPackagerRepairService.Cleanup();
-            publishService._publishEventsService.NotifyCompleted(completeArgs);
-            await publishService._publishEventsService.NotifyCompletedAsync(completeArgs);
+            this._compiler?.CleanUp(inputProject.Name, inputProject.PackageTempCompileDirectory);
+            this._processor?.Cleanup();
+            this._projectPackagerRepairService.Cleanup();
+            this._publishEventsService.NotifyCompleted(completeArgs);
+            await this._publishEventsService.NotifyCompletedAsync(completeArgs);
           }
         }
       }

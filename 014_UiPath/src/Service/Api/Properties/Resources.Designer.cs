@@ -57,6 +57,15 @@ namespace UiPath.Service.Api.Properties {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to Could not start the user mode service..
+        /// </summary>
+        internal static string CouldNotStartUserModeService {
+            get {
+                return ResourceManager.GetString("CouldNotStartUserModeService", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to Only Process and ProcessOrchestration entry points are supported in StartJob..
         /// </summary>
         internal static string InvalidJobFiletype {

@@ -140,7 +140,6 @@ namespace UiPath.Studio.CodedWorkflow.Shared.Utils
             try
             {
                 await _semaphore.WaitAsync();
-                _fileSystemWatcher.EnableRaisingEvents = false;
                 
                 if (ShouldIgnoreEvent(e.FullPath) || _fileSystem.Directory.Exists(e.FullPath))
                     return; // folder changed is not interesting
@@ -176,7 +175,6 @@ namespace UiPath.Studio.CodedWorkflow.Shared.Utils
             try
             {
                 await _semaphore.WaitAsync();
-                _fileSystemWatcher.EnableRaisingEvents = false;
 
                 if (ShouldIgnoreEvent(e.FullPath))
                     return;

@@ -40,4 +40,23 @@ public class Part016Tests
 
         await second.Task.WaitAsync(Wait);
     }
+
+    [Fact]
+    public async Task DisposingWhileAFileIsHandledLetsTheHandlingFinish()
+    {
+        var root = Directory.CreateTempSubdirectory().FullName;
+        var watcher = Watcher(root);
+        var (handling, release) = (new TaskCompletionSource(), new TaskCompletionSource());
+        watcher.FileCreated += async (_, _) =>
+        {
+            handling.TrySetResult();
+            await release.Task;
+        };
+
+        File.WriteAllText(Path.Combine(root, "First.cs"), "");
+        await handling.Task.WaitAsync(Wait);
+        watcher.Dispose();
+        // The handler ends here, on this thread; a throw out of it would end the process.
+        release.SetResult();
+    }
 }

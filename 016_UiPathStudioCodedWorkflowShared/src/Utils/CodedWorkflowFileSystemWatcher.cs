@@ -165,7 +165,6 @@ namespace UiPath.Studio.CodedWorkflow.Shared.Utils
             }
             finally
             {
-               _fileSystemWatcher.EnableRaisingEvents = true;
                _semaphore.Release();
             }
         }
@@ -207,7 +206,6 @@ namespace UiPath.Studio.CodedWorkflow.Shared.Utils
             }
             finally
             {
-                _fileSystemWatcher.EnableRaisingEvents = true;
                 _semaphore.Release();
             }
         }

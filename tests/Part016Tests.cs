@@ -59,4 +59,16 @@ public class Part016Tests
         // The handler ends here, on this thread; a throw out of it would end the process.
         release.SetResult();
     }
+
+    [Fact]
+    public void TheTypesOfAFileAreThoseItHadWhenAskedFor()
+    {
+        var cache = new DesignTimeTypeDefinitionCache();
+        cache.SetFileModel("A.cs", [new TypeDefinitionModel("A.cs", "Ns.A")]);
+
+        var types = cache.GetTypesForFile("A.cs");
+        cache.DeleteFileEntry("A.cs");
+
+        Assert.Equal(["Ns.A"], types.Select(t => t.Type));
+    }
 }

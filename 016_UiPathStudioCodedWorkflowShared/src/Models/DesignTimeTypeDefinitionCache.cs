@@ -211,7 +211,7 @@ namespace UiPath.Studio.CodedWorkflow.Shared.Models
                     return Array.Empty<TypeDefinitionModel>();
                 }
                 
-                return fileModel.TypeNames.Select(GetModel);
+                return fileModel.TypeNames.Select(GetModel).ToList();
             }
             catch
             {

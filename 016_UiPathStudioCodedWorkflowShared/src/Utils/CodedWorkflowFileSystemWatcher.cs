@@ -90,7 +90,7 @@ namespace UiPath.Studio.CodedWorkflow.Shared.Utils
 
             _fileSystemWatcher.EnableRaisingEvents = true;
             
-            AddExcludedFolder(".objects");
+            AddExcludedFolder(_fileSystem.Path.Combine(_targetPath, ".objects"));
         }
 
         /// <summary>

@@ -115,21 +115,27 @@ public class ProjectCompilerTests
         Assert.Superset(new HashSet<string> { "name", "count" }, wrapper.Members.OfType<PropertyDeclarationSyntax>().Select(p => p.Identifier.Text).ToHashSet());
     }
 
+    /// <summary>The text of the entry point wrapper written for the coded workflow Greeter.cs at the project root.</summary>
+    private static async Task<string> GreeterEntryPointWrapper(string code, EntrypointEnricherMode mode)
+    {
+        var project = await CopyProject();
+        var codeFile = Path.Combine(project.ProjectDirectory, "Greeter.cs");
+        File.WriteAllText(codeFile, code);
+
+        var written = new EntryPointEnricherService(FileSystem, project, [new CodeSourceFile(codeFile, CSharpSyntaxTree.ParseText(code).GetRoot())])
+            .GenerateEnrichedEntryPoints(mode).Single();
+        return File.ReadAllText(written);
+    }
+
     [Theory]
     [InlineData(EntrypointEnricherMode.V1)]
     [InlineData(EntrypointEnricherMode.V2)]
     public async Task The_entry_point_wrapper_passes_a_bound_argument_on_and_an_unbound_one_as_a_new_argument(EntrypointEnricherMode mode)
     {
-        var project = await CopyProject();
-        var codeFile = Path.Combine(project.ProjectDirectory, "Greeter.cs");
-        var code = "using UiPath.CodedWorkflows; using Acme.Ecstatic; namespace CompileProject { public class Greeter : CodedWorkflow { [Workflow] public string Execute(string name) => name; } }";
-        File.WriteAllText(codeFile, code);
+        var generated = await GreeterEntryPointWrapper("using UiPath.CodedWorkflows; using Acme.Ecstatic; namespace CompileProject { public class Greeter : CodedWorkflow { [Workflow] public string Execute(string name) => name; } }", mode);
+        Assert.Contains("using Acme.Ecstatic;", generated);
 
-        var written = new EntryPointEnricherService(FileSystem, project, [new CodeSourceFile(codeFile, CSharpSyntaxTree.ParseText(code).GetRoot())])
-            .GenerateEnrichedEntryPoints(mode).Single();
-        Assert.Contains("using Acme.Ecstatic;", File.ReadAllText(written));
-
-        var choice = CSharpSyntaxTree.ParseText(File.ReadAllText(written)).GetRoot().DescendantNodes().OfType<AssignmentExpressionSyntax>()
+        var choice = CSharpSyntaxTree.ParseText(generated).GetRoot().DescendantNodes().OfType<AssignmentExpressionSyntax>()
             .Where(a => a.Left.ToString() == "name").Select(a => a.Right).OfType<ParenthesizedExpressionSyntax>()
             .Select(p => (ConditionalExpressionSyntax)p.Expression).Single();
         var test = (BinaryExpressionSyntax)choice.Condition;
@@ -137,6 +143,16 @@ public class ProjectCompilerTests
         Assert.Equal("this.name null", test.Left + " " + test.Right);
         Assert.Contains("(Argument)this.name", bound.ToString());
         Assert.Contains("new InArgument<string>()", unbound.ToString());
+    }
+
+    [Theory]
+    [InlineData(EntrypointEnricherMode.V1)]
+    [InlineData(EntrypointEnricherMode.V2)]
+    public async Task The_entry_point_wrapper_of_a_workflow_class_outside_any_namespace_creates_it_from_the_root(EntrypointEnricherMode mode)
+    {
+        var generated = CSharpSyntaxTree.ParseText(await GreeterEntryPointWrapper("using UiPath.CodedWorkflows; public class Greeter : CodedWorkflow { [Workflow] public string Execute(string name) => name; }", mode));
+
+        Assert.Contains("new global::Greeter()", generated.ToString());
     }
 
     [Fact]

@@ -383,7 +383,7 @@ namespace UiPath.Studio.ProjectCompiler.Utilities
                     SyntaxFactory.VariableDeclarator(SyntaxFactory.Identifier("codedWorkflow"))
                     .WithInitializer(
                     SyntaxFactory.EqualsValueClause(
-                        SyntaxFactory.ObjectCreationExpression(GetQualifiedName("global::" + codedWf.ClassNamespace, codedWf.ClassName))
+                        SyntaxFactory.ObjectCreationExpression(string.IsNullOrEmpty(codedWf.ClassNamespace) ? SyntaxFactory.IdentifierName("global::" + codedWf.ClassName) : GetQualifiedName("global::" + codedWf.ClassNamespace, codedWf.ClassName))
                         .WithArgumentList(
                         SyntaxFactory.ArgumentList()))))));
 

@@ -148,11 +148,12 @@ public class ProjectCompilerTests
     [Theory]
     [InlineData(EntrypointEnricherMode.V1)]
     [InlineData(EntrypointEnricherMode.V2)]
-    public async Task The_entry_point_wrapper_of_a_workflow_class_outside_any_namespace_creates_it_from_the_root(EntrypointEnricherMode mode)
+    public async Task The_entry_point_wrapper_of_a_workflow_class_outside_any_namespace_creates_it_from_the_root_in_valid_code(EntrypointEnricherMode mode)
     {
         var generated = CSharpSyntaxTree.ParseText(await GreeterEntryPointWrapper("using UiPath.CodedWorkflows; public class Greeter : CodedWorkflow { [Workflow] public string Execute(string name) => name; }", mode));
 
         Assert.Contains("new global::Greeter()", generated.ToString());
+        Assert.Empty(generated.GetDiagnostics());
     }
 
     [Fact]

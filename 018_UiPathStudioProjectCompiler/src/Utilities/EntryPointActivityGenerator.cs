@@ -707,7 +707,7 @@ namespace UiPath.Studio.ProjectCompiler.Utilities
                 "UiPath.CodedWorkflows",
                 "UiPath.CodedWorkflows.Utils"
             };
-            allUsings.UnionWith(usings);
+            allUsings.UnionWith(usings.Where(u => !string.IsNullOrEmpty(u)));
 
             foreach (var usingItem in allUsings)
             {

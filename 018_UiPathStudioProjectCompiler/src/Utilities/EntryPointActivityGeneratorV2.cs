@@ -775,7 +775,7 @@ namespace UiPath.Studio.ProjectCompiler.Utilities
             };
 
             // The order of the usings follows the set's enumeration order and is not sorted.
-            usingSet.UnionWith(usings);
+            usingSet.UnionWith(usings.Where(u => !string.IsNullOrEmpty(u)));
 
             foreach (var currentUsing in usingSet)
             {

@@ -1,3 +1,8 @@
+using System.Reflection;
+using UiPath.Studio.Activities.Api.Analyzer.Rules;
+using UiPath.Studio.Analyzer;
+using UiPath.Studio.Analyzer.Inspection;
+using UiPath.Studio.Analyzer.Models;
 using Xunit;
 
 namespace UiPath.Tests;
@@ -91,5 +96,29 @@ public class Part020Tests
 
         Assert.Single(messages);
         Assert.Contains("Wait Five Seconds", messages[0]);
+    }
+
+    [Fact]
+    public void DuplicateIdRefsUnderAnActivityWithoutIdRefAreReported()
+    {
+        var file = Path.GetTempFileName();
+        File.WriteAllText(file, """
+            <Activity x:Class="Main" xmlns="http://schemas.microsoft.com/netfx/2009/xaml/activities"
+             xmlns:sap2010="http://schemas.microsoft.com/netfx/2010/xaml/activities/presentation" xmlns:x="http://schemas.microsoft.com/winfx/2006/xaml">
+              <Sequence DisplayName="Outer">
+                <Sequence DisplayName="First" sap2010:WorkflowViewState.IdRef="Sequence_1" />
+                <Sequence DisplayName="Second" sap2010:WorkflowViewState.IdRef="Sequence_1" />
+              </Sequence>
+            </Activity>
+            """);
+        var workflow = WorkflowModelReader.Read(file, new ProjectSummaryModel { ExpressionLanguage = "VisualBasic" });
+        // The migration rules are not among those the analysis engine loads; this one is taken from its class.
+        var rule = (Rule<IWorkflowModel>)typeof(RuleLoader).Assembly.GetType("UiPath.Studio.RulesLibrary.Rules.ProjectMigration.ProjectMigrationUniqueRefIds")
+            .GetMethod("Get", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, null);
+
+        var result = rule.Inspect(workflow);
+
+        Assert.True(result.HasErrors);
+        Assert.Equal(2, result.InspectionMessages.Count());
     }
 }

@@ -52,9 +52,9 @@ namespace UiPath.Studio.RulesLibrary.Rules.ProjectMigration
             if (activityModel != null)
             {
                 var idRef = activityModel.InternalProperties.FirstOrDefault(p => p.DisplayName == IdRefPropertyName)?.DefinedExpression;
+                ids ??= new Dictionary<string, IActivityModel>();
                 if (idRef != null)
                 {
-                    ids ??= new Dictionary<string, IActivityModel>();
                     if (ids.ContainsKey(idRef))
                     {
                         if (!duplicatedIds.TryGetValue(idRef, out var activities))
@@ -69,11 +69,11 @@ namespace UiPath.Studio.RulesLibrary.Rules.ProjectMigration
                     {
                         ids[idRef] = activityModel;
                     }
+                }
 
-                    foreach (var child in activityModel.Children)
-                    {
-                        WalkThrough(child, duplicatedIds, ids);
-                    }
+                foreach (var child in activityModel.Children)
+                {
+                    WalkThrough(child, duplicatedIds, ids);
                 }
             }
         }

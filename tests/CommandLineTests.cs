@@ -71,9 +71,19 @@ public class CommandLineTests
         var service = CreateService();
         var result = await service.TryExecute(new[] { "echo" });
 
-        Assert.Equal(0, result.ExitCode);
+        Assert.Equal(1, result.ExitCode);
         Assert.True(service.ExecutionContext.TryGetValue("Help", out string help));
         Assert.Contains("text", help);
+    }
+
+    [Fact]
+    public async Task UnknownOptionEndsWithAnErrorAndRunsNothing()
+    {
+        var service = CreateService();
+        var result = await service.TryExecute(new[] { "echo", "-t", "abc", "--bogus" });
+
+        Assert.Equal(1, result.ExitCode);
+        Assert.False(service.ExecutionContext.TryGetValue("Echo", out string _));
     }
 
     [Fact]

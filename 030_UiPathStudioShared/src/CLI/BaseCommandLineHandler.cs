@@ -56,11 +56,13 @@ namespace UiPath.Studio.Shared.CLI
             }
             
             var parsed = default(TCommandArgument);
+            var helpOrVersion = false;
             using (System.IO.StringWriter writer = new System.IO.StringWriter())
             {
                 var parser = CreateParser(writer);
                 parser.ParseArguments<TCommandArgument>(actualArgs.Skip(1))
-                    .WithParsed(p => { parsed = p; });
+                    .WithParsed(p => { parsed = p; })
+                    .WithNotParsed(errors => { helpOrVersion = errors.IsHelp() || errors.IsVersion(); });
                 if (parsed == null)
                 {
                     executionContext.SetValue("Help", writer.ToString());
@@ -72,6 +74,10 @@ namespace UiPath.Studio.Shared.CLI
                 UpdateArguments(parsed, executionContext);
                 ValidateArguments(parsed);
                 await Execute(parsed, executionContext);
+            }
+            else if (!helpOrVersion)
+            {
+                return CommandLineExecuteResult.GenericError;
             }
             return CommandLineExecuteResult.Success;
         }

@@ -41,11 +41,13 @@ public abstract class BaseCommandLineHandler<TCommandArgument> : ICommandLineHan
         }
 
         TCommandArgument parsedArgs = default;
+        var helpOrVersion = false;
 
         using (var writer = new StringWriter())
         {
             CreateParser(writer).ParseArguments<TCommandArgument>(environmentArgs.Skip(1))
-                .WithParsed(p => parsedArgs = p);
+                .WithParsed(p => parsedArgs = p)
+                .WithNotParsed(errors => helpOrVersion = errors.IsHelp() || errors.IsVersion());
 
             if (parsedArgs == null)
             {
@@ -71,7 +73,7 @@ public abstract class BaseCommandLineHandler<TCommandArgument> : ICommandLineHan
             }
         }
 
-        return CommandLineExecuteResult.Success;
+        return helpOrVersion ? CommandLineExecuteResult.Success : CommandLineExecuteResult.GenericError(null);
     }
 
     protected abstract Task<ICommandLineExecuteResult> Execute(TCommandArgument args, ICommandLineExecutionContext executionContext);

@@ -88,9 +88,9 @@ namespace UiPath.Analyzer.Shared.RemoveUnused
             var unresolvedPackages = projectRestoreResult.UnresolvedPackages ?? new HashSet<string>();
             foreach (var topLevelPackage in packageReferences)
             {
-                var flatDependencies = projectRestoreResult.Packages
+                var flatDependencies = (projectRestoreResult.Packages
                                                            .FirstOrDefault(p => p.Package.Id == topLevelPackage.Name)
-                                                           .Dependencies
+                                                           .Dependencies ?? [])
                                                            .Select(
                                                                d => new SubDependency(
                                                                    d.Id,

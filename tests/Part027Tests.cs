@@ -1,6 +1,7 @@
 using UiPath.Project;
 using UiPath.Project.ProjectData;
 using UiPath.Studio.Contracts;
+using UiPath.Studio.Contracts.Interfaces;
 using UiPath.Studio.Contracts.Profile;
 using UiPath.Studio.Contracts.Project;
 using UiPath.Studio.Contracts.Utils;
@@ -58,5 +59,26 @@ public class Part027Tests
         var text = exception.ToStringWithContext();
         Assert.StartsWith(exception.ToString(), text);
         Assert.Contains("[count]: 3", text);
+    }
+
+    private sealed class MessageRecorder : IUserMessageService
+    {
+        public MessagePriority? Priority { get; private set; }
+
+        public IUserMessage NewMessage(MessagePriority priority, string message)
+        {
+            Priority = priority;
+            return null;
+        }
+    }
+
+    [Fact]
+    public void ShowInformation_shows_an_information_message()
+    {
+        var service = new MessageRecorder();
+
+        service.ShowInformation("Saved.");
+
+        Assert.Equal(MessagePriority.Info, service.Priority);
     }
 }

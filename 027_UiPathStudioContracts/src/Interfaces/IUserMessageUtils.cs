@@ -13,7 +13,7 @@ namespace UiPath.Studio.Contracts.Interfaces
 
         public static bool? ShowInformation(this IUserMessageService service, string message, string title = null, string details = null)
         {
-            var userMessage = service?.NewMessage(MessagePriority.Error, message);
+            var userMessage = service?.NewMessage(MessagePriority.Info, message);
             (userMessage as IUserMessageExtended)?.WithTitle(title)?.WithDetails(details);
             return userMessage?.Show();
         }

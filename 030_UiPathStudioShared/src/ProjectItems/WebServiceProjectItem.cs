@@ -55,10 +55,11 @@ namespace UiPath.Studio.Shared.ProjectItems
         {
             if (_children is null | refresh)
             {
-                _children = new List<IProjectItem>
+                _children = new List<IProjectItem>();
+                if (!string.IsNullOrEmpty(_location))
                 {
-                    _factory.CreateFileProjectItem(this, _location)
-                };
+                    _children.Add(_factory.CreateFileProjectItem(this, _location));
+                }
             }
 
             return _children;            

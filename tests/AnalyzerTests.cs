@@ -193,4 +193,16 @@ public class AnalyzerTests
         Assert.Equal("/rules/RuleConfig.json", result.RuleConfigPath);
         Assert.Null(result.Config);
     }
+
+    [Fact]
+    public void AnAnalyzerProcessThatEndsEarlyEndsTheWaitForItsWork()
+    {
+        var callback = (IStudioAnalyzerCallback)Activator.CreateInstance(typeof(WorkflowAnalyzerServiceFactory).Assembly
+            .GetType("UiPath.Workflow.StandaloneAnalyzer.WorkflowAnalyzerCallback")!, nonPublic: true);
+        var waiting = (Task<bool>)callback.GetType().GetMethod("EnsureWorkCompleted")!.Invoke(callback, null)!;
+
+        callback.HandleProcessTerminated();
+
+        Assert.True(waiting.IsCompleted);
+    }
 }

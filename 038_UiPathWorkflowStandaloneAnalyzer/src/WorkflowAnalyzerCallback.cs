@@ -110,10 +110,12 @@ internal sealed class WorkflowAnalyzerCallback : IStudioAnalyzerCallback, IWorkf
 
     public void HandleProcessTerminated()
     {
-        // Termination reports the work as valid and fires the handler, but it does not resolve the
-        // completion source, so a caller awaiting EnsureWorkCompleted keeps waiting.
+        // Termination reports the work as valid and fires the handler, then resolves the completion
+        // source with false (the work did not complete), so a caller awaiting EnsureWorkCompleted
+        // stops waiting after the termination has been reported.
         WorkCompletedHandler?.Invoke(this, new(true));
         OnProcessTerminated?.Invoke(this, EventArgs.Empty);
+        _taskCompletionSource.TrySetResult(false);
     }
 
     public IAnalyzerMessage[] GetAllAnalyzerMessages()

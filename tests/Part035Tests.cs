@@ -164,6 +164,18 @@ public class Part035Tests
     }
 
     [Fact]
+    public async Task A_custom_type_with_a_nullable_property_is_generated()
+    {
+        var args = CustomerArgs("v1");
+        var bundle = new EntitiesBundle([new EntityType { Name = "Customer", Properties = [new EntityProperty { Name = "Visits", Type = (EntityTypeReference)typeof(int?) }] }]);
+        args.BundleOptions.CreateBundle = () => Task.FromResult(bundle);
+
+        var generated = await JitServices().ResolveType<ICustomTypesGenerator>().InstallCustomTypeAsync(args, Directory.CreateTempSubdirectory("part035").FullName, false);
+
+        Assert.Equal(typeof(int?), generated.Assembly.GetExportedTypes().Single(t => t.Name == "Customer").GetProperty("Visits")!.PropertyType);
+    }
+
+    [Fact]
     public async Task A_regenerated_bundle_replaces_its_assembly_in_the_schema_and_in_the_workflows()
     {
         var project = Directory.CreateTempSubdirectory("part035").FullName;

@@ -86,7 +86,7 @@ internal static class SyntaxTreeHelpers
         }
     }
 
-    public static QualifiedNameSyntax CreateQualifiedNameSyntax(string namespaceString)
+    public static NameSyntax CreateQualifiedNameSyntax(string namespaceString)
     {
         if (namespaceString == null)
         {
@@ -102,7 +102,7 @@ internal static class SyntaxTreeHelpers
             toReturn = SyntaxFactory.QualifiedName(toReturn, SyntaxFactory.IdentifierName(strings[i]));
         }
 
-        return (QualifiedNameSyntax)toReturn;
+        return toReturn;
     }
 
     public static QualifiedNameSyntax MakeGenericQualifiedNameSyntax(

@@ -66,6 +66,15 @@ public class ProjectModelTests
     }
 
     [Fact]
+    public void DecimalArgumentsAreNumbersNotIntegers()
+    {
+        var amount = Schema(new UiPathAutomationArgument("amount", typeof(decimal), ArgumentDirection.In, false))
+            ["entryPoints"]![0]!["input"]!["properties"]!["amount"]!;
+
+        Assert.Equal("number", (string)amount["type"]!);
+    }
+
+    [Fact]
     public void BindingsLoadPerActivityWithDefaultsApplied()
     {
         var bindings = ActivityPackageBindings.LoadFrom(typeof(ProjectModelTests).Assembly);

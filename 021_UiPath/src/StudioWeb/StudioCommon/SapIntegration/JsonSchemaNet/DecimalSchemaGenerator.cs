@@ -1,4 +1,4 @@
 namespace UiPath.StudioWeb.StudioCommon.SapIntegration.JsonSchemaNet;
 
 internal sealed class DecimalSchemaGenerator()
-    : IntegerSchemaGenerator<decimal>(decimal.MinValue, decimal.MaxValue);
+    : DoubleSchemaGenerator<decimal>((double)decimal.MinValue, (double)decimal.MaxValue);

@@ -265,7 +265,7 @@ namespace UiPath.WebService.AssemblyGeneration.ActivitiesGenerator.Service
         private bool CheckPossibleXmlSyntax(string path)
         {
             char openingChar;
-            using (var fs = _fileSystem.FileStream.New(path, FileMode.Open))
+            using (var fs = _fileSystem.FileStream.New(path, FileMode.Open, FileAccess.Read))
             using (TextReader sr = new StreamReader(fs))
             {
                 do { // Skip non-significant characters

@@ -6,6 +6,7 @@ using Newtonsoft.Json;
 /// <summary>
 /// Represents a UiPath activity argument.
 /// </summary>
+[Serializable]
 public sealed class ArgumentInformation
 {
     /// <summary>

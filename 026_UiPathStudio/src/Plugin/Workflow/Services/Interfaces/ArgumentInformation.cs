@@ -6,6 +6,7 @@ namespace UiPath.Studio.Plugin.Workflow.Services.Interfaces;
 /// <summary>
 /// Describes one input or output of a process, as shown in the designer.
 /// </summary>
+[Serializable]
 public sealed class ArgumentInformation
 {
     public string Name { get; set; }

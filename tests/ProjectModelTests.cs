@@ -471,6 +471,22 @@ public class ProjectModelTests
     }
 
     [Fact]
+    public void EntryPointActivityOfAWorkflowClassOutsideAnyNamespaceIsValidCode()
+    {
+        var folder = NewFolder("Rootless");
+        Directory.CreateDirectory(folder);
+        var file = Path.Combine(folder, "Process.cs");
+        const string code = "using UiPath.CodedWorkflows; public class Process : CodedWorkflow { [Workflow] public void Execute() { } }";
+        File.WriteAllText(file, code);
+        var entryPoint = Studio.CodedWorkflow.Shared.Extensions.SyntaxNodeExtensions.ParseEntryPoint(CSharpSyntaxTree.ParseText(code).GetRoot(), file);
+
+        var generated = File.ReadAllText(CodeGenerators().GetGenerator<IEntrypointCodeGeneratorServiceV2>()
+            .GenerateEnrichedEntryPoints(new GenerateCodeOptions(folder, "Rootless"), [entryPoint]).Single());
+
+        Assert.Empty(CSharpSyntaxTree.ParseText(generated).GetDiagnostics());
+    }
+
+    [Fact]
     public void DesignTimeBuildSeesDeclarationsOnly()
     {
         var folder = NewFolder("Design");

@@ -111,7 +111,7 @@ namespace UiPath.Studio.CodedWorkflow.Shared.Services
 
             var compilationUnit = CompilationUnit();
 
-            var allUsings = TemplateUsings.Concat(codedWf.Usings).ToHashSet();
+            var allUsings = TemplateUsings.Concat(codedWf.Usings.Where(u => !string.IsNullOrEmpty(u))).ToHashSet();
 
             compilationUnit = AddUsings(compilationUnit, allUsings);
 

@@ -330,12 +330,20 @@ public class ProjectModelTests
         Assert.Equal(new[] { true, true }, WorkflowContentExtractor.GetWorkflowArgumentsFast(main).Select(a => a.HasDefault));
     }
 
-    private static ICodeGeneratorServiceRepository CodeGenerators()
+    private static ICodeGeneratorServiceRepository CodeGenerators(ICodedWorkflowFeatureProvider features = null)
     {
         var serviceLocator = Studio.App.ServiceLocator.ServiceLocator.New();
         serviceLocator.RegisterType<System.IO.Abstractions.IFileSystem, System.IO.Abstractions.FileSystem>();
         ServiceRegistry.Register(serviceLocator, isStandalone: true);
+        if (features != null)
+            serviceLocator.RegisterInstance(features);
         return serviceLocator.ResolveType<ICodeGeneratorServiceRepository>();
+    }
+
+    private sealed class Features(bool libraryAsServiceV2) : ICodedWorkflowFeatureProvider
+    {
+        public bool IsLibraryAsServiceV2Available() => libraryAsServiceV2;
+        public bool IsAsyncInvokeWithAssemblyNameAvailable() => libraryAsServiceV2;
     }
 
     private static void AddObject(string folder, string json)
@@ -484,6 +492,22 @@ public class ProjectModelTests
             .GenerateEnrichedEntryPoints(new GenerateCodeOptions(folder, "Rootless"), [entryPoint]).Single());
 
         Assert.Empty(CSharpSyntaxTree.ParseText(generated).GetDiagnostics());
+    }
+
+    [Theory]
+    [InlineData(false)]
+    public async Task WorkflowRunnerOfAWorkflowClassOutsideAnyNamespaceIsValidCode(bool libraryAsServiceV2)
+    {
+        var folder = NewFolder("Rootless");
+        Directory.CreateDirectory(folder);
+        File.WriteAllText(Path.Combine(folder, "project.json"), """{ "name": "Rootless", "schemaVersion": "4.0", "main": "Process.cs", "expressionLanguage": "CSharp" }""");
+        File.WriteAllText(Path.Combine(folder, "Process.cs"), "using UiPath.CodedWorkflows; public class Process : CodedWorkflow { [Workflow] public void Execute() { } }");
+
+        var response = await CodeGenerators(new Features(libraryAsServiceV2)).GenerateCodeAsync(CodeGenerationType.ExtensionRunWorkflowFile, new GenerateCodeOptions(folder, "Rootless"));
+
+        Assert.True(response.Success, response.FailedReason);
+        Assert.Contains(" Process(", response.Code);
+        Assert.Empty(CSharpSyntaxTree.ParseText(response.Code).GetDiagnostics());
     }
 
     [Fact]

@@ -42,7 +42,7 @@ namespace UiPath.Studio.CodedWorkflow.Shared.Utils
             {
                 if (workflow is ICodedWorkflowWithEntryPoint workflowWithEntryPoint)
                 {
-                    compilationUnit = AddUsingsToCompilation(compilationUnit, workflowWithEntryPoint.Usings);
+                    compilationUnit = AddUsingsToCompilation(compilationUnit, workflowWithEntryPoint.Usings.Where(u => !string.IsNullOrEmpty(u)));
                 }
 
                 var methodName = methodNamesDictionary[workflow];

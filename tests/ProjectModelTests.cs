@@ -496,6 +496,7 @@ public class ProjectModelTests
 
     [Theory]
     [InlineData(false)]
+    [InlineData(true)]
     public async Task WorkflowRunnerOfAWorkflowClassOutsideAnyNamespaceIsValidCode(bool libraryAsServiceV2)
     {
         var folder = NewFolder("Rootless");

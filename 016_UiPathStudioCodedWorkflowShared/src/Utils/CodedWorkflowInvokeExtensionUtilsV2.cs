@@ -101,7 +101,7 @@ internal class CodedWorkflowInvokeExtensionUtilsV2
         });
         var defaultUsings = _defaultUsings;
 
-        var usingsSyntaxTree = usingsToAdd.Distinct().Where(u => !defaultUsings.Contains(u) && u != codeOptions.ProjectName).Select(u => SyntaxFactory.UsingDirective(SyntaxFactory.IdentifierName(u))).OrderBy(u => u.Name.ToString()).ToArray();
+        var usingsSyntaxTree = usingsToAdd.Distinct().Where(u => !string.IsNullOrEmpty(u) && !defaultUsings.Contains(u) && u != codeOptions.ProjectName).Select(u => SyntaxFactory.UsingDirective(SyntaxFactory.IdentifierName(u))).OrderBy(u => u.Name.ToString()).ToArray();
         compilationUnit = compilationUnit.AddUsings(usingsSyntaxTree);
 
         classDeclaration = classDeclaration.AddMembers(membersToAdd.OrderBy(m => (m as MethodDeclarationSyntax)?.Identifier.Text ?? string.Empty).ToArray());
